@@ -1,0 +1,78 @@
+using System;
+using System.Drawing.Printing;
+using DevExpress.XtraReports.UI;
+using DevExpress.XtraPrinting;
+
+namespace CabineTRACK.CALVENEX.RGStation
+{
+    /// <summary>
+    /// Prints an XtraReport without a preview.
+    /// </summary>
+    internal class ReportPrinter:IDisposable
+    {
+        const string    REPORTPATH                      = @"..\bin\Debug\Reports\Estop.repx";
+        const string    PRINTER_NAME                    = @"Microsoft XPS Document Writer";
+
+        bool            F_objDisposed;
+        internal XtraReport1    _rpt;
+
+        /// <summary>
+        /// Holds the report reference; Dispose does not dispose it.
+        /// </summary>
+        public ReportPrinter(XtraReport1 rpt)
+        {
+            _rpt                                        = rpt;
+        }
+
+        public void Print(bool bPreview)
+        {
+            // No report means nothing is printed and nothing is thrown.
+            if (null == _rpt)
+            {
+                return;
+            }
+
+            // Printing goes to the default printer via the print tool.
+            ReportPrintTool printTool = new ReportPrintTool(_rpt, false);
+            printTool.Print();
+        }
+
+        public static void PrintToPDF(XtraReport1 reportEstop, bool bPrint)
+        {
+            // The printer is not disposed here.
+            ReportPrinter report = new ReportPrinter(reportEstop);
+            report.Print(bPrint);
+        }
+
+        #region "IDisposable Members"
+        #region Dispose
+        /// <summary>
+        /// Dispose
+        /// </summary>
+        void IDisposable.Dispose()
+        {
+            // Only marks the object disposed. Repeated calls are no-ops.
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        #endregion // Dispose
+
+        #region Dispose(bool disposing)
+        /// <summary>
+        /// Dispose(bool disposing)
+        /// </summary>
+        private void Dispose(bool disposing)
+        {
+            // Check if gracefully disposal has been done ready allready
+            if (F_objDisposed)
+            {
+                return;
+            }
+
+            // Set the disposal status
+            F_objDisposed = true; 
+        }
+        #endregion // Dispose(bool disposing)
+        #endregion // "IDisposable Members"
+    }
+}

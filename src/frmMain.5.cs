@@ -1,0 +1,917 @@
+using NorthernApex.CabineTRACK.CALVENEX;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using NorthernApex.RFID.EPCglobal.TDS;
+using NorthernApex.RFID.ThingMagic.C1G2;
+using NorthernApex.Logger;
+using NorthernApex.Windows.Forms;
+
+namespace CabineTRACK.CALVENEX.RGStation
+{
+
+	public partial class frmMain : Form
+	{
+		#region State machine methods
+
+		void SetRunState(RunStateSR runStateSR)
+		{
+			try
+			{
+				// Order matters here. The state being left is cleaned up first, the previous state
+				// is saved, and the new one is entered. Exceptions are logged and swallowed, so a
+				// failed transition can leave the state half changed.
+				ExitPreviousState(JJvW8Wpaja);
+				PQQWPpnmbJ = JJvW8Wpaja;
+				JJvW8Wpaja = runStateSR;
+				EnterNewState(JJvW8Wpaja);
+			}
+			catch (Exception x1)
+			{
+				AppLogger.LogMsg(LogLevel.ERROR, "SetRunState", x1);
+			}
+		}
+
+		/// <summary>
+		/// Sets the enabled state of the two navigation buttons for each step. Each step's forward
+		/// button is enabled only once that step has a value, and a quantity must be above zero.
+		/// </summary>
+		void EnterNewState(RunStateSR runStateSR)
+		{
+			if (!IsDisposed)
+			{
+				try
+				{
+					switch (runStateSR)
+					{
+						case RunStateSR.Startup:
+							T3l9vaaiG4.Enabled = false;
+							iIf9QTPoKy.Enabled = false;
+							break;
+
+						case RunStateSR.ReadTag:
+							T3l9vaaiG4.Enabled = false;
+							iIf9QTPoKy.Enabled = tCHWDESxlq != null;
+							break;
+
+						case RunStateSR.SelectLocationCode:
+							T3l9vaaiG4.Enabled = true;
+							iIf9QTPoKy.Enabled = TbBW01VP05 != null;
+							break;
+
+						case RunStateSR.SelectDefectCode:
+							T3l9vaaiG4.Enabled = true;
+							iIf9QTPoKy.Enabled = qgyWzrWaSM != null;
+							break;
+
+						case RunStateSR.SelectQuantity:
+							T3l9vaaiG4.Enabled = true;
+							iIf9QTPoKy.Enabled = qnytXIsOu7 > 0;
+							break;
+
+						case RunStateSR.SelectObsType:
+							// The forced scrap path cannot go back, so both navigation buttons
+							// stay disabled.
+							if (n1EWHeYh8e)
+							{
+								T3l9vaaiG4.Enabled = false;
+								iIf9QTPoKy.Enabled = false;
+								ObsCodeReset();
+							}
+							else
+							{
+								T3l9vaaiG4.Enabled = true;
+								iIf9QTPoKy.Enabled = false;
+								Gbo9je9enN.Text = "Submit RG";
+								Gbo9je9enN.Visible = true;
+								ObsCodeReset();
+							}
+							break;
+
+						default:
+							T3l9vaaiG4.Enabled = false;
+							iIf9QTPoKy.Enabled = false;
+							break;
+					}
+
+					// point tab control at page for run state.
+					etU9dOIZib.SelectedTab = tabPageFromRunState(JJvW8Wpaja);
+				}
+				catch (Exception x1)
+				{
+					AppLogger.LogMsg(LogLevel.ERROR, "EnterNewState", x1);
+				}
+			}
+		}
+
+		void ExitPreviousState(RunStateSR runStateSR)
+		{
+			try
+			{
+				switch (runStateSR)
+				{
+					case RunStateSR.Startup:
+						// Leaving Startup clears every selection and display, so the first real
+						// state begins from a blank form.
+						ResetState();
+						break;
+
+					case RunStateSR.ReadTag:
+						break;
+
+					case RunStateSR.SelectLocationCode:
+						break;
+
+					case RunStateSR.SelectDefectCode:
+						break;
+
+					case RunStateSR.SelectQuantity:
+						break;
+
+					case RunStateSR.SelectObsType:
+						break;
+				}
+			}
+			catch (Exception x1)
+			{
+				AppLogger.LogMsg(LogLevel.ERROR, "ExitPreviousState", x1);
+			}
+		}
+
+		/// <summary>
+		/// Returns the state one step earlier. For Startup and ReadTag the value passed in is
+		/// returned unchanged, so callers pass the current state to stay put.
+		/// </summary>
+		RunStateSR GoBackToRunState(RunStateSR value)
+		{
+			switch (JJvW8Wpaja)
+			{
+				case RunStateSR.Startup:
+					// there is no back state for this state
+					break;
+
+				case RunStateSR.ReadTag:
+					// there is no back state for this state
+					break;
+
+				case RunStateSR.SelectLocationCode:
+					value = RunStateSR.ReadTag;
+					break;
+
+				case RunStateSR.SelectDefectCode:
+					value = RunStateSR.SelectLocationCode;
+					break;
+
+				case RunStateSR.SelectQuantity:
+					value = RunStateSR.SelectDefectCode;
+					break;
+
+				case RunStateSR.SelectObsType:
+					value = RunStateSR.SelectQuantity;
+					break;
+			}
+			return value;
+		}
+
+		/// <summary>
+		/// Returns the state one step later. Startup and the last step, SelectObsType, return the
+		/// value passed in.
+		/// </summary>
+		RunStateSR GoNextRunState(RunStateSR value)
+		{
+			switch (JJvW8Wpaja)
+			{
+				case RunStateSR.Startup:
+					break;
+
+				case RunStateSR.ReadTag:
+					value = RunStateSR.SelectLocationCode;
+					break;
+
+				case RunStateSR.SelectLocationCode:
+					value = RunStateSR.SelectDefectCode;
+					break;
+
+				case RunStateSR.SelectDefectCode:
+					value = RunStateSR.SelectQuantity;
+					break;
+
+				case RunStateSR.SelectQuantity:
+					value = RunStateSR.SelectObsType;
+					break;
+
+				case RunStateSR.SelectObsType:
+					break;
+			}
+			return value;
+		}
+		#endregion
+
+		#region app funcs
+		private void ResetSelections()
+		{
+			PZ0WkbKZUE = null;
+			dG6W3FRAd1 = null;
+			ShowAppResults(null, Color.Empty);
+		}
+
+		/// <summary>
+		/// Only the three RG outcomes are counted. Any other type still refreshes the display.
+		/// </summary>
+		private void Count(TagObservation.ObservationType eType)
+		{
+			switch (eType)
+			{
+				// On RG, we track the number of items repaired, scrapped, or moved to long term storage at this station.  On AG, these are tracked with
+				// the NewCount011, NewCount012, and NewCount013, fields
+				case TagObservation.ObservationType.InitializeTagRGInProcessRepair:
+					I9gtZrZs9Y++;
+					break;
+				case TagObservation.ObservationType.InitializeTagRGInProcessScrap:
+					vkstsCjXmJ++;
+					break;
+				case TagObservation.ObservationType.InitializeTagRGInProcessLongTermStorage:
+					JkMtldSNNP++;
+					break;
+			}
+			ShowInProcessCounters();
+		}
+		private void ShowInProcessCounters()
+		{
+			wUVrn4fnuE.Text = vkstsCjXmJ.ToString("#,##0");
+			V1gr9AHu05.Text = JkMtldSNNP.ToString("#,##0");
+			OpKrY6wKZq.Text = I9gtZrZs9Y.ToString("#,##0");
+
+			// The button is enabled only while at least one outcome has been counted.
+			lwtrWDPbe3.Enabled = vkstsCjXmJ + JkMtldSNNP + I9gtZrZs9Y > 0;
+		}
+		private void OnTagReleased(List<RFIDTag> taglst)
+		{
+			if (IsDisposed) { return; }
+			if (taglst == null)
+			{
+				ShowAppResults("null tag list", Color.LightPink);
+				ef9Wa3H7e7 = RunModes.Idle;
+				return;
+			}
+
+			if (taglst.Count == 0)
+			{
+				// end of scan
+				return;
+			}
+
+			if (taglst.Count > 1)
+			{
+				ShowAppResults("invalid RG reads. The RG scan can only see one tag.  Try again by placing only one RG tag in a scanning position",
+						Color.LightPink);
+				return;
+			}
+
+			// The reader is stopped only after exactly one tag is seen. On an empty list or a
+			// multi-tag read the scan keeps running, so staff can reposition the tags without
+			// pressing execute again.
+			TAFWuTF0Xv.StopReadTag();
+			ef9Wa3H7e7 = RunModes.Idle;
+
+			// Load tag and Item info
+			var oTag = taglst[0].EPCData as IAWCTag;
+			if (oTag == null)
+			{
+				// Process error
+				ShowAppResults(taglst[0].EPCData.ToString(), Color.LightPink, "invalid tag", "This tag is not a valid tag for this application");
+				return;
+			}
+
+			// The tag's own URI prefix is swapped for a label of its barcode symbology. That label
+			// is used only for display.
+			string uriTagStr = (oTag is CALVENEX128) ? "Code128-Code128:" : "Code39-Code39:";
+			string sUri = oTag.GetTagUriString().Replace(oTag.UriTagPrefix, uriTagStr);
+
+			// Process code check
+			if (oTag.ProcCode != oTag.ProcCodeCheck)
+			{
+				ShowAppResults(sUri, Color.LightYellow, "invalid tag", "This tag has an unrecognized process code");
+				return;
+			}
+
+			// Determine if tag is repaired too many times
+			int iRepairCount = NfnWGLVQjL.GetTagRepairCount(oTag.UniqueId);
+			// A MaxRepairCountSR of zero or less turns the limit off. With a limit of 3, a tag
+			// with 3 or more recorded repairs skips location and defect selection and goes
+			// straight to the observation type step, preset to scrap.
+			if ((App.Configuration.MaxRepairCountSR > 0) && (App.Configuration.MaxRepairCountSR <= iRepairCount))
+			{
+				// Allow tag scan and display as scrap
+				ShowAppResults(sUri, Color.LightPink, "This tag has been repaired too many times");
+				// The observation is created before the state change because EnterNewState and
+				// later validation read it. Here it starts as scrap, while the normal path below
+				// starts as Reset.
+				tCHWDESxlq = new TagObservation(DateTime.Now, (EPCEncoding)oTag, null, 1, 1, TagObservation.ObservationType.InitializeTagRGInProcessScrap);
+				// This flag switches the observation choices to scrap only, lets
+				// CanValidateSelections accept the observation without location or defect codes,
+				// and disables both navigation buttons in the SelectObsType state.
+				n1EWHeYh8e = true;
+				ChangeObsSelections();
+				SetRunState(RunStateSR.SelectObsType);
+				return;
+			}
+
+			// Process scan/pidx
+			string scanMessage = string.Format("Scanned item {0}, process code {1}", oTag.ItemNumber, oTag.ProcCode);
+
+			bool bOk = false;
+			switch (oTag.ProcCode)
+			{
+				case ProcessCodes.E_DIAMOND:
+					// Bit 0 of ExpectedProcCodeSR enables E_DIAMOND, bit 1 S_STAINED, bit 2
+					// F_FINISHED, bit 3 Y_GLAZED. Example: a value of 5 (binary 0101) accepts
+					// diamond and finished tags only. A process code outside these four leaves bOk
+					// false and is reported as wrong station.
+					bOk = (App.Configuration.ExpectedProcCodeSR & 1) == 1;
+					break;
+
+				case ProcessCodes.S_STAINED:
+					bOk = ((App.Configuration.ExpectedProcCodeSR >> 1) & 1) == 1;
+					break;
+
+				case ProcessCodes.F_FINISHED:
+					bOk = ((App.Configuration.ExpectedProcCodeSR >> 2) & 1) == 1;
+					break;
+
+				case ProcessCodes.Y_GLAZED:
+					bOk = ((App.Configuration.ExpectedProcCodeSR >> 3) & 1) == 1;
+					break;
+			}
+
+			if (!bOk)
+			{
+				ShowAppResults(sUri, Color.LightYellow, scanMessage, "Wrong Station");
+				return;
+			}
+
+			// Lookup Item Info
+			if (NfnWGLVQjL.LookupItemBase(oTag.ItemNumber, out dG6W3FRAd1, out oWkWtitrn4,
+					out cRJWnf6V2W))
+			{
+				Vlw9PsRfJd.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
+				// Jewelry items use the simple panel, except bracelets. An item that cannot be
+				// found falls back to the complex panel.
+				if (dG6W3FRAd1.ProductGroup.Contains("JEWELRY") && !dG6W3FRAd1.SubType1.Contains("BRACELT"))
+				{
+					Vlw9PsRfJd.DisplayPanel = PanelTouchInterface.PanelStyle.Simple;
+				}
+			}
+			else
+			{
+				Vlw9PsRfJd.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
+			}
+
+			// Add valid tag query
+			tCHWDESxlq = new TagObservation(DateTime.Now, (EPCEncoding)oTag, null, 1, 1, TagObservation.ObservationType.Reset);
+
+			// Show results
+			if (dG6W3FRAd1 == null)
+			{
+				ShowAppResults(sUri, Color.LightGreen, scanMessage, "ok tag with item not found");
+			}
+			else
+			{
+				ShowAppResults(sUri, Color.LightGreen, scanMessage, dG6W3FRAd1.Description,
+						dG6W3FRAd1.Department);
+			}
+
+			// This must run after tCHWDESxlq is set, because DefectLocationInit reads its process
+			// code.
+			ApplyDefaultSelections();
+		}
+
+		private void ApplyDefaultSelections()
+		{
+			// get the filtered list of defect location codes
+			DefectLocationInit();
+
+			if (string.IsNullOrEmpty(QdSW6FPHsj))
+			{
+				// just select the defect location in this case.  
+				SetRunState(RunStateSR.SelectLocationCode);
+			}
+			else
+			{
+				// if there is a defaulted defect code, then we can skip getting the inputs
+				// and defaulting to the location.
+
+				var locationInfo = new CodeInfo(T1NWp5qTJA, LookupLocationDescription(T1NWp5qTJA));
+				// locationInfo is always non-null because it was just constructed, so the else
+				// branch below never runs. A bad default location shows up only as a missing
+				// description.
+				if (locationInfo != null)
+				{
+					// The location is applied first because LocSelectionCodeChanged clears the
+					// selected defect. Setting the defect before it would lose the defect.
+					LocSelectionCodeChanged(locationInfo);
+					CodeInfo defectInfo = LookupDefectCode(QdSW6FPHsj);
+					if (defectInfo != null)
+					{
+						DefSelectionCodeChanged(defectInfo);
+						// With both defaults resolved, the flow jumps from tag read to the
+						// observation type step, skipping location and defect selection. If the
+						// default defect is not in the filtered list, only the defect must be
+						// picked.
+						SetRunState(RunStateSR.SelectObsType);
+					}
+					else
+					{
+						SetRunState(RunStateSR.SelectDefectCode);
+					}
+				}
+				else
+				{
+					// just select the defect location in this case.  
+					SetRunState(RunStateSR.SelectLocationCode);
+				}
+			}
+		}
+
+		private void ShowAppResults(string uri, Color backColor)
+		{
+			ShowAppResults(uri, backColor, null, null, null);
+		}
+		private void ShowAppResults(string uri, Color backColor, string text)
+		{
+			ShowAppResults(uri, backColor, text, null, null);
+		}
+		private void ShowAppResults(string uri, Color backColor, string text, string text1)
+		{
+			ShowAppResults(uri, backColor, text, text1, null);
+		}
+		private void ShowAppResults(string uri, Color backColor, string text, string text1, string text2)
+		{
+			// Color.Empty means the default background. ResetSelections passes it to clear the
+			// display.
+			if (backColor == Color.Empty)
+			{
+				backColor = Control.DefaultBackColor;
+			}
+			zKQ9SBYKLJ.Text = uri;
+			nEI9N0n0r2.Text = text;
+			kQW9M3KngR.Text = text1;
+			Wd89mqZJ6Z.Text = text2;
+			jRd97Fnd4M.BackColor = backColor;
+			Refresh();
+
+		}
+
+		/// <summary>
+		/// This is a linear search in BaLWOd18Vm, the list loaded by DefectLocationInit. It returns
+		/// null when the code is absent.
+		/// </summary>
+		private CodeInfo LookupDefectCode(string code)
+		{
+			foreach (CodeInfo oInfo in BaLWOd18Vm)
+			{
+				if (oInfo.Code == code)
+				{
+					return oInfo;
+				}
+			}
+			return null;
+		}
+
+		private void LocSelectionCodeChanged(CodeInfo codeInfo)
+		{
+			TbBW01VP05 = codeInfo;
+			QiV9xVwJr5.Text = TbBW01VP05.Code + " - " +
+				TbBW01VP05.Data1;
+			ResetSelectedDefect();
+		}
+
+		private void ResetSelectedLocation()
+		{
+			TbBW01VP05 = null;
+			QiV9xVwJr5.Text = null;
+			PuSrXCaV1L.SetButtonList(new List<string>());
+		}
+
+		private void SetDefectCodeSelectionStates()
+		{
+			var codes = new List<string>();
+			foreach (CodeInfo oInfo in BaLWOd18Vm)
+			{
+				string code = oInfo.Code + " - " + oInfo.Data1;
+				codes.Add(code);
+			}
+
+			PuSrXCaV1L.SetButtonList(codes);
+		}
+
+		private void DefSelectionCodeChanged(CodeInfo codeInfo)
+		{
+			qgyWzrWaSM = codeInfo;
+			UYj9owEd6P.Text = qgyWzrWaSM.Code + " - " +
+				qgyWzrWaSM.Data1;
+		}
+
+		private void ResetSelectedDefect()
+		{
+			qgyWzrWaSM = null;
+			UYj9owEd6P.Text = null;
+		}
+
+		void QuantitySelectionChanged(int quantity)
+		{
+			qnytXIsOu7 = quantity;
+		}
+
+		private void ResetSelectedQuantity()
+		{
+			// -1 marks that no quantity has been chosen. It keeps the forward button disabled,
+			// since that needs a quantity above zero.
+			qnytXIsOu7 = -1;
+		}
+
+		private void ChangeObsSelections()
+		{
+			// when confirming a tag repaired too many times, there is not a salvage but there is a QC/lab selection
+			if (n1EWHeYh8e)
+			{
+				uAA9pKj8w8.Visible = false;
+				JWP9kQAUOV.Visible = true;
+				vxr93NhDcB.Visible = false;
+			}
+			else
+			{
+				uAA9pKj8w8.Visible = App.Configuration.LongTermStorageEnabledSR;
+				JWP9kQAUOV.Visible = App.Configuration.ScrapEnabledSR;
+				vxr93NhDcB.Visible = App.Configuration.SalvageEnabledSR;
+			}
+		}
+		private void ObsTypeChanged(TagObservation.ObservationType eType)
+		{
+			if (IsDisposed)
+			{
+				return;
+			}
+
+			xDXt46B5hQ = eType;
+			tCHWDESxlq.ObsType = eType;
+
+			// show the "Submit" button for the selected observation type if confirmation is needed
+			if (ConfirmationNeeded())
+			{
+				this.SuspendLayout();
+				string s = "Submit";
+				switch (xDXt46B5hQ)
+				{
+					case TagObservation.ObservationType.InitializeTagRGInProcessLongTermStorage:
+						s += " - Long Term Storage";
+						break;
+					case TagObservation.ObservationType.InitializeTagRGInProcessScrap:
+						s += " - Lab / QC";
+						break;
+					case TagObservation.ObservationType.InitializeTagRGInProcessRepair:
+						s += " - Repair (Keep In System)";
+						break;
+					default:
+						// A type outside the three outcomes hides the submit button.
+						s = null;
+						break;
+				}
+				b1l90LVb8a.Text = s;
+				b1l90LVb8a.Visible = s != null;
+				this.ResumeLayout();
+			}
+			else
+			{
+				// if confirmation not required, then just process the form input
+				b1l90LVb8a.PerformClick();
+			}
+		}
+
+		private void ObsCodeReset()
+		{
+			xDXt46B5hQ = TagObservation.ObservationType.Reset;
+			this.SuspendLayout();
+			foreach (Control w in gSO9DClQJy.Controls)
+			{
+				if (w is RadioButton r)
+				{
+					r.Checked = false;
+				}
+			}
+			b1l90LVb8a.Text = "Submit";
+			b1l90LVb8a.Visible = false;
+			this.ResumeLayout();
+		}
+
+		/// <summary>
+		/// In the forced scrap path only the tag and the type are needed. Otherwise location and
+		/// defect codes must not be blank either.
+		/// </summary>
+		private bool CanValidateSelections()
+		{
+			if (n1EWHeYh8e)
+			{
+				return tCHWDESxlq != null && tCHWDESxlq.TagId != null && tCHWDESxlq.ObsType != TagObservation.ObservationType.Reset;
+			}
+			else
+			{
+				return tCHWDESxlq != null && tCHWDESxlq.TagId != null &&
+					!string.IsNullOrWhiteSpace(tCHWDESxlq.LocationCode) &&
+					!string.IsNullOrWhiteSpace(tCHWDESxlq.DefectCode) &&
+					tCHWDESxlq.ObsType != TagObservation.ObservationType.Reset;
+			}
+		}
+
+		private bool LogConfirmedTagObservation(TagObservation e, bool transitionalScrap)
+		{
+			e.UserId = KvgWyVuZ2D.CurrentUser.BadgeNumber;
+			e.ProviderBasedScrap = transitionalScrap;
+			e.Code3 = XidteI4sJy;
+			e.Code4 = QRgtK3K341;
+			return NfnWGLVQjL.LogTagObservation(e);
+		}
+
+		private bool LogTagObservation(IAWCTag tag, string tagReference, int
+			qty, int unitsPerTag, TagObservation.ObservationType eType,
+			string locationCode, string defectCode, bool transitionalScrap)
+		{
+			var e = new TagObservation(DateTime.Now, (EPCEncoding)tag, tagReference, qty, unitsPerTag, eType);
+			e.UserId = KvgWyVuZ2D.CurrentUser.BadgeNumber;
+			e.LocationCode = locationCode;
+			e.DefectCode = defectCode;
+			e.ProviderBasedScrap = transitionalScrap;
+			return NfnWGLVQjL.LogTagObservation(e);
+		}
+
+		private void ResetState()
+		{
+			if (IsDisposed) { return; }
+			n1EWHeYh8e = false;
+			ChangeObsSelections();
+			
+			jRd97Fnd4M.BackColor = Control.DefaultBackColor;
+			Gbo9je9enN.Visible = false;
+
+			tCHWDESxlq = null;
+			PZ0WkbKZUE = null;
+
+			zKQ9SBYKLJ.Text = null;
+			nEI9N0n0r2.Text = null;
+			kQW9M3KngR.Text = null;
+			Wd89mqZJ6Z.Text = null;
+
+			T3l9vaaiG4.Enabled = false;
+			iIf9QTPoKy.Enabled = false;
+
+			dG6W3FRAd1 = null;
+
+			Vlw9PsRfJd.ClearSelection();
+			ResetSelectedLocation();
+			ResetSelectedDefect();
+
+			ResetSelectedQuantity();
+
+			ObsCodeReset();
+		}
+
+		private void DefectLocationInit()
+		{
+			string defectListType = null;
+			// A process code outside the four known ones leaves defectListType null, and the
+			// lookup then runs with a null type.
+			switch (tCHWDESxlq.CALVENEXTag.ProcCode)
+			{
+				case ProcessCodes.E_DIAMOND:
+					defectListType = App.Configuration.DefectLocationCodeSR;
+					break;
+
+				case ProcessCodes.S_STAINED:
+					defectListType = App.Configuration.DefectLocationCode_StainedSR;
+					break;
+
+				case ProcessCodes.F_FINISHED:
+					defectListType = App.Configuration.DefectLocationCode_FinishedSR;
+					break;
+
+				case ProcessCodes.Y_GLAZED:
+					defectListType = App.Configuration.DefectLocationCode_GlazedSR;
+					break;
+			}
+			BaLWOd18Vm = GetDefectLocationCodes(defectListType);
+		}
+
+		private void btnNotifyWarning_Click(object sender, EventArgs e)
+		{
+			oDE9AeEbKY.Text = "";
+			oDE9AeEbKY.Visible = false;
+			XidteI4sJy = null;
+		}
+
+		private void btnSelectNotifyTest_Click(object sender, EventArgs e)
+		{
+			if (App.Configuration.ProviderLocationEnabledSR)
+			{
+				NotifyProviderSelectionEvents(true);
+			}
+		}
+
+		private void btnSelectWealthCertificate_Click(object sender, EventArgs e)
+		{
+			ScrapAreaSelectionEvents(true);
+		}
+
+		private bool NotifyProviderSelectionsMade()
+		{
+			// This is true when the feature is off, when the notify option is unchecked, or when a
+			// provider code has already been chosen.
+			return (!App.Configuration.ProviderLocationEnabledSR || wQKrK5Gw4n.Checked == false || !string.IsNullOrWhiteSpace(XidteI4sJy));
+		}
+
+		/// <summary>Called from UI button events.</summary> 
+		private bool NotifyProviderSelectionEvents(bool force)
+		{
+			if (force || this.NotifyProviderSelectionsMade() == false)
+			{
+				XidteI4sJy = null;
+				oDE9AeEbKY.Visible = true;
+				List<CodeInfo> lstCodes = GetFilteredListOfMasterCodesXRef("NOTIFY_PROVIDER");
+				if (lstCodes == null || lstCodes.Count == 0)
+				{
+					BigMessageBox.Show("Unable to locate a list of combined selections needed for item Notify Provider and Store within Master List database.",
+						"RG Station", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
+				else
+				{
+					using (var oFrm = new frmSelectColor("Notify Provider and Store:", lstCodes))
+					{
+						if (oFrm.ShowDialog() == DialogResult.OK)
+						{
+							oDE9AeEbKY.Text = oFrm.SelectedCode.ToString();
+							XidteI4sJy = oFrm.SelectedCode.Code;
+						}
+						else
+						{
+							oDE9AeEbKY.Text = "(SELECT)";
+						}
+					}
+				}
+			}
+			return this.NotifyProviderSelectionsMade();
+		}
+
+		private bool ScrapAreaSelected()
+		{
+			// This is true when the scrap area feature is off or an area code has been chosen.
+			return (!App.Configuration.ScrapAreaEnabledSR || !string.IsNullOrWhiteSpace(QRgtK3K341));
+		}
+
+		/// <summary>Called from UI button events.</summary> 
+		private bool ScrapAreaSelectionEvents(bool force)
+		{
+			if (force || this.ScrapAreaSelected() == false)
+			{
+				QRgtK3K341 = null;
+				List<CodeInfo> lstCodes = GetScrapAreaCodes(App.Configuration.ScrapAreaGroupSR);
+				if (lstCodes == null || lstCodes.Count == 0)
+				{
+					BigMessageBox.Show("Unable to locate a list of combined selections needed for Transition Scrap Area within Master List database.",
+						"RG Station", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					QRgtK3K341 = null;
+				}
+				else
+				{
+					using (var oFrm = new frmSelectColor("Transition Scrap Area:", lstCodes))
+					{
+						if (oFrm.ShowDialog() == DialogResult.OK)
+						{
+							yrt9wfKj8c.Text = oFrm.SelectedCode.ToString();
+							QRgtK3K341 = oFrm.SelectedCode.Code;
+						}
+						else
+						{
+							yrt9wfKj8c.Text = "(SELECT)";
+							QRgtK3K341 = null;
+						}
+					}
+				}
+			}
+			return this.ScrapAreaSelected();
+		}
+		#endregion
+
+		public bool ConfirmationNeeded()
+		{
+			int visibleCount = 0;
+			if (App.Configuration.SalvageEnabledSR)
+			{
+				visibleCount++;
+			}
+			if (App.Configuration.ScrapEnabledSR)
+			{
+				visibleCount++;
+			}
+			if (App.Configuration.LongTermStorageEnabledSR)
+			{
+				visibleCount++;
+			}
+			// Counts the enabled outcomes. Zero also counts as needing confirmation, because the
+			// result is "not exactly one".
+			return visibleCount != 1;
+		}
+
+		private List<CodeInfo> LocationCodesFromApp()
+		{
+			return GetFilteredListOfMasterCodesXRef(App.Configuration.DefectLocationTypeSR);
+		}
+
+		private List<CodeInfo> GetFilteredListOfMasterCodesXRef(string sTag)
+		{
+			// Returns null when the lookup fails, not an empty list. Callers check for both.
+			List<CodeInfo> output = null;
+			List<NorthernApex.CabineTRACK.CALVENEX.MasterItemRecord> items = new List<NorthernApex.CabineTRACK.CALVENEX.MasterItemRecord>();
+			if (NfnWGLVQjL.GetItemsFromMasterTable(sTag, out items, out oWkWtitrn4, out cRJWnf6V2W))
+			{
+				output = new List<CodeInfo>();
+
+				foreach (MasterItemRecord oItemDB in items)
+				{
+					CodeInfo info = new CodeInfo
+					{
+						Code = oItemDB.Code,
+						Data1 = oItemDB.CodeData,
+					};
+					output.Add(info);
+				}
+			}
+			else
+			{
+				AppLogger.LogMsg(LogLevel.WARN, "Internal Error: failure to lookup Master Codes for pickup " + NfnWGLVQjL.LastErrorCode +
+					" - " + NfnWGLVQjL.LastErrorMessage);
+			}
+			return output;
+		}
+
+		private List<CodeInfo> GetScrapAreaCodes(string sType)
+		{
+			return GetFilteredListOfMasterCodesXRefGroupingFormat("SELECTORS", sType);
+		}
+
+		private List<CodeInfo> GetDefectLocationCodes(string sType)
+		{
+			return GetFilteredListOfMasterCodesXRefGroupingFormat("DEFECT_LOCATION", sType);
+		}
+
+		private List<CodeInfo> GetFilteredListOfMasterCodesXRefGroupingFormat(string sMasterType, string sType)
+		{
+			List<CodeInfo> output = null;
+			List<NorthernApex.CabineTRACK.CALVENEX.MasterItemRecord> items = new List<NorthernApex.CabineTRACK.CALVENEX.MasterItemRecord>();
+			if (NfnWGLVQjL.GetItemsFromMasterTableXRefGroupingTypeCode1(sMasterType, sType, out items, out oWkWtitrn4, out cRJWnf6V2W))
+			{
+				output = new List<CodeInfo>();
+
+				foreach (MasterItemRecord oItemDB in items)
+				{
+					CodeInfo info = new CodeInfo
+					{
+						Code = oItemDB.Code,
+						Data1 = oItemDB.CodeData,
+					};
+					output.Add(info);
+				}
+			}
+			else
+			{
+				AppLogger.LogMsg(LogLevel.WARN, "Internal Error: failure to lookup Master Codes for pickup " + NfnWGLVQjL.LastErrorCode +
+					" - " + NfnWGLVQjL.LastErrorMessage);
+			}
+			return output;
+		}
+
+		private void btnExecute_Click(object sender, EventArgs e)
+		{
+			if (!CanExecute()) { return; }
+			// In tag initialization mode the button only disables that control and does not read a
+			// tag.
+			switch (ef9Wa3H7e7)
+			{
+				case RunModes.Idle:
+					{
+						ReadTag();
+						break;
+					}
+				case RunModes.AutoPOTS:
+					{
+						ReadTagAuto();
+						break;
+					}
+				case RunModes.TagInitialization:
+					{
+						RwZ2GLQPmp.Enabled = false;
+						break;
+					}
+			}
+		}
+	}
+}

@@ -1,0 +1,1146 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.SqlTypes;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.Resources;
+using System.Windows.Forms;
+using System.Data.SqlServerCe;
+using Westwind.Utilities;
+using NorthernApex;
+using NorthernApex.FTDI;
+using NorthernApex.Logger;
+using NorthernApex.ScanShell;
+using NorthernApex.Windows.Forms;
+using NorthernApex.RFID.EPCglobal.CyclicRedundancyChecks;
+using NorthernApex.RFID.EPCglobal;
+using NorthernApex.RFID.EPCglobal.TDS;
+using NorthernApex.RFID.EPCglobal.TDS.Matchers;
+using NorthernApex.CabineTRACK.AWC;
+using CabineTRACK.CALVENEX;
+using NorthernApex.RFID.ThingMagic;
+using NorthernApex.RFID.ThingMagic.C1G2;
+
+namespace CabineTRACK.CALVENEX.RGStation
+{
+    public partial class frmMain : System.Windows.Forms.Form
+    {
+        #region Private Methods
+
+        /// <summary>
+        ///   Save a record of current RFID tag reading data point in the
+        ///   database in the form of a TagObservation.
+        /// </summary>
+        /// <param name="tag">The RFID tag being observed.</param>
+        private void LogTagObservation(IAWCTag tag,
+                                       TagObservation.ObservationType obsType,
+                                       bool providerBasedScrap)
+        {
+            // A null comment is stored as Code3 on the record.
+            LogTagObservation(null, tag, obsType, providerBasedScrap);
+        }
+
+        private void LogTagObservation(string comment, IAWCTag tag,
+                                       TagObservation.ObservationType obsType)
+        {
+            LogTagObservation(comment, tag, obsType, false);
+        }
+
+        private void LogTagObservation(string comment,
+                                       IAWCTag tag,
+                                       TagObservation.ObservationType obsType,
+                                       bool providerBasedScrap)
+        {
+            // The reader and antenna ids are fixed at 1. The tag is cast to its EPC encoding for
+            // the id.
+            TagObservation record = new TagObservation
+            {
+                Timestamp         = DateTime.Now,
+                Location          = null,
+                ObsType           = obsType,
+                ReaderId          = 1,
+                Antenna           = 1,
+                TagId             = (EPCEncoding)tag,
+                DefectCode        = null,
+                ProviderBasedScrap= providerBasedScrap,
+                Code3             = comment
+            };
+            LogTagObservation(record);
+        }
+
+        /// <summary>
+        /// Location, user and station comment are applied here, so every overload records them. The
+        /// user id is left unset when nobody is logged in.
+        /// </summary>
+        private void LogTagObservation(TagObservation record)
+        {
+            record.LocationCode = m_location;
+            if (m_badgeControl.CurrentUser != null)
+            {
+                record.UserId = m_badgeControl.CurrentUser.BadgeNumber;
+            }
+            record.Comment = m_comment;
+            m_rfidConfig.LogTagObservation(record);
+        }
+
+        private void DisplayNextShiftNumberOnList()
+        {
+            this.lblNextShiftNumber.Text = string.Format(DICTIONARY.DISPLAY, m_shiftManager.CurrentShiftNum.ToString(),
+                                                         this.m_shiftManager.CurrentStartShiftDateTime);
+        }
+
+        private void RefreshEPCDisplay()
+        {
+            Label currentLabel = null;
+            Label currentErrorLabel = null;
+            Label currentCountLabel = null;
+            Button currentButton = null;
+
+            switch (m_runMode)
+            {
+                case RunModes.RecodeTags:
+                    currentErrorLabel = this.lblRecodeErrorMsg;
+                    currentCountLabel = this.lblRecodeCount;
+                    break;
+
+                case RunModes.TagInitialization:
+                    currentLabel = this.txtInitEPC;
+                    currentErrorLabel = this.lblInitErrorMsg;
+                    currentCountLabel = this.lblInitCount;
+                    currentButton = this.btnInitClearToNext;
+                    break;
+
+                case RunModes.Idle:
+                    break;
+
+                default:
+                    // Every mode that is not listed above shows its errors in the held-tag count
+                    // label.
+                    currentErrorLabel = this.lblHeldTagCount;
+                break;
+            }
+
+            bool currentTagNotNull = false;
+            try
+            {
+                IAWCTag tagData = this.m_tagBuffer.PeekNextTag();
+
+                if (tagData != null)
+                {
+                    string data = tagData.GetTagUriString();
+                    if (this.m_stripOffUriPrefix)
+                    {
+                        // This strips a leading scheme prefix of lowercase letters and digits,
+                        // leaving only the scheme-specific part. For example,
+                        // "urn:epc:id:sgtin:1.2.3" becomes "1.2.3".
+                        data = System.Text.RegularExpressions.Regex.Replace(data, "^urn:epc:id:[a-z0-9]+:", "");
+                    }
+
+                    if (currentLabel != null)
+                    {
+                        currentLabel.Text = data;
+                    }
+                    currentTagNotNull = true;
+                }
+                else
+                {
+                    // In Idle mode the error label is null, so this line throws. The catch then
+                    // dereferences the same null label.
+                    currentErrorLabel.Text = "No tag.";
+                }
+
+                // This runs after both branches, so the "No tag." text set just above is always
+                // cleared again. On a successful peek the error label ends up empty and black.
+                currentErrorLabel.Text = null;
+                currentErrorLabel.ForeColor = System.Drawing.Color.Black;
+            }
+            catch (Exception ex)
+            {
+                currentErrorLabel.Text = ex.Message;
+                currentErrorLabel.ForeColor = Color.Red;
+            }
+
+            DisplayCurrentCountToLabel(currentCountLabel);
+
+            // The clear-to-next button is enabled only while a tag is waiting in the buffer, and
+            // only in tag initialization mode.
+            if (currentButton != null)
+            {
+                currentButton.Enabled = currentTagNotNull;
+            }
+        }
+
+        private void DisplayCurrentCountToLabel(System.Windows.Forms.Label target)
+        {
+            if (target == null)
+                return;
+
+            // A minimum of zero or less means no minimum applies, so only the held count is shown.
+            // Otherwise the display also shows how many tags are still needed, for example 3 held
+            // of 5 leaves 2.
+            if (this.m_minTagCount > 0)
+            {
+                if (m_numHeldTags < m_minTagCount)
+                {
+                    target.Text = string.Format(DICTIONARY.DISPLAY, m_numHeldTags, m_minTagCount, m_minTagCount - m_numHeldTags);
+                }
+                else
+                {
+                    target.Text = string.Format(DICTIONARY.DISPLAY, m_numHeldTags, m_minTagCount);
+                }
+            }
+            else
+            {
+                target.Text = string.Format(DICTIONARY.DISPLAY, m_numHeldTags);
+            }
+        }
+
+        /// <summary>
+        ///   Handler for when the current shift changes.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        private void OnShiftChange(ShiftManager sender)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    // Shift changes arrive off the UI thread and are re-posted asynchronously. Any
+                    // exception after that is silently dropped.
+                    this.BeginInvoke(new ShiftManager.OnShiftChangeDelegate(OnShiftChange), new object[] { sender });
+                    return;
+                }
+                DisplayNextShiftNumberOnList();
+                // The EPC display is refreshed only while the number selector is still a valid
+                // control.
+                if (this.m_controlHelper.IsControlValid(this.m_numSelector))
+                {
+                    RefreshEPCDisplay();
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private void OnBadgeScan(BadgeControl sender, string barcodeData)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new BadgeControl.RxBarcodeDelegate(OnBadgeScan), new object[] { sender, barcodeData });
+                return;
+            }
+
+            AttemptUserBadgeLogin(barcodeData, false);
+            AppLogger.LogMsg(LogLevel.Verbose, DICTIONARY.BADGE_CONTROL_SCANNED_BADGE__0, barcodeData);
+        }
+
+        private bool AttemptUserBadgeLogin(string barcodeData, bool superUser)
+        {
+            // In scrap-and-repair mode the badge is only checked and the result shown; nobody is
+            // logged in. The method returns true even when the badge is rejected.
+            if (m_runMode == RunModes.ScrapAndRepair)
+            {
+                if (this.m_rfidConfig.BadgedUserCanonical(barcodeData))
+                {
+                    this.SetContentDisplay(this.lblInstructionsPrint, "");
+                }
+                else
+                {
+                    this.SetContentDisplay(this.lblInstructionsPrint, Resources.ERROR___Invalid_user_badge___Scan_tag_w_lead_head, true);
+                }
+                return true;
+            }
+
+            AWCUser badgedUser = null;
+
+            DateTime notBeforeTime = DateTime.Now;
+            int overdueMinutes = 0;
+
+            bool success = superUser;
+            badgedUser = null;
+
+            if (superUser)
+            {
+                // Set Super User badge credentials
+                badgedUser = new AWCUser { BadgeNumber = "0", EmployeeName = "SUPERUSER" };
+            }
+
+            // A superuser skips the lookup and keeps the fixed credentials built above. Otherwise
+            // badgedUser comes only from a successful lookup, so it is not null inside this block.
+            if (superUser || m_rfidConfig.LookupUser(barcodeData, out badgedUser, out notBeforeTime, out overdueMinutes))
+            {
+                m_badgeControl.LogInUser(badgedUser);
+
+                this.lblUserName.Text = badgedUser.EmployeeName;
+                this.msgBadgeScan.Visible = false;
+                // Station status is reported after login, carrying the current antenna connection
+                // state.
+                m_rfidConfig.SetStationStatus(true, true, m_antenna.IsConnected);
+
+                success = true;
+            }
+
+            return success;
+        }
+
+        private void Operation_EnableNotReady()
+        {
+            switch (m_runMode)
+            {
+                case RunModes.RecodeTags:
+                {
+                    RecodeTagsConfigureTagboxes(false);
+                    break;
+                }
+                case RunModes.TagInitialization:
+                {
+                    InitEPCConfigureScreen(false);
+                    break;
+                }
+                case RunModes.Clamping:
+                {
+                    ClampTagConfigureScreen();
+                    break;
+                }
+                case RunModes.InitPlacard:
+                {
+                    InitPlacardConfigureScreen();
+                    break;
+                }
+                case RunModes.ReadTags:
+                {
+                    ReadTagsConfigureScreen();
+                    break;
+                }
+                case RunModes.SingleTagRSSI:
+                {
+                    TagReadRSSIConfigureScreen(1, null);
+                    break;
+                }
+                case RunModes.ReadTagForItemNumber:
+                {
+                    ItemNumberConfigureScreen();
+                    break;
+                }
+                case RunModes.KillTags:
+                case RunModes.ReadTagForKill:
+                case RunModes.RepairFinishTags:
+                case RunModes.ReadTagForRepairFinish:
+                case RunModes.ScrapAndRepair:
+                case RunModes.AutoPOTS:
+                default:
+                    break;
+            }
+        }
+
+        private void GoToNotReadyState()
+        {
+            this.msgBadgeScan.Visible = true;
+            this.lblUserName.Text = null;
+            // The ready timer is stopped only while the indicator button shows green, which this
+            // class uses as its ready marker.
+            if (button2.BackColor == Color.LightGreen)
+            {
+                tmrReadyTimer.Enabled = false;
+            }
+            EnableOperationButtons(false, true);
+
+            // The user is logged out before the mode-specific not-ready screen is set up.
+            m_badgeControl.LogOutUser();
+
+            // Determine Run mode and call appropriate Not Ready method.
+            Operation_EnableNotReady();
+
+            switch (m_opMode)
+            {
+                case OperationMode.Recode:
+                    {
+                        SetButtonBackColorAndSubTitle(btnRecodeMode, DICTIONARY.LIST_BUTTON_NOT_READY_TO_RUN);
+                        break;
+                    }
+                
+                case OperationMode.Initialize:
+                    {
+                        SetButtonBackColorAndSubTitle(btnInitMode, DICTIONARY.LIST_BUTTON_NOT_READY_TO_RUN);
+                        break;
+                    }
+                
+                case OperationMode.RepairFinishTag:
+                    {
+                        SetButtonBackColorAndSubTitle(btnPOTSRepair, DICTIONARY.LIST_BUTTON_NOT_READY_TO_RUN);
+                        break;
+                    }
+                
+                case OperationMode.KillTag:
+                    {
+                        SetButtonBackColorAndSubTitle(btnKillTag, Resources.LIST_BUTTON_NOT_READY_TO_RUN);
+                        break;
+                    }
+                
+                case OperationMode.ReadTags:
+                    break;
+                
+                case OperationMode.SingleTagRSSI:
+                    break;
+
+                case OperationMode.Startup:
+                    break;
+            }
+
+            // The station reports itself as not ready but connected, with the current antenna
+            // state.
+            m_rfidConfig.SetStationStatus(false, true, m_antenna.IsConnected);
+        }
+
+        private void OnInactivity(BadgeControl sender)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new BadgeControl.InactivityDelegate(OnInactivity), new object[] { sender });
+                return;
+            }
+
+            GoToNotReadyState();
+        }
+
+        /// <summary>
+        ///   Handles what to do when the management record is successfully downloaded.
+        /// </summary>
+        /// <param name="sender">Object that sent the event.</param>
+        /// <param name="success">
+        ///   true if successfully downloaded management record; false otherwise.
+        /// </param>
+        /// <param name="mgmt">Management record downloaded.</param>
+        private void OnConnectionStatusChanged(object sender, bool success, StationLogOnReply mgmt)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    // There is no return after this call, but the else branch keeps the off-thread
+                    // call from touching controls.
+                    this.BeginInvoke(new HostControl.ConnectionStatusChangedDelegate(OnConnectionStatusChanged),
+                                                                                     new object[] { sender,
+                                                                                                    success,
+                                                                                                    mgmt });
+                }
+                else
+                {
+                        if (mgmt != null)
+                        {
+                            // update plant code and station Id if needed.
+                            m_stationMgmt = mgmt;
+                            // The plant code and station id are cast to byte when written, so
+                            // values above 255 would wrap. The config file is rewritten only when
+                            // either value differs from the downloaded record.
+                            if ((m_stationMgmt.PlantCode != App.Configuration.AWC96_PlantCode) || (m_stationMgmt.StationId != App.Configuration.AWC96_StationId))
+                            {
+                                // Immediately write these to config file for use elsewhere in program.
+                                App.Configuration.AWC96_PlantCode = (byte)m_stationMgmt.PlantCode;
+                                App.Configuration.AWC96_StationId = (byte)m_stationMgmt.StationId;
+                                App.Configuration.Write();
+                            }
+                            // Display plantCode and station ID
+                            this.txtCabineTRACKHex.Text = string.Format(DICTIONARY.PLANT_STATION_CODE_DISPLAY,
+                                                                             App.Configuration.AWC96_MfrCode,
+                                                                             App.Configuration.AWC96_PlantCode,
+                                                                             App.Configuration.AWC96_StationId);
+                        }
+                    // The menu is refreshed on every status change, even when no management record
+                    // came with it.
+                    ConfigureMenuItem();
+                }
+            }
+            catch (Exception ex)
+            {
+
+                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_CONNECTION_STATUS_CHANGED_ON_LOG_IN, ex);
+            }
+        }
+
+        /// <summary>
+        ///   Handler for when RFID Reader indicates a duplicate tag was produced.
+        /// </summary>
+        /// <param name="obs">The observation of the duplicate tag.</param>
+        /// <param name="stationDuplicate">Whether the duplicate was produced at this station.</param>
+        private void OnDuplicateTagProduced(TagObservation obs, bool stationDuplicate)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new HostControl.DuplicateTagProducedDelegate(OnDuplicateTagProduced), new object[] { obs, stationDuplicate });
+                return;
+            }
+
+            try
+            {
+                AppLogger.LogMsgUncond(LogLevel.Error, DICTIONARY.DUPLICATE_TAG_PRODUCED__0, new object[] { obs.ToString() });
+                if (App.Configuration.DuplicateTagWarnAndDisable)
+                {
+                    // The disable flag is saved to the config file before the message box blocks,
+                    // so the state survives a restart even if the operator never answers.
+                    App.Configuration.InDuplicateTagDisableState = true;
+                    App.Configuration.Write();
+                    this.lblDuplicateError.Visible = App.Configuration.InDuplicateTagDisableState;
+                    BigMessageBox.Show(string.Format(DICTIONARY.DUPLICATE_TAG, obs), DICTIONARY.DUPLICATE_TAG_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    // Running the not-ready setup for the current mode comes first, then the
+                    // station is forced back into read mode.
+                    Operation_EnableNotReady();
+                    // Change operational mode to default: reading.
+                    UpdateRunMode(OperationMode.ReadTags);
+                }
+                else
+                {
+                    BigMessageBox.Show(string.Format(DICTIONARY.DUPLICATE_TAG_PRODUCED__0, obs), DICTIONARY.DUPLICATE_TAG_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_DUPLICATE_TAG_PRODUCED, ex);
+            }
+        }
+
+        /// <summary>
+        ///   Handles what to do when a TagObservation has been saved.
+        /// </summary>
+        private void OnTagObservationSent(object sender, int recordId)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new HostControl.TagObservationSentDelegate(OnTagObservationSent), new object[] { sender, recordId });
+                    return;
+                }
+                ConfigureMenuItem();
+            }
+            catch (Exception ex)
+            {
+                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_TAG_OBSERVATION_SENT, ex);
+            }
+        }
+
+        /// <summary>
+        ///   Handles what to do when a TagObservation has been stored.
+        /// </summary>
+        private void OnTagObservationStored(object sender, int recordId)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new HostControl.TagObservationStoredDelegate(OnTagObservationStored), new object[] { sender, recordId });
+                    return;
+                }
+                ConfigureMenuItem();
+            }
+            catch (Exception ex)
+            {
+               AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_TAG_OBSERVATION_STORED, ex);
+            }
+        }
+
+        /// <summary>
+        ///   Handles when the connection to the ThingMagic reader has been
+        ///   established or lost.
+        /// </summary>
+        /// <param name="connected">
+        ///   true if a successful connection has taken place; false otherwise.
+        /// </param>
+        private void OnAntennaConnectionStatusChanged(bool connected)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new MxeControl.ConnectionStatusChangedDelegate(OnAntennaConnectionStatusChanged),
+                                     new object[] { connected });
+                    return;
+                }
+
+                AntennaConnectionInitialized();
+                UpdateAntennaPowerDisplay();
+                UpdateAntennaBoardTempDisplay();
+            }
+            catch (Exception ex)
+            {
+
+                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_ANTENNA_CONNECTION_STATUS_CHANGED, ex.Message);
+            }
+        }
+
+        /// <summary>
+        ///   Handles when the antenna control state changes.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        /// <param name="newState">The new MXe control state.</param>
+        private void OnMxeControlStateChanged(MxeControl sender, MxeControl.CtrlState newState)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new MxeControl.StatusChangeDelegate(OnMxeControlStateChanged),
+                                     new object[] { sender, newState });
+                    return;
+                }
+
+
+                // A pending recode that sees any antenna state other than WritingTag is treated as
+                // a failed write.
+                if (m_recodePending && !(newState == MxeControl.CtrlState.WritingTag))
+                {
+                    RecodeFailed(new WriteTagRecord(DICTIONARY.NO_TAG_WRITTEN, WriteTagRecord.TagError.None));
+                }
+
+                AntennaPoweredDown_Initialized();
+                
+            }
+            catch (Exception ex)
+            {
+
+                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_MXE_CONTROL_STATUS_CHANGED, ex.Message);
+            }
+        }
+
+        /// <summary>
+        ///   Handles when reader information has been received.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        /// <param name="info">Reader information.</param>
+        private void OnReaderInformationChanged(MxeControl sender, ReaderInformation info)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new MxeControl.ReaderInformationChangeDelegate(OnReaderInformationChanged),
+                                     new object[] { sender, info });
+                    return;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_READER_INFORMATION_CHANGED + ex.Message);
+            }
+        }
+
+        /// <summary>
+        ///   This event handler is triggered when an inventory of RFID tags is
+        ///   made.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        /// <param name="tagList">List of RFID tags.</param>
+        private void OnRFIDTagsRead(MxeControl sender, List<RFIDTag> tagList)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new MxeControl.RFIDTagsReadDelegate(OnRFIDTagsRead),
+                                     new object[] { sender, tagList });
+                    return;
+                }
+
+                // Any inventory counts as activity, which resets the badge inactivity logout.
+                m_badgeControl.ActivityOccured();
+
+                switch (m_runMode)
+                {
+                    case RunModes.Idle:
+                        {
+                            // Ignore
+                            break;
+                        }
+                    case RunModes.ReadTags:
+                        {
+                            ReadTagsHeldTags(tagList);
+                            break;
+                        }
+                    case RunModes.ReadTagForItemNumber:
+                        {
+                            ItemNumberHeldTags(tagList);
+                            break;
+                        }
+                    case RunModes.ReadTagForKill:
+                        {
+                            KillTagHeldTags(tagList);
+                            break;
+                        }
+                    case RunModes.ReadTagForRepairFinish:
+                        {
+                            RepairFinishHeldTags(tagList);
+                            break;
+                        }
+                    case RunModes.ScrapAndRepair:
+                        {
+                            ScrapAndRepairHeldTags(tagList);
+                            break;
+                        }
+                    case RunModes.SingleTagRSSI:
+                        {
+                            // Single-tag RSSI handles a batch only when it holds exactly one tag.
+                            // Batches with zero or several tags are dropped.
+                            if(tagList.Count == 1)
+                                OnRFIDTagRead(tagList[0]);
+                            break;
+                        }
+                    default:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+
+                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_RFID_TAGS_READ + ex.Message);
+            }
+        }
+
+        /// <summary>
+        ///   Handles what to do when the RFID reader responds to a write request.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        /// <param name="data">Data received as part of event.</param>
+        private void OnTagWriteResponse(object sender, WriteTagRecord data)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new MxeControl.TagWriteResponseDelegate(OnTagWriteResponse),
+                                     new object[] { sender, data });
+                    return;
+                }
+
+                m_badgeControl.ActivityOccured();
+                switch (m_runMode)
+                {
+                    case RunModes.RepairFinishTags:
+                        {
+                        RepairFinishWriteResponse(data);
+                        break;
+                        }
+                    case RunModes.InitPlacard:
+                        InitPlacardTagWriteResponse(data);
+                        break;
+                    case RunModes.EmployeeTagInit:
+                        EmployeeInitTagWriteResponse(data);
+                        break;
+                    case RunModes.BayTagInit:
+                        BayTagInitTagWriteResponse(data);
+                        break;
+                    case RunModes.TagInitialization:
+                        {
+                            // In initialization mode a write response is acted on only while a
+                            // recode is pending, and then it is always routed to the failure path.
+                            if (m_recodePending)
+                            {
+                                RecodeFailed(data);
+                            }
+
+                        break;
+                        }
+                    default:
+                        break;
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        ///   Handles what to do when the RFID reader responds to a kill request.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        /// <param name="dr">Tag data record that was killed.</param>
+        /// <param name="isDead">True if tag was killed; false otherwise.</param>
+        /// <param name="reason">Reason for failure if tag was not successfully killed.</param>
+        private void OnKillTagResponse(MxeControl sender, NorthernApex.RFID.EPCglobal.TDS.EPCEncoding dr,
+                                       bool isDead, string reason)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new MxeControl.KillTagResponseDelegate(OnKillTagResponse),
+                                     new object[] { sender, dr, isDead, reason });
+                    return;
+                }
+
+                m_badgeControl.ActivityOccured();
+
+                // While the indicator is green, a kill reported as successful without a tag record
+                // is downgraded to a failure. Otherwise a success is downgraded whenever the
+                // record is not an AWC tag.
+                if (this.button2.BackColor == Color.LightGreen)
+                {
+                    if (isDead && (dr == null))
+                    {
+                        isDead = false;
+                        reason = DICTIONARY.INVALID_KILL_RESPONSE;
+                    }
+                
+                    if (dr != null)
+                    {
+                        // The log messages read the stored kill data, not the response record, so
+                        // they show the tag that was requested to be killed.
+                        if (dr is IAWCTag)
+                            AppLogger.LogMsg(LogLevel.Verbose, "Kill Response: " + m_killTagData.EPCHexString + " IsDead: " + isDead.ToString() + " Reason: " + reason);
+                        else
+                            AppLogger.LogMsg(LogLevel.Verbose, "Kill Response but is a non-validating credential: " + m_killTagData.EPCHexString);
+                    }
+                    else
+                        AppLogger.LogMsg(LogLevel.Verbose, "Kill Response but is a non-validating credential: " + m_killTagData.EPCHexString);
+                    
+                    switch (m_runMode)
+                    {
+                        case RunModes.KillTags:
+                            // Perform kill for a general kill tag operation.
+                            KillTagKillResult(dr, isDead, reason);
+                            break;
+
+                        default:
+                            break;
+                    }
+                }
+                else
+                {
+                    if (isDead && !(dr is IAWCTag))
+                    {
+                        isDead = false;
+                        reason = DICTIONARY.INVALID_KILL_RESPONSE;
+                    }
+
+                    switch (m_runMode)
+                    {
+                        case RunModes.KillTags:
+                            // Perform kill for a general kill tag operation.
+                            KillTagKillResult(dr, isDead, reason);
+                            break;
+
+                        default:
+                            break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+
+                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_KILL_TAG_RESPONSE, ex.Message);
+            }
+        }
+
+        /// <summary>
+        ///   Handles what to do when the RFID reader responds to a recode request.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        /// <param name="success">
+        ///   true if tag recode was successful; false otherwise.
+        /// </param>
+        /// <param name="oldTag">
+        ///   Tag data record of the EPC/Tag that was recoded.
+        /// </param>
+        /// <param name="reason">Description of result for writing tag.</param>
+        private void OnRecodeResponse(MxeControl sender, bool success, WriteTagRecord oldTag, string reason)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MxeControl.RecodeResponseDelegate(OnRecodeResponse),
+                                 new object[] { sender, success, oldTag, reason });
+                return;
+            }
+
+            m_badgeControl.ActivityOccured();
+
+            if (m_runMode == RunModes.RecodeTags)
+            {
+                RecodeResult(success, oldTag, reason);
+            }
+        }
+
+        /// <summary>
+        ///   Handles what to do when the RFID reader responds to a rewrite request.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        /// <param name="success">
+        ///   true if tag rewrite was successful; false otherwise.
+        /// </param>
+        /// <param name="oldTag">Tag data record of the tag that was rewritten.</param>
+        /// <param name="reason">Description of result for writing tag.</param>
+        private void OnRewriteResponse(MxeControl sender, bool success, TagRecord oldTag, string reason)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MxeControl.RewriteResponseDelegate(OnRewriteResponse),
+                                 new object[] { sender, success, oldTag, reason });
+                return;
+            }
+
+            m_badgeControl.ActivityOccured();
+        }
+
+        /// <summary>
+        ///   Handler for when an RFID tag is read (as opposed to inventorying).
+        /// </summary>
+        private void OnRFIDTagRead(MxeControl sender, IAWCTag tag)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MxeControl.RFIDTagReadDelegate(OnRFIDTagRead),
+                                 new object[] { sender, tag });
+                return;
+            }
+
+            m_badgeControl.ActivityOccured();
+
+            if (m_runMode == RunModes.RecodeTags)
+            {
+                RecodeReadTag(tag);
+            }
+        }
+
+        /// <summary>
+        ///   Handler for when the RFID reader indicates a finish of an
+        ///   inventory cycle.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        /// <param name="action">The finished activity.</param>
+        private void OnRFIDInventoryCycleFinish(MxeControl sender, MxeControl.FinishActivity action)
+        {
+            // This handler only re-posts itself to the UI thread; nothing is done once it is
+            // already on that thread.
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MxeControl.FinishActivityDelegate(OnRFIDInventoryCycleFinish),
+                                 new object[] { sender, action });
+            }
+        }
+
+        /// <summary>
+        ///   Handles what to do when a tag is read as part of an antenna
+        ///   inventory. This method is primarily used to retreive Clamp tags.
+        /// </summary>
+        /// <param name="sender">The object sending the event.</param>
+        /// <param name="tag">Tag data read as part of antenna inventory.</param>
+        private void OnInventoryTagRead(MxeControl sender, RFIDTag tag)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MxeControl.InventoryTagReadDelegate(OnInventoryTagRead),
+                                 new object[] { sender, tag });
+                return;
+            }
+            m_badgeControl.ActivityOccured();
+
+            switch (m_runMode)
+            {
+                case RunModes.Clamping:
+                    ClampReadTag(tag);
+                    break;
+                case RunModes.AutoPOTS:
+                    AutoPOTSTagRead(tag);
+                    break;
+                
+            }
+        }
+
+        /// <summary>
+        ///   Handler for when the antenna processing a request times out.
+        /// </summary>
+        /// <param name="sender">The antenna object sending the event.</param>
+        private void OnRFIDProcessTimeout(MxeControl sender)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MxeControl.RFIDProcessTimeoutDelegate(OnRFIDProcessTimeout),
+                                 new object[] { sender });
+                return;
+            }
+
+            switch (m_runMode)
+            {
+                case RunModes.ReadTagForItemNumber: ItemNumberConfigureScreen();
+                    break;
+                case RunModes.ScrapAndRepair:
+                    // A timeout passes null so the scrap-and-repair handler can treat it as no
+                    // tags read.
+                    ScrapAndRepairHeldTags(null);
+                    break;
+                
+            }
+        }
+
+        /// <summary>
+        ///   Updates the screen display of current tag count by reading held tags.
+        /// </summary>
+        /// <param name="tagList"></param>
+        private void ReadTagsHeldTags(List<RFIDTag> tagList)
+        {
+            //
+            // Record the number of reads for this inventory, as well as the time
+            // at which this inventory occured.
+            //
+            this.SuspendLayout();
+            // The loop dereferences the list, so a null list passed in reaches the caller's
+            // exception handler.
+            foreach (RFIDTag tag in tagList)
+            {
+                string key;
+                if (tag.EPCData != null)
+                    key = tag.EPCData.ToString();
+                else
+                    key = tag.FullEPCHexString;
+
+                // Find out if this tag has been read before.
+                ListViewItem newItem;
+                // Items are found by Name, and Name is set to the same key below. The key is the
+                // decoded EPC text when the tag decodes, or the raw hex otherwise, so the same tag
+                // must always produce the same key.
+                ListViewItem[] matchingItems = this.lstTagReadList.Items.Find(key, true);
+
+                // It has been read before if the find function came back
+                // with at least one matching item.
+                if (matchingItems != null && matchingItems.Length > 0)
+                {
+                    // Only the first match is updated. New keys are added only when no match
+                    // exists, so this list never holds two items with one key.
+                    newItem = matchingItems[0];
+                    // Update the read count.
+                    newItem.SubItems[2].Text = (int.Parse(newItem.SubItems[2].Text) + 1).ToString();
+
+                    // Make its entry go to white.
+                    newItem.BackColor = Color.White;
+
+                    // Save the time it was last read.
+                    newItem.Tag = DateTime.Now;
+                }
+                else
+                {
+                    // The casts are tried in a fixed order: item tag, then placard, then employee,
+                    // then bay tag. A tag that matches none, or an item number missing from the
+                    // item base, gets an empty description.
+                    IAWCTag itemTag = tag.EPCData as IAWCTag;
+                    string description = "";
+                    RFIDItemBaseRecord itemRecord = null;
+
+                    if (itemTag != null)
+                    {
+                        if (m_rfidConfig.LookupItemBase(itemTag.ItemNumber, out itemRecord))
+                        {
+                            description = itemRecord.Description;
+                        }
+                    }
+                    else
+                    {
+                        AWCPlacard placard = tag.EPCData as AWCPlacard;
+                        if (placard != null)
+                        {
+                            description = "Placard: " + placard.ColorCode;
+                        }
+                        else
+                        {
+                            AWCEmployee employee = tag.EPCData as AWCEmployee;
+                            if (employee != null)
+                            {
+                                description = "Employee: " + employee.BadgeId;
+                            }
+                            else
+                            {
+                                AWCBayTag baytag = tag.EPCData as AWCBayTag;
+                                if (baytag != null)
+                                {
+                                    description = "Bay: " + baytag.SectionId;
+                                }
+                            }
+                            }
+                        }
+
+                    newItem = new ListViewItem(new string[] { key, // RFID TAG column
+                                                              description, // PART NUMBER column
+                                                              "1" })
+                                              { // COUNT column
+
+                                                  Name = key, // This is the key to look the item up with.
+
+                                                  // Item color.
+                                                  BackColor = Color.White,
+
+                                                  // Timestamp.
+                                                  Tag = DateTime.Now,
+
+                                                  UseItemStyleForSubItems = false
+                                              };
+
+                    // Add the entry (always add to start of list).
+                    this.lstTagReadList.Items.Insert(0, newItem);
+                    // The unique read count rises only when a new key is added. Repeat reads of a
+                    // listed tag raise just that row's count column.
+                    this.m_numTagReads++;
+                    this.lblUniqueReadCount.Text = this.m_numTagReads.ToString();
+                }
+
+            }
+            this.ResumeLayout();
+        }
+
+        private void FadeAntennaInventory()
+        {
+            //
+            // Fade the color of the antenna inventory so that it seems to 
+            // gradually go away.
+            //
+            this.SuspendLayout();
+            // Fading runs over every item in the list on each call, so the cost grows with the
+            // list's length.
+            foreach (ListViewItem item in this.lstTagReadList.Items)
+            {
+                if (item.Tag != null)
+                {
+                    DateTime time;
+                    // A Tag that is not a DateTime counts as DateTime.MinValue. Its age then far
+                    // exceeds 30 seconds, so it is treated as fully faded straight away.
+                    if (item.Tag is DateTime)
+                        time = (DateTime)item.Tag;
+                    else
+                        time = DateTime.MinValue;
+
+                    TimeSpan diff = DateTime.Now - time;
+                    // The cast truncates toward zero, so 4.9 seconds counts as 4 and the entry
+                    // still stays white.
+                    int seconds = (int)(diff.TotalSeconds);
+
+                    // Entries younger than 5 seconds keep their fresh white. Age is capped at 30
+                    // so delta runs from 0.0 at 5 s to 1.0 at 30 s; for example, 17 s gives delta
+                    // 0.48, blue 206 and alpha 133.
+                    if (seconds >= 5) // 5 seconds
+                    {
+                        if (seconds > 30) // 30 seconds
+                            seconds = 30;
+                        double delta = (seconds - 5) / 25.0;
+                        int R = 255;
+                        int G = 255;
+                        int B = 255 - (int)Math.Round(102.0 * delta);
+                        // Alpha drops from 255 to 0 while blue drops from 255 to 153, so the entry
+                        // moves from white toward a yellow tint as it fades.
+                        int A = 255 - (int)Math.Round(255.0 * delta);
+                        item.BackColor = Color.FromArgb(R, G, B, A);
+                        // At the 30 second cap the timestamp is cleared, so the item is skipped on
+                        // later passes and keeps its final color until it is read again. The next
+                        // read sets it back to white and restamps it.
+                        if (seconds == 30)
+                        {
+                            item.Tag = null;
+                        }
+                    }
+                }
+            }
+            this.ResumeLayout();
+        }
+        #endregion
+    }
+}

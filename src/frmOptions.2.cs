@@ -1,0 +1,581 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+using RenleTro.FTDI;
+using RenleTro.RFID.ThingMagic;
+using RenleTro.Windows.Forms;
+
+using CabineTRACK.CALVENEX.RGStation.Properties;
+using CabineTRACK.CALVENEX.Comm;
+
+using System.Data.SqlClient;
+
+using dl4pTOyHsMQbSo8Rxd;
+
+namespace CabineTRACK.CALVENEX.RGStation
+{
+    public partial class frmOptions : System.Windows.Forms.Form
+    {
+		private bool ValidateControls()
+		{
+			TimeSpan dt1 = fq3Vg0IDnU.Value.TimeOfDay;
+			// Only the time of day is compared, so shift 1 must start strictly earlier in the day
+			// than shift 2. Equal times are rejected, and no shift can run past midnight into the
+			// next one.
+			if (dt1.CompareTo(vGCVGYKphu.Value.TimeOfDay) >= 0)
+			{
+				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24986), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				vGCVGYKphu.Focus();
+				return false;
+			}
+			dt1 = vGCVGYKphu.Value.TimeOfDay;
+			if (dt1.CompareTo(osTVqR73J2.Value.TimeOfDay) >= 0)
+			{
+				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25100), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				osTVqR73J2.Focus();
+				return false;
+			}
+			if (!TsVYytpDWy.IsControlValid(U1KVskA6rU))
+			{
+				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25214), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				U1KVskA6rU.Select();
+				return false;
+			}
+			int num = 0;
+			// A mode counts as enabled only if a checkbox named from the format string plus the
+			// enum name exists and is checked. The matching radio button marks the default mode,
+			// and that mode must also be enabled.
+			foreach (OperationMode operationMode in Enum.GetValues(typeof(OperationMode)))
+			{
+				CheckBox ctrl = GetAnyControl(NAnVkp24ce, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24950), operationMode)) as CheckBox;
+				if (ctrl != null && ctrl.Checked)
+				{
+					num++;
+				}
+				RadioButton ctrl2 = GetAnyControl(NAnVkp24ce, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24912), operationMode)) as RadioButton;
+				if (ctrl2 != null && ctrl2.Checked && !ctrl.Checked)
+				{
+					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25372), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25514)];
+					return false;
+				}
+			}
+			// At least one operation mode must be enabled.
+			if (num == 0)
+			{
+				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25534), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25612)];
+				return false;
+			}
+			if (!(EIM5BYw08M.Checked || Q3p5MIAIl3.Checked || sGp5wF2egd.Checked || za55i57FlX.Checked))
+			{
+				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25630), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25788)];
+				return false;
+			}
+			if (!(eOd51rZe6o.Checked || d4U5StdfmO.Checked || A4r5R5MvSO.Checked))
+			{
+				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25812), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				return false;
+			}
+			if (m7W5mwco0v.Checked && !TsVYytpDWy.IsControlValid(Owrg4NCgvp))
+			{
+				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25978), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				Owrg4NCgvp.Select();
+				return false;
+			}
+			if (!TsVYytpDWy.IsControlValid(nqY56QJNay))
+			{
+				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26098), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				nqY56QJNay.Select();
+				return false;
+			}
+			// This branch writes BadgeReaderComPort into the live configuration during validation,
+			// before SaveConfig runs. If detection fails and the user answers Yes, the value set
+			// here is what gets stored.
+			if (paHYIJUPew.Checked)
+			{
+				App.Configuration.BadgeReaderComPort = bymALRf1lpiBkvXQPs.lRtaW9Zmr1(4714);
+				uint locationId;
+				if (!BarcodeComm.DetectUSBReader(out locationId))
+				{
+					if (BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26162), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.None) != DialogResult.Yes)
+					{
+						mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+						suVYFTDv30.Select();
+						return false;
+					}
+				}
+				else
+				{
+					// For a USB reader the location id is kept twice: as text in the COM port
+					// field and as a number in its own field.
+					App.Configuration.BadgeReaderComPort = locationId.ToString();
+					App.Configuration.BadgeReaderLocationId = locationId;
+				}
+			}
+			else if (IsuY7vZAcc.Checked)
+			{
+				if (tOIYc4eSfV.SelectedIndex == -1)
+				{
+					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26382), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+					tOIYc4eSfV.Select();
+					return false;
+				}
+				if (!BarcodeComm.DetectReader(tOIYc4eSfV.Text))
+				{
+					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26486) + tOIYc4eSfV.Text + bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26552), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+					tOIYc4eSfV.Select();
+					return false;
+				}
+			}
+			else
+			{
+				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26590), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				suVYFTDv30.Select();
+				return false;
+			}
+			// The data source and catalog checks are warnings. Answering Yes continues past them,
+			// so an empty server name can still be saved.
+			if (!TsVYytpDWy.IsControlValid(nb9VmoBS7V) && MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26676), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+			{
+				HighlightNavButton(wslYzwj6Z0);
+				nb9VmoBS7V.Select();
+				return false;
+			}
+			if (!TsVYytpDWy.IsControlValid(l9QV7LCgik) && MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26750), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+			{
+				HighlightNavButton(wslYzwj6Z0);
+				l9QV7LCgik.Select();
+				return false;
+			}
+			// User name and password are required only when SQL authentication is chosen.
+			if (G4jVIsOjpd.Checked)
+			{
+				if (!TsVYytpDWy.IsControlValid(kFsY3NkZTc))
+				{
+					MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26832), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					HighlightNavButton(wslYzwj6Z0);
+					kFsY3NkZTc.Select();
+					return false;
+				}
+				if (!TsVYytpDWy.IsControlValid(Eb0Y6Y6aIk))
+				{
+					MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26936), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					HighlightNavButton(wslYzwj6Z0);
+					Eb0Y6Y6aIk.Select();
+					return false;
+				}
+			}
+			// xOUYqX6Axa holds the last connection string that opened in TestConnection. Any
+			// change to server, catalog, login mode or credentials since then, or no successful
+			// test at all, triggers this warning. Answering Yes still lets the save go ahead.
+			if (xOUYqX6Axa != BuildConnectionString() && BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27042), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+			{
+				HighlightNavButton(wslYzwj6Z0);
+				nb9VmoBS7V.Select();
+				return false;
+			}
+			return true;
+		}
+
+		private void SaveConfig()
+		{
+			// When this check is true, nothing is written and the configuration on disk stays
+			// unchanged.
+			if (bymALRf1lpiBkvXQPs.nsualCT6S6(288))
+			{
+				return;
+			}
+			App.Configuration.HostIPAdrs = U1KVskA6rU.Text;
+			App.Configuration.InactivityTimeout = Yr1Yo0faEA.Value.TimeOfDay;
+			App.Configuration.RecodeReasonRequired = nrLYTaHXex.Checked;
+			App.Configuration.LongTermStorageEnabledSR = A4r5R5MvSO.Checked;
+			App.Configuration.ScrapEnabledSR = eOd51rZe6o.Checked;
+			App.Configuration.SalvageEnabledSR = d4U5StdfmO.Checked;
+			App.Configuration.ProviderLocationEnabledSR = lQr5c2ytjC.Checked;
+			App.Configuration.ScrapAreaEnabledSR = m7W5mwco0v.Checked;
+			App.Configuration.ScrapAreaGroupSR = Owrg4NCgvp.Text;
+			App.Configuration.MaxRepairCountSR = Convert.ToInt32(nqY56QJNay.Text);
+			if (paHYIJUPew.Checked)
+			{
+				App.Configuration.BadgeReaderIsUSB = true;
+			}
+			else
+			{
+				App.Configuration.BadgeReaderIsUSB = false;
+				App.Configuration.BadgeReaderComPort = tOIYc4eSfV.Text;
+			}
+			// The selected index is stored as a byte, so no selection (-1) is stored as 255.
+			App.Configuration.CALVENEX96_FilterValue = (byte)WprVr6TOI6.SelectedIndex;
+			App.Configuration.DuplicateTagWarnAndDisable = NCKYUKFhI2.Checked;
+			// Seconds are dropped before storing, so the order checked in ValidateControls still
+			// holds for whole minutes.
+			App.Configuration.Shift1StartTime = TruncateToMinutes(fq3Vg0IDnU.Value.TimeOfDay);
+			App.Configuration.Shift2StartTime = TruncateToMinutes(vGCVGYKphu.Value.TimeOfDay);
+			App.Configuration.Shift3StartTime = TruncateToMinutes(osTVqR73J2.Value.TimeOfDay);
+			App.Configuration.RG900_SerialNumber = HEHVoq8K2X.Text;
+			App.Configuration.RecodeTxPower_dBm = double.Parse(thkgelLexL.Text);
+			App.Configuration.InitializeTxPower_dBm = double.Parse(ceSgaEZ5JV.Text);
+			App.Configuration.ClampingTxPower_dBm = double.Parse(RaSgqt3BPm.Text);
+			App.Configuration.ScrapRepairTxPower_dBm = double.Parse(CSbgyRMtcb.Text);
+			App.Configuration.AutoPOTSTxPower_dBm = double.Parse(AqRgGL7CAi.Text);
+			App.Configuration.InitPlacardTxPower_dBm = double.Parse(eIcguwuGcB.Text);
+			App.Configuration.FinishRepairTxPower_dBm = double.Parse(oNQggy0Myh.Text);
+			App.Configuration.KillTxPower_dBm = double.Parse(JwKgEXV753.Text);
+			App.Configuration.ReadTxPower_dBm = double.Parse(AOPgTbIrSk.Text);
+			App.Configuration.SingleTagRSSITxPower_dBm = double.Parse(JMsgfncIOS.Text);
+			// The mode list is rebuilt from scratch. A mode whose checkbox is missing from the
+			// form is dropped.
+			App.Configuration.operationModes.Clear();
+			foreach (OperationMode operationMode in Enum.GetValues(typeof(OperationMode)))
+			{
+				CheckBox ctrl = GetAnyControl(NAnVkp24ce, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24950), operationMode)) as CheckBox;
+				if (ctrl != null && ctrl.Checked)
+				{
+					App.Configuration.operationModes.Add(operationMode);
+				}
+				RadioButton ctrl2 = GetAnyControl(NAnVkp24ce, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24912), operationMode)) as RadioButton;
+				// If several default radio buttons were checked, the last one in enum order wins.
+				if (ctrl2 != null && ctrl2.Checked)
+				{
+					App.Configuration.DefaultMode = operationMode;
+				}
+			}
+			App.Configuration.DefectLocationCodeSR = qah538cJfa.Text;
+			App.Configuration.DefectLocationCode_StainedSR = Hmd5PrMH01.Text;
+			App.Configuration.DefectLocationCode_FinishedSR = FxK5oU6c3P.Text;
+			App.Configuration.DefectLocationCode_GlazedSR = XCd5vo8mMS.Text;
+			App.Configuration.DefectLocationTypeSR = rL85DbKTXa.Text;
+			App.Configuration.DefectLocationType_StainedSR = pBZ5CZdNgq.Text;
+			App.Configuration.DefectLocationType_FinishedSR = PR95xhgpyx.Text;
+			App.Configuration.DefectLocationType_GlazedSR = pMX5LXkJbD.Text;
+			// Each checked box sets one bit. For example, the first and third checked give 1 + 4 =
+			// 5; all four give 15.
+			int num = 0;
+			if (EIM5BYw08M.Checked)
+			{
+				num++;
+			}
+			if (Q3p5MIAIl3.Checked)
+			{
+				num += 2;
+			}
+			if (sGp5wF2egd.Checked)
+			{
+				num += 4;
+			}
+			if (za55i57FlX.Checked)
+			{
+				num += 8;
+			}
+			App.Configuration.ExpectedProcCodeSR = (byte)num;
+			App.Configuration.SQLDataSource = nb9VmoBS7V.Text;
+			App.Configuration.SQLSnapshotInitialCatalog = l9QV7LCgik.Text;
+			// Integrated security is the inverse of the SQL login checkbox. Credentials are
+			// cleared when it is off, so no old password stays stored.
+			App.Configuration.SQLIntegratedSecurity = !G4jVIsOjpd.Checked;
+			if (G4jVIsOjpd.Checked)
+			{
+				App.Configuration.SQLUser = kFsY3NkZTc.Text;
+				App.Configuration.SQLPassword = Eb0Y6Y6aIk.Text;
+			}
+			else
+			{
+				App.Configuration.SQLUser = "";
+				App.Configuration.SQLPassword = "";
+			}
+			App.Configuration.Write();
+		}
+		private void SelectTabForButton(Button sender)
+		{
+			if (sender == null)
+			{
+				return;
+			}
+			// The tab name is the format prefix plus the button name minus its first three
+			// characters. A button name shorter than three characters throws.
+			TabPage selectedTab = GetAnyControl(mKpV42pMBC, bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27218) + sender.Name.Substring(3)) as TabPage;
+			SelectTab(selectedTab, sender);
+		}
+
+		private void SelectTab(TabPage newTab, Button newButton)
+		{
+			if (newTab == null)
+			{
+				return;
+			}
+			// Selecting the tab that is already current does nothing, so the caption label is not
+			// refreshed.
+			if (!newTab.Equals(E7rYuet2Yc))
+			{
+				mKpV42pMBC.SelectedTab = newTab;
+				E7rYuet2Yc = newTab;
+				if (newButton == null)
+				{
+					// When called without a button, the nav button is found by the matching name
+					// rule in GetNavButtonName.
+					newButton = FindNavButton(MyyVXLVLHk, GetNavButtonName(newTab));
+				}
+				if (newButton != null)
+				{
+					fSNVhI0TWE.Text = newButton.Text + bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27228);
+					return;
+				}
+				fSNVhI0TWE.Text = bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27248);
+			}
+		}
+
+		private Button FindNavButton(TableLayoutPanel panelNav, string buttonButtonName)
+		{
+			if (panelNav == null)
+			{
+				return null;
+			}
+			return GetAnyControl(panelNav, buttonButtonName) as Button;
+		}
+
+		/// <summary>
+		/// Direct children are searched first, then each child's subtree in order. With duplicate
+		/// names, the shallowest and then the first match wins. Returns null when nothing matches.
+		/// </summary>
+		private Control GetAnyControl(Control parentControl, string controlName)
+		{
+			foreach (Control control in parentControl.Controls)
+			{
+				if (control.Name == controlName)
+				{
+					return control;
+				}
+			}
+			foreach (Control parentControl2 in parentControl.Controls)
+			{
+				Control anyControl = GetAnyControl(parentControl2, controlName);
+				if (anyControl != null)
+				{
+					return anyControl;
+				}
+			}
+			return null;
+		}
+
+		private string GetNavButtonName(TabPage newTab)
+		{
+			return bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27264) + newTab.Name.Substring(3);
+		}
+
+		private void NavButton_Click(object sender, EventArgs e)
+		{
+			Button newButton = sender as Button;
+			HighlightNavButton(newButton);
+		}
+
+		private void HighlightNavButton(Button newButton)
+		{
+			foreach (object control in MyyVXLVLHk.Controls)
+			{
+				// The direct cast means every control in the nav panel must be a Button, or this
+				// throws.
+				Button button = (Button)control;
+				button.BackColor = SystemColors.Control;
+			}
+			// All buttons are reset first, so only the new one stays highlighted. A null button
+			// clears every highlight.
+			if (newButton != null)
+			{
+				newButton.BackColor = Color.LightGreen;
+				SelectTabForButton(newButton);
+			}
+		}
+
+		/// <summary>
+		/// The stored string is updated only after Open succeeds. A failure keeps the previous
+		/// tested string, so the save-time warning stays in effect.
+		/// </summary>
+		private void TestConnection(string connStr)
+		{
+			string connectionString = connStr;
+			try
+			{
+				// A bad connection-string format throws an ArgumentException here, which the
+				// general catch reports.
+				using (SqlConnection sqlConnection = new SqlConnection())
+				{
+					sqlConnection.ConnectionString = connectionString;
+					sqlConnection.Open();
+					sqlConnection.Close();
+				}
+				xOUYqX6Axa = connectionString;
+				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27274), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27344), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			}
+			catch (SqlException ex)
+			{
+				MessageBox.Show(ex.Message, bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27378), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			}
+			catch (Exception ex2)
+			{
+				MessageBox.Show(ex2.Message, bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27408), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			}
+		}
+
+		/// <summary>
+		/// Drops seconds, milliseconds and any whole days: 1.07:30:45.5 becomes 07:30:00.
+		/// </summary>
+		private static TimeSpan TruncateToMinutes(TimeSpan time)
+		{
+			return new TimeSpan(time.Hours, time.Minutes, 0);
+		}
+
+		private void TimeoutUp_Click(object sender, EventArgs e)
+		{
+			// The timeout moves in 30-second steps. Stepping past MaxDate wraps to MinDate.
+			DateTime dateTime = Yr1Yo0faEA.Value.AddMinutes(0.5);
+			if (dateTime.CompareTo(Yr1Yo0faEA.MaxDate) > 0)
+			{
+				Yr1Yo0faEA.Value = Yr1Yo0faEA.MinDate;
+				return;
+			}
+			Yr1Yo0faEA.Value = dateTime;
+		}
+
+		private void TimeoutDown_Click(object sender, EventArgs e)
+		{
+			DateTime dateTime = Yr1Yo0faEA.Value.AddMinutes(-0.5);
+			// Stepping below MinDate wraps to MaxDate, mirroring TimeoutUp_Click.
+			if (dateTime.CompareTo(Yr1Yo0faEA.MinDate) < 0)
+			{
+				Yr1Yo0faEA.Value = Yr1Yo0faEA.MaxDate;
+				return;
+			}
+			Yr1Yo0faEA.Value = dateTime;
+		}
+
+		private void RadioButtonImage_CheckedChanged(object sender, EventArgs e)
+		{
+			RadioButton radioButton = sender as RadioButton;
+			if (radioButton.Checked)
+			{
+				radioButton.Image = Resources.CheckSmall;
+				return;
+			}
+			radioButton.Image = Resources.DeleteSmall;
+		}
+
+		private void SerialReader_CheckedChanged(object sender, EventArgs e)
+		{
+			tOIYc4eSfV.Enabled = IsuY7vZAcc.Checked;
+			if (IsuY7vZAcc.Checked)
+			{
+				IsuY7vZAcc.Image = Resources.CheckSmall;
+				return;
+			}
+			IsuY7vZAcc.Image = Resources.DeleteSmall;
+		}
+
+		private void SqlAuthentication_CheckedChanged(object sender, EventArgs e)
+		{
+			// Login fields are enabled and required only while SQL authentication is chosen.
+			// Turning it off removes their not-blank rules, so hidden empty fields do not block
+			// validation.
+			drHYkiWaQL.Enabled = G4jVIsOjpd.Checked;
+			if (G4jVIsOjpd.Checked)
+			{
+				TsVYytpDWy.AddNotBlank(kFsY3NkZTc, App.Configuration.SQLUser);
+				TsVYytpDWy.AddNotBlank(Eb0Y6Y6aIk, App.Configuration.SQLPassword);
+				return;
+			}
+			TsVYytpDWy.RemoveControl(kFsY3NkZTc);
+			TsVYytpDWy.RemoveControl(Eb0Y6Y6aIk);
+		}
+
+		private string BuildConnectionString()
+		{
+			// A 5-second timeout keeps the connection test from blocking the dialog for long on an
+			// unreachable server.
+			SqlConnectionStringBuilder sqlConnectionStringBuilder = new SqlConnectionStringBuilder
+			{
+				ApplicationName = AppConfig.AssemblyInfo.ProductName,
+				ConnectTimeout = 5,
+				DataSource = nb9VmoBS7V.Text,
+				InitialCatalog = l9QV7LCgik.Text
+			};
+			if (!G4jVIsOjpd.Checked)
+			{
+				sqlConnectionStringBuilder.IntegratedSecurity = true;
+			}
+			else
+			{
+				sqlConnectionStringBuilder.IntegratedSecurity = false;
+				sqlConnectionStringBuilder.UserID = kFsY3NkZTc.Text;
+				sqlConnectionStringBuilder.Password = Eb0Y6Y6aIk.Text;
+			}
+			return sqlConnectionStringBuilder.ConnectionString;
+		}
+
+		private void RecodeReasonRequired_CheckedChanged(object sender, EventArgs e)
+		{
+			if (nrLYTaHXex.Checked)
+			{
+				nrLYTaHXex.Image = Resources.CheckSmall;
+				return;
+			}
+			nrLYTaHXex.Image = Resources.DeleteSmall;
+		}
+
+		private void CheckBoxImageIndex_CheckedChanged(object sender, EventArgs e)
+		{
+			CheckBox checkBox = sender as CheckBox;
+			if (checkBox != null)
+			{
+				if (checkBox.Checked)
+				{
+					checkBox.ImageIndex = 0;
+					return;
+				}
+				// Index 0 is the checked image and index 1 the unchecked one in the list.
+				checkBox.ImageIndex = 1;
+			}
+		}
+
+		private void RadioButtonImageIndex_CheckedChanged(object sender, EventArgs e)
+		{
+			RadioButton radioButton = sender as RadioButton;
+			if (radioButton.Checked)
+			{
+				radioButton.ImageIndex = 0;
+				return;
+			}
+			// -1 shows no image for an unchecked radio button.
+			radioButton.ImageIndex = -1;
+		}
+
+		private void CheckBoxImage_CheckedChanged(object sender, EventArgs e)
+		{
+			CheckBox checkBox = sender as CheckBox;
+			// Only the checkbox with this name ties the scrap area group field's not-blank rule to
+			// its checked state, matching the check in ValidateControls.
+			if (checkBox.Name == bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27430))
+			{
+				if (checkBox.Checked)
+				{
+					TsVYytpDWy.AddNotBlank(Owrg4NCgvp, App.Configuration.ScrapAreaGroupSR);
+				}
+				else
+				{
+					TsVYytpDWy.RemoveControl(Owrg4NCgvp);
+				}
+			}
+			checkBox.Image = ((!checkBox.Checked) ? Resources.DeleteSmall : Resources.CheckSmall);
+		}
+    }
+}
