@@ -3,9 +3,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Windows.Forms;
 
-using RenleTro;
 using RenleTro.Logger;
-using RenleTro.Utility;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
@@ -144,7 +142,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             if (Configuration.operationModes.Count == 0)
             {
-                Configuration.operationModes.AddRange(AppConfig.DEFAULT_OPERATION_MODES);
+                Configuration.operationModes.AddRange(AppConfig.AvailableOperationModes);
             }
         }
 
@@ -154,6 +152,9 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// the product name, with characters illegal in file names replaced by "_". The folder is
         /// not created here.
         /// </summary>
+        /// <summary>True while a debugger is attached; Auto POTS does not start then.</summary>
+        internal static bool IsInDebugMode => System.Diagnostics.Debugger.IsAttached;
+
         internal static string GetCommonDataFolder()
         {
             if (m_sCommonDataFolder == null)
@@ -197,7 +198,9 @@ namespace CabineTRACK.CALVENEX.RGStation
             connBuilder.InitialCatalog = Catalog;
             // Turns off transparent network IP resolution, so the driver does not try addresses in
             // parallel when the data source has several.
-            connBuilder.TransparentNetworkIPResolution = false;
+            // Mono's SqlClient does not implement this setting and throws; it has no parallel
+            // resolution to turn off there.
+            try { connBuilder.TransparentNetworkIPResolution = false; } catch (NotImplementedException) { }
 
             // Handle integrated security; if off then append user ID and password.
             if (bIntegratedSecurity)

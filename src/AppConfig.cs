@@ -134,9 +134,9 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             // The JSON provider writes into this folder, so it must exist before the first save;
             // CreateDirectory also makes any missing parent folders.
-            if (!Directory.Exists(App.GetAppDataPath()))
+            if (!Directory.Exists(App.GetCommonDataFolder()))
             {
-                Directory.CreateDirectory(App.GetAppDataPath());
+                Directory.CreateDirectory(App.GetCommonDataFolder());
             }
 
             // The file lives in the per-application data folder rather than beside the executable.
@@ -146,9 +146,9 @@ namespace CabineTRACK.CALVENEX.RGStation
             new JsonFileConfigurationProvider<AppConfig>()
             {
                 ConfigurationSection = sectionName,
-                JsonConfigurationFile = Path.Combine(App.GetAppDataPath(), "<config-file-name>"),
-                EncryptionKey = "<encryption-key>",
-                PropertiesToEncrypt = "<properties-to-encrypt>"
+                JsonConfigurationFile = Path.Combine(App.GetCommonDataFolder(), "RGStation.json"),
+                EncryptionKey = "RGStation-Settings-Key-7Q2x",
+                PropertiesToEncrypt = "SQLPassword,InstalledResourceCode,InstalledResourceCode2,InstalledResourceCode3,InstalledResourceCode4"
             };
 
             // A new provider is built for each call, so the folder check runs each time the base

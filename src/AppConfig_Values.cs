@@ -58,8 +58,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         private const string DefaultSQLSnapshotInitialCatalog = "CALVENEXSnapshot";
         private const string DefaultSQLCabineTRACKInitialCatalog = "CabineTRACK";
         private const bool   DefaultSQLIntegratedSecurity = false;
-        private const string DefaultSQLUser = "<sql-user>";
-        private const string DefaultSQLPassword = "<sql-password>";
+        private const string DefaultSQLUser = "rgstation";
+        private const string DefaultSQLPassword = "rgstation";
         /// <summary>
         /// The four CALVENEX96 defaults are bytes, so a stored value above 255 cannot be loaded into
         /// these properties.
@@ -75,18 +75,17 @@ namespace CabineTRACK.CALVENEX.RGStation
         private const ushort DefaultLastSerialNumber = 0;
         private const string DefaultLastItemNumber = "";
         /// <summary>
-        /// TimeSpan.Parse runs whenever an AppConfig is built, so a badly formed string throws
-        /// FormatException in the constructor and no settings object can be made at all. These are
-        /// instance fields, not static, because they are readonly and not const.
+        /// TimeSpan.Parse runs whenever an AppConfig is built, so these texts must stay well-formed
+        /// times (the shifts start at 06:00, 14:00 and 22:00). These are instance fields, not
+        /// static, because they are readonly and not const.
         /// </summary>
-        private readonly TimeSpan DefaultShift1StartTime = TimeSpan.Parse("<shift-1-start-time>");  
-        private readonly TimeSpan DefaultShift2StartTime = TimeSpan.Parse("<shift-2-start-time>"); 
-        private readonly TimeSpan DefaultShift3StartTime = TimeSpan.Parse("<shift-3-start-time>");  
+        private readonly TimeSpan DefaultShift1StartTime = TimeSpan.Parse("06:00:00");  
+        private readonly TimeSpan DefaultShift2StartTime = TimeSpan.Parse("14:00:00"); 
+        private readonly TimeSpan DefaultShift3StartTime = TimeSpan.Parse("22:00:00");  
         /// <summary>
-        /// This goes through the same parse, with the same failure in the constructor if the text
-        /// is not a valid TimeSpan.
+        /// This goes through the same parse; the default inactivity timeout is 15 minutes.
         /// </summary>
-        private readonly TimeSpan DefaultInactivityTimeout = TimeSpan.Parse("<inactivity-timeout>");
+        private readonly TimeSpan DefaultInactivityTimeout = TimeSpan.Parse("00:15:00");
         #endregion
 
         #region User settings values

@@ -1,12 +1,10 @@
 using System;
 using System.Threading;
 
-using RenleTro.CabineTRACK;
 using RenleTro.CabineTRACK.CALVENEX;
 using RenleTro.FTDI;
 using RenleTro.Logger;
 using RenleTro.Threading;
-using RenleTro.Utility;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
@@ -211,8 +209,9 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
 
         /// <summary>
-        /// Remaining time from keyboard idle time, rounded down to whole seconds, e.g. 60 s timeout
-        /// with 45 s idle gives 15000 ms. With no timeout it is int.MaxValue; on error it is 0.
+        /// Remaining time from the time since the last activity (badge scan, ActivityOccured or
+        /// keyboard input), rounded down to whole seconds, e.g. 60 s timeout with 45 s idle gives
+        /// 15000 ms. With no timeout it is int.MaxValue; on error it is 0.
         /// </summary>
         public int MillisecondsUntilInactive
         {
@@ -224,7 +223,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     if (mActivityTimeout != TimeSpan.MinValue)
                     {
                         WaitMillisec = (int)mActivityTimeout.TotalSeconds;
-                        WaitMillisec -= (int)Misc.GetIdleTime();
+                        WaitMillisec -= (int)TimeSinceLastActivity.TotalSeconds;
                         if (WaitMillisec < 0)
                             WaitMillisec = 0;
                         WaitMillisec *= 1000;	// Convert to milliseconds.
@@ -243,9 +242,11 @@ namespace CabineTRACK.CALVENEX.RGStation
             get
             {
                 // Moves the last activity forward to the last keyboard input when that input is
-                // newer, so both barcode reads and typing count.
-                DateTime KeybrdAct = DateTime.Now.AddSeconds(-(int)Misc.GetIdleTime());
-                if (KeybrdAct.CompareTo(mLastActivityTime) >= 0)
+                // newer, so both barcode reads and typing count. An idle time of 0 also means the
+                // system cannot tell (Misc.GetIdleTime), so it moves nothing.
+                uint KeybrdIdle = Misc.GetIdleTime();
+                DateTime KeybrdAct = DateTime.Now.AddSeconds(-(int)KeybrdIdle);
+                if (KeybrdIdle > 0 && KeybrdAct.CompareTo(mLastActivityTime) >= 0)
                 {
                     mLastActivityTime = KeybrdAct;
                 }
@@ -256,7 +257,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             get
             {
-                return mLastActivityTime.Subtract(mActivityTimeout);
+                return mLastActivityTime.Add(mActivityTimeout);
             }
         }
 

@@ -269,7 +269,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
         catch (Exception e)
         {
-          AppLogger.LogMsg( LogLevel.Error, "Barcode Reader on [{0}] Error: [{2}]", PortName, e.Message );
+          AppLogger.LogMsg( LogLevel.Error, "Barcode Reader on [{0}] Error: [{1}]", PortName, e.Message );
         }
       }
 
@@ -298,7 +298,7 @@ namespace CabineTRACK.CALVENEX.RGStation
       }
       catch ( Exception e )
       {
-        AppLogger.LogMsg( LogLevel.Error, "Barcode Reader on [{0}] Error: [{2}]", ComPort, e.Message );
+        AppLogger.LogMsg( LogLevel.Error, "Barcode Reader on [{0}] Error: [{1}]", ComPort, e.Message );
       }
       return Result;
     }
@@ -309,7 +309,7 @@ namespace CabineTRACK.CALVENEX.RGStation
       uint numDevices = 0;
       List<FTDI.DeviceInfo> deviceList = null;
 
-      FTDI.StatusCode Status = FTDI.StatusCode.Device_Not_Found;
+      FTDI.StatusCode Status = FTDI.StatusCode.FT_DEVICE_NOT_FOUND;
       // All bits set means no device was found. LocationId is valid only when the method returns
       // true.
       LocationId = 0xFFFFFFFF;
@@ -325,9 +325,9 @@ namespace CabineTRACK.CALVENEX.RGStation
           if ( info.ID == 0x04036001 )
           {
             FTDIUSBConnection ftdiConnection = new FTDIUSBConnection
-                                                ( info.LocId, 9600, FTDI.Data_Bits.Bits_8,
-                                                  FTDI.Parity.Parity_None, FTDI.Stop_Bits.Stop_Bits_1,
-                                                  FTDI.Flow_Control.XonXoff );
+                                                ( info.LocId, 9600, FTDI.Data_Bits.BITS_8,
+                                                  FTDI.Parity.PARITY_NONE, FTDI.Stop_Bits.STOP_BITS_1,
+                                                  FTDI.Flow_Control.FLOW_XON_XOFF );
 
             test.Connect( ftdiConnection );
             Result = test.IsConnected;

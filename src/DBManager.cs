@@ -1,6 +1,6 @@
-using NorthernApex.CabineTRACK.AWC;
-using NorthernApex.Data;
-using NorthernApex.Logger;
+using RenleTro.CabineTRACK.CALVENEX;
+using RenleTro.Data;
+using RenleTro.Logger;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -55,7 +55,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
 
         /// <summary>
-        /// Uses its own connection from App.Get_DbConnectionString(), not the string stored on this
+        /// Uses its own connection from App.GetCabineTRACKConnString(), not the string stored on this
         /// instance. It is disposed when the method returns.
         /// </summary>
         public bool GetTagObservationsByObsType(ulong tagID, TagObservation.ObservationType theObsType, out List<TagObservation> tagObservations)
@@ -64,7 +64,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // with true, when no rows match.
             tagObservations = null;
 
-            using (SqlConnection conn = new SqlConnection(App.Get_DbConnectionString()))
+            using (SqlConnection conn = new SqlConnection(App.GetCabineTRACKConnString()))
             {
                 if (!DBManager.CheckServerConnection(conn, out _))
                 {

@@ -1,5 +1,5 @@
-using NorthernApex.CabineTRACK.AWC;
-using NorthernApex.RFID.EPCglobal.TDS;
+using RenleTro.CabineTRACK.CALVENEX;
+using RenleTro.RFID.EPCglobal.TDS;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {

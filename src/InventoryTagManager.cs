@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RenleTro.CabineTRACK.CALVENEX;
-using RenleTro.RFID.EPCglobal.TDS;
 using RenleTro.Logger;
 
 namespace CabineTRACK.CALVENEX.RGStation

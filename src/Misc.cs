@@ -9,8 +9,16 @@ namespace CabineTRACK.CALVENEX.RGStation
     static class Misc
     {
         #region API DECLARATIONS...
-        [DllImport( "user32.dll" )]
-        private static extern bool GetLastInputInfo(ref LASTINPUTINFO plii);
+        [DllImport( "user32.dll", EntryPoint = "GetLastInputInfo" )]
+        private static extern bool GetLastInputInfoNative(ref LASTINPUTINFO plii);
+
+        // Hosts without user32 (Mono on Linux) count as a failed call.
+        private static bool GetLastInputInfo(ref LASTINPUTINFO plii)
+        {
+            try { return GetLastInputInfoNative(ref plii); }
+            catch (DllNotFoundException) { return false; }
+            catch (EntryPointNotFoundException) { return false; }
+        }
 
         [StructLayout( LayoutKind.Sequential )]
         public struct LASTINPUTINFO

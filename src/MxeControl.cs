@@ -7,7 +7,6 @@ using System.IO;
 using System.Threading;
 using System.Runtime.CompilerServices;
 
-using RenleTro.Communications;
 using RenleTro.Threading;
 using RenleTro.RFID.ThingMagic;
 using RenleTro.RFID.ThingMagic.C1G2;
@@ -16,7 +15,6 @@ using RenleTro.Logger;
 using RenleTro.CabineTRACK.CALVENEX;
 using RenleTro.RFID.EPCglobal.TDS;
 using RenleTro.FTDI;
-using CabineTRACK.CALVENEX;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
@@ -195,6 +193,34 @@ namespace CabineTRACK.CALVENEX.RGStation
 		protected const int ThreadSleep = 250;
 
 		protected List<int> BaudRateList;
+
+		/// <summary>
+		/// Makes the queue, events, timer, baud list, write manager and reader object the worker
+		/// thread uses. The reader object exists from here on, so TxPower and the power limits can
+		/// be used before Start connects it.
+		/// </summary>
+		public MxeControl()
+		{
+			_EventQueue = new BlockingQueue<CtrlEvent>();
+			_KillTagEvent = new ManualResetEvent(false);
+			_RecodeTagEvent = new ManualResetEvent(false);
+			_FinishRecodeTagEvent = new ManualResetEvent(false);
+			_WriteTagEvent = new ManualResetEvent(false);
+			_PollReaderEvent = new ManualResetEvent(false);
+			_ReadTagStopped = new AutoResetEvent(false);
+			_WriteTagStopped = new AutoResetEvent(false);
+			_KillTagStopped = new AutoResetEvent(false);
+			_ProcessTimeOutTimer = new System.Threading.Timer(IdlePollTagWriteResponse, null, Timeout.Infinite, Timeout.Infinite);
+			// the order is the search order when connecting
+			BaudRateList = new List<int> { 115200, 9600, 230400, 57600, 38400, 19200 };
+			mWakeupInterval = DEFAULT_WAKEUP_INTERVAL_MS;
+			mWriteTagMgr = new WriteTagManager();
+			mAntenna = (Antennas)1;
+			mGen2StartingQ = 4;
+			_MercuryComm = new MercuryComm();
+			_TxPower_dBm = 21;
+			mCurrentState = CtrlState.Stopped;
+		}
 
 		public void ReadTag()
 		{
@@ -817,7 +843,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				{
 					// find this specific FTDI COM port at this specific baud rate
 					FTDIUSBConnection ftdiConn = new FTDIUSBConnection(RequestSerial, baudRate, 
-						FTDI.Data_Bits.BITS_8, FTDI.Parity.NONE, FTDI.Stop_Bits.STOP_BITS_1);
+						FTDI.Data_Bits.BITS_8, FTDI.Parity.PARITY_NONE, FTDI.Stop_Bits.STOP_BITS_1);
 
 					_MercuryComm.Connect(ftdiConn);
 					if (_MercuryComm.IsConnected)
@@ -1268,7 +1294,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				else if (scanTag is CALVENEX96)
 					recodedTag = new CALVENEX96((CALVENEX96)scanTag);
 
-				recodedTag.ProcCodes = mRecodeTagReq.NewProcessCode;
+				recodedTag.ProcCode = mRecodeTagReq.NewProcessCode;
 				try
 				{
 					// The item number setter throws EPCFieldInvalidException when the new number
@@ -1500,11 +1526,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 						// finish applies Decorated, or GlossGlaze when glazing. An un-recode steps
 						// glaze back to Decorated and decorated back to None.
 						if (mFinishTagReq.IsSPCCHRChange)
-							recodedTag.ProcCodes = ProcessCodes.None;
+							recodedTag.ProcCode = ProcessCodes.None;
 						else if (!mFinishTagReq.IsUnRecode)
-							recodedTag.ProcCodes = mFinishTagReq.IsGlaze ? ProcessCodes.GlossGlaze : ProcessCodes.Decorated;
+							recodedTag.ProcCode = mFinishTagReq.IsGlaze ? ProcessCodes.GlossGlaze : ProcessCodes.Decorated;
 						else
-							recodedTag.ProcCodes = mFinishTagReq.IsGlaze ? ProcessCodes.Decorated : ProcessCodes.None;
+							recodedTag.ProcCode = mFinishTagReq.IsGlaze ? ProcessCodes.Decorated : ProcessCodes.None;
 
 						recodedTag.ItemNumber = newItemNumber;
 						newTag = new WriteTagRecord((EPCEncoding)scanTag, TA.TagData, (EPCEncoding)recodedTag);
@@ -1846,15 +1872,16 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private bool DoWriteTagToConcentrator(byte[] TID, ushort[] Data)
 		{
-			// The default access password of 1 is passed through for plain writes. Recode writes
-			// pass word offset 2 instead.
+			// A plain write starts at EPC bank word 1 (the PC word). Recode writes start at word 2
+			// (the first EPC word) instead.
 			return DoWriteTagToConcentrator(TID, 1, Data);
 		}
 		/// <summary>
-		/// Despite its name, the second parameter is used as the access password by the reader
-		/// call. Recode callers pass 2 here. Any exception counts as a failed write.
+		/// The second parameter is the EPC bank word address the data is written from (1 = PC
+		/// word, 2 = first EPC word); the access password is 0. Any exception counts as a failed
+		/// write.
 		/// </summary>
-		private bool DoWriteTagToConcentrator(byte[] TID, uint AccessPassword, ushort[] Data)
+		private bool DoWriteTagToConcentrator(byte[] TID, uint WordAddress, ushort[] Data)
 		{
 			bool retStatus = false;
 			try
@@ -1865,7 +1892,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// takes part in the write.
 				SelectFilter tidFilter = new SelectFilter(SelectContents.SGTIN96_FROM_TIDMEMORY, false, false,
 					0, 96, TID);
-				retStatus = _MercuryComm.C1G2WriteMemoryBank(AccessPassword,
+				retStatus = _MercuryComm.C1G2WriteMemoryBank(WordAddress,
 					MemoryBank.EPC, 0, tidFilter, Data, 1000);
 			}
 			catch
@@ -1965,7 +1992,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				}
 
 				// Reached when multi-tag scanning is on and the requested TID is not present.
-				// FailedMsg is still null in that case.
+				FailedMsg = @"Tag not in the area during kill";
 				return false;
 			}
 			catch

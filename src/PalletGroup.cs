@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CabineTRACK.CALVENEX.RGStation;
 using RenleTro.CabineTRACK.CALVENEX;
 
 namespace CabineTRACK.CALVENEX.RGStation

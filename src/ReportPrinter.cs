@@ -1,7 +1,6 @@
 using System;
 using System.Drawing.Printing;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraPrinting;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {

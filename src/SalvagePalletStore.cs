@@ -8,7 +8,6 @@ using System.Data.SqlServerCe;
 using System.Threading;
 
 using RenleTro.CabineTRACK.CALVENEX;
-using RenleTro.CabineTRACK.CALVENEX.Comm;
 using RenleTro.Data;
 using RenleTro.Logger;
 using System.Data;
@@ -157,6 +156,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				if (GetTableList(ref tableList))
 				{
+					rc = true;
 					foreach (KeyValuePair<string, TABLE_SCHEMA> kvp in s_tableSchemaDict)
 					{
 						// Only missing tables are created. Existing tables are not compared
@@ -364,6 +364,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		#region Constants
 		const string						kDataStoreFilename = "SalvagePalletStore.sdf";
+
+		// The station keeps salvage pallet rows, so AddRow stores them.
+		const bool							IS_READER_APP = false;
 
 		const string						DB_SCHEMA_VERSION = "1.0";
 		const string						SalvagePalletDBVersionName = "DBVersionSalvagePallet";

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Timers;
 using System.Collections.Generic;
-using RenleTro.CabineTRACK.CALVENEX;
 using System.Threading;
 
 namespace CabineTRACK.CALVENEX.RGStation

@@ -1,5 +1,3 @@
-using RenleTro.CabineTRACK.CALVENEX.Comm;
-
 namespace CabineTRACK.CALVENEX.RGStation
 {
     /// <summary>

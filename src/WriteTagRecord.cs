@@ -1,5 +1,4 @@
 using System;
-using RenleTro.CabineTRACK.CALVENEX;
 using RenleTro.RFID.EPCglobal.TDS;
 using RenleTro.Utility;
 

@@ -3,13 +3,8 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using System.Data.SqlServerCe;
 using System.Text.RegularExpressions;
 using System.IO;
-using DevExpress;
-using DevExpress.XtraReports;
-using DevExpress.XtraReports.UI;
-using RenleTro;
 using RenleTro.CabineTRACK.CALVENEX;
 using RenleTro.Logger;
 using RenleTro.RFID.EPCglobal.TDS;
@@ -39,26 +34,26 @@ namespace CabineTRACK.CALVENEX.RGStation
             AppLogger.Clear();
             AppLogger.Add(new FileLogger(LogLevel.Normal));
 
-            this.lblDupMode.Visible = App.Configuration.InDuplicateTagDisableState;
+            this.lblDuplicateError.Visible = App.Configuration.InDuplicateTagDisableState;
 
             // Initialize the validators
-            m_fValidator = new FormValidator();
-            m_fValidator.ControlValidated += f_Validator_ControlValidated;
-            m_fValidator.AddCustom(f_itemNum, null, ValidateItemNum, true);
-            m_fValidator.AddCustomRegEx(f_proc, null, clsConstants.WstrProcessCodeRegex, false);
-            m_fValidator.AddInteger(f_tagCount, 0, 1, 9999, false, false);
+            _initValidator = new FormValidator();
+            _initValidator.ControlValidated += ControlValidator_Changed;
+            _initValidator.AddCustom(tbItemNo, null, ValidateItemNum, true);
+            _initValidator.AddCustomRegEx(f_proc, null, clsConstants.WstrProcessCodeRegex, false);
+            _initValidator.AddInteger(tbMaxTags, 0, 1, 9999, false, false);
 
-            m_rValidator = new FormValidator();
-            m_rValidator.ControlValidated += mRecodeValidator_ControlValidated;
-            m_rValidator.AddCustom(r_fromCoatColor, null, ValidateRecodeFromItemNum, true);
-            m_rValidator.AddCustom(r_toCoatColor, null, ValidateRecodeItemNum, true);
-            m_rValidator.AddInteger(r_tagCount, 0, 1, 9999, false, false);
+            _recodeValidator = new FormValidator();
+            _recodeValidator.ControlValidated += mRecodeValidator_ControlValidated;
+            _recodeValidator.AddCustom(r_fromCoatColor, null, ValidateRecodeFromItemNum, true);
+            _recodeValidator.AddCustom(r_toCoatColor, null, ValidateRecodeItemNum, true);
+            _recodeValidator.AddInteger(r_tagCount, 0, 1, 9999, false, false);
 
-            m_iValidator = new FormValidator();
-            m_iValidator.ControlValidated += m_iValidator_ControlValidated;
+            _repairFinishValidator = new FormValidator();
+            _repairFinishValidator.ControlValidated += ctrlValidator_Changed;
 
-            m_dValidator = new FormValidator();
-            m_dValidator.ControlValidated += m_dValidator_ControlValidated;
+            _killValidator = new FormValidator();
+            _killValidator.ControlValidated += ctbOwner_SelectedIndexChanged;
 
             InitializeRecodeTagsForm();
             InitializeRepairForm();
@@ -73,9 +68,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             lblTagCount.Text = null;
             lblMessage.Text = null;
-            f_itemDescription.Text = null;
-            r_tagsDone.Text = null;
-            r_message.Text = null;
+            errLabel.Text = null;
+            lblRecodeCount.Text = null;
+            lblRecodeErrorMsg.Text = null;
             rw_message.Text = null;
             r_fromDescription.Text = null;
             r_toDescription.Text = null;
@@ -92,12 +87,12 @@ namespace CabineTRACK.CALVENEX.RGStation
             InitializeModeButtons();
 
             // Set the run mode to idle
-            enRunMode = RunModes.Idle;
+            _runMode = RunModes.Idle;
 
             // Initialize the shift manager, assignment table, and other tag tracking data structures
-            smManager = new ShiftManager(App.Configuration.Shift1StartTime, App.Configuration.Shift2StartTime, App.Configuration.Shift3StartTime);
-            smManager.OnShiftChange += smManager_OnShiftChange;
-            tmManager = new TagManager(smManager);
+            _shiftManager = new ShiftManager(App.Configuration.Shift1StartTime, App.Configuration.Shift2StartTime, App.Configuration.Shift3StartTime);
+            _shiftManager.OnShiftChange += OnShiftChange;
+            _tagManager = new TagManager(_shiftManager);
 
             // Initialize and clear various totals
             PaintValuesInit();
@@ -109,75 +104,75 @@ namespace CabineTRACK.CALVENEX.RGStation
             InitBadgeControl();
 
             // Instantiate the local database manager
-            m_dbManager = new DBManager(App.GetLocalDatabasePath());
+            _dbManager = new DBManager(App.GetCabineTRACKConnString());
 
             // Initialize the CoreClientControl object
-            m_TCPClientControl = new CoreClientControl(App.Configuration.HostIPAdrs, App.Configuration.HostPort, App.GetStationName());
-            m_TCPClientControl.ConnectionStatusChanged += TCPClientControl_ConnectionStatusChanged;
-            m_TCPClientControl.TagObservationSent += TCPClientControl_TagObservationSent;
-            m_TCPClientControl.TagObservationStored += TCPClientControl_TagObservationStored;
-            m_TCPClientControl.DuplicateTagProduced += TCPClientControl_DuplicateTagProduced;
-            m_TCPClientControl.Start();
+            _coreClient = new CoreClientControl(App.Configuration.HostIPAdrs, App.Configuration.HostPort, App.GetStationName(App.Configuration.RG900_Antenna));
+            _coreClient.ConnectionStatusChanged += OnConnectionStatusChanged;
+            _coreClient.TagObservationSent += OnTagObservationSent;
+            _coreClient.TagObservationStored += OnTagObservationStored;
+            _coreClient.DuplicateTagProduced += OnDuplicateTagProduced;
+            _coreClient.Start();
             // The station starts as not connected until the client reports a status change.
-            m_TCPClientControl.SetStationStatus(false, false, false);  // By default, we aren't connected
+            _coreClient.SetStationStatus(false, false, false);  // By default, we aren't connected
 
             // Initialize the RG-900 control class
-            m_RGControl = new MxeControl();
-            m_RGControl.ConnectionStatusChanged += M_RGControl_ConnectionStatusChanged;
-            m_RGControl.ReaderInformationChange += M_RGControl_ReaderInformationChange;
-            m_RGControl.StatusChange += M_RGControl_StatusChange;
-            m_RGControl.RFIDProcessTimeout += M_RGControl_RFIDProcessTimeout;
-            m_RGControl.RFIDTagsRead += M_RGControl_RFIDTagsRead;
-            m_RGControl.TagWriteResponse += M_RGControl_TagWriteResponse;
-            m_RGControl.KillTagResponse += M_RGControl_KillTagResponse;
-            m_RGControl.RecodeResponse += M_RGControl_RecodeResponse;
-            m_RGControl.RewriteResponse += M_RGControl_RewriteResponse;
-            m_RGControl.RFIDTagRead += M_RGControl_RFIDTagRead;
-            m_RGControl.FinishAction += RGControl_FinishAction;
-            m_RGControl.InventoryTagRead += M_RGControl_InventoryTagRead;
+            _mxeControl = new MxeControl();
+            _mxeControl.ConnectionStatusChanged += OnAntennaConnectionStatusChanged;
+            _mxeControl.ReaderInformationChange += OnReaderInformationChanged;
+            _mxeControl.StatusChange += OnMxeControlStateChanged;
+            _mxeControl.RFIDProcessTimeout += OnRFIDProcessTimeout;
+            _mxeControl.RFIDTagsRead += OnRFIDTagsRead;
+            _mxeControl.TagWriteResponse += OnTagWriteResponse;
+            _mxeControl.KillTagResponse += OnKillTagResponse;
+            _mxeControl.RecodeResponse += OnRecodeResponse;
+            _mxeControl.RewriteResponse += OnRewriteResponse;
+            _mxeControl.RFIDTagRead += OnRFIDTagRead;
+            _mxeControl.FinishAction += OnRFIDInventoryCycleFinish;
+            _mxeControl.InventoryTagRead += OnInventoryTagRead;
             // A value that matches the COM-port pattern is used as a port name; anything else is
             // taken as the reader's serial number.
             if (System.Text.RegularExpressions.Regex.IsMatch(App.Configuration.RG900_SerialNumber, clsConstants.WstrComPortRegex))
             {
-                m_RGControl.ComPort = App.Configuration.RG900_SerialNumber;
+                _mxeControl.ComPort = App.Configuration.RG900_SerialNumber;
             }
             else
             {
-                m_RGControl.SerialNumber = App.Configuration.RG900_SerialNumber;
+                _mxeControl.SerialNumber = App.Configuration.RG900_SerialNumber;
             }
-            m_RGControl.Antenna = (Antennas)App.Configuration.RG900_Antenna;
-            m_RGControl.TxPower = App.Configuration.RG900_TxPower_dBm;
-            m_RGControl.Start();
+            _mxeControl.Antenna = (Antennas)App.Configuration.RG900_Antenna;
+            _mxeControl.TxPower = App.Configuration.RG900_TxPower_dBm;
+            _mxeControl.Start();
 
-            // The clamp validator is only set up here, after the reader is started, and it is not
-            // created in this method.
-            m_ClampValidator.AddCustomRegEx(txtClamp, "", clsConstants.WstrCodeRegex, true);
-            m_ClampValidator.ControlValidated += m_ClampValidator_ControlValidated;
+            // The clamp validator is created by InitializeClampForm; its rule is added here, after
+            // the reader is started.
+            _clampValidator.AddCustomRegEx(txtClamp, "", clsConstants.WstrCodeRegex, true);
+            _clampValidator.ControlValidated += ClampValidator_ControlValidated;
 
             // The default operation mode is applied last, after the reader, the server client and
             // the validators all exist.
-            Initialize(App.Configuration.DefaultMode);
+            SetOperationMode(App.Configuration.DefaultMode);
         }
 
         private void InitializeRecodeTagsForm()
         {
             rr_panel.Visible = App.Configuration.UseSalvagePalletSR;
 
-            m_SRSalvagePalletManager = new SalvagePalletStore(Path.GetFullPath(Path.Combine(App.GetDataDirectory(), "beamRepairPallets.txt")));
-            m_SRSalvagePalletManager.Load();
+            _salvagePalletStore = new SalvagePalletStore(Path.GetFullPath(App.GetCommonDataFolder()));
+            _salvagePalletStore.Initialize();
 
             // The information is posted to the locationid in App.Configuration.LocationIdSR, so we need
             // to add up everything posted to that locationid
-            m_SRRepairGroup = new PalletGroup();
-            // Pallet 1 is the only one read; each observation on it is added to the repair group
+            _palletGroup = new PalletGroup();
+            // Every stored observation, up to MaxSalvageListSize rows, is added to the repair group
             // under LocationIdSR, so the totals cover everything posted there.
             List<TagObservation> lstPallet = null;
-            if (m_SRSalvagePalletManager.GetPallet(1, ref lstPallet))
+            if (_salvagePalletStore.GetResults(MaxSalvageListSize, ref lstPallet))
             {
                 foreach (TagObservation to in lstPallet)
                 {
                     // Observations whose tag is not an IAWCTag are passed on as null.
-                    m_SRRepairGroup.Add(to.TagId as IAWCTag, null, App.Configuration.LocationIdSR, 1);
+                    _palletGroup.AddProduct(to.TagId as IAWCTag, null, App.Configuration.LocationIdSR, 1);
                 }
             }
 
@@ -193,7 +188,55 @@ namespace CabineTRACK.CALVENEX.RGStation
                 btn_SR_Scrap.Visible = false;
             }
 
-            m_SRReactChoice.SetButtonList(new List<string>() { "Choice 1", "Choice 2", "Choice 3", "Choice 4" });
+            buttonList2.SetButtonList(new List<string>() { "Choice 1", "Choice 2", "Choice 3", "Choice 4" });
+        }
+
+        private void InitializeRepairForm()
+        {
+            // The location-code names the scrap & repair screen looks descriptions up in.
+            InitLocationCode();
+        }
+
+        private void InitializeClampForm()
+        {
+            // OnLoad adds the clamp-code rule to this validator once the reader is started.
+            _clampValidator = new FormValidator();
+
+            lblTotalTagCnt.Text = "0";
+            lblTagCount.Text = "0";
+            lblInventoryTotalCnt.Text = "0";
+            cmbFinishTags.Items.Clear();
+            ttnClampInventory.Text = "&Clamping Start/Stop";
+        }
+
+        private void ClampValidator_ControlValidated(Control ctrl, bool IsValid)
+        {
+            // Clamping can start only while the reader is connected and the clamp code is valid.
+            ttnClampInventory.Enabled = ReaderIsConnected && _clampValidator.AllControlsAreValid();
+        }
+
+        private void SetTagErrorCountForm()
+        {
+            _errorCount = 0;
+            lbl_Setup_Error_Count.Text = _errorCount.ToString();
+        }
+
+        private void InitializeModeButtons()
+        {
+            // A mode button is usable only when its mode is enabled in the configuration.
+            btnRecodeMode.Enabled = App.IsOpModeEnabled(OperationMode.Recode);
+            btnInitMode.Enabled = App.IsOpModeEnabled(OperationMode.Initialize);
+            btnPOTSRepair.Enabled = App.IsOpModeEnabled(OperationMode.RepairFinishTag);
+            btnKillTag.Enabled = App.IsOpModeEnabled(OperationMode.KillTag);
+        }
+
+        private void PaintValuesInit()
+        {
+            _jobCount = 0;
+            _goodCount = 0;
+            _badCount = 0;
+            _totalCount = 0;
+            ShowInProcessCounters();
         }
 
         protected override void OnClosing(CancelEventArgs e)
@@ -202,37 +245,37 @@ namespace CabineTRACK.CALVENEX.RGStation
             base.OnClosing(e);
 
             // Check that it is okay to stop...
-            if (enRunMode != RunModes.Idle)
+            if (_runMode != RunModes.Idle)
             {
                 // Every mode other than TagInitialization is reported as "RUNNING" to the
                 // operator.
-                string strTask = (enRunMode == RunModes.TagInitialization) ? "TAG INITIALIZATION" : "RUNNING";
+                string strTask = (_runMode == RunModes.TagInitialization) ? "TAG INITIALIZATION" : "RUNNING";
                 MessageBox.Show(string.Format("The system is busy with {0}, please stop all processes before exiting.", strTask), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                switch (enRunMode)
+                switch (_runMode)
                 {
                     case RunModes.RecodeTags:
-                        Initialize(OperationMode.Recode);
+                        SetOperationMode(OperationMode.Recode);
                         break;
                     case RunModes.TagInitialization:
-                        Initialize(OperationMode.Initialize);
+                        SetOperationMode(OperationMode.Initialize);
                         break;
                     case RunModes.Clamping:
-                        Initialize(OperationMode.Clamping);
+                        SetOperationMode(OperationMode.Clamping);
                         break;
                     case RunModes.InitPlacard:
-                        Initialize(OperationMode.InitPlacard);
+                        SetOperationMode(OperationMode.InitPlacard);
                         break;
                     case RunModes.RepairFinishTags:
-                        Initialize(OperationMode.RepairFinishTag);
+                        SetOperationMode(OperationMode.RepairFinishTag);
                         break;
                     case RunModes.KillTags:
-                        Initialize(OperationMode.KillTag);
+                        SetOperationMode(OperationMode.KillTag);
                         break;
                     case RunModes.ReadTags:
-                        Initialize(OperationMode.ReadTags);
+                        SetOperationMode(OperationMode.ReadTags);
                         break;
                     case RunModes.SingleTagRSSI:
-                        Initialize(OperationMode.SingleTagRSSI);
+                        SetOperationMode(OperationMode.SingleTagRSSI);
                         break;
                     case RunModes.Idle:
                     default:
@@ -250,25 +293,25 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             TermBadgeControl();
 
-            if (m_RGControl != null)
+            if (_mxeControl != null)
             {
-                m_RGControl.Shutdown();
+                _mxeControl.Shutdown();
             }
 
-            if (m_TCPClientControl != null)
+            if (_coreClient != null)
             {
                 // The station is reported as offline before the client is shut down, while the
                 // link may still be open.
-                m_TCPClientControl.SetStationStatus(false, false, false);
-                m_TCPClientControl.TagObservationSent -= TCPClientControl_TagObservationSent;
-                m_TCPClientControl.TagObservationStored -= TCPClientControl_TagObservationStored;
+                _coreClient.SetStationStatus(false, false, false);
+                _coreClient.TagObservationSent -= OnTagObservationSent;
+                _coreClient.TagObservationStored -= OnTagObservationStored;
 
                 // Only the sent and stored handlers are removed before the shutdown; the
                 // connection-status and duplicate-tag handlers stay attached until the wait ends,
                 // so events raised while shutting down still reach the form.
-                m_TCPClientControl.ShutdownWithWait(1000);
-                m_TCPClientControl.ConnectionStatusChanged -= TCPClientControl_ConnectionStatusChanged;
-                m_TCPClientControl.DuplicateTagProduced -= TCPClientControl_DuplicateTagProduced;
+                _coreClient.ShutdownWithWait(1000);
+                _coreClient.ConnectionStatusChanged -= OnConnectionStatusChanged;
+                _coreClient.DuplicateTagProduced -= OnDuplicateTagProduced;
             }
         }
 
@@ -276,12 +319,12 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             // A badge reader that already exists is shut down first, so calling this again
             // replaces the reader instead of leaving two running.
-            if (m_BadgeControl != null)
+            if (_badgeControl != null)
             {
                 TermBadgeControl();
             }
 
-            // With no port configured, no badge reader is created and m_BadgeControl stays null.
+            // With no port configured, no badge reader is created and _badgeControl stays null.
             if (string.IsNullOrWhiteSpace(App.Configuration.BadgeReaderComPort))
             {
                 return;
@@ -293,33 +336,33 @@ namespace CabineTRACK.CALVENEX.RGStation
                 // makes the reader use BadgeReaderLocationId instead of the port text.
                 if (App.Configuration.BadgeReaderComPort == clsConstants.WstrBadgeReaderDefaultPort)
                 {
-                    m_BadgeControl = new BadgeControl(App.Configuration.InactivityTimeout);
+                    _badgeControl = new BadgeControl(App.Configuration.InactivityTimeout);
                 }
                 else
                 {
-                    m_BadgeControl = new BadgeControl(App.Configuration.BadgeReaderLocationId, App.Configuration.InactivityTimeout);
+                    _badgeControl = new BadgeControl(App.Configuration.BadgeReaderLocationId, App.Configuration.InactivityTimeout);
                 }
             }
             else
             {
-                m_BadgeControl = new BadgeControl(App.Configuration.BadgeReaderComPort, App.Configuration.InactivityTimeout);
+                _badgeControl = new BadgeControl(App.Configuration.BadgeReaderComPort, App.Configuration.InactivityTimeout);
             }
 
-            m_BadgeControl.RxBarcode += BadgeControl_RxBarcode;
-            m_BadgeControl.Inactivity += BadgeControl_Inactivity;
-            m_BadgeControl.Start();
+            _badgeControl.RxBarcode += OnBadgeScan;
+            _badgeControl.Inactivity += OnInactivity;
+            _badgeControl.Start();
         }
 
         protected void TermBadgeControl()
         {
-            if (m_BadgeControl != null)
+            if (_badgeControl != null)
             {
                 // A wait of -1 is passed, so this waits for the badge reader to stop before its
                 // handlers are removed and the field is cleared.
-                m_BadgeControl.ShutdownWithWait(-1);
-                m_BadgeControl.RxBarcode -= BadgeControl_RxBarcode;
-                m_BadgeControl.Inactivity -= BadgeControl_Inactivity;
-                m_BadgeControl = null;
+                _badgeControl.ShutdownWithWait(-1);
+                _badgeControl.RxBarcode -= OnBadgeScan;
+                _badgeControl.Inactivity -= OnInactivity;
+                _badgeControl = null;
             }
         }
 
@@ -336,32 +379,32 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         private void RecodeReasonRequired()
         {
-            m_fValidator.RemoveControl(f_reason);
-            m_rValidator.RemoveControl(r_reason);
-            m_iValidator.RemoveControl(i_reason);
-            m_dValidator.RemoveControl(d_reason);
+            _initValidator.RemoveControl(ctbOwner);
+            _recodeValidator.RemoveControl(r_reason);
+            _repairFinishValidator.RemoveControl(ctbRfOwner);
+            _killValidator.RemoveControl(ctbRecodeOwner);
 
             if (App.Configuration.RecodeReasonRequired)
             {
-                m_fValidator.AddNotBlank(f_reason, null);
-                m_rValidator.AddNotBlank(r_reason, null);
-                m_iValidator.AddNotBlank(i_reason, null);
-                m_dValidator.AddNotBlank(d_reason, null);
+                _initValidator.AddNotBlank(ctbOwner, null);
+                _recodeValidator.AddNotBlank(r_reason, null);
+                _repairFinishValidator.AddNotBlank(ctbRfOwner, null);
+                _killValidator.AddNotBlank(ctbRecodeOwner, null);
             }
         }
 
         private bool ReaderIsConnected
         {
-            get { return m_RGControl != null && m_RGControl.IsConnected; }
+            get { return _mxeControl != null && _mxeControl.IsConnected; }
         }
 
         private void tabControl_Selected(object sender, TabControlEventArgs e)
         {
-            if (e.TabPage == tabFinish)
+            if (e.TabPage == tabPage2)
             {
-                f_itemNum.Text = null;
-                f_itemDescription.Text = null;
-                f_tagCount.Text = null;
+                tbItemNo.Text = null;
+                errLabel.Text = null;
+                tbMaxTags.Text = null;
             }
         }
 
@@ -374,7 +417,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 return;
             }
 
-            switch (enRunMode)
+            switch (_runMode)
             {
                 case RunModes.Idle:
                     StartRecode();
@@ -392,7 +435,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 return;
             }
 
-            switch (enRunMode)
+            switch (_runMode)
             {
                 case RunModes.Idle:
                     StartReadTagForItemNumber();
@@ -429,7 +472,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 return false;
             }
 
-            if (!m_TCPClientControl.LookupItemBase(strItemNum, ref itemRecord, ref m_iLastErrorCode, ref m_strLastError))
+            if (!_coreClient.LookupItemBase(strItemNum, out itemRecord, out _lastErrorCode, out _lastErrorMessage))
             {
                 return false;
             }
@@ -437,7 +480,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             r_fromDescription.Text = itemRecord.Description;
             // The "to" item is checked against the "from" item for a painted combination, so it
             // has to be validated again whenever the "from" number changes.
-            m_rValidator.ReValidateControl(r_toCoatColor);
+            _recodeValidator.ReValidateControl(r_toCoatColor);
             return true;
         }
 
@@ -465,7 +508,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
 
             RFIDItemBaseRecord itemRecord = null;
-            if (!m_TCPClientControl.LookupItemBase(strItemNum, ref itemRecord, ref m_iLastErrorCode, ref m_strLastError))
+            if (!_coreClient.LookupItemBase(strItemNum, out itemRecord, out _lastErrorCode, out _lastErrorMessage))
             {
                 return false;
             }
@@ -477,18 +520,18 @@ namespace CabineTRACK.CALVENEX.RGStation
             // This reads r_fromCoatColor.Text as typed rather than trimmed or prefix-stripped; the
             // "from" validator writes the stripped number back to the box, which keeps the two in
             // step.
-            return m_TCPClientControl.LookupPaintedItemRecord(r_fromCoatColor.Text, strItemNum, ref paintedRecord, ref m_iLastErrorCode, ref m_strLastError);
+            return _coreClient.LookupPaintedItemRecord(r_fromCoatColor.Text, strItemNum, out paintedRecord, out _lastErrorCode, out _lastErrorMessage);
         }
 
         protected void mRecodeValidator_ControlValidated(Control ctrl, bool IsValid)
         {
             // Start is enabled only while the reader is connected and every recode field is valid.
-            btnRecodeStart.Enabled = ReaderIsConnected && m_rValidator.AllControlsAreValid();
+            btnRecodeStart.Enabled = ReaderIsConnected && _recodeValidator.AllControlsAreValid();
         }
 
         private void StartReadTagForItemNumber()
         {
-            if (enRunMode != RunModes.Idle)
+            if (_runMode != RunModes.Idle)
             {
                 return;
             }
@@ -497,12 +540,12 @@ namespace CabineTRACK.CALVENEX.RGStation
             r_fromDescription.Text = null;
             SetRunMode(RunModes.ReadTagForItemNumber);
             // A single read with a 1500 timeout; the outcome is handled in ItemNumberTagsRead.
-            m_RGControl.ReadTag(1500);
+            _mxeControl.ReadTag(1500);
         }
 
         private void StopReadTagForItemNumber()
         {
-            if (enRunMode != RunModes.ReadTagForItemNumber)
+            if (_runMode != RunModes.ReadTagForItemNumber)
             {
                 return;
             }
@@ -512,7 +555,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void StartRecode()
         {
-            if (enRunMode != RunModes.Idle)
+            if (_runMode != RunModes.Idle)
             {
                 return;
             }
@@ -520,57 +563,57 @@ namespace CabineTRACK.CALVENEX.RGStation
             // The process code is looked up from the new item number and is sent along with the
             // recode.
             byte procCode = 0;
-            if (!m_TCPClientControl.LookupProcessCodeFromItemBase(r_toCoatColor.Text, ref procCode, ref m_iLastErrorCode, ref m_strLastError))
+            if (!_coreClient.LookupProcessCodeFromItemBase(r_toCoatColor.Text, out procCode, out _lastErrorCode, out _lastErrorMessage))
             {
-                r_message.Text = "Unable to find the process code for the new item number.";
+                lblRecodeErrorMsg.Text = "Unable to find the process code for the new item number.";
                 return;
             }
 
-            if (!int.TryParse(r_tagCount.Text.Trim(), out m_iRecodeTarget))
+            if (!int.TryParse(r_tagCount.Text.Trim(), out _jobTarget))
             {
-                r_message.Text = "The number of tags to recode is not valid.";
+                lblRecodeErrorMsg.Text = "The number of tags to recode is not valid.";
                 return;
             }
 
             // A count below 1 stops here without a message; the validator allows 1 to 9999.
-            if (m_iRecodeTarget < 1)
+            if (_jobTarget < 1)
             {
                 return;
             }
 
-            m_iRecodeCount = 0;
+            _jobCount = 0;
             // With no reason picked, a null reason is stored; the box may be required through
             // RecodeReasonRequired.
             if (r_reason.SelectedIndex > -1)
             {
-                m_strRecodeReason = ((CodeInfo)r_reason.SelectedItem).Code;
+                _chosenReason = ((CodeInfo)r_reason.SelectedItem).Code;
             }
             else
             {
-                m_strRecodeReason = null;
+                _chosenReason = null;
             }
 
             panelModeButtons.Enabled = false;
             SetRunMode(RunModes.RecodeTags);
-            UpdateCount(r_tagsDone);
-            r_message.Text = null;
+            DisplayCurrentCountToLabel(lblRecodeCount);
+            lblRecodeErrorMsg.Text = null;
             lvRecode.Items.Clear();
-            SetReaderActive(true);
-            m_RGControl.StartRecodeTag(r_fromCoatColor.Text, r_toCoatColor.Text, (ProcessCodes)procCode, m_iRecodeTarget);
+            SetBusy(true);
+            _mxeControl.StartRecodeTag(r_fromCoatColor.Text, r_toCoatColor.Text, (ProcessCodes)procCode, _jobTarget);
         }
 
         private void StopRecode(bool clearForm)
         {
-            if (enRunMode != RunModes.RecodeTags)
+            if (_runMode != RunModes.RecodeTags)
             {
                 return;
             }
 
             // Writing is stopped before the buttons come back, so a new mode cannot start while a
             // write is still in progress.
-            m_RGControl.StopWriteTagWithWait(1000);
+            _mxeControl.StopWriteTagWithWait(1000);
             panelModeButtons.Enabled = true;
-            SetReaderActive(false);
+            SetBusy(false);
             SetRunMode(RunModes.Idle);
 
             if (clearForm)
@@ -588,10 +631,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void RecodeTag(string strFromItemNum, IAWCTag tag)
         {
-            SetReaderActive(true);
-            m_oRewriteTag = tag;
-            // m_oRewriteTag is kept until a successful rewrite clears it in HandleRewriteResponse.
-            m_RGControl.StartRecodeTag(strFromItemNum, tag.ItemNumber, tag.ProcCode, m_iRecodeTarget);
+            SetBusy(true);
+            _currentCalvenexTag = tag;
+            // _currentCalvenexTag is kept until a successful rewrite clears it in HandleRewriteResponse.
+            _mxeControl.StartRecodeTag(strFromItemNum, tag.ItemNumber, tag.ProcCode, _jobTarget);
         }
 
         private void HandleRecodeResponse(bool success, WriteTagRecord record, string message)
@@ -625,9 +668,9 @@ namespace CabineTRACK.CALVENEX.RGStation
                 lvi.SubItems[2].Text = "Recoded";
                 MoveItemToTop(lvRecode, lvi);
                 // The observation is filed under the original item number with the new tag data.
-                AddRecodedItem(((IAWCTag)record.OriginalTag).ItemNumber, (IAWCTag)record.NewTag, TagObservation.ObservationType.Recode);
-                m_iRecodeCount++;
-                UpdateCount(r_tagsDone);
+                LogTagObservation(((IAWCTag)record.OriginalTag).ItemNumber, (IAWCTag)record.NewTag, TagObservation.ObservationType.Recode);
+                _jobCount++;
+                DisplayCurrentCountToLabel(lblRecodeCount);
             }
             else
             {
@@ -637,7 +680,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // The job stops on its own once the target is met; for example, a target of 5 stops on
             // the fifth success, and failures never count.
-            if (m_iRecodeTarget > 0 && m_iRecodeCount >= m_iRecodeTarget)
+            if (_jobTarget > 0 && _jobCount >= _jobTarget)
             {
                 StopRecode(true);
             }
@@ -665,21 +708,21 @@ namespace CabineTRACK.CALVENEX.RGStation
             lvi.Name = tag.GetHexStringFull();
             lvi.BackColor = Color.LightGoldenrodYellow;
             lvRecode.Items.Insert(0, lvi);
-            AddTagObservation(tag, TagObservation.ObservationType.Read);
+            UpdateTagObs(tag, TagObservation.ObservationType.Read);
         }
 
         private void HandleRewriteResponse(IAWCTag oldTag, IAWCTag newTag, bool success, string message)
         {
             if (success)
             {
-                AddTagObservation(oldTag, TagObservation.ObservationType.Read);
-                AddTagObservation(newTag, TagObservation.ObservationType.Recode);
-                m_iRecodeCount++;
+                UpdateTagObs(oldTag, TagObservation.ObservationType.Read);
+                UpdateTagObs(newTag, TagObservation.ObservationType.Recode);
+                _jobCount++;
                 rw_message.Text = "Tag rewritten.";
                 rw_message.ForeColor = Color.Black;
                 // The tag is cleared only on success, so after a failure it is still held for
                 // another try.
-                m_oRewriteTag = null;
+                _currentCalvenexTag = null;
             }
             else
             {
@@ -687,9 +730,9 @@ namespace CabineTRACK.CALVENEX.RGStation
                 rw_message.ForeColor = Color.Red;
             }
 
-            SetReaderActive(false);
+            SetBusy(false);
 
-            if (m_iRecodeTarget > 0 && m_iRecodeCount >= m_iRecodeTarget)
+            if (_jobTarget > 0 && _jobCount >= _jobTarget)
             {
                 StopRecode(true);
             }

@@ -2,24 +2,13 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using System.Data.SqlServerCe;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
 using System.Linq;
-using Westwind.Utilities;
 using RenleTro.Utility;
-using RenleTro.FTDI;
-using RenleTro.RFID.EPCglobal;
 using RenleTro.RFID.EPCglobal.TDS;
-using RenleTro.RFID.EPCglobal.TDS.v1_9;
-using RenleTro.RFID.EPCglobal.TDS.v1_9.Schemes;
-using RenleTro.RFID.ThingMagic;
 using RenleTro.RFID.ThingMagic.C1G2;
 using RenleTro.CabineTRACK.CALVENEX;
-using RenleTro.CabineTRACK.CALVENEX.Comm;
-using RenleTro.CabineTRACK.CALVENEX.Printing;
-using RenleTro.CabineTRACK.CALVENEX.TagObservation;
-using DevExpress.XtraReports.UI;
 
 
 namespace CabineTRACK.CALVENEX.RGStation
@@ -27,17 +16,17 @@ namespace CabineTRACK.CALVENEX.RGStation
 	public partial class frmMain: Form
 	{
 		/// <summary>
-		/// The status label's text change is the trigger that starts or ends an initialization run;
-		/// in the read, recode, kill and repair modes it only disables the save button.
+		/// The init Start/Stop button (pbSaveTest) starts or ends an initialization run; in the read,
+		/// recode, kill and repair modes it only disables the button.
 		/// </summary>
 		private void lblStatus_TextChanged( object sender, EventArgs e )
 		{
-			if ( !IsHandleValid() )
+			if ( !ReaderIsConnected )
 			{
 				return;
 			}
 
-			switch ( _Mode )
+			switch ( _runMode )
 			{
 				case RunModes.Idle:
 				{
@@ -68,24 +57,24 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private void PurgeTimer_Tick( object sender, EventArgs e )
 		{
-			if ( _TagWriter == null )
+			if ( _mxeControl == null )
 			{
 				return;
 			}
 
-			if ( _Mode != RunModes.TagInitialization )
+			if ( _runMode != RunModes.TagInitialization )
 			{
 				return;
 			}
 
-			if ( _TagToWriteLocked )
+			if ( _writePending )
 			{
 				return;
 			}
 
 			// PeekNextTag does not advance the generator, so a failed write retries the same tag;
 			// only HandleWriteTagResults advances it.
-			ProcessNextTagInQueue( _TagGenerator.PeekNextTag() );
+			ProcessNextTagInQueue( _tagManager.PeekNextTag() );
 		}
 
 		/// <summary>
@@ -118,7 +107,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// looked up as entered.
 				if ( Regex.IsMatch( itemNo, @"^\d\d\d\d\d\d\d" ))
 				{
-					if ( DataAccess.LookupItemBase( itemNo, out rfRec, gData.UseCloudService, gData.CloudServer ))
+					if ( _coreClient.LookupItemBase( itemNo, out rfRec, out _lastErrorCode, out _lastErrorMessage ))
 					{
 						errLabel.Text = rfRec.Description;
 						return true;
@@ -141,7 +130,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private void ControlValidator_Changed( Control Ctrl, bool isGood )
 		{
-			pbSaveTest.Enabled = IsHandleValid() && ctrlValidator.AllControlsAreValid();
+			pbSaveTest.Enabled = ReaderIsConnected && _initValidator.AllControlsAreValid();
 		}
 
 		/// <summary>
@@ -150,57 +139,55 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private void StartTagInitialization()
 		{
-			if ( _Mode != RunModes.Idle )
+			if ( _runMode != RunModes.Idle )
 			{
 				return;
 			}
 
 			Byte processCode = 0;
 
-			if ( !DataAccess.LookupProcessCodeFromItemBase( tbItemNo.Text, out processCode, gData.UseCloudService, gData.CloudServer ))
+			if ( !_coreClient.LookupProcessCodeFromItemBase( tbItemNo.Text, out processCode, out _lastErrorCode, out _lastErrorMessage ))
 			{
 				ntyText.Text = "Process Code not Found!";
 				return;
 			}
 
-			_TagGenerator.ItemNumber = tbItemNo.Text;
-			_TagGenerator.ProcessCode = processCode;
-			_TagGenerator.PlantCode = (Byte)_Station.PlantCode;
-			_TagGenerator.StationId = (Byte)_Station.StationId;
+			_tagManager.ItemNumber = tbItemNo.Text;
+			_tagManager.ProcessCode = processCode;
+			_tagManager.PlantCode = (Byte)_logOnReply.PlantCode;
+			_tagManager.StationId = (Byte)_logOnReply.StationId;
 
-			_LotCode = txSerialNumber.Text;
-
-			if ( !Int32.TryParse( tbMaxTags.Text.Trim(), out _MaxTags ) )
+			if ( !Int32.TryParse( tbMaxTags.Text.Trim(), out _jobTarget ) )
 			{
 				return;
 			}
 
-			if ( _MaxTags < 1 )
+			if ( _jobTarget < 1 )
 			{
 				return;
 			}
 
-			_TotalWritten = 0;
+			_jobCount = 0;
 
 			if ( ctbOwner.SelectedIndex > -1 )
 			{
-				_Owner = ( (CodeInfo)ctbOwner.SelectedItem ).Code;
+				_chosenReason = ( (CodeInfo)ctbOwner.SelectedItem ).Code;
 			}
 			else
 			{
-				_Owner = null;
+				_chosenReason = null;
 			}
 
-			// The timer is left disabled for the run and re-enabled by FinishTagInitialization.
-			tmrPurge.Enabled = false;
+			// The timer drives the write loop for the whole run; FinishTagInitialization stops it.
+			tmrPurge.Enabled = true;
 
 			App.Configuration.LastItemNumber = tbItemNo.Text;
 
-			UpdateRunMode( RunModes.TagInitialization );
-			UpdateGui();
+			SetRunMode( RunModes.TagInitialization );
+			UpdateControls();
 			// The writer's buffer is cleared after the mode switch so no tag left from an earlier
 			// run is written under the new item number.
-			_TagWriter.ClearWriteTagBuffer();
+			_mxeControl.ClearWriteTagBuffer();
 		}
 
 		/// <summary>
@@ -209,16 +196,16 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private void FinishTagInitialization( Boolean myReset )
 		{
-			if ( _Mode != RunModes.TagInitialization )
+			if ( _runMode != RunModes.TagInitialization )
 			{
 				return;
 			}
 
-			tmrPurge.Enabled = true;
+			tmrPurge.Enabled = false;
 
-			lblResults.Text = null;
+			lblInitCount.Text = null;
 
-			UpdateRunMode( RunModes.Idle );
+			SetRunMode( RunModes.Idle );
 
 			if ( myReset )
 			{
@@ -237,39 +224,39 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private void ProcessNextTagInQueue( IAWCTag tagToWrite )
 		{
-			ToggleStatus( true );
+			SetBusy( true );
 
-			lblThreadError.Text = Properties.Resources.StatusWriting;
-			lblThreadError.ForeColor = Color.Black;
+			lblInitErrorMsg.Text = Properties.Resources.StatusWriting;
+			lblInitErrorMsg.ForeColor = Color.Black;
 
-			_TagToWrite = tagToWrite;
-			_TagWriter.StartWriteTag( 5000, (EPCEncoding)tagToWrite );
+			_currentCalvenexTag = tagToWrite;
+			_mxeControl.StartWriteTag( 5000, (EPCEncoding)tagToWrite );
 		}
 
 		private void HandleWriteTagResults( WriteTagRecord Tag )
 		{
 			if ( Tag.IsSuccess )
 			{
-				RecordTagEvent
+				UpdateTagObs
 				(
 					(IAWCTag)Tag.NewTag,
-					ObservationType.Genesis
+					TagObservation.ObservationType.Genesis
 				);
 
-				_TotalWritten++;
+				_jobCount++;
 
 				// The generator advances only after a Genesis event is recorded, so each
 				// successful write consumes exactly one tag number.
-				_TagGenerator.GetNextTag();
+				_tagManager.GetNextTag();
 
-				lblThreadError.Text = Properties.Resources.StatusWriteSuccess;
-				lblThreadError.ForeColor = Color.Black;
+				lblInitErrorMsg.Text = Properties.Resources.StatusWriteSuccess;
+				lblInitErrorMsg.ForeColor = Color.Black;
 
-				txEPC.Text = Tag.NewTag.GetTagUriString();
+				txtInitEPC.Text = Tag.NewTag.GetTagUriString();
 
-				_TagToWrite = null;
+				_currentCalvenexTag = null;
 				
-				UpdateGui();
+				UpdateControls();
 			}
 			else
 			{
@@ -279,8 +266,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 				   // MultiTagError keeps it so the same tag is tried again.
 				   case WriteTagRecord.TagError.NewTagError:
 				   {
-						_TagGenerator.GetNextTag();
-						UpdateGui();
+						_tagManager.GetNextTag();
+						UpdateControls();
 						break;
 				   }
 
@@ -290,15 +277,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 				   }
 				}
 
-				lblThreadError.Text = Properties.Resources.StatusWriteError + Tag.LastError;
-				lblThreadError.ForeColor = Color.Red;
+				lblInitErrorMsg.Text = Properties.Resources.StatusWriteError + Tag.LastError;
+				lblInitErrorMsg.ForeColor = Color.Red;
 			}
 
-			ToggleStatus( false );
+			SetBusy( false );
 
 			// With a MaxTags of 3 the run ends on the third success; failures never count toward
 			// the total.
-			if ( _TotalWritten >= _MaxTags && ((_MaxTags > 0) & (_TotalWritten > 0)) )
+			if ( _jobCount >= _jobTarget && ((_jobTarget > 0) & (_jobCount > 0)) )
 			{
 				FinishTagInitialization( true );
 			}
@@ -306,7 +293,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private void ctbOwner_SelectedIndexChanged( Control Ctrl, bool isGood )
 		{
-			btnRecodeTags.Enabled = rctrlValidator.AllControlsAreValid();
+			btnRecodeTags.Enabled = _killValidator.AllControlsAreValid();
 			
 			if ( !btnRecodeTags.Enabled && btnMultiTagScanning.BackColor == Color.LightGreen )
 			{
@@ -327,12 +314,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			chkSelectAll.Checked = false;
 
-			if ( !IsHandleValid() )
+			if ( !ReaderIsConnected )
 			{
 				return;
 			}
 
-			switch ( _Mode )
+			switch ( _runMode )
 			{
 				case RunModes.Idle:
 				{
@@ -355,7 +342,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private void btnRecodeTags_Click( object sender, EventArgs e )
 		{
-			if ( !IsHandleValid() )
+			if ( !ReaderIsConnected )
 			{
 				return;
 			}
@@ -433,7 +420,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		}
 
 		/// <summary>
-		/// In multi-tag mode the read enables batch collection into _ScannedTags; in single mode it
+		/// In multi-tag mode the read enables batch collection into _readTags; in single mode it
 		/// only captures the owner from the recode owner box. Either way a 1000 ms read is started.
 		/// </summary>
 		private void StartReadTags()
@@ -447,7 +434,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 			if ( btnMultiTagScanning.BackColor == Color.LightGreen )
 			{
-				if ( _Mode != RunModes.Idle )
+				if ( _runMode != RunModes.Idle )
 				{
 					return;
 				}
@@ -455,11 +442,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 				btnStartReadTags.Enabled = false;
 				lblKillResult.Text = null;
 				txKillTag.Text = null;
-				_ScannedTags.Clear();
+				_readTags.Clear();
 			}
 			else
 			{
-				if ( _Mode != RunModes.Idle )
+				if ( _runMode != RunModes.Idle )
 				{
 					return;
 				}
@@ -468,17 +455,17 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				if ( ctbRecodeOwner.SelectedIndex > -1 )
 				{
-					_Owner = ( (CodeInfo)ctbRecodeOwner.SelectedItem ).Code;
+					_chosenReason = ( (CodeInfo)ctbRecodeOwner.SelectedItem ).Code;
 				}
 				else
 				{
-					_Owner = null;
+					_chosenReason = null;
 				}
 			}
 
-			UpdateRunMode( RunModes.ReadTagForKill );
+			SetRunMode( RunModes.ReadTagForKill );
 
-			_TagWriter.ReadTag( 1000 );
+			_mxeControl.ReadTag( 1000 );
 		}
 
 		private void FinishReadTagForKill()
@@ -488,33 +475,33 @@ namespace CabineTRACK.CALVENEX.RGStation
 				btnStartReadTags.Enabled = true;
 			}
 
-			if ( _Mode != RunModes.ReadTagForKill )
+			if ( _runMode != RunModes.ReadTagForKill )
 			{
 				return;
 			}
 
-			UpdateRunMode( RunModes.Idle );
+			SetRunMode( RunModes.Idle );
 		}
 
 		/// <summary>
 		/// In multi-tag mode each call kills the first checked grid row matching a scanned tag,
 		/// matched by tag string or, when the EPC is not an IAWCTag, by raw EPC hex; the owner is
 		/// taken from that row's reason cell. HandleKillTagResults calls back here until
-		/// _ScannedTags is empty.
+		/// _readTags is empty.
 		/// </summary>
 		private void StartKillTags()
 		{
 			if ( btnMultiTagScanning.BackColor == Color.LightGreen )
 			{
 				btnStartReadTags.Enabled = false;
-				_Owner = null;
-				_KillRow = null;
+				_chosenReason = null;
+				_selectedRow = null;
 
 				Boolean found = false;
 
 				foreach ( DataGridViewRow row in eventGrid.Rows )
 				{
-					foreach ( RFIDTag tag in _ScannedTags )
+					foreach ( RFIDTag tag in _readTags )
 					{
 						IAWCTag calvenexTag = null;
 
@@ -532,17 +519,17 @@ namespace CabineTRACK.CALVENEX.RGStation
 						{
 							if ( calvenexTag.ToString() == row.Cells[1].Value.ToString() && (Boolean)row.Cells[0].Value )
 							{
-								SingleTag = tag;
-								_KillRow = row;
-								_Owner = row.Cells[2].FormattedValue.ToString();
+								_currentTag = tag;
+								_selectedRow = row;
+								_chosenReason = row.Cells[2].FormattedValue.ToString();
 								found = true;
 							}
 						}
 						else if ( tag.FullEPCHexString == row.Cells[1].Value.ToString() && (Boolean)row.Cells[0].Value )
 						{
-							SingleTag = tag;
-							_KillRow = row;
-							_Owner = row.Cells[2].FormattedValue.ToString();
+							_currentTag = tag;
+							_selectedRow = row;
+							_chosenReason = row.Cells[2].FormattedValue.ToString();
 							found = true;
 						}
 
@@ -560,11 +547,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				// When no checked row matches a remaining scanned tag, the batch ends here instead
 				// of waiting on a kill result.
-				if ( _KillRow != null )
+				if ( _selectedRow != null )
 				{
-					UpdateRunMode( RunModes.KillTags );
-					UpdateGui();
-					_TagWriter.StartKillTag( 1000, SingleTag );
+					SetRunMode( RunModes.KillTags );
+					UpdateControls();
+					_mxeControl.StartKillTag( 1000, _currentTag );
 					return;
 				}
 
@@ -572,14 +559,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 				return;
 			}
 
-			if ( _Mode != RunModes.Idle )
+			if ( _runMode != RunModes.Idle )
 			{
 				return;
 			}
 
-			UpdateRunMode( RunModes.KillTags );
-			UpdateGui();
-			_TagWriter.StartKillTag( 1000, SingleTag );
+			SetRunMode( RunModes.KillTags );
+			UpdateControls();
+			_mxeControl.StartKillTag( 1000, _currentTag );
 		}
 
 		/// <summary>
@@ -620,18 +607,18 @@ namespace CabineTRACK.CALVENEX.RGStation
 				}
 			}
 
-			if ( _Mode != RunModes.KillTags )
+			if ( _runMode != RunModes.KillTags )
 			{
 				return;
 			}
 
-			UpdateRunMode( RunModes.Idle );
+			SetRunMode( RunModes.Idle );
 
 			btnRecodeTags.Focus();
 		}
 
 		/// <summary>
-		/// In multi-tag mode every read tag is appended to the grid and _ScannedTags; single mode
+		/// In multi-tag mode every read tag is appended to the grid and _readTags; single mode
 		/// accepts exactly one tag and rejects zero or several with a message.
 		/// </summary>
 		private void HandleReadTagsForKill( List<RFIDTag> tags )
@@ -646,15 +633,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 				{
 					if ( colReason.DataSource == null )
 					{
-						LoadCodes( ctbRecodeOwner, "STR_5406" );
+						LoadReasonCodes( ctbRecodeOwner, "STR_5406" );
 					}
 
 					foreach ( RFIDTag tag in tags )
 					{
-						SingleTag = tag;
-						_ScannedTags.Add( tag );
+						_currentTag = tag;
+						_readTags.Add( tag );
 
-						if ( SingleTag.EPCData != null )
+						if ( _currentTag.EPCData != null )
 						{
 							IAWCTag calvenexTag = null;
 
@@ -686,13 +673,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				// When a reason is required, every row is prefilled with the first recode reason;
 				// rows with no reason would otherwise stop the batch validator.
-				if ( App.Configuration.RecodeReasonRequired && _RecodeReasons.Count > 0 )
+				if ( App.Configuration.RecodeReasonRequired && _reasonCodes.Count > 0 )
 				{
-					IList<String> keys = _RecodeReasons.Keys;
+					IList<String> keys = _reasonCodes.Keys;
 
 					foreach ( DataGridViewRow row in eventGrid.Rows )
 					{
-						row.Cells[2].Value = _RecodeReasons[keys[0]];
+						// The cell takes the same text the reason column lists (see LoadReasonCodes).
+						row.Cells[2].Value = _reasonCodes[keys[0]].Code + dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9184) + _reasonCodes[keys[0]].Data1;
 					}
 				}
 			}
@@ -706,13 +694,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			else
 			{
-				SingleTag = tags[0];
+				_currentTag = tags[0];
 
-				IAWCTag calvenexTag = SingleTag.EPCData as IAWCTag;
+				IAWCTag calvenexTag = _currentTag.EPCData as IAWCTag;
 
 				if ( calvenexTag != null )
 				{
-					_TagToWrite = calvenexTag;
+					_currentCalvenexTag = calvenexTag;
 					txKillTag.Text = calvenexTag.ToString();
 				}
 				else
@@ -738,25 +726,25 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 					if ( calvenexTag != null )
 					{
-						RecordTagEvent( calvenexTag, ObservationType.Killed );
+						UpdateTagObs( calvenexTag, TagObservation.ObservationType.Killed );
 					}
 
 					lblKillResult.Text = "STR_5552";
-					_KillRow.Cells[3].Value = "STR_5552";
+					_selectedRow.Cells[3].Value = "STR_5552";
 					lblKillResult.ForeColor = Color.Black;
 					txKilledEpc.Text = tag.GetTagUriString();
 				}
 				else if ( tag is IAWCTag )
 				{
 					lblKillResult.Text = "STR_5552";
-					_KillRow.Cells[3].Value = "STR_5552";
+					_selectedRow.Cells[3].Value = "STR_5552";
 					lblKillResult.ForeColor = Color.Black;
 					txKilledEpc.Text = tag.GetTagUriString();
 				}
 				else if ( lastError == "STR_5588" )
 				{
 					lblKillResult.Text = "STR_5552";
-					_KillRow.Cells[3].Value = "STR_5552";
+					_selectedRow.Cells[3].Value = "STR_5552";
 					lblKillResult.ForeColor = Color.Black;
 
 					if ( tag != null )
@@ -768,16 +756,16 @@ namespace CabineTRACK.CALVENEX.RGStation
 				{
 					lblKillResult.Text = "STR_5638" + lastError;
 					lblKillResult.ForeColor = Color.Red;
-					_KillRow.Cells[3].Value = "STR_5660";
+					_selectedRow.Cells[3].Value = "STR_5660";
 				}
 
 				// The processed tag is removed before recursing so StartKillTags moves on to the
 				// next scanned tag.
-				_ScannedTags.Remove( SingleTag );
-				_TagToWrite = null;
-				SingleTag = null;
+				_readTags.Remove( _currentTag );
+				_currentCalvenexTag = null;
+				_currentTag = null;
 
-				if ( _ScannedTags.Count > 0 )
+				if ( _readTags.Count > 0 )
 				{
 					StartKillTags();
 					return;
@@ -791,16 +779,16 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 			if ( isSuccess )
 			{
-				RecordTagEvent( killedTag, ObservationType.Killed );
+				UpdateTagObs( killedTag, TagObservation.ObservationType.Killed );
 
-				_TotalWritten++;
+				_jobCount++;
 
 				lblKillResult.Text = "STR_5552";
 				lblKillResult.ForeColor = Color.Black;
 				txKilledEpc.Text = tag.GetTagUriString();
 
-				_TagToWrite = null;
-				SingleTag = null;
+				_currentCalvenexTag = null;
+				_currentTag = null;
 			}
 			else
 			{
@@ -855,10 +843,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private void ScannerToggleSingleTag( Boolean multiTagSelected, Boolean ClearList )
 		{
-			LoadCodes( ctbRecodeOwner, "STR_5406" );
+			LoadReasonCodes( ctbRecodeOwner, "STR_5406" );
 
 			if ( multiTagSelected )
 			{
+				// The reason is cleared before the button turns green: the kill validator's handler
+				// would otherwise see a blank reason in multi mode and switch it off again.
+				ctbRecodeOwner.SelectedItem = null;
 				App.Configuration.MultiTagScanning = true;
 				btnMultiTagScanning.BackColor = Color.LightGreen;
 				btnMultiTagScanning.Text = Properties.Resources.CurrentModeMulti;
@@ -868,7 +859,6 @@ namespace CabineTRACK.CALVENEX.RGStation
 				chkSelectAll.Checked = false;
 				eventGrid.Enabled = true;
 				ctbRecodeOwner.Enabled = false;
-				ctbRecodeOwner.SelectedItem = null;
 				btnRecodeTags.Enabled = true;
 			}
 			else
@@ -890,8 +880,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 
 			tagEventPanel.Enabled = false;
-			SingleTag =  null;
-			_ScannedTags.Clear();
+			_currentTag =  null;
+			_readTags.Clear();
 
 			if ( ClearList )
 			{
@@ -943,9 +933,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			if ( chkAutoFill.Checked && eventGrid.Rows.Count > 0 )
 			{
-				// Turning auto-fill on spreads the first row's reason to all rows; a null reason
-				// there would throw on ToString.
-				string selectedValue = eventGrid.Rows[0].Cells[2].Value.ToString();
+				// Turning auto-fill on spreads the first row's reason to all rows; a row without a
+				// reason spreads an empty one.
+				string selectedValue = Convert.ToString( eventGrid.Rows[0].Cells[2].Value );
 				foreach( DataGridViewRow row in eventGrid.Rows )
 				{
 					row.Cells[2].Value = selectedValue;
@@ -955,17 +945,17 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private void ctrlValidator_Changed( Control Ctrl, bool isGood )
 		{
-			btnRepairFinish.Enabled = rfValidator.AllControlsAreValid();
+			txtFinishAdoptionScan.Enabled = _repairFinishValidator.AllControlsAreValid();
 		}
 
 		private void btnReadRepairFinish_Click( object sender, EventArgs e )
 		{
-			if ( !IsHandleValid() )
+			if ( !ReaderIsConnected )
 			{
 				return;
 			}
 
-			switch ( _Mode )
+			switch ( _runMode )
 			{
 				case RunModes.Idle:
 				{
@@ -993,45 +983,45 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private void StartReadTagForRepairFinish()
 		{
-			if ( _Mode != RunModes.Idle )
+			if ( _runMode != RunModes.Idle )
 			{
 				return;
 			}
 
-			tbProp.Enabled = false;
-			_PropertyNumberTag = null;
-			txPropertyNumberTag.Text = null;
-			txPropertyNumberTag.BackColor = Control.DefaultBackColor;
-			txHistory.Text = null;
-			txHistory.BackColor = Control.DefaultBackColor;
-			propNumberHistory.Items.Clear();
+			ttnAdoptFinishTag.Enabled = false;
+			_finishTagRepair = null;
+			txtFinishAdoptionExistingEPC.Text = null;
+			txtFinishAdoptionExistingEPC.BackColor = Control.DefaultBackColor;
+			txtFinishRepairMsg.Text = null;
+			txtFinishRepairMsg.BackColor = Control.DefaultBackColor;
+			lvwPreFinishAuditTrail.Items.Clear();
 
 			if ( ctbRfOwner.SelectedIndex > -1 )
 			{
-				_Owner = ((CodeInfo)ctbRfOwner.SelectedItem).Code;
+				_chosenReason = ((CodeInfo)ctbRfOwner.SelectedItem).Code;
 			}
 			else
 			{
-				_Owner = null;
+				_chosenReason = null;
 			}
 
-			UpdateRunMode( RunModes.ReadTagForRepairFinish );
+			SetRunMode( RunModes.ReadTagForRepairFinish );
 
-			_TagWriter.ReadTag( 1500 );
+			_mxeControl.ReadTag( 1500 );
 		}
 
 		private void FinishReadTagForRepairFinish()
 		{
-			if ( _Mode != RunModes.ReadTagForRepairFinish )
+			if ( _runMode != RunModes.ReadTagForRepairFinish )
 			{
 				return;
 			}
 
-			UpdateRunMode( RunModes.Idle );
+			SetRunMode( RunModes.Idle );
 
 			// The read is stopped after returning to idle, so its results no longer match the
 			// repair-finish mode.
-			_TagWriter.StopReadTag();
+			_mxeControl.StopReadTag();
 		}
 	}
 }

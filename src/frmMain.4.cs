@@ -1,29 +1,42 @@
-using CabineTRACK.CALVENEX.Emul;
-using DevExpress.XtraReports.UI;
-using NorthernApex;
-using NorthernApex.CabineTRACK.AWC;
-using NorthernApex.CabineTRACK.AWC.Comm;
-using NorthernApex.CabineTRACK.AWC.EmulationProtocol;
-using NorthernApex.Events;
-using NorthernApex.Logger;
-using NorthernApex.RFID.EPCglobal;
-using NorthernApex.RFID.EPCglobal.TDS;
-using NorthernApex.RFID.ThingMagic;
-using NorthernApex.RFID.ThingMagic.C1G2;
-using NorthernApex.Windows.Forms;
+using RenleTro.CabineTRACK.CALVENEX;
+using RenleTro.Logger;
+using RenleTro.RFID.EPCglobal.TDS;
+using RenleTro.RFID.ThingMagic.C1G2;
+using RenleTro.Windows.Forms;
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data.SqlServerCe;
 using System.Drawing;
 using System.Windows.Forms;
-using static CabineTRACK.CALVENEX.RGStation.App;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
     public partial class frmMain : Form
     {
         #region Finish Tag Adoption functions
+
+        /// <summary>
+        /// Tags read for the finish repair: the read mode ends (back to Idle, so adoption can
+        /// start) before the scan is processed.
+        /// </summary>
+        private void RepairFinishHeldTags(List<RFIDTag> tags)
+        {
+            FinishReadTagForRepairFinish();
+            TagScanProcess(tags);
+        }
+
+        /// <summary>
+        /// Clears the finish screen and any earlier adoption before a new scan.
+        /// </summary>
+        private void ResetFinishTagRepair()
+        {
+            ttnAdoptFinishTag.Enabled = false;
+            _finishTagRepair = null;
+            txtFinishAdoptionExistingEPC.Text = null;
+            txtFinishAdoptionExistingEPC.BackColor = Control.DefaultBackColor;
+            txtFinishRepairMsg.Text = null;
+            txtFinishRepairMsg.BackColor = Control.DefaultBackColor;
+            lvwPreFinishAuditTrail.Items.Clear();
+        }
 
         /// <summary>
         /// Only a single readable tag can be adopted. Zero tags, several tags, or a tag that does
@@ -63,31 +76,31 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             // A new repair record is made on every scan, so the adopt button always writes the id
             // built for the most recent tag.
-            PreFinishTag = new FinishTagRepair(tag);
+            _finishTagRepair = new FinishTagRepair(tag);
 
             lvwPreFinishAuditTrail.Items.Clear();
-            if (RFIDObsService.GetObsByTagNum(tag.UniqueId, TagObservation.ObservationType.PrimeComponentRfidTagAttached, out List<TagObservation> obsList))
+            if (_dbManager.GetTagObservationsByObsType(tag.UniqueId, TagObservation.ObservationType.PrimeComponentRfidTagAttached, out List<TagObservation> obsList))
             {
                 if (obsList.Count == 1)
                 {
-                    PreFinishTag.PreFinishTagObs = obsList[0];
+                    _finishTagRepair.PreFinishTagObs = obsList[0];
 
                     // The observation's Comment is passed as the parent item colour. A
                     // painted-part observation with a different comment finds a different finished
                     // item or none.
-                    if (DBService.GetPaintedItemByComponentItemAndParentItemColor(PreFinishTag.PreFinishTagId.ItemNumber, PreFinishTag.PreFinishTagObs.Comment, ref PreFinishTag.FinishItemRecord, ref dbError, ref dbException))
+                    if (_coreClient.LookupPaintedItemRecord(_finishTagRepair.PreFinishTagId.ItemNumber, _finishTagRepair.PreFinishTagObs.Comment, out _finishTagRepair.FinishItemRecord, out _lastErrorCode, out _lastErrorMessage))
                     {
                         // The finished id starts as a copy of the scanned tag's id. Only the
                         // process code and item number are replaced, so the rest of the identity
                         // carries over to the rewritten tag.
-                        PreFinishTag.SetFinishTagId(tag);
-                        PreFinishTag.FinishTagId.ProcCodes = ProcessCodes.PaintedPart;
-                        PreFinishTag.FinishTagId.ItemNumber = PreFinishTag.FinishItemRecord.ParentItemBase;
+                        _finishTagRepair.SetFinishTagId(tag);
+                        _finishTagRepair.FinishTagId.ProcCode = ProcessCodes.PaintedPart;
+                        _finishTagRepair.FinishTagId.ItemNumber = _finishTagRepair.FinishItemRecord.ParentItemBase;
 
                         // If the computed finished id already equals what is on the tag, the tag
                         // was adopted before and nothing is written. The adopt button stays
                         // disabled.
-                        if (EPCMemory.Compare((EPCMemory)PreFinishTag.FinishTagId, (EPCMemory)tag) == 0)
+                        if (EPCMemory.Compare((EPCMemory)_finishTagRepair.FinishTagId, (EPCMemory)tag) == 0)
                         {
                             txtFinishAdoptionExistingEPC.BackColor = Color.PaleGreen;
                             txtFinishRepairMsg.Text = "This tag has already adopted!";
@@ -101,11 +114,11 @@ namespace CabineTRACK.CALVENEX.RGStation
                             ttnAdoptFinishTag.Enabled = true;
                         }
 
-                        lvwPreFinishAuditTrail.Items.Add(new ListViewItem(new string[] { PreFinishTag.PreFinishTagObs.Timestamp.ToString(), PreFinishTag.PreFinishTagObs.ObsType.ToString(), PreFinishTag.PreFinishTagObs.Comment, PreFinishTag.PreFinishTagId.ItemNumber, PreFinishTag.FinishItemRecord.ParentItemBase }));
+                        lvwPreFinishAuditTrail.Items.Add(new ListViewItem(new string[] { _finishTagRepair.PreFinishTagObs.Timestamp.ToString(), _finishTagRepair.PreFinishTagObs.ObsType.ToString(), _finishTagRepair.PreFinishTagObs.Comment, _finishTagRepair.PreFinishTagId.ItemNumber, _finishTagRepair.FinishItemRecord.ParentItemBase }));
                     }
                     else
                     {
-                        txtFinishRepairMsg.Text = "Error with RFIDItemBase lookup: ";
+                        txtFinishRepairMsg.Text = "Error with RFIDItemBase lookup: " + _lastErrorMessage;
                     }
                 }
                 else if (obsList.Count == 0)
@@ -129,7 +142,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void ttnAdoptFinishTag_Click(object sender, EventArgs e)
         {
-            if (!IsConfigurationValid())
+            if (!ReaderIsConnected)
                 return;
 
             StartTagAdoption();
@@ -139,26 +152,26 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             // A write is started only from Idle, so a second press while reading, clamping or
             // writing is ignored.
-            if (RunMode != RunModes.Idle)
+            if (_runMode != RunModes.Idle)
                 return;
 
             SetRunMode(RunModes.RepairFinishTags);
 
-            txtMsg.Text = null;
+            lblMessage.Text = null;
             // The write buffer is cleared before the rewrite starts, so results from an earlier
             // write are not reported against this tag.
-            reader.ClearWriteTagBuffer();
-            reader.StartReWriteTag(1000, (EPCEncoding)PreFinishTag.FinishTagId);
+            _mxeControl.ClearWriteTagBuffer();
+            _mxeControl.StartReWriteTag(1000, (EPCEncoding)_finishTagRepair.FinishTagId);
         }
 
         private void StopTagAdoption()
         {
             ttnAdoptFinishTag.Enabled = false;
 
-            if (RunMode != RunModes.RepairFinishTags)
+            if (_runMode != RunModes.RepairFinishTags)
                 return;
 
-            reader.StopWriteTagWithWait(1000);
+            _mxeControl.StopWriteTagWithWait(1000);
 
             SetRunMode(RunModes.Idle);
             txtFinishAdoptionScan.Focus();
@@ -181,7 +194,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 }
                 else
                 {
-                    AddAuditTrailEntry(tag, TagObservation.ObservationType.DisabledScannableSystemRfidTagAttached);
+                    UpdateTagObs(tag, TagObservation.ObservationType.DisabledScannableSystemRfidTagAttached);
 
                     txtFinishAdoptionExistingEPC.BackColor = Color.PaleGreen;
                     txtFinishAdoptionExistingEPC.Text = tag.ToString();
@@ -210,10 +223,10 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         private void tmrStartStopReadTag_Tick(object sender, EventArgs e)
         {
-            if (!IsConfigurationValid())
+            if (!ReaderIsConnected)
                 return;
 
-            switch (RunMode)
+            switch (_runMode)
             {
                 case RunModes.Idle:
                     StartReadTag();
@@ -231,14 +244,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void ttnFinishClearBuffer_Click(object sender, EventArgs e)
         {
-            lvwTagReads.Items.Clear();
-            numItemCnt = 0;
-            txtTagCount.Text = numItemCnt.ToString();
+            lstTagReadList.Items.Clear();
+            _totalCount = 0;
+            lblUniqueReadCount.Text = _totalCount.ToString();
         }
 
         private void StartReadTag()
         {
-            if (RunMode != RunModes.Idle)
+            if (_runMode != RunModes.Idle)
                 return;
 
             SetRunMode(RunModes.ReadTags);
@@ -249,16 +262,16 @@ namespace CabineTRACK.CALVENEX.RGStation
             tmrUpdateItemCnt.Enabled = true;
 
             // Reads continue until StopReadTag is called.
-            reader.StartReadTag(-1);
+            _mxeControl.StartReadTag(-1);
         }
 
         private void StopReadTag()
         {
-            if (RunMode != RunModes.ReadTags)
+            if (_runMode != RunModes.ReadTags)
                 return;
 
             tmrUpdateItemCnt.Enabled = false;
-            reader.StopReadTagWithWait(1500);
+            _mxeControl.StopReadTagWithWait(1500);
 
             SetRunMode(RunModes.Idle);
         }
@@ -267,7 +280,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void tmrReadRate_Tick(object sender, EventArgs e)
         {
-            UpdateReadRate();
+            FadeAntennaInventory();
         }
 
         #endregion
@@ -278,10 +291,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void ttnClampInventory_Click(object sender, EventArgs e)
         {
-            if (!IsConfigurationValid())
+            if (!ReaderIsConnected)
                 return;
 
-            switch (RunMode)
+            switch (_runMode)
             {
                 case RunModes.Idle:
                     StartClamping();
@@ -292,7 +305,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     break;
 
                 case RunModes.TagInitialization:
-                    tmrStartStopReadTag.Enabled = false;
+                    ttnClampInventory.Enabled = false;
                     break;
             }
         }
@@ -303,27 +316,27 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         private void StartClamping()
         {
-            if (RunMode != RunModes.Idle)
+            if (_runMode != RunModes.Idle)
                 return;
 
             // Fill TagIdLookupTable
             List<RFIDItemBaseRecord> rpiList = null;
-            if (!DBService.GetRFIDItemBases(ref rpiList, ref dbError, ref dbException))
+            if (!_coreClient.GetRFIDItemBases(out rpiList, out KeyResource errorSource, out _lastErrorMessage))
             {
                 // Clamping still starts after this error. The table is then empty, so every plant
                 // tag shows as NO RECORD.
                 BigMessageBox.Show("Error retrieving the RFID item bases!", "GetRFIDItemBases Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
 
-            tagIdLookupTable = new SortedDictionary<string, RFIDItemBaseRecord>();
+            _receivedItems = new SortedDictionary<string, RFIDItemBaseRecord>();
             if (rpiList != null)
             {
                 foreach (var rpi in rpiList)
                 {
                     // If two records share an ItemBase, only the first one returned is kept.
-                    if (!tagIdLookupTable.ContainsKey(rpi.ItemBase))
+                    if (!_receivedItems.ContainsKey(rpi.ItemBase))
                     {
-                        tagIdLookupTable.Add(rpi.ItemBase, rpi);
+                        _receivedItems.Add(rpi.ItemBase, rpi);
                     }
                 }
             }
@@ -337,10 +350,10 @@ namespace CabineTRACK.CALVENEX.RGStation
             ttnClampInventory.Text = "Stop";
             // Counts and the unique list are reset here, so each clamping run counts its tags from
             // zero.
-            finishTagReadCnt = 0;
-            foodTagReadCnt = 0;
-            uniqueFinishTags = new List<string>();
-            reader.StartInventory(5000);
+            _receivedCount = 0;
+            _rejectedCount = 0;
+            _shippedEpcs = new List<string>();
+            _mxeControl.StartInventory(5000);
         }
 
         /// <summary>
@@ -386,16 +399,16 @@ namespace CabineTRACK.CALVENEX.RGStation
                 }
 
                 // This is a linear search of the list, done once per read.
-                bool isUniqueTag = !uniqueFinishTags.Contains(numEPC);
+                bool isUniqueTag = !_shippedEpcs.Contains(numEPC);
                 if (isUniqueTag)
                 {
                     if (awcTag != null)
                     {
-                        finishTagReadCnt++;
+                        _receivedCount++;
                     }
                     else
                     {
-                        foodTagReadCnt++;
+                        _rejectedCount++;
                     }
                 }
 
@@ -414,15 +427,16 @@ namespace CabineTRACK.CALVENEX.RGStation
                 lblClampingTagDataEntry.Text = tagDesc;
                 lblClampingTagDataEntry.BackColor = clr;
 
-                lblTotalTagCnt.Text = finishTagReadCnt.ToString();
-                lblTagCount.Text = foodTagReadCnt.ToString();
-                lblInventoryTotalCnt.Text = (finishTagReadCnt + foodTagReadCnt).ToString();
+                lblTotalTagCnt.Text = _receivedCount.ToString();
+                lblTagCount.Text = _rejectedCount.ToString();
+                lblInventoryTotalCnt.Text = (_receivedCount + _rejectedCount).ToString();
 
                 if (isUniqueTag)
                 {
-                    AddAuditTrailEntry(awcTag, TagObservation.ObservationType.ScannableSystemRfidTagAttached);
+                    if (awcTag != null)
+                        UpdateTagObs(awcTag, TagObservation.ObservationType.ScannableSystemRfidTagAttached);
 
-                    uniqueFinishTags.Add(numEPC);
+                    _shippedEpcs.Add(numEPC);
                     ListViewItem item = new ListViewItem(new string[] { numEPC, typCode, strMsg })
                     {
                         BackColor = clr
@@ -454,10 +468,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void StopClamping()
         {
-            if (RunMode != RunModes.Clamping)
+            if (_runMode != RunModes.Clamping)
                 return;
 
-            reader.StopReadTag();
+            _mxeControl.StopReadTag();
             SetRunMode(RunModes.Idle);
             ttnClampInventory.Text = "&Clamping Start/Stop";
         }
@@ -470,9 +484,9 @@ namespace CabineTRACK.CALVENEX.RGStation
         private bool RFIDItemBaseRecordLookup(string ItemNumber, ref RFIDItemBaseRecord rpi)
         {
             rpi = null;
-            if (tagIdLookupTable.ContainsKey(ItemNumber))
+            if (_receivedItems.ContainsKey(ItemNumber))
             {
-                rpi = tagIdLookupTable[ItemNumber];
+                rpi = _receivedItems[ItemNumber];
             }
             return rpi != null;
         }
@@ -485,22 +499,22 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void InitLocationCode()
         {
-            locationCodeLookup = new SortedList<string, string>();
-            locationCodeLookup.Add("A", "UNDERBODY");
-            locationCodeLookup.Add("B", "EXTERIOR");
-            locationCodeLookup.Add("ACL", "LOCAL BRAKE LINES");
-            locationCodeLookup.Add("AEL", "LOCAL FUEL LINES");
-            locationCodeLookup.Add("AHT", "HOT EXHAUST");
-            locationCodeLookup.Add("AMF", "UNDERSIDE OF FINISH");
-            locationCodeLookup.Add("APL", "LOCAL MISC. PIPES");
-            locationCodeLookup.Add("ARE", "REAR BULKHEAD");
-            locationCodeLookup.Add("ARL", "RIGHT LOCKER");
-            locationCodeLookup.Add("ASA", "SIDE PANEL ASSEMBLY");
-            locationCodeLookup.Add("ASC", "SIDE PANEL CLIP (CHASSIS)");
-            locationCodeLookup.Add("AUC", "UNDERCAR COMP. (EXCEPT BRAKING)");
-            locationCodeLookup.Add("BFP", "FRONT PANEL");
-            locationCodeLookup.Add("BDR", "DOOR");
-            locationCodeLookup.Add("BTP", "TOP PANEL");
+            _locationNames = new SortedList<string, string>();
+            _locationNames.Add("A", "UNDERBODY");
+            _locationNames.Add("B", "EXTERIOR");
+            _locationNames.Add("ACL", "LOCAL BRAKE LINES");
+            _locationNames.Add("AEL", "LOCAL FUEL LINES");
+            _locationNames.Add("AHT", "HOT EXHAUST");
+            _locationNames.Add("AMF", "UNDERSIDE OF FINISH");
+            _locationNames.Add("APL", "LOCAL MISC. PIPES");
+            _locationNames.Add("ARE", "REAR BULKHEAD");
+            _locationNames.Add("ARL", "RIGHT LOCKER");
+            _locationNames.Add("ASA", "SIDE PANEL ASSEMBLY");
+            _locationNames.Add("ASC", "SIDE PANEL CLIP (CHASSIS)");
+            _locationNames.Add("AUC", "UNDERCAR COMP. (EXCEPT BRAKING)");
+            _locationNames.Add("BFP", "FRONT PANEL");
+            _locationNames.Add("BDR", "DOOR");
+            _locationNames.Add("BTP", "TOP PANEL");
         }
 
         /// <summary>
@@ -508,9 +522,9 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         public string LookupLocationDescription(string Location)
         {
-            if (locationCodeLookup.ContainsKey(Location))
+            if (_locationNames.ContainsKey(Location))
             {
-                return locationCodeLookup[Location];
+                return _locationNames[Location];
             }
             else
             {
@@ -526,11 +540,11 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             try
             {
-                RunStateSR result = PwrLoad(currentState);
+                RunStateSR result = GoNextRunState(_sortState);
                 
-                if (result != currentState)
+                if (result != _sortState)
                 {
-                    AdvanceState(result);
+                    SetRunState(result);
                 }
                 else
                 {
@@ -550,10 +564,10 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             try
             {
-                RunStateSR result = PwrUnload(currentState);
-                if (result != currentState)
+                RunStateSR result = GoBackToRunState(_sortState);
+                if (result != _sortState)
                 {
-                    AdvanceState(result);
+                    SetRunState(result);
                 }
                 else
                 {
@@ -568,15 +582,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void ttnScrapAndRepair_Click(object sender, EventArgs e)
         {
-            if (!IsConfigurationValid())
+            if (!ReaderIsConnected)
                 return;
 
             // A scan starts only in scrap/repair operation mode and from the ReadTag state. Other
             // clicks are ignored.
-            if (prodOpMode != OperationMode.ScrapRepair)
+            if (_operationMode != OperationMode.ScrapRepair)
                 return;
 
-            if (currentState != RunStateSR.ReadTag)
+            if (_sortState != RunStateSR.ReadTag)
                 return;
 
             ttnScrapAndRepair.Enabled = false;
@@ -586,8 +600,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             try
             {
-                ClearDisplayNumbers();
-                ClearDataEntry();
+                ResetSelections();
+                ResetState();
 
                 Cursor = Cursors.WaitCursor;
 
@@ -595,7 +609,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
                 // A 2500 ms read is used. The finally block restores the cursor and the button
                 // even if starting the read throws.
-                reader.StartReadTag(2500);
+                _mxeControl.StartReadTag(2500);
             }
             catch (Exception Ex)
             {
@@ -612,11 +626,11 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             try
             {
-                // Indexes outside NumSelectQutys are ignored, and the state does not advance.
-                if (0 <= ChngItemCnt && ChngItemCnt < NumSelectQutys.Count)
+                // Indexes outside _sortCodes are ignored, and the state does not advance.
+                if (0 <= ChngItemCnt && ChngItemCnt < _sortCodes.Count)
                 {
-                    UpdateSelectedQuantity(NumSelectQutys[ChngItemCnt]);
-                    AdvanceState(RunStateSR.SelectQuantity);
+                    DefSelectionCodeChanged(_sortCodes[ChngItemCnt]);
+                    SetRunState(RunStateSR.SelectQuantity);
                 }
             }
             catch (Exception Ex)
@@ -631,11 +645,11 @@ namespace CabineTRACK.CALVENEX.RGStation
             {
                 // The chosen location code is paired with its description. Unknown codes get an
                 // empty description.
-                ChangeCodeInfo(new CodeInfo(MessageSelection, LookupLocationDescription(MessageSelection)));
+                LocSelectionCodeChanged(new CodeInfo(MessageSelection, LookupLocationDescription(MessageSelection)));
 
-                UpdateDefectCodes();
+                SetDefectCodeSelectionStates();
 
-                AdvanceState(RunStateSR.SelectDefectCode);
+                SetRunState(RunStateSR.SelectDefectCode);
             }
             catch (Exception Ex)
             {
@@ -646,11 +660,11 @@ namespace CabineTRACK.CALVENEX.RGStation
         private void ttnSaveRepairs_Click(object sender, EventArgs e)
         {
             // Pending codes are folded into the observation before validation. If validation
-            // fails, they stay on clsRefTagObs.
-            if (defectCode != null)
+            // fails, they stay on _lastObservation.
+            if (_repairCode != null)
                 UpdateDatabaseWithRepairsLogic();
 
-            if (!IsScrapRepairSaveValid())
+            if (!CanValidateSelections())
                 return;
 
             ttnScrapAndRepair.Enabled = false;
@@ -659,29 +673,29 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             try
             {
-                if (UpdateDatabaseWithRepairs(clsRefTagObs, chkGoodFinish.Checked))
+                if (LogConfirmedTagObservation(_lastObservation, chkBoxLabelRemovalDetailsSR.Checked))
                 {
                     if (App.Configuration.UseSalvagePalletSR)
                     {
-                        // With salvage pallets enabled, only scrap-and-repair observations remove
-                        // the scrap tag from the salvage list. The count and remove button are
+                        // With salvage pallets enabled, only scrap observations add the scrapped
+                        // tag to the salvage pallet. The count and close-pallet button are
                         // refreshed afterwards.
-                        if (clsRefTagObs.ObsType == TagObservation.ObservationType.ScrapAndRepairTagAttached)
+                        if (_lastObservation.ObsType == TagObservation.ObservationType.InitializeTagRGInProcessScrap)
                         {
-                            RemoveScrapTag(clsRefTagObs.TagId, false);
+                            OnPalletTagAdded(_lastObservation.TagId, false);
 
-                            lblScrapAndRepairSalvageTagCnt.Text = scrapTagManager.SalvageTagCount().ToString("N0");
-                            ttnScrapAndRepairRemove.Enabled = (scrapTagManager.SalvageTagCount() > 0);
+                            lblScrapAndRepairSalvageTagCnt.Text = _palletGroup.GetQueueSize().ToString("N0");
+                            ttnScrapAndRepairRemove.Enabled = (_palletGroup.GetQueueSize() > 0);
                         }
                     }
 
-                    RefreshRepairObsPwrFlag(RepairObsPwrFlag);
+                    Count(_observationType);
 
-                    ClearDataEntry();
+                    ResetState();
 
                     // Data entry is cleared and the state returns to ReadTag only after a
                     // successful database update. On failure the entered codes stay on screen.
-                    AdvanceState(RunStateSR.ReadTag);
+                    SetRunState(RunStateSR.ReadTag);
                 }
             }
             catch (Exception Ex)
@@ -701,23 +715,23 @@ namespace CabineTRACK.CALVENEX.RGStation
             btnSelectLocCode.Select();
             if (BigMessageBox.Show("Are_you_sure_you_want_to_reset_the_S&R_displays?", "S&R_Display_Reset", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                ttnForce = 0;
-                ttnFinishClear = 0;
-                fgvForceIncomplete = 0;
-                ClearScrapAndRepairDisplay();
+                _goodCount = 0;
+                _badCount = 0;
+                _storageCount = 0;
+                ShowInProcessCounters();
             }
         }
 
         private void ttnSelectLocCode_Click(object sender, EventArgs e)
         {
-            if (currentState == RunStateSR.SelectObsType)
+            if (_sortState == RunStateSR.SelectObsType)
             {
                 UpdateDatabaseWithRepairsLogic();
 
-                AdvanceState(RunStateSR.SelectLocationCode);
+                SetRunState(RunStateSR.SelectLocationCode);
 
                 btnSelectWarningMessage.Visible = false;
-                grdDecimalError.ClearSelection();
+                panelTouchInterface1.ClearSelection();
             }
         }
 
@@ -727,7 +741,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             {
                 if (tglRepair.Checked)
                 {
-                    SetRepairObsPwrFlag(TagObservation.ObservationType.RepairCycleTagAttached);
+                    ObsTypeChanged(TagObservation.ObservationType.InitializeTagRGInProcessRepair);
                 }
             }
             catch (Exception Ex)
@@ -742,7 +756,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             {
                 if (tglScrap.Checked)
                 {
-                    SetRepairObsPwrFlag(TagObservation.ObservationType.ScrapAndRepairTagAttached);
+                    ObsTypeChanged(TagObservation.ObservationType.InitializeTagRGInProcessScrap);
                 }
             }
             catch (Exception Ex)
@@ -757,7 +771,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             {
                 if (tglRepairScrapSalvage.Checked)
                 {
-                    SetRepairObsPwrFlag(TagObservation.ObservationType.ScrapSalvageTagAttached);
+                    ObsTypeChanged(TagObservation.ObservationType.InitializeTagRGInProcessLongTermStorage);
                 }
 
             }
@@ -775,8 +789,8 @@ namespace CabineTRACK.CALVENEX.RGStation
                 // index 2 sets flag 3.
                 if (0 <= chngDefectCode && chngDefectCode < 4)
                 {
-                    UpdateCodeFlag(chngDefectCode + 1);
-                    AdvanceState(RunStateSR.SelectObsType);
+                    QuantitySelectionChanged(chngDefectCode + 1);
+                    SetRunState(RunStateSR.SelectObsType);
                 }
             }
             catch (Exception Ex)
@@ -786,30 +800,30 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
 
         /// <summary>
-        /// Adds the current location and defect code currCptSubCdQty times. The first entry fills
+        /// Adds the current location and defect code _selectedIndex times. The first entry fills
         /// the observation's main codes if its DefectCode is blank, and later entries go to
         /// SubCodes. For example, a quantity of 3 on a blank observation gives the main code plus 2
         /// sub-codes. A quantity of 0 adds nothing.
         /// </summary>
         private void UpdateDatabaseWithRepairsLogic()
         {
-            for (int i = 1; i <= currCptSubCdQty; i++)
+            for (int i = 1; i <= _selectedIndex; i++)
             {
-                if (string.IsNullOrWhiteSpace(clsRefTagObs.DefectCode))
+                if (string.IsNullOrWhiteSpace(_lastObservation.DefectCode))
                 {
-                    clsRefTagObs.LocationCode = locationCode.Code;
-                    clsRefTagObs.DefectCode = defectCode.Code;
-                    clsRefTagObs.ProviderBasedScrap = chkGoodFinish.Checked;
+                    _lastObservation.LocationCode = _sortCode.Code;
+                    _lastObservation.DefectCode = _repairCode.Code;
+                    _lastObservation.ProviderBasedScrap = chkBoxLabelRemovalDetailsSR.Checked;
                 }
                 else
                 {
                     // SubCodes is created on first use, so existing sub-codes are kept and
                     // appended to.
-                    if (clsRefTagObs.SubCodes == null)
+                    if (_lastObservation.SubCodes == null)
                     {
-                        clsRefTagObs.SubCodes = new List<TagObservation.AWCCodeFlag>();
+                        _lastObservation.SubCodes = new List<TagObservation.AWCCodeFlag>();
                     }
-                    clsRefTagObs.SubCodes.Add(new TagObservation.AWCCodeFlag(locationCode.Code, defectCode.Code, chkGoodFinish.Checked));
+                    _lastObservation.SubCodes.Add(new TagObservation.AWCCodeFlag(_sortCode.Code, _repairCode.Code, chkBoxLabelRemovalDetailsSR.Checked));
                 }
             }
         }
@@ -828,15 +842,15 @@ namespace CabineTRACK.CALVENEX.RGStation
                 case RunStateSR.Startup:
                     return null;
                 case RunStateSR.ReadTag:
-                    return tpScrapAndRepairScreen;
+                    return tabPage17;
                 case RunStateSR.SelectLocationCode:
-                    return tpSelectLocationCode;
+                    return tabPage18;
                 case RunStateSR.SelectDefectCode:
-                    return tpSelectDefectCode;
+                    return tabPage19;
                 case RunStateSR.SelectQuantity:
-                    return tpSelectQuantity;
+                    return tabPage21;
                 case RunStateSR.SelectObsType:
-                    return tpSelectObsType;
+                    return tabPage20;
             }
             return null;
         }

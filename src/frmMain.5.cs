@@ -1,18 +1,23 @@
-using NorthernApex.CabineTRACK.CALVENEX;
+using RenleTro.CabineTRACK.CALVENEX;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using NorthernApex.RFID.EPCglobal.TDS;
-using NorthernApex.RFID.ThingMagic.C1G2;
-using NorthernApex.Logger;
-using NorthernApex.Windows.Forms;
+using RenleTro.RFID.EPCglobal.TDS;
+using RenleTro.RFID.ThingMagic.C1G2;
+using RenleTro.Logger;
+using RenleTro.Windows.Forms;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
 
 	public partial class frmMain : Form
 	{
+		/// <summary>Default defect code for a new scan; when set, ApplyDefaultSelections skips the pick.</summary>
+		string _defaultDefectCode;
+		/// <summary>Scrap &amp; repair outcomes moved to long term storage at this station.</summary>
+		int _storageCount;
+
 		#region State machine methods
 
 		void SetRunState(RunStateSR runStateSR)
@@ -22,10 +27,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// Order matters here. The state being left is cleaned up first, the previous state
 				// is saved, and the new one is entered. Exceptions are logged and swallowed, so a
 				// failed transition can leave the state half changed.
-				ExitPreviousState(JJvW8Wpaja);
-				PQQWPpnmbJ = JJvW8Wpaja;
-				JJvW8Wpaja = runStateSR;
-				EnterNewState(JJvW8Wpaja);
+				ExitPreviousState(_sortState);
+				_previousSortState = _sortState;
+				_sortState = runStateSR;
+				EnterNewState(_sortState);
 			}
 			catch (Exception x1)
 			{
@@ -46,57 +51,57 @@ namespace CabineTRACK.CALVENEX.RGStation
 					switch (runStateSR)
 					{
 						case RunStateSR.Startup:
-							T3l9vaaiG4.Enabled = false;
-							iIf9QTPoKy.Enabled = false;
+							tmrPwrUnload.Enabled = false;
+							tmrPwrLoad.Enabled = false;
 							break;
 
 						case RunStateSR.ReadTag:
-							T3l9vaaiG4.Enabled = false;
-							iIf9QTPoKy.Enabled = tCHWDESxlq != null;
+							tmrPwrUnload.Enabled = false;
+							tmrPwrLoad.Enabled = _lastObservation != null;
 							break;
 
 						case RunStateSR.SelectLocationCode:
-							T3l9vaaiG4.Enabled = true;
-							iIf9QTPoKy.Enabled = TbBW01VP05 != null;
+							tmrPwrUnload.Enabled = true;
+							tmrPwrLoad.Enabled = _sortCode != null;
 							break;
 
 						case RunStateSR.SelectDefectCode:
-							T3l9vaaiG4.Enabled = true;
-							iIf9QTPoKy.Enabled = qgyWzrWaSM != null;
+							tmrPwrUnload.Enabled = true;
+							tmrPwrLoad.Enabled = _repairCode != null;
 							break;
 
 						case RunStateSR.SelectQuantity:
-							T3l9vaaiG4.Enabled = true;
-							iIf9QTPoKy.Enabled = qnytXIsOu7 > 0;
+							tmrPwrUnload.Enabled = true;
+							tmrPwrLoad.Enabled = _selectedIndex > 0;
 							break;
 
 						case RunStateSR.SelectObsType:
 							// The forced scrap path cannot go back, so both navigation buttons
 							// stay disabled.
-							if (n1EWHeYh8e)
+							if (_sortActive)
 							{
-								T3l9vaaiG4.Enabled = false;
-								iIf9QTPoKy.Enabled = false;
+								tmrPwrUnload.Enabled = false;
+								tmrPwrLoad.Enabled = false;
 								ObsCodeReset();
 							}
 							else
 							{
-								T3l9vaaiG4.Enabled = true;
-								iIf9QTPoKy.Enabled = false;
-								Gbo9je9enN.Text = "Submit RG";
-								Gbo9je9enN.Visible = true;
+								tmrPwrUnload.Enabled = true;
+								tmrPwrLoad.Enabled = false;
+								btnSelectWarningMessage.Text = "Submit RG";
+								btnSelectWarningMessage.Visible = true;
 								ObsCodeReset();
 							}
 							break;
 
 						default:
-							T3l9vaaiG4.Enabled = false;
-							iIf9QTPoKy.Enabled = false;
+							tmrPwrUnload.Enabled = false;
+							tmrPwrLoad.Enabled = false;
 							break;
 					}
 
 					// point tab control at page for run state.
-					etU9dOIZib.SelectedTab = tabPageFromRunState(JJvW8Wpaja);
+					tabControl2.SelectedTab = GetPageFromState(_sortState);
 				}
 				catch (Exception x1)
 				{
@@ -145,7 +150,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		RunStateSR GoBackToRunState(RunStateSR value)
 		{
-			switch (JJvW8Wpaja)
+			switch (_sortState)
 			{
 				case RunStateSR.Startup:
 					// there is no back state for this state
@@ -180,7 +185,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		RunStateSR GoNextRunState(RunStateSR value)
 		{
-			switch (JJvW8Wpaja)
+			switch (_sortState)
 			{
 				case RunStateSR.Startup:
 					break;
@@ -211,8 +216,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 		#region app funcs
 		private void ResetSelections()
 		{
-			PZ0WkbKZUE = null;
-			dG6W3FRAd1 = null;
+			_sortTag = null;
+			_sortRecord = null;
 			ShowAppResults(null, Color.Empty);
 		}
 
@@ -226,25 +231,25 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// On RG, we track the number of items repaired, scrapped, or moved to long term storage at this station.  On AG, these are tracked with
 				// the NewCount011, NewCount012, and NewCount013, fields
 				case TagObservation.ObservationType.InitializeTagRGInProcessRepair:
-					I9gtZrZs9Y++;
+					_goodCount++;
 					break;
 				case TagObservation.ObservationType.InitializeTagRGInProcessScrap:
-					vkstsCjXmJ++;
+					_badCount++;
 					break;
 				case TagObservation.ObservationType.InitializeTagRGInProcessLongTermStorage:
-					JkMtldSNNP++;
+					_storageCount++;
 					break;
 			}
 			ShowInProcessCounters();
 		}
 		private void ShowInProcessCounters()
 		{
-			wUVrn4fnuE.Text = vkstsCjXmJ.ToString("#,##0");
-			V1gr9AHu05.Text = JkMtldSNNP.ToString("#,##0");
-			OpKrY6wKZq.Text = I9gtZrZs9Y.ToString("#,##0");
+			wUVrn4fnuE.Text = _badCount.ToString("#,##0");
+			V1gr9AHu05.Text = _storageCount.ToString("#,##0");
+			OpKrY6wKZq.Text = _goodCount.ToString("#,##0");
 
 			// The button is enabled only while at least one outcome has been counted.
-			lwtrWDPbe3.Enabled = vkstsCjXmJ + JkMtldSNNP + I9gtZrZs9Y > 0;
+			lwtrWDPbe3.Enabled = _badCount + _storageCount + _goodCount > 0;
 		}
 		private void OnTagReleased(List<RFIDTag> taglst)
 		{
@@ -252,7 +257,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			if (taglst == null)
 			{
 				ShowAppResults("null tag list", Color.LightPink);
-				ef9Wa3H7e7 = RunModes.Idle;
+				SetRunMode(RunModes.Idle);
 				return;
 			}
 
@@ -272,8 +277,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// The reader is stopped only after exactly one tag is seen. On an empty list or a
 			// multi-tag read the scan keeps running, so staff can reposition the tags without
 			// pressing execute again.
-			TAFWuTF0Xv.StopReadTag();
-			ef9Wa3H7e7 = RunModes.Idle;
+			_mxeControl.StopReadTag();
+			SetRunMode(RunModes.Idle);
 
 			// Load tag and Item info
 			var oTag = taglst[0].EPCData as IAWCTag;
@@ -297,7 +302,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 
 			// Determine if tag is repaired too many times
-			int iRepairCount = NfnWGLVQjL.GetTagRepairCount(oTag.UniqueId);
+			int iRepairCount = _coreClient.GetTagRepairCount(oTag.UniqueId);
 			// A MaxRepairCountSR of zero or less turns the limit off. With a limit of 3, a tag
 			// with 3 or more recorded repairs skips location and defect selection and goes
 			// straight to the observation type step, preset to scrap.
@@ -308,11 +313,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// The observation is created before the state change because EnterNewState and
 				// later validation read it. Here it starts as scrap, while the normal path below
 				// starts as Reset.
-				tCHWDESxlq = new TagObservation(DateTime.Now, (EPCEncoding)oTag, null, 1, 1, TagObservation.ObservationType.InitializeTagRGInProcessScrap);
+				_lastObservation = new TagObservation(DateTime.Now, (EPCEncoding)oTag, null, 1, 1, TagObservation.ObservationType.InitializeTagRGInProcessScrap);
 				// This flag switches the observation choices to scrap only, lets
 				// CanValidateSelections accept the observation without location or defect codes,
 				// and disables both navigation buttons in the SelectObsType state.
-				n1EWHeYh8e = true;
+				_sortActive = true;
 				ChangeObsSelections();
 				SetRunState(RunStateSR.SelectObsType);
 				return;
@@ -352,37 +357,37 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 
 			// Lookup Item Info
-			if (NfnWGLVQjL.LookupItemBase(oTag.ItemNumber, out dG6W3FRAd1, out oWkWtitrn4,
-					out cRJWnf6V2W))
+			if (_coreClient.LookupItemBase(oTag.ItemNumber, out _sortRecord, out _lastErrorCode,
+					out _lastErrorMessage))
 			{
-				Vlw9PsRfJd.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
+				panelTouchInterface1.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
 				// Jewelry items use the simple panel, except bracelets. An item that cannot be
 				// found falls back to the complex panel.
-				if (dG6W3FRAd1.ProductGroup.Contains("JEWELRY") && !dG6W3FRAd1.SubType1.Contains("BRACELT"))
+				if (_sortRecord.ProductGroup.Contains("JEWELRY") && !_sortRecord.SubType1.Contains("BRACELT"))
 				{
-					Vlw9PsRfJd.DisplayPanel = PanelTouchInterface.PanelStyle.Simple;
+					panelTouchInterface1.DisplayPanel = PanelTouchInterface.PanelStyle.Simple;
 				}
 			}
 			else
 			{
-				Vlw9PsRfJd.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
+				panelTouchInterface1.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
 			}
 
 			// Add valid tag query
-			tCHWDESxlq = new TagObservation(DateTime.Now, (EPCEncoding)oTag, null, 1, 1, TagObservation.ObservationType.Reset);
+			_lastObservation = new TagObservation(DateTime.Now, (EPCEncoding)oTag, null, 1, 1, TagObservation.ObservationType.Reset);
 
 			// Show results
-			if (dG6W3FRAd1 == null)
+			if (_sortRecord == null)
 			{
 				ShowAppResults(sUri, Color.LightGreen, scanMessage, "ok tag with item not found");
 			}
 			else
 			{
-				ShowAppResults(sUri, Color.LightGreen, scanMessage, dG6W3FRAd1.Description,
-						dG6W3FRAd1.Department);
+				ShowAppResults(sUri, Color.LightGreen, scanMessage, _sortRecord.Description,
+						_sortRecord.Department);
 			}
 
-			// This must run after tCHWDESxlq is set, because DefectLocationInit reads its process
+			// This must run after _lastObservation is set, because DefectLocationInit reads its process
 			// code.
 			ApplyDefaultSelections();
 		}
@@ -392,7 +397,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// get the filtered list of defect location codes
 			DefectLocationInit();
 
-			if (string.IsNullOrEmpty(QdSW6FPHsj))
+			if (string.IsNullOrEmpty(_defaultDefectCode))
 			{
 				// just select the defect location in this case.  
 				SetRunState(RunStateSR.SelectLocationCode);
@@ -402,7 +407,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// if there is a defaulted defect code, then we can skip getting the inputs
 				// and defaulting to the location.
 
-				var locationInfo = new CodeInfo(T1NWp5qTJA, LookupLocationDescription(T1NWp5qTJA));
+				var locationInfo = new CodeInfo(_sortDestination, LookupLocationDescription(_sortDestination));
 				// locationInfo is always non-null because it was just constructed, so the else
 				// branch below never runs. A bad default location shows up only as a missing
 				// description.
@@ -411,7 +416,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					// The location is applied first because LocSelectionCodeChanged clears the
 					// selected defect. Setting the defect before it would lose the defect.
 					LocSelectionCodeChanged(locationInfo);
-					CodeInfo defectInfo = LookupDefectCode(QdSW6FPHsj);
+					CodeInfo defectInfo = LookupDefectCode(_defaultDefectCode);
 					if (defectInfo != null)
 					{
 						DefSelectionCodeChanged(defectInfo);
@@ -464,12 +469,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 		}
 
 		/// <summary>
-		/// This is a linear search in BaLWOd18Vm, the list loaded by DefectLocationInit. It returns
+		/// This is a linear search in _sortCodes, the list loaded by DefectLocationInit. It returns
 		/// null when the code is absent.
 		/// </summary>
 		private CodeInfo LookupDefectCode(string code)
 		{
-			foreach (CodeInfo oInfo in BaLWOd18Vm)
+			foreach (CodeInfo oInfo in _sortCodes)
 			{
 				if (oInfo.Code == code)
 				{
@@ -481,70 +486,70 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private void LocSelectionCodeChanged(CodeInfo codeInfo)
 		{
-			TbBW01VP05 = codeInfo;
-			QiV9xVwJr5.Text = TbBW01VP05.Code + " - " +
-				TbBW01VP05.Data1;
+			_sortCode = codeInfo;
+			QiV9xVwJr5.Text = _sortCode.Code + " - " +
+				_sortCode.Data1;
 			ResetSelectedDefect();
 		}
 
 		private void ResetSelectedLocation()
 		{
-			TbBW01VP05 = null;
+			_sortCode = null;
 			QiV9xVwJr5.Text = null;
-			PuSrXCaV1L.SetButtonList(new List<string>());
+			buttonList1.SetButtonList(new List<string>());
 		}
 
 		private void SetDefectCodeSelectionStates()
 		{
 			var codes = new List<string>();
-			foreach (CodeInfo oInfo in BaLWOd18Vm)
+			foreach (CodeInfo oInfo in _sortCodes)
 			{
 				string code = oInfo.Code + " - " + oInfo.Data1;
 				codes.Add(code);
 			}
 
-			PuSrXCaV1L.SetButtonList(codes);
+			buttonList1.SetButtonList(codes);
 		}
 
 		private void DefSelectionCodeChanged(CodeInfo codeInfo)
 		{
-			qgyWzrWaSM = codeInfo;
-			UYj9owEd6P.Text = qgyWzrWaSM.Code + " - " +
-				qgyWzrWaSM.Data1;
+			_repairCode = codeInfo;
+			UYj9owEd6P.Text = _repairCode.Code + " - " +
+				_repairCode.Data1;
 		}
 
 		private void ResetSelectedDefect()
 		{
-			qgyWzrWaSM = null;
+			_repairCode = null;
 			UYj9owEd6P.Text = null;
 		}
 
 		void QuantitySelectionChanged(int quantity)
 		{
-			qnytXIsOu7 = quantity;
+			_selectedIndex = quantity;
 		}
 
 		private void ResetSelectedQuantity()
 		{
 			// -1 marks that no quantity has been chosen. It keeps the forward button disabled,
 			// since that needs a quantity above zero.
-			qnytXIsOu7 = -1;
+			_selectedIndex = -1;
 		}
 
 		private void ChangeObsSelections()
 		{
 			// when confirming a tag repaired too many times, there is not a salvage but there is a QC/lab selection
-			if (n1EWHeYh8e)
+			if (_sortActive)
 			{
-				uAA9pKj8w8.Visible = false;
-				JWP9kQAUOV.Visible = true;
-				vxr93NhDcB.Visible = false;
+				tglRepairScrapSalvage.Visible = false;
+				tglScrap.Visible = true;
+				tglRepair.Visible = false;
 			}
 			else
 			{
-				uAA9pKj8w8.Visible = App.Configuration.LongTermStorageEnabledSR;
-				JWP9kQAUOV.Visible = App.Configuration.ScrapEnabledSR;
-				vxr93NhDcB.Visible = App.Configuration.SalvageEnabledSR;
+				tglRepairScrapSalvage.Visible = App.Configuration.LongTermStorageEnabledSR;
+				tglScrap.Visible = App.Configuration.ScrapEnabledSR;
+				tglRepair.Visible = App.Configuration.SalvageEnabledSR;
 			}
 		}
 		private void ObsTypeChanged(TagObservation.ObservationType eType)
@@ -554,15 +559,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 				return;
 			}
 
-			xDXt46B5hQ = eType;
-			tCHWDESxlq.ObsType = eType;
+			_observationType = eType;
+			_lastObservation.ObsType = eType;
 
 			// show the "Submit" button for the selected observation type if confirmation is needed
 			if (ConfirmationNeeded())
 			{
 				this.SuspendLayout();
 				string s = "Submit";
-				switch (xDXt46B5hQ)
+				switch (_observationType)
 				{
 					case TagObservation.ObservationType.InitializeTagRGInProcessLongTermStorage:
 						s += " - Long Term Storage";
@@ -584,14 +589,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			else
 			{
-				// if confirmation not required, then just process the form input
-				b1l90LVb8a.PerformClick();
+				// if confirmation not required, then just process the form input (the hidden
+				// Submit button would ignore PerformClick)
+				ttnSaveRepairs_Click(b1l90LVb8a, EventArgs.Empty);
 			}
 		}
 
 		private void ObsCodeReset()
 		{
-			xDXt46B5hQ = TagObservation.ObservationType.Reset;
+			_observationType = TagObservation.ObservationType.Reset;
 			this.SuspendLayout();
 			foreach (Control w in gSO9DClQJy.Controls)
 			{
@@ -611,26 +617,26 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private bool CanValidateSelections()
 		{
-			if (n1EWHeYh8e)
+			if (_sortActive)
 			{
-				return tCHWDESxlq != null && tCHWDESxlq.TagId != null && tCHWDESxlq.ObsType != TagObservation.ObservationType.Reset;
+				return _lastObservation != null && _lastObservation.TagId != null && _lastObservation.ObsType != TagObservation.ObservationType.Reset;
 			}
 			else
 			{
-				return tCHWDESxlq != null && tCHWDESxlq.TagId != null &&
-					!string.IsNullOrWhiteSpace(tCHWDESxlq.LocationCode) &&
-					!string.IsNullOrWhiteSpace(tCHWDESxlq.DefectCode) &&
-					tCHWDESxlq.ObsType != TagObservation.ObservationType.Reset;
+				return _lastObservation != null && _lastObservation.TagId != null &&
+					!string.IsNullOrWhiteSpace(_lastObservation.LocationCode) &&
+					!string.IsNullOrWhiteSpace(_lastObservation.DefectCode) &&
+					_lastObservation.ObsType != TagObservation.ObservationType.Reset;
 			}
 		}
 
 		private bool LogConfirmedTagObservation(TagObservation e, bool transitionalScrap)
 		{
-			e.UserId = KvgWyVuZ2D.CurrentUser.BadgeNumber;
+			e.UserId = _badgeControl.CurrentUser.BadgeNumber;
 			e.ProviderBasedScrap = transitionalScrap;
-			e.Code3 = XidteI4sJy;
-			e.Code4 = QRgtK3K341;
-			return NfnWGLVQjL.LogTagObservation(e);
+			e.Code3 = _lastEpc;
+			e.Code4 = _lastSerial;
+			return _coreClient.LogTagObservation(e);
 		}
 
 		private bool LogTagObservation(IAWCTag tag, string tagReference, int
@@ -638,36 +644,36 @@ namespace CabineTRACK.CALVENEX.RGStation
 			string locationCode, string defectCode, bool transitionalScrap)
 		{
 			var e = new TagObservation(DateTime.Now, (EPCEncoding)tag, tagReference, qty, unitsPerTag, eType);
-			e.UserId = KvgWyVuZ2D.CurrentUser.BadgeNumber;
+			e.UserId = _badgeControl.CurrentUser.BadgeNumber;
 			e.LocationCode = locationCode;
 			e.DefectCode = defectCode;
 			e.ProviderBasedScrap = transitionalScrap;
-			return NfnWGLVQjL.LogTagObservation(e);
+			return _coreClient.LogTagObservation(e);
 		}
 
 		private void ResetState()
 		{
 			if (IsDisposed) { return; }
-			n1EWHeYh8e = false;
+			_sortActive = false;
 			ChangeObsSelections();
 			
 			jRd97Fnd4M.BackColor = Control.DefaultBackColor;
-			Gbo9je9enN.Visible = false;
+			btnSelectWarningMessage.Visible = false;
 
-			tCHWDESxlq = null;
-			PZ0WkbKZUE = null;
+			_lastObservation = null;
+			_sortTag = null;
 
 			zKQ9SBYKLJ.Text = null;
 			nEI9N0n0r2.Text = null;
 			kQW9M3KngR.Text = null;
 			Wd89mqZJ6Z.Text = null;
 
-			T3l9vaaiG4.Enabled = false;
-			iIf9QTPoKy.Enabled = false;
+			tmrPwrUnload.Enabled = false;
+			tmrPwrLoad.Enabled = false;
 
-			dG6W3FRAd1 = null;
+			_sortRecord = null;
 
-			Vlw9PsRfJd.ClearSelection();
+			panelTouchInterface1.ClearSelection();
 			ResetSelectedLocation();
 			ResetSelectedDefect();
 
@@ -681,7 +687,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			string defectListType = null;
 			// A process code outside the four known ones leaves defectListType null, and the
 			// lookup then runs with a null type.
-			switch (tCHWDESxlq.CALVENEXTag.ProcCode)
+			switch (_lastObservation.CALVENEXTag.ProcCode)
 			{
 				case ProcessCodes.E_DIAMOND:
 					defectListType = App.Configuration.DefectLocationCodeSR;
@@ -699,14 +705,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 					defectListType = App.Configuration.DefectLocationCode_GlazedSR;
 					break;
 			}
-			BaLWOd18Vm = GetDefectLocationCodes(defectListType);
+			_sortCodes = GetDefectLocationCodes(defectListType);
 		}
 
 		private void btnNotifyWarning_Click(object sender, EventArgs e)
 		{
-			oDE9AeEbKY.Text = "";
-			oDE9AeEbKY.Visible = false;
-			XidteI4sJy = null;
+			txtBoxRemovalLocation.Text = "";
+			txtBoxRemovalLocation.Visible = false;
+			_lastEpc = null;
 		}
 
 		private void btnSelectNotifyTest_Click(object sender, EventArgs e)
@@ -726,7 +732,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			// This is true when the feature is off, when the notify option is unchecked, or when a
 			// provider code has already been chosen.
-			return (!App.Configuration.ProviderLocationEnabledSR || wQKrK5Gw4n.Checked == false || !string.IsNullOrWhiteSpace(XidteI4sJy));
+			return (!App.Configuration.ProviderLocationEnabledSR || chkBoxLabelRemovalDetailsSR.Checked == false || !string.IsNullOrWhiteSpace(_lastEpc));
 		}
 
 		/// <summary>Called from UI button events.</summary> 
@@ -734,8 +740,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			if (force || this.NotifyProviderSelectionsMade() == false)
 			{
-				XidteI4sJy = null;
-				oDE9AeEbKY.Visible = true;
+				_lastEpc = null;
+				txtBoxRemovalLocation.Visible = true;
 				List<CodeInfo> lstCodes = GetFilteredListOfMasterCodesXRef("NOTIFY_PROVIDER");
 				if (lstCodes == null || lstCodes.Count == 0)
 				{
@@ -748,12 +754,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 					{
 						if (oFrm.ShowDialog() == DialogResult.OK)
 						{
-							oDE9AeEbKY.Text = oFrm.SelectedCode.ToString();
-							XidteI4sJy = oFrm.SelectedCode.Code;
+							txtBoxRemovalLocation.Text = oFrm.SelectedCode.ToString();
+							_lastEpc = oFrm.SelectedCode.Code;
 						}
 						else
 						{
-							oDE9AeEbKY.Text = "(SELECT)";
+							txtBoxRemovalLocation.Text = "(SELECT)";
 						}
 					}
 				}
@@ -764,7 +770,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		private bool ScrapAreaSelected()
 		{
 			// This is true when the scrap area feature is off or an area code has been chosen.
-			return (!App.Configuration.ScrapAreaEnabledSR || !string.IsNullOrWhiteSpace(QRgtK3K341));
+			return (!App.Configuration.ScrapAreaEnabledSR || !string.IsNullOrWhiteSpace(_lastSerial));
 		}
 
 		/// <summary>Called from UI button events.</summary> 
@@ -772,13 +778,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			if (force || this.ScrapAreaSelected() == false)
 			{
-				QRgtK3K341 = null;
+				_lastSerial = null;
 				List<CodeInfo> lstCodes = GetScrapAreaCodes(App.Configuration.ScrapAreaGroupSR);
 				if (lstCodes == null || lstCodes.Count == 0)
 				{
 					BigMessageBox.Show("Unable to locate a list of combined selections needed for Transition Scrap Area within Master List database.",
 						"RG Station", MessageBoxButtons.OK, MessageBoxIcon.Error);
-					QRgtK3K341 = null;
+					_lastSerial = null;
 				}
 				else
 				{
@@ -786,13 +792,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 					{
 						if (oFrm.ShowDialog() == DialogResult.OK)
 						{
-							yrt9wfKj8c.Text = oFrm.SelectedCode.ToString();
-							QRgtK3K341 = oFrm.SelectedCode.Code;
+							txtBoxScrapArea.Text = oFrm.SelectedCode.ToString();
+							_lastSerial = oFrm.SelectedCode.Code;
 						}
 						else
 						{
-							yrt9wfKj8c.Text = "(SELECT)";
-							QRgtK3K341 = null;
+							txtBoxScrapArea.Text = "(SELECT)";
+							_lastSerial = null;
 						}
 					}
 				}
@@ -830,8 +836,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			// Returns null when the lookup fails, not an empty list. Callers check for both.
 			List<CodeInfo> output = null;
-			List<NorthernApex.CabineTRACK.CALVENEX.MasterItemRecord> items = new List<NorthernApex.CabineTRACK.CALVENEX.MasterItemRecord>();
-			if (NfnWGLVQjL.GetItemsFromMasterTable(sTag, out items, out oWkWtitrn4, out cRJWnf6V2W))
+			List<MasterItemRecord> items = new List<MasterItemRecord>();
+			if (_coreClient.GetItemsFromMasterTable(sTag, out items, out _lastErrorCode, out _lastErrorMessage))
 			{
 				output = new List<CodeInfo>();
 
@@ -847,8 +853,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			else
 			{
-				AppLogger.LogMsg(LogLevel.WARN, "Internal Error: failure to lookup Master Codes for pickup " + NfnWGLVQjL.LastErrorCode +
-					" - " + NfnWGLVQjL.LastErrorMessage);
+				AppLogger.LogMsg(LogLevel.WARN, "Internal Error: failure to lookup Master Codes for pickup " + _coreClient.LastErrorCode +
+					" - " + _coreClient.LastErrorMessage);
 			}
 			return output;
 		}
@@ -866,8 +872,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 		private List<CodeInfo> GetFilteredListOfMasterCodesXRefGroupingFormat(string sMasterType, string sType)
 		{
 			List<CodeInfo> output = null;
-			List<NorthernApex.CabineTRACK.CALVENEX.MasterItemRecord> items = new List<NorthernApex.CabineTRACK.CALVENEX.MasterItemRecord>();
-			if (NfnWGLVQjL.GetItemsFromMasterTableXRefGroupingTypeCode1(sMasterType, sType, out items, out oWkWtitrn4, out cRJWnf6V2W))
+			List<MasterItemRecord> items = new List<MasterItemRecord>();
+			if (_coreClient.GetItemsFromMasterTableXRefGroupingTypeCode1(sMasterType, sType, out items, out _lastErrorCode, out _lastErrorMessage))
 			{
 				output = new List<CodeInfo>();
 
@@ -883,22 +889,22 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			else
 			{
-				AppLogger.LogMsg(LogLevel.WARN, "Internal Error: failure to lookup Master Codes for pickup " + NfnWGLVQjL.LastErrorCode +
-					" - " + NfnWGLVQjL.LastErrorMessage);
+				AppLogger.LogMsg(LogLevel.WARN, "Internal Error: failure to lookup Master Codes for pickup " + _coreClient.LastErrorCode +
+					" - " + _coreClient.LastErrorMessage);
 			}
 			return output;
 		}
 
 		private void btnExecute_Click(object sender, EventArgs e)
 		{
-			if (!CanExecute()) { return; }
+			if (!ReaderIsConnected) { return; }
 			// In tag initialization mode the button only disables that control and does not read a
 			// tag.
-			switch (ef9Wa3H7e7)
+			switch (_runMode)
 			{
 				case RunModes.Idle:
 					{
-						ReadTag();
+						StartReadTag();
 						break;
 					}
 				case RunModes.AutoPOTS:
@@ -908,10 +914,18 @@ namespace CabineTRACK.CALVENEX.RGStation
 					}
 				case RunModes.TagInitialization:
 					{
-						RwZ2GLQPmp.Enabled = false;
+						tmrStartStopReadTag.Enabled = false;
 						break;
 					}
 			}
+		}
+
+		/// <summary>
+		/// Start/stop pressed while Auto POTS counts: the inventory stops and the station goes Idle.
+		/// </summary>
+		private void ReadTagAuto()
+		{
+			App_RFIDDevice1_OnInventoryStopped();
 		}
 	}
 }

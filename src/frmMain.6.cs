@@ -7,22 +7,37 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
-using NorthernApex;
-using NorthernApex.Utility;
-using NorthernApex.Logger;
-using NorthernApex.Windows.Forms;
-using NorthernApex.FTDI;
-using NorthernApex.RFID.EPCglobal.TDS;
-using NorthernApex.RFID.ThingMagic;
-using NorthernApex.RFID.ThingMagic.C1G2;
-using NorthernApex.CabineTRACK.AWC;
-using NorthernApex.CabineTRACK.AWC.TagObservation;
+using RenleTro.Utility;
+using RenleTro.Logger;
+using RenleTro.Windows.Forms;
+using RenleTro.RFID.EPCglobal.TDS;
+using RenleTro.RFID.ThingMagic;
+using RenleTro.RFID.ThingMagic.C1G2;
+using RenleTro.CabineTRACK.CALVENEX;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
     public partial class frmMain : Form
     {
         #region Auto POTS Mode Methods
+
+        /// <summary>
+        /// Inventory time-out in ms for Auto POTS counting (the clamping reads use the same).
+        /// </summary>
+        private const int defaultTimeout__ms = 5000;
+        /// <summary>
+        /// EPCs seen since Auto POTS started; a tag counts once.
+        /// </summary>
+        private List<string> autoPOTSTagList = new List<string>();
+        private int totalAutoPOTSReadCount;
+        /// <summary>
+        /// Phase of the single-tag RSSI test: 0 find the tag, 1 measure per power, 2 done.
+        /// </summary>
+        private int singleTagRSSI_ReadingInd;
+        /// <summary>
+        /// Mode entered when the activity timer expires (used when badge log-on is disabled).
+        /// </summary>
+        private OperationMode _activityMonMode;
 
         /// <summary>
         /// Starts continuous counting at the POTS station. It does nothing in debug mode or when
@@ -36,18 +51,19 @@ namespace CabineTRACK.CALVENEX.RGStation
                 return;
             }
 
-            if (this.curRunMode != RunModes.Idle)
+            if (this._runMode != RunModes.Idle)
             {
                 return;
             }
 
+            List<RFIDItemBaseRecord> listRFIDItemBase;
             KeyResource keyResourceType;
             string errorMsg;
 
             // If the item base cannot be fetched, the error is shown but the station still starts.
             // Every AWC tag then shows "Item not found in Item Base", because the lookup
             // dictionary below stays empty.
-            if (!App.AWCComUtil.GetRFIDItemBases(out this.listRFIDItemBase, out keyResourceType, out errorMsg))
+            if (!this._coreClient.GetRFIDItemBases(out listRFIDItemBase, out keyResourceType, out errorMsg))
             {
                 BigMessageBox.Show(errorMsg, "Program Error", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1, 0);
             }
@@ -55,23 +71,23 @@ namespace CabineTRACK.CALVENEX.RGStation
             // The dictionary is rebuilt on every start, so item base changes on the server take
             // effect at the next start. When item bases repeat, the first record wins and later
             // duplicates are skipped, so Add never throws.
-            this.sortedRFIDItemBaseRecords = new SortedDictionary<string, RFIDItemBaseRecord>();
+            this._receivedItems = new SortedDictionary<string, RFIDItemBaseRecord>();
 
-            if (this.listRFIDItemBase != null)
+            if (listRFIDItemBase != null)
             {
-                foreach (var rec in this.listRFIDItemBase)
+                foreach (var rec in listRFIDItemBase)
                 {
-                    if (!this.sortedRFIDItemBaseRecords.ContainsKey(rec.ItemBase))
+                    if (!this._receivedItems.ContainsKey(rec.ItemBase))
                     {
-                        this.sortedRFIDItemBaseRecords.Add(rec.ItemBase, rec);
+                        this._receivedItems.Add(rec.ItemBase, rec);
                     }
                 }
             }
 
             // The mode is switched before the list and counters are reset and before inventory
-            // starts. The tag read handler and OnInventoryStopped both depend on curRunMode being
+            // starts. The tag read handler and OnInventoryStopped both depend on _runMode being
             // AutoPOTS.
-            this.SetOpMode(RunModes.AutoPOTS);
+            this.SetRunMode(RunModes.AutoPOTS);
 
             this.labelCount.Text = "0";
             this.listViewTags.Items.Clear();
@@ -81,7 +97,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             this.totalAutoPOTSReadCount = 0;
             this.autoPOTSTagList = new List<String>();
 
-            this.App_RFIDDevice1.StartInventory(this.defaultTimeout__ms);
+            this._mxeControl.StartInventory(defaultTimeout__ms);
         }
 
         /// <summary>
@@ -105,9 +121,9 @@ namespace CabineTRACK.CALVENEX.RGStation
                 {
                     epc = awcTag.ToString();
 
-                    RFIDItemBaseRecord rec;
+                    RFIDItemBaseRecord rec = null;
 
-                    if (this.TryGetRFIDItemBaseRecord(awcTag.ItemNumber, out rec))
+                    if (this.RFIDItemBaseRecordLookup(awcTag.ItemNumber, ref rec))
                     {
                         descr = rec.Description;
 
@@ -182,7 +198,10 @@ namespace CabineTRACK.CALVENEX.RGStation
                     {
                         // The server is told about a tag only on its first sighting in this
                         // session. In test mode the observation is sent flagged as a test.
-                        this.NetUpdateTagObs(awcTag, ObservationType.POTS, this.checkBoxTestMode.Checked);
+                        if (!this.checkBoxTestMode.Checked)
+                        {
+                            this.LogTagObservation(awcTag, TagObservation.ObservationType.POTS, false);
+                        }
                     }
 
                     // The EPC is remembered before the row is added. Every later read of the same
@@ -217,7 +236,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
             catch (Exception ex)
             {
-                AppLogger.LogMsg(NorthernApex.Logger.LogLevel.Error, "In App_RFIDDevice1_OnDeviceTagRead(...):", ex);
+                AppLogger.LogMsg(LogLevel.Error, "In App_RFIDDevice1_OnDeviceTagRead(...):", ex);
             }
         }
 
@@ -227,14 +246,14 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         private void App_RFIDDevice1_OnInventoryStopped()
         {
-            if (this.curRunMode != RunModes.AutoPOTS)
+            if (this._runMode != RunModes.AutoPOTS)
             {
                 return;
             }
 
-            this.App_RFIDDevice1.StopReadTag();
+            this._mxeControl.StopReadTag();
 
-            this.SetOpMode(RunModes.Idle);
+            this.SetRunMode(RunModes.Idle);
 
             this.labelStatus.Text = "POTS Station Not Active";
         }
@@ -243,6 +262,18 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// Clearing the list does not clear autoPOTSTagList. Tags already seen stay "Subsequent",
         /// so they are neither recounted nor reported again after a clear.
         /// </summary>
+        private void buttonStartAutoPOTS_Click(object sender, EventArgs e)
+        {
+            if (this._runMode == RunModes.AutoPOTS)
+            {
+                this.App_RFIDDevice1_OnInventoryStopped();
+            }
+            else
+            {
+                this.StartAutoPOTS();
+            }
+        }
+
         private void buttonClearTagList_Click(object sender, EventArgs e)
         {
             if (BigMessageBox.Show("Clear all tags displayed in the list?", "Ready Gear POTS Station", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, 0) == System.Windows.Forms.DialogResult.Yes)
@@ -265,12 +296,12 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         private void btnPlacard_Click(object sender, EventArgs e)
         {
-            if (!this.VerifyAccessCode())
+            if (!this.ReaderIsConnected)
             {
                 return;
             }
 
-            switch (this.curRunMode)
+            switch (this._runMode)
             {
                 case RunModes.Idle:
                     this.StartProgramPlacard();
@@ -285,12 +316,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void StartProgramPlacard()
         {
-            if (this.curRunMode != RunModes.Idle)
+            if (this._runMode != RunModes.Idle)
             {
                 return;
             }
 
-            this.SetOpMode(RunModes.InitPlacard);
+            this.SetRunMode(RunModes.InitPlacard);
 
             // The placard number box is locked for the whole write, so the tag written always
             // matches the number that was entered.
@@ -302,23 +333,23 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // The placard is built from the entered text and kept, so the completion handler's
             // result can be tied to this write.
-            this.lastPlacardTag = new AWCPlacard(this.textBoxPlacardNumber.Text);
+            this._placard = new CALVENEXPlacard(this.textBoxPlacardNumber.Text);
 
             // start writing
-            this.App_RFIDDevice1.ClearWriteTagBuffer();
+            this._mxeControl.ClearWriteTagBuffer();
 
-            this.App_RFIDDevice1.StartWriteTag(5000, this.lastPlacardTag);
+            this._mxeControl.StartWriteTag(5000, this._placard);
         }
 
         private void EndProgramPlacard()
         {
-            if (this.curRunMode != RunModes.InitPlacard)
+            if (this._runMode != RunModes.InitPlacard)
             {
                 return;
             }
 
             this.textBoxPlacardNumber.Enabled = true;
-            this.SetOpMode(RunModes.Idle);
+            this.SetRunMode(RunModes.Idle);
 
             this.btnPlacard.Text = "Enter";
             this.btnPlacard.Focus();
@@ -330,7 +361,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // Any other outcome therefore stays marked as an error.
             this.txtBoxStatus_Placard.BackColor = Color.LightPink; // i.e. error if still the case
 
-            AWCPlacard placardTag = rec.NewTag as AWCPlacard;
+            CALVENEXPlacard placardTag = rec.NewTag as CALVENEXPlacard;
 
             string msg;
 
@@ -377,20 +408,20 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void btnMeasureTxPower_Click(object sender, EventArgs e)
         {
-            if (!this.VerifyAccessCode())
+            if (!this.ReaderIsConnected)
             {
                 return;
             }
 
-            switch (this.curRunMode)
+            switch (this._runMode)
             {
                 case RunModes.Idle:
                     // The power steps are chosen to fit the reader. A reader whose maximum is
                     // below 24 dBm gets six steps up to 23 dBm. Otherwise there are seven steps,
                     // 12 to 30 dBm.
-                    if (this.App_RFIDDevice1.MaxTxPower_dBm < 24)
+                    if (this._mxeControl.MaxTxPower_dBm < 24)
                     {
-                        this.arr_TxPowers_dBm = new double[]
+                        this._powerLevels = new double[]
                         {
                             10,
                             12,
@@ -402,7 +433,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     }
                     else
                     {
-                        this.arr_TxPowers_dBm = new double[]
+                        this._powerLevels = new double[]
                         {
                             12,
                             15,
@@ -431,17 +462,17 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         private void CheckStartMeasureSingleTagRSSI()
         {
-            if (this.curRunMode != RunModes.Idle)
+            if (this._runMode != RunModes.Idle)
             {
                 return;
             }
 
-            this.SetOpMode(RunModes.SingleTagRSSI);
+            this.SetRunMode(RunModes.SingleTagRSSI);
 
             this.singleTagRSSI_ReadingInd = 0;
-            this.singleTagRSSI_SelListItemInd = 0;
-            this.singleTagRSSI_EPCLatest = null;
-            this.singleTagList_RSSIData = new List<SingleTagRSSIData>();
+            this._powerLevelIndex = 0;
+            this._rssiTestEpc = null;
+            this._rssiData = new List<SingleTagRSSIData>();
 
             this.txtBoxStatus_SingleTagRSSI.BackColor = SystemColors.Control;
             this.txtBoxStatus_SingleTagRSSI.Text = null;
@@ -456,7 +487,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // best chance of finding the tag. For the six-step list that is 23 dBm.
             double maxTxPower = double.MinValue;
 
-            foreach (double power in this.arr_TxPowers_dBm)
+            foreach (double power in this._powerLevels)
             {
                 if (power > maxTxPower)
                 {
@@ -464,8 +495,8 @@ namespace CabineTRACK.CALVENEX.RGStation
                 }
             }
 
-            this.App_RFIDDevice1.TxPower = maxTxPower;
-            this.App_RFIDDevice1.StartReadTag(-1);
+            this._mxeControl.TxPower = maxTxPower;
+            this._mxeControl.StartReadTag(-1);
 
             this.delayTimer_SingleTagRSSI.Interval = 5000;
             this.delayTimer_SingleTagRSSI.Enabled = true;
@@ -483,7 +514,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             {
                 // Reads that arrive after the test ends or was aborted are dropped here. Errors
                 // set the mode back to Idle.
-                if (this.curRunMode != RunModes.SingleTagRSSI)
+                if (this._runMode != RunModes.SingleTagRSSI)
                 {
                     return;
                 }
@@ -507,9 +538,9 @@ namespace CabineTRACK.CALVENEX.RGStation
                     case 0:
                         // we're looking for our first target tag to initialize the test
                         // first tag won't have previous...
-                        if (this.singleTagRSSI_EPCLatest == null)
+                        if (this._rssiTestEpc == null)
                         {
-                            this.singleTagRSSI_EPCLatest = epc;
+                            this._rssiTestEpc = epc;
 
                             string status;
                             Color color = Color.White;
@@ -527,7 +558,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                             this.txtBoxStatus_SingleTagRSSI.Text = epc + ", " + status;
                             this.txtBoxStatus_SingleTagRSSI.BackColor = color;
                         }
-                        else if (string.Compare(this.singleTagRSSI_EPCLatest, epc) != 0)
+                        else if (string.Compare(this._rssiTestEpc, epc) != 0)
                         {
                             this.HandleMeasureSingleTagRSSIErrors(2, "Error: detected multiple tags, please isolate specific tag!");
                         }
@@ -538,12 +569,12 @@ namespace CabineTRACK.CALVENEX.RGStation
                         // has closed but before the reader has stopped are ignored.
                         if (this.delayTimer_SingleTagRSSI.Enabled)
                         {
-                            if (string.Compare(this.singleTagRSSI_EPCLatest, epc) == 0)
+                            if (string.Compare(this._rssiTestEpc, epc) == 0)
                             {
-                                // The last entry in singleTagList_RSSIData always belongs to the
+                                // The last entry in _rssiData always belongs to the
                                 // power step now running, because a new entry is appended just
                                 // before each step starts.
-                                this.singleTagList_RSSIData[this.singleTagList_RSSIData.Count - 1].Add(tag.RSSI);
+                                this._rssiData[this._rssiData.Count - 1].Add(tag.RSSI);
                             }
                             else
                             {
@@ -563,7 +594,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 // measurement.
                 if (this.singleTagRSSI_ReadingInd < 2)     // no sense updating the count as we're close to starting a new count
                 {
-                    if (string.Compare(this.singleTagRSSI_EPCLatest, epc) == 0)
+                    if (string.Compare(this._rssiTestEpc, epc) == 0)
                     {
                         this.textBox_RSSI_dBm_SingleTagRSSI.Text = tag.RSSI.ToString();
                     }
@@ -571,7 +602,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
             catch (Exception ex)
             {
-                AppLogger.LogMsg(NorthernApex.Logger.LogLevel.Error, String.Format("In App_RFIDDevice1_OnDeviceTagRead_SingleTagRSSI(...): {0}", ex));
+                AppLogger.LogMsg(LogLevel.Error, String.Format("In App_RFIDDevice1_OnDeviceTagRead_SingleTagRSSI(...): {0}", ex));
             }
         }
 
@@ -580,12 +611,12 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             // The reader is stopped before the results are read, so no readings land in a row
             // while it is being finalised.
-            this.App_RFIDDevice1.StopReadTag();
+            this._mxeControl.StopReadTag();
 
             switch (this.singleTagRSSI_ReadingInd)
             {
                 case 0:
-                    if (this.singleTagRSSI_EPCLatest == null)
+                    if (this._rssiTestEpc == null)
                     {
                         // No tag was seen during the 5 s search, so the test ends through the
                         // error path (index 4 maps to error 2).
@@ -593,7 +624,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     }
                     else
                     {
-                        this.singleTagRSSI_SelListItemInd = 0;
+                        this._powerLevelIndex = 0;
                         this.singleTagRSSI_ReadingInd = 1;
 
                         this.txtBoxStatus_SingleTagRSSI.BackColor = Color.PaleGreen;
@@ -603,11 +634,11 @@ namespace CabineTRACK.CALVENEX.RGStation
                     // This finalises the row for the step that just ended. On the first pass from
                     // phase 0 no row exists yet and the index is 0. That is why row creation
                     // happens in the second switch.
-                    if (this.singleTagRSSI_SelListItemInd < this.arr_TxPowers_dBm.Length)
+                    if (this._powerLevelIndex < this._powerLevels.Length)
                     {
-                        ListViewItem item = this.listView_SingleTagRSSI.Items[this.singleTagRSSI_SelListItemInd];
+                        ListViewItem item = this.listView_SingleTagRSSI.Items[this._powerLevelIndex];
 
-                        SingleTagRSSIData data = this.singleTagList_RSSIData[singleTagRSSI_SelListItemInd];
+                        SingleTagRSSIData data = this._rssiData[_powerLevelIndex];
 
                         string[] items = data.GetStringData();
 
@@ -618,10 +649,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 
                         item.BackColor = Color.LightYellow;
 
-                        this.singleTagRSSI_SelListItemInd++;
+                        this._powerLevelIndex++;
                     }
 
-                    if (this.singleTagRSSI_SelListItemInd >= this.arr_TxPowers_dBm.Length)
+                    if (this._powerLevelIndex >= this._powerLevels.Length)
                     {
                         // we're at the end, ready to compute the stats and shut divice down...
                         this.singleTagRSSI_ReadingInd = 2;
@@ -642,12 +673,12 @@ namespace CabineTRACK.CALVENEX.RGStation
                     break;
                 case 1:
                     // start next measurement
-                    double txPowerDBm = this.arr_TxPowers_dBm[this.singleTagRSSI_SelListItemInd];
-                    this.App_RFIDDevice1.TxPower = txPowerDBm;
-                    this.App_RFIDDevice1.StartReadTag(-1);
-                    this.singleTagList_RSSIData.Add(new SingleTagRSSIData(txPowerDBm));
+                    double txPowerDBm = this._powerLevels[this._powerLevelIndex];
+                    this._mxeControl.TxPower = txPowerDBm;
+                    this._mxeControl.StartReadTag(-1);
+                    this._rssiData.Add(new SingleTagRSSIData(txPowerDBm));
 
-                    ListViewItem item = new ListViewItem(this.singleTagList_RSSIData[this.singleTagRSSI_SelListItemInd].GetStringData());
+                    ListViewItem item = new ListViewItem(this._rssiData[this._powerLevelIndex].GetStringData());
                     item.BackColor = Color.Yellow;
 
                     this.listView_SingleTagRSSI.Items.Add(item);
@@ -680,7 +711,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             this.singleTagRSSI_ReadingInd = 2; // end test and handle things...
 
-            this.App_RFIDDevice1.StopReadTag();
+            this._mxeControl.StopReadTag();
 
             const string DONE_TXT = "Testing Complete";
             const string USR_ABORT_TXT = "Testing Aborted";
@@ -715,7 +746,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     break;
             }
 
-            this.SetOpMode(RunModes.Idle);
+            this.SetRunMode(RunModes.Idle);
 
             this.label_SingleTagRSSI.Text = "POTS Station Not Active";
 
@@ -745,12 +776,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void btnProgEmpID_Click(object sender, EventArgs e)
         {
-            if (!this.VerifyAccessCode())
+            if (!this.ReaderIsConnected)
             {
                 return;
             }
 
-            switch (this.curRunMode)
+            switch (this._runMode)
             {
                 case RunModes.Idle:
                     this.CheckStartProgEmployeeTag();
@@ -765,12 +796,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void CheckStartProgEmployeeTag()
         {
-            if (this.curRunMode != RunModes.Idle)
+            if (this._runMode != RunModes.Idle)
             {
                 return;
             }
 
-            this.SetOpMode(RunModes.EmployeeTagInit);
+            this.SetRunMode(RunModes.EmployeeTagInit);
 
             this.btnProgEmpID.Text = "Abort";
 
@@ -779,22 +810,22 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // The employee tag is written with the badge number of the user logged in now, not
             // with typed input.
-            AWCEmployee newTagData = new AWCEmployee(this.kvFormManager.CurrentUser.BadgeNumber);
+            CALVENEXEmployee newTagData = new CALVENEXEmployee(this._badgeControl.CurrentUser.BadgeNumber);
 
             // start writing
-            this.App_RFIDDevice1.ClearWriteTagBuffer();
+            this._mxeControl.ClearWriteTagBuffer();
 
-            this.App_RFIDDevice1.StartWriteTag(1200, newTagData);
+            this._mxeControl.StartWriteTag(1200, newTagData);
         }
 
         private void EndProgEmployeeTag(bool isAbort)
         {
-            if (this.curRunMode != RunModes.EmployeeTagInit)
+            if (this._runMode != RunModes.EmployeeTagInit)
             {
                 return;
             }
 
-            this.SetOpMode(RunModes.Idle);
+            this.SetRunMode(RunModes.Idle);
 
             this.btnProgEmpID.Text = "Enter";
             this.btnProgEmpID.Focus();
@@ -805,7 +836,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // Pink is set first. Only a successful write of an employee record turns it green.
             this.txtBoxStatus_ProgEmpID.BackColor = Color.LightPink; // i.e. error if still the case
 
-            AWCEmployee employeeTag = rec.NewTag as AWCEmployee;
+            CALVENEXEmployee employeeTag = rec.NewTag as CALVENEXEmployee;
 
             string msg;
 
@@ -838,12 +869,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void btnInitBayTag_Click(object sender, EventArgs e)
         {
-            if (!this.VerifyAccessCode())
+            if (!this.ReaderIsConnected)
             {
                 return;
             }
 
-            switch (this.curRunMode)
+            switch (this._runMode)
             {
                 case RunModes.Idle:
                     this.CheckStartProgBayTag();
@@ -858,12 +889,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void CheckStartProgBayTag()
         {
-            if (this.curRunMode != RunModes.Idle)
+            if (this._runMode != RunModes.Idle)
             {
                 return;
             }
 
-            this.SetOpMode(RunModes.BayTagInit);
+            this.SetRunMode(RunModes.BayTagInit);
 
             this.btnInitBayTag.Text = "Abort";
 
@@ -872,25 +903,25 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // The bay text is parsed into its parts, and the bay tag is built from those parts
             // with a final field of 0.
-            AWCBay bay = new AWCBay(this.textBoxBayNonVin.Text);
+            CALVENEXBay bay = new CALVENEXBay(this.textBoxBayNonVin.Text);
 
             AWCBayTag newTagData =
-                new AWCBayTag(bay.Number, bay.LaunchNumber, bay.LaunchSuffix, bay.Plant, bay.DestCode, 0);
+                new AWCBayTag(bay.Bay, bay.RepairNum, bay.WagonSize, bay.BuildingId, bay.FullBayCode, 0);
 
             // start writing
-            this.App_RFIDDevice1.ClearWriteTagBuffer();
+            this._mxeControl.ClearWriteTagBuffer();
 
-            this.App_RFIDDevice1.StartWriteTag(1500, newTagData);
+            this._mxeControl.StartWriteTag(1500, newTagData);
         }
 
         private void EndProgBayTag(bool isAbort)
         {
-            if (this.curRunMode != RunModes.BayTagInit)
+            if (this._runMode != RunModes.BayTagInit)
             {
                 return;
             }
 
-            this.SetOpMode(RunModes.Idle);
+            this.SetRunMode(RunModes.Idle);
 
             this.btnInitBayTag.Text = "Enter";
 
@@ -949,7 +980,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         void menuItem_RunConfigClick(object sender, EventArgs e)
         {
-            if (!this.VerifyExitAccessCode(App.Configuration.InstalledResourceCode))
+            if (!this.VerifyPassword(App.Configuration.InstalledResourceCode))
             {
                 return;
             }
@@ -958,12 +989,9 @@ namespace CabineTRACK.CALVENEX.RGStation
             // Every setting whose change needs follow-up work is copied before the dialog opens.
             // After the dialog closes, each copy is compared with the new value to decide what to
             // restart.
-            using (frmOptions f = new frmOptions(this.App_RFIDDevice1, this.curRunMode != RunModes.Idle))
+            using (frmOptions f = new frmOptions(this._mxeControl, this._runMode != RunModes.Idle))
             {
-                string awc96_MfrCode = App.Configuration.AWC96_MfrCode;
-                string awc96_PlantCode = App.Configuration.AWC96_PlantCode;
-                string awc96_StationId = App.Configuration.AWC96_StationId;
-                byte awc96_FilterValue = App.Configuration.AWC96_FilterValue;
+                byte awc96_FilterValue = App.Configuration.CALVENEX96_FilterValue;
 
                 TimeSpan shift1StartTime = App.Configuration.Shift1StartTime;
                 TimeSpan shift2StartTime = App.Configuration.Shift2StartTime;
@@ -971,11 +999,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 
                 bool enableVerboseLogging = App.Configuration.VerboseLoggingEnabled;
 
-                UserAccount userAcc = this.kvFormManager.CurrentUser;
+                CALVENEXUser userAcc = this._badgeControl.CurrentUser;
 
-                OperationalMode defaultOpMode = App.Configuration.DefaultMode;
+                OperationMode defaultOpMode = App.Configuration.DefaultMode;
 
-                uint inactivityTimeout = App.Configuration.InactivityTimeout;
+                var inactivityTimeout = App.Configuration.InactivityTimeout;
 
                 string host = App.Configuration.HostIPAdrs;
 
@@ -984,31 +1012,35 @@ namespace CabineTRACK.CALVENEX.RGStation
 
                 f.ShowDialog();
 
-                if (!App.IsOpModeEnabled(opModeMENU))
+                // The badge reader comes back with the (possibly changed) port and inactivity
+                // timeout.
+                this.InitBadgeControl();
+
+                if (!App.IsOpModeEnabled(OperationMode.Startup))
                 {
                     this.InitTimerActivityMon(App.Configuration.DefaultMode);
                 }
 
-                this.UpdateControlEnableState_SR();
+                this.ChangeObsSelections();
 
                 this.txtBoxScrapArea.Visible = App.Configuration.ScrapAreaEnabledSR;
                 if (!App.Configuration.ScrapAreaEnabledSR)
                 {
-                    this.txtBoxScrapArea_Validated = null;
+                    this._lastSerial = null;
                 }
-                else if (this.curRunMode == RunModes.ScrapAndRepair)
+                else if (this._runMode == RunModes.ScrapAndRepair)
                 {
-                    this.ProgDevMemScrapArea(false);
+                    this.ScrapAreaSelectionEvents(false);
                 }
 
                 this.txtBoxRemovalLocation.Visible = App.Configuration.ProviderLocationEnabledSR && this.chkBoxLabelRemovalDetailsSR.Checked;
                 if (!App.Configuration.ProviderLocationEnabledSR)
                 {
-                    this.txtBoxRemovalLocation_Validated = null;
+                    this._lastEpc = null;
                 }
-                else if (this.curRunMode == RunModes.ScrapAndRepair)
+                else if (this._runMode == RunModes.ScrapAndRepair)
                 {
-                    this.ProgDevMemRemovalLocation(false);
+                    this.NotifyProviderSelectionEvents(false);
                 }
 
                 // The logger is rebuilt only when verbose logging actually changed. It is cleared
@@ -1034,7 +1066,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 // port alone does not restart it.
                 if (App.Configuration.HostIPAdrs != host)
                 {
-                    App.AWCComUtil.Restart(App.Configuration.HostIPAdrs, App.Configuration.HostPort, App.AccessKeys());
+                    this.RestartCoreClient();
                 }
 
                 // TagManager is built from the shift manager, so a shift change rebuilds both. A
@@ -1043,49 +1075,51 @@ namespace CabineTRACK.CALVENEX.RGStation
                     App.Configuration.Shift2StartTime != shift2StartTime ||
                     App.Configuration.Shift3StartTime != shift3StartTime)
                 {
-                    this.mgrShift = new ShiftManager(
+                    this._shiftManager.OnShiftChange -= this.OnShiftChange;
+                    this._shiftManager = new ShiftManager(
                         App.Configuration.Shift1StartTime,
                         App.Configuration.Shift2StartTime,
                         App.Configuration.Shift3StartTime);
+                    this._shiftManager.OnShiftChange += this.OnShiftChange;
 
-                    this.ShowShift();
+                    this.DisplayNextShiftNumberOnList();
 
-                    this.mgrTags = new TagManager(this.mgrShift);
+                    this._tagManager = new TagManager(this._shiftManager);
                 }
-                else if (App.Configuration.AWC96_FilterValue != awc96_FilterValue)
+                else if (App.Configuration.CALVENEX96_FilterValue != awc96_FilterValue)
                 {
-                    this.mgrTags = new TagManager(this.mgrShift);
+                    this._tagManager = new TagManager(this._shiftManager);
                 }
 
-                if (this.App_RFIDDevice1.IsRunning)
+                if (this._mxeControl.IsRunning)
                 {
                     // A running reader is shut down if the access code check fails or if it is not
                     // the configured device. The block below then starts the configured one.
-                    if (!this.VerifyAccessCode() ||
-                        this.App_RFIDDevice1.SerialNumber != App.Configuration.RG900_SerialNumber)
+                    if (!this.ReaderIsConnected ||
+                        this._mxeControl.SerialNumber != App.Configuration.RG900_SerialNumber)
                     {
-                        this.App_RFIDDevice1.ShutdownWithWait(-1);
+                        this._mxeControl.ShutdownWithWait(-1);
                     }
                 }
 
-                if (!this.App_RFIDDevice1.IsRunning)
+                if (!this._mxeControl.IsRunning)
                 {
                     // if wrong device or no device is running
                     if (Regex.IsMatch(App.Configuration.RG900_SerialNumber, @"^COM\d+$"))
                     {
-                        this.App_RFIDDevice1.ComPort = App.Configuration.RG900_SerialNumber;
+                        this._mxeControl.ComPort = App.Configuration.RG900_SerialNumber;
                     }
                     else
                     {
-                        this.App_RFIDDevice1.SerialNumber = App.Configuration.RG900_SerialNumber;
+                        this._mxeControl.SerialNumber = App.Configuration.RG900_SerialNumber;
                     }
 
-                    this.App_RFIDDevice1.Start();
+                    this._mxeControl.Start();
                 }
 
                 // The configured transmit power is reapplied after any restart, because a freshly
                 // started reader does not keep it.
-                this.App_RFIDDevice1.TxPower = App.Configuration.RG900_TxPower_dBm;
+                this._mxeControl.TxPower = App.Configuration.RG900_TxPower_dBm;
 
                 this.UpdateMenuBtnSecurity();
                 this.UpdateMenuBtnEnableState();
@@ -1120,10 +1154,118 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         }
 
-        private void UpdateTagObs(IAWCTag awcTag, ObservationType obsType)
+        private void UpdateTagObs(IAWCTag awcTag, TagObservation.ObservationType obsType)
         {
-            this.NetUpdateTagObs(null, awcTag, obsType, false);
+            this.LogTagObservation(null, awcTag, obsType, false);
         }
+        /// <summary>
+        /// Replaces the host client after the host address changed in the options.
+        /// </summary>
+        private void RestartCoreClient()
+        {
+            if (this._coreClient != null)
+            {
+                this._coreClient.ConnectionStatusChanged -= this.OnConnectionStatusChanged;
+                this._coreClient.TagObservationSent -= this.OnTagObservationSent;
+                this._coreClient.TagObservationStored -= this.OnTagObservationStored;
+                this._coreClient.DuplicateTagProduced -= this.OnDuplicateTagProduced;
+                this._coreClient.ShutdownWithWait(-1);
+            }
+
+            this._coreClient = new CoreClientControl(App.Configuration.HostIPAdrs, App.Configuration.HostPort, App.GetStationName(1));
+            this._coreClient.ConnectionStatusChanged += this.OnConnectionStatusChanged;
+            this._coreClient.TagObservationSent += this.OnTagObservationSent;
+            this._coreClient.TagObservationStored += this.OnTagObservationStored;
+            this._coreClient.DuplicateTagProduced += this.OnDuplicateTagProduced;
+            this._coreClient.Start();
+            this.UpdateServerStatusLabel();
+        }
+
+        /// <summary>
+        /// Without badge log-on (Startup mode disabled) inactivity is watched by a timer: after
+        /// InactivityTimeout without reader activity the station returns to the given mode.
+        /// </summary>
+        private void InitTimerActivityMon(OperationMode mode)
+        {
+            this._activityMonMode = mode;
+            this._lastActivityTime = DateTime.Now;
+            this.tmrReadyTimer.Interval = 1000;
+            this.tmrReadyTimer.Enabled = App.Configuration.InactivityTimeout > TimeSpan.Zero;
+        }
+
+        private void tmrReadyTimer_Tick(object sender, EventArgs e)
+        {
+            if (this._badgeControl != null && this._badgeControl.IsRunning)
+            {
+                return;
+            }
+
+            if (this._runMode != RunModes.Idle)
+            {
+                this._lastActivityTime = DateTime.Now;
+                return;
+            }
+
+            if (DateTime.Now - this._lastActivityTime >= App.Configuration.InactivityTimeout)
+            {
+                this.tmrReadyTimer.Enabled = false;
+                this.SetOperationMode(this._activityMonMode);
+            }
+        }
+
+        /// <summary>
+        /// Run configuration and Close are offered only while no job runs; changing the access code
+        /// is always offered.
+        /// </summary>
+        private void UpdateMenuBtnSecurity()
+        {
+            this.toolStripMenuItem1.Enabled = this._runMode == RunModes.Idle;
+            this.toolStripMenuItem3.Enabled = this._runMode == RunModes.Idle;
+        }
+
+        private void UpdateMenuBtnEnableState()
+        {
+            this.menuBtnOptions.Enabled = this._runMode == RunModes.Idle || this._runMode == RunModes.ReadTags;
+        }
+
+        /// <summary>
+        /// Changes the access code. A supervisor skips the check of the old code; anyone else must
+        /// give the installed code. The new code is asked twice and stored as its SHA-256 hash.
+        /// </summary>
+        private bool VerifyExitAccessCode(string code, bool isSupervisor)
+        {
+            if (!isSupervisor && Security.EncryptStringSHA256(code) != App.Configuration.InstalledResourceCode)
+            {
+                return false;
+            }
+
+            string first;
+            using (frmEnterPassword frm = new frmEnterPassword())
+            {
+                if (frm.ShowDialog() != DialogResult.OK)
+                {
+                    return true;
+                }
+                first = frm.Password;
+            }
+            using (frmEnterPassword frm = new frmEnterPassword())
+            {
+                if (frm.ShowDialog() != DialogResult.OK)
+                {
+                    return true;
+                }
+                if (frm.Password != first || string.IsNullOrEmpty(first))
+                {
+                    MessageBox.Show("The access codes do not match.", "Credential Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return true;
+                }
+            }
+
+            App.Configuration.InstalledResourceCode = Security.EncryptStringSHA256(first);
+            App.Configuration.Write();
+            return true;
+        }
+
         #endregion System Menu Items
 
     }

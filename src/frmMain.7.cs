@@ -1,27 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Data.SqlTypes;
 using System.Drawing;
-using System.Drawing.Imaging;
-using System.Drawing.Printing;
-using System.Resources;
 using System.Windows.Forms;
-using System.Data.SqlServerCe;
-using Westwind.Utilities;
-using NorthernApex;
-using NorthernApex.FTDI;
-using NorthernApex.Logger;
-using NorthernApex.ScanShell;
-using NorthernApex.Windows.Forms;
-using NorthernApex.RFID.EPCglobal.CyclicRedundancyChecks;
-using NorthernApex.RFID.EPCglobal;
-using NorthernApex.RFID.EPCglobal.TDS;
-using NorthernApex.RFID.EPCglobal.TDS.Matchers;
-using NorthernApex.CabineTRACK.AWC;
-using CabineTRACK.CALVENEX;
-using NorthernApex.RFID.ThingMagic;
-using NorthernApex.RFID.ThingMagic.C1G2;
+using RenleTro.Logger;
+using RenleTro.Windows.Forms;
+using RenleTro.RFID.EPCglobal.TDS;
+using RenleTro.CabineTRACK.CALVENEX;
+using RenleTro.RFID.ThingMagic;
+using RenleTro.RFID.ThingMagic.C1G2;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
@@ -76,19 +62,19 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         private void LogTagObservation(TagObservation record)
         {
-            record.LocationCode = m_location;
-            if (m_badgeControl.CurrentUser != null)
+            record.LocationCode = App.Configuration.LocationIdSR;
+            if (_badgeControl.CurrentUser != null)
             {
-                record.UserId = m_badgeControl.CurrentUser.BadgeNumber;
+                record.UserId = _badgeControl.CurrentUser.BadgeNumber;
             }
-            record.Comment = m_comment;
-            m_rfidConfig.LogTagObservation(record);
+            record.Comment = _chosenReason;
+            _coreClient.LogTagObservation(record);
         }
 
         private void DisplayNextShiftNumberOnList()
         {
-            this.lblNextShiftNumber.Text = string.Format(DICTIONARY.DISPLAY, m_shiftManager.CurrentShiftNum.ToString(),
-                                                         this.m_shiftManager.CurrentStartShiftDateTime);
+            this.lblNextShiftNumber.Text = string.Format(Properties.Resources.DISPLAY, _shiftManager.CurrentShiftNum.ToString(),
+                                                         this._shiftManager.CurrentStartShiftDateTime);
         }
 
         private void RefreshEPCDisplay()
@@ -98,7 +84,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             Label currentCountLabel = null;
             Button currentButton = null;
 
-            switch (m_runMode)
+            switch (_runMode)
             {
                 case RunModes.RecodeTags:
                     currentErrorLabel = this.lblRecodeErrorMsg;
@@ -125,12 +111,12 @@ namespace CabineTRACK.CALVENEX.RGStation
             bool currentTagNotNull = false;
             try
             {
-                IAWCTag tagData = this.m_tagBuffer.PeekNextTag();
+                IAWCTag tagData = this._tagManager.PeekNextTag();
 
                 if (tagData != null)
                 {
                     string data = tagData.GetTagUriString();
-                    if (this.m_stripOffUriPrefix)
+                    if (this._stripOffUriPrefix)
                     {
                         // This strips a leading scheme prefix of lowercase letters and digits,
                         // leaving only the scheme-specific part. For example,
@@ -144,22 +130,20 @@ namespace CabineTRACK.CALVENEX.RGStation
                     }
                     currentTagNotNull = true;
                 }
-                else
+                if (currentErrorLabel != null)
                 {
-                    // In Idle mode the error label is null, so this line throws. The catch then
-                    // dereferences the same null label.
-                    currentErrorLabel.Text = "No tag.";
+                    // "No tag." stays when the buffer is empty; a peeked tag clears the label.
+                    currentErrorLabel.Text = currentTagNotNull ? null : "No tag.";
+                    currentErrorLabel.ForeColor = System.Drawing.Color.Black;
                 }
-
-                // This runs after both branches, so the "No tag." text set just above is always
-                // cleared again. On a successful peek the error label ends up empty and black.
-                currentErrorLabel.Text = null;
-                currentErrorLabel.ForeColor = System.Drawing.Color.Black;
             }
             catch (Exception ex)
             {
-                currentErrorLabel.Text = ex.Message;
-                currentErrorLabel.ForeColor = Color.Red;
+                if (currentErrorLabel != null)
+                {
+                    currentErrorLabel.Text = ex.Message;
+                    currentErrorLabel.ForeColor = Color.Red;
+                }
             }
 
             DisplayCurrentCountToLabel(currentCountLabel);
@@ -180,20 +164,20 @@ namespace CabineTRACK.CALVENEX.RGStation
             // A minimum of zero or less means no minimum applies, so only the held count is shown.
             // Otherwise the display also shows how many tags are still needed, for example 3 held
             // of 5 leaves 2.
-            if (this.m_minTagCount > 0)
+            if (this._jobTarget > 0)
             {
-                if (m_numHeldTags < m_minTagCount)
+                if (_jobCount < _jobTarget)
                 {
-                    target.Text = string.Format(DICTIONARY.DISPLAY, m_numHeldTags, m_minTagCount, m_minTagCount - m_numHeldTags);
+                    target.Text = string.Format(Properties.Resources.DISPLAY, _jobCount, _jobTarget, _jobTarget - _jobCount);
                 }
                 else
                 {
-                    target.Text = string.Format(DICTIONARY.DISPLAY, m_numHeldTags, m_minTagCount);
+                    target.Text = string.Format(Properties.Resources.DISPLAY, _jobCount, _jobTarget);
                 }
             }
             else
             {
-                target.Text = string.Format(DICTIONARY.DISPLAY, m_numHeldTags);
+                target.Text = string.Format(Properties.Resources.DISPLAY, _jobCount);
             }
         }
 
@@ -215,7 +199,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 DisplayNextShiftNumberOnList();
                 // The EPC display is refreshed only while the number selector is still a valid
                 // control.
-                if (this.m_controlHelper.IsControlValid(this.m_numSelector))
+                if (this._initValidator.IsControlValid(this.tbMaxTags))
                 {
                     RefreshEPCDisplay();
                 }
@@ -234,27 +218,27 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
 
             AttemptUserBadgeLogin(barcodeData, false);
-            AppLogger.LogMsg(LogLevel.Verbose, DICTIONARY.BADGE_CONTROL_SCANNED_BADGE__0, barcodeData);
+            AppLogger.LogMsg(LogLevel.Verbose, Properties.Resources.BADGE_CONTROL_SCANNED_BADGE__0, barcodeData);
         }
 
         private bool AttemptUserBadgeLogin(string barcodeData, bool superUser)
         {
             // In scrap-and-repair mode the badge is only checked and the result shown; nobody is
             // logged in. The method returns true even when the badge is rejected.
-            if (m_runMode == RunModes.ScrapAndRepair)
+            if (_runMode == RunModes.ScrapAndRepair)
             {
-                if (this.m_rfidConfig.BadgedUserCanonical(barcodeData))
+                if (this._coreClient.BadgedUserCanonical(barcodeData))
                 {
                     this.SetContentDisplay(this.lblInstructionsPrint, "");
                 }
                 else
                 {
-                    this.SetContentDisplay(this.lblInstructionsPrint, Resources.ERROR___Invalid_user_badge___Scan_tag_w_lead_head, true);
+                    this.SetContentDisplay(this.lblInstructionsPrint, Properties.Resources.ERROR___Invalid_user_badge___Scan_tag_w_lead_head, true);
                 }
                 return true;
             }
 
-            AWCUser badgedUser = null;
+            CALVENEXUser badgedUser = null;
 
             DateTime notBeforeTime = DateTime.Now;
             int overdueMinutes = 0;
@@ -265,20 +249,20 @@ namespace CabineTRACK.CALVENEX.RGStation
             if (superUser)
             {
                 // Set Super User badge credentials
-                badgedUser = new AWCUser { BadgeNumber = "0", EmployeeName = "SUPERUSER" };
+                badgedUser = new CALVENEXUser { BadgeNumber = "0", EmployeeName = "SUPERUSER" };
             }
 
             // A superuser skips the lookup and keeps the fixed credentials built above. Otherwise
             // badgedUser comes only from a successful lookup, so it is not null inside this block.
-            if (superUser || m_rfidConfig.LookupUser(barcodeData, out badgedUser, out notBeforeTime, out overdueMinutes))
+            if (superUser || _coreClient.LookupUser(barcodeData, out badgedUser, out notBeforeTime, out overdueMinutes))
             {
-                m_badgeControl.LogInUser(badgedUser);
+                _badgeControl.LogInUser(badgedUser);
 
                 this.lblUserName.Text = badgedUser.EmployeeName;
                 this.msgBadgeScan.Visible = false;
                 // Station status is reported after login, carrying the current antenna connection
                 // state.
-                m_rfidConfig.SetStationStatus(true, true, m_antenna.IsConnected);
+                _coreClient.SetStationStatus(true, true, _mxeControl.IsConnected);
 
                 success = true;
             }
@@ -288,41 +272,41 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void Operation_EnableNotReady()
         {
-            switch (m_runMode)
+            switch (_runMode)
             {
                 case RunModes.RecodeTags:
                 {
-                    RecodeTagsConfigureTagboxes(false);
+                    StopRecode(false);
                     break;
                 }
                 case RunModes.TagInitialization:
                 {
-                    InitEPCConfigureScreen(false);
+                    FinishTagInitialization(false);
                     break;
                 }
                 case RunModes.Clamping:
                 {
-                    ClampTagConfigureScreen();
+                    StopClamping();
                     break;
                 }
                 case RunModes.InitPlacard:
                 {
-                    InitPlacardConfigureScreen();
+                    EndProgramPlacard();
                     break;
                 }
                 case RunModes.ReadTags:
                 {
-                    ReadTagsConfigureScreen();
+                    StopReadTag();
                     break;
                 }
                 case RunModes.SingleTagRSSI:
                 {
-                    TagReadRSSIConfigureScreen(1, null);
+                    HandleMeasureSingleTagRSSIErrors(1);
                     break;
                 }
                 case RunModes.ReadTagForItemNumber:
                 {
-                    ItemNumberConfigureScreen();
+                    StopReadTagForItemNumber();
                     break;
                 }
                 case RunModes.KillTags:
@@ -340,43 +324,39 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             this.msgBadgeScan.Visible = true;
             this.lblUserName.Text = null;
-            // The ready timer is stopped only while the indicator button shows green, which this
-            // class uses as its ready marker.
-            if (button2.BackColor == Color.LightGreen)
-            {
-                tmrReadyTimer.Enabled = false;
-            }
+            // The activity timer is not needed once the station is not ready.
+            tmrReadyTimer.Enabled = false;
             EnableOperationButtons(false, true);
 
             // The user is logged out before the mode-specific not-ready screen is set up.
-            m_badgeControl.LogOutUser();
+            _badgeControl.LogOutUser();
 
             // Determine Run mode and call appropriate Not Ready method.
             Operation_EnableNotReady();
 
-            switch (m_opMode)
+            switch (_operationMode)
             {
                 case OperationMode.Recode:
                     {
-                        SetButtonBackColorAndSubTitle(btnRecodeMode, DICTIONARY.LIST_BUTTON_NOT_READY_TO_RUN);
+                        SetButtonBackColorAndSubTitle(btnRecodeMode, Properties.Resources.LIST_BUTTON_NOT_READY_TO_RUN);
                         break;
                     }
                 
                 case OperationMode.Initialize:
                     {
-                        SetButtonBackColorAndSubTitle(btnInitMode, DICTIONARY.LIST_BUTTON_NOT_READY_TO_RUN);
+                        SetButtonBackColorAndSubTitle(btnInitMode, Properties.Resources.LIST_BUTTON_NOT_READY_TO_RUN);
                         break;
                     }
                 
                 case OperationMode.RepairFinishTag:
                     {
-                        SetButtonBackColorAndSubTitle(btnPOTSRepair, DICTIONARY.LIST_BUTTON_NOT_READY_TO_RUN);
+                        SetButtonBackColorAndSubTitle(btnPOTSRepair, Properties.Resources.LIST_BUTTON_NOT_READY_TO_RUN);
                         break;
                     }
                 
                 case OperationMode.KillTag:
                     {
-                        SetButtonBackColorAndSubTitle(btnKillTag, Resources.LIST_BUTTON_NOT_READY_TO_RUN);
+                        SetButtonBackColorAndSubTitle(btnKillTag, Properties.Resources.LIST_BUTTON_NOT_READY_TO_RUN);
                         break;
                     }
                 
@@ -392,7 +372,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // The station reports itself as not ready but connected, with the current antenna
             // state.
-            m_rfidConfig.SetStationStatus(false, true, m_antenna.IsConnected);
+            _coreClient.SetStationStatus(false, true, _mxeControl.IsConnected);
         }
 
         private void OnInactivity(BadgeControl sender)
@@ -432,32 +412,32 @@ namespace CabineTRACK.CALVENEX.RGStation
                         if (mgmt != null)
                         {
                             // update plant code and station Id if needed.
-                            m_stationMgmt = mgmt;
+                            _logOnReply = mgmt;
                             // The plant code and station id are cast to byte when written, so
                             // values above 255 would wrap. The config file is rewritten only when
                             // either value differs from the downloaded record.
-                            if ((m_stationMgmt.PlantCode != App.Configuration.AWC96_PlantCode) || (m_stationMgmt.StationId != App.Configuration.AWC96_StationId))
+                            if ((_logOnReply.PlantCode != App.Configuration.CALVENEX96_PlantCode) || (_logOnReply.StationId != App.Configuration.CALVENEX96_StationId))
                             {
                                 // Immediately write these to config file for use elsewhere in program.
-                                App.Configuration.AWC96_PlantCode = (byte)m_stationMgmt.PlantCode;
-                                App.Configuration.AWC96_StationId = (byte)m_stationMgmt.StationId;
+                                App.Configuration.CALVENEX96_PlantCode = (byte)_logOnReply.PlantCode;
+                                App.Configuration.CALVENEX96_StationId = (byte)_logOnReply.StationId;
                                 App.Configuration.Write();
                             }
                             // Display plantCode and station ID
-                            this.txtCabineTRACKHex.Text = string.Format(DICTIONARY.PLANT_STATION_CODE_DISPLAY,
-                                                                             App.Configuration.AWC96_MfrCode,
-                                                                             App.Configuration.AWC96_PlantCode,
-                                                                             App.Configuration.AWC96_StationId);
+                            this.txtCabineTRACKHex.Text = string.Format(Properties.Resources.PLANT_STATION_CODE_DISPLAY,
+                                                                             App.Configuration.CALVENEX96_MfrCode,
+                                                                             App.Configuration.CALVENEX96_PlantCode,
+                                                                             App.Configuration.CALVENEX96_StationId);
                         }
                     // The menu is refreshed on every status change, even when no management record
                     // came with it.
-                    ConfigureMenuItem();
+                    UpdateServerStatusLabel();
                 }
             }
             catch (Exception ex)
             {
 
-                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_CONNECTION_STATUS_CHANGED_ON_LOG_IN, ex);
+                AppLogger.LogMsg(LogLevel.Error, Properties.Resources.ON_CONNECTION_STATUS_CHANGED_ON_LOG_IN, ex);
             }
         }
 
@@ -476,7 +456,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             try
             {
-                AppLogger.LogMsgUncond(LogLevel.Error, DICTIONARY.DUPLICATE_TAG_PRODUCED__0, new object[] { obs.ToString() });
+                AppLogger.LogMsgUncond(LogLevel.Error, Properties.Resources.DUPLICATE_TAG_PRODUCED__0, new object[] { obs.ToString() });
                 if (App.Configuration.DuplicateTagWarnAndDisable)
                 {
                     // The disable flag is saved to the config file before the message box blocks,
@@ -484,22 +464,22 @@ namespace CabineTRACK.CALVENEX.RGStation
                     App.Configuration.InDuplicateTagDisableState = true;
                     App.Configuration.Write();
                     this.lblDuplicateError.Visible = App.Configuration.InDuplicateTagDisableState;
-                    BigMessageBox.Show(string.Format(DICTIONARY.DUPLICATE_TAG, obs), DICTIONARY.DUPLICATE_TAG_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    BigMessageBox.Show(string.Format(Properties.Resources.DUPLICATE_TAG, obs), Properties.Resources.DUPLICATE_TAG_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Running the not-ready setup for the current mode comes first, then the
                     // station is forced back into read mode.
                     Operation_EnableNotReady();
                     // Change operational mode to default: reading.
-                    UpdateRunMode(OperationMode.ReadTags);
+                    SetOperationMode(OperationMode.ReadTags);
                 }
                 else
                 {
-                    BigMessageBox.Show(string.Format(DICTIONARY.DUPLICATE_TAG_PRODUCED__0, obs), DICTIONARY.DUPLICATE_TAG_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    BigMessageBox.Show(string.Format(Properties.Resources.DUPLICATE_TAG_PRODUCED__0, obs), Properties.Resources.DUPLICATE_TAG_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
             }
             catch (Exception ex)
             {
-                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_DUPLICATE_TAG_PRODUCED, ex);
+                AppLogger.LogMsg(LogLevel.Error, Properties.Resources.ON_DUPLICATE_TAG_PRODUCED, ex);
             }
         }
 
@@ -515,11 +495,11 @@ namespace CabineTRACK.CALVENEX.RGStation
                     this.BeginInvoke(new HostControl.TagObservationSentDelegate(OnTagObservationSent), new object[] { sender, recordId });
                     return;
                 }
-                ConfigureMenuItem();
+                UpdateServerStatusLabel();
             }
             catch (Exception ex)
             {
-                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_TAG_OBSERVATION_SENT, ex);
+                AppLogger.LogMsg(LogLevel.Error, Properties.Resources.ON_TAG_OBSERVATION_SENT, ex);
             }
         }
 
@@ -535,11 +515,11 @@ namespace CabineTRACK.CALVENEX.RGStation
                     this.BeginInvoke(new HostControl.TagObservationStoredDelegate(OnTagObservationStored), new object[] { sender, recordId });
                     return;
                 }
-                ConfigureMenuItem();
+                UpdateServerStatusLabel();
             }
             catch (Exception ex)
             {
-               AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_TAG_OBSERVATION_STORED, ex);
+               AppLogger.LogMsg(LogLevel.Error, Properties.Resources.ON_TAG_OBSERVATION_STORED, ex);
             }
         }
 
@@ -568,7 +548,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             catch (Exception ex)
             {
 
-                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_ANTENNA_CONNECTION_STATUS_CHANGED, ex.Message);
+                AppLogger.LogMsg(LogLevel.Error, Properties.Resources.ON_ANTENNA_CONNECTION_STATUS_CHANGED, ex.Message);
             }
         }
 
@@ -591,9 +571,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 
                 // A pending recode that sees any antenna state other than WritingTag is treated as
                 // a failed write.
-                if (m_recodePending && !(newState == MxeControl.CtrlState.WritingTag))
+                if (_writePending && !(newState == MxeControl.CtrlState.WritingTag))
                 {
-                    RecodeFailed(new WriteTagRecord(DICTIONARY.NO_TAG_WRITTEN, WriteTagRecord.TagError.None));
+                    HandleWriteTagResults(new WriteTagRecord(Properties.Resources.NO_TAG_WRITTEN, WriteTagRecord.TagError.None));
                 }
 
                 AntennaPoweredDown_Initialized();
@@ -602,7 +582,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             catch (Exception ex)
             {
 
-                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_MXE_CONTROL_STATUS_CHANGED, ex.Message);
+                AppLogger.LogMsg(LogLevel.Error, Properties.Resources.ON_MXE_CONTROL_STATUS_CHANGED, ex.Message);
             }
         }
 
@@ -625,7 +605,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
             catch (Exception ex)
             {
-                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_READER_INFORMATION_CHANGED + ex.Message);
+                AppLogger.LogMsg(LogLevel.Error, Properties.Resources.ON_READER_INFORMATION_CHANGED + ex.Message);
             }
         }
 
@@ -647,9 +627,9 @@ namespace CabineTRACK.CALVENEX.RGStation
                 }
 
                 // Any inventory counts as activity, which resets the badge inactivity logout.
-                m_badgeControl.ActivityOccured();
+                _badgeControl.ActivityOccured();
 
-                switch (m_runMode)
+                switch (_runMode)
                 {
                     case RunModes.Idle:
                         {
@@ -663,12 +643,12 @@ namespace CabineTRACK.CALVENEX.RGStation
                         }
                     case RunModes.ReadTagForItemNumber:
                         {
-                            ItemNumberHeldTags(tagList);
+                            ItemNumberTagsRead(tagList);
                             break;
                         }
                     case RunModes.ReadTagForKill:
                         {
-                            KillTagHeldTags(tagList);
+                            HandleReadTagsForKill(tagList);
                             break;
                         }
                     case RunModes.ReadTagForRepairFinish:
@@ -678,7 +658,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                         }
                     case RunModes.ScrapAndRepair:
                         {
-                            ScrapAndRepairHeldTags(tagList);
+                            OnTagReleased(tagList);
                             break;
                         }
                     case RunModes.SingleTagRSSI:
@@ -686,7 +666,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                             // Single-tag RSSI handles a batch only when it holds exactly one tag.
                             // Batches with zero or several tags are dropped.
                             if(tagList.Count == 1)
-                                OnRFIDTagRead(tagList[0]);
+                                App_RFIDDevice1_OnDeviceTagRead_SingleTagRSSI(tagList[0]);
                             break;
                         }
                     default:
@@ -696,7 +676,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             catch (Exception ex)
             {
 
-                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_RFID_TAGS_READ + ex.Message);
+                AppLogger.LogMsg(LogLevel.Error, Properties.Resources.ON_RFID_TAGS_READ + ex.Message);
             }
         }
 
@@ -716,30 +696,30 @@ namespace CabineTRACK.CALVENEX.RGStation
                     return;
                 }
 
-                m_badgeControl.ActivityOccured();
-                switch (m_runMode)
+                _badgeControl.ActivityOccured();
+                switch (_runMode)
                 {
                     case RunModes.RepairFinishTags:
                         {
-                        RepairFinishWriteResponse(data);
+                        reader_WriteTagAdoptVerify(data);
                         break;
                         }
                     case RunModes.InitPlacard:
-                        InitPlacardTagWriteResponse(data);
+                        App_RFIDDevice1_OnWriteTagOperationComplete(data);
                         break;
                     case RunModes.EmployeeTagInit:
-                        EmployeeInitTagWriteResponse(data);
+                        App_RFIDDevice1_OnWriteTagOperationComplete_ProgEmpID(data);
                         break;
                     case RunModes.BayTagInit:
-                        BayTagInitTagWriteResponse(data);
+                        App_RFIDDevice1_OnWriteTagOperationComplete_ProgramBayTag(data);
                         break;
                     case RunModes.TagInitialization:
                         {
                             // In initialization mode a write response is acted on only while a
-                            // recode is pending, and then it is always routed to the failure path.
-                            if (m_recodePending)
+                            // write is pending; the result handler covers success and failure.
+                            if (_writePending)
                             {
-                                RecodeFailed(data);
+                                HandleWriteTagResults(data);
                             }
 
                         break;
@@ -760,7 +740,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// <param name="dr">Tag data record that was killed.</param>
         /// <param name="isDead">True if tag was killed; false otherwise.</param>
         /// <param name="reason">Reason for failure if tag was not successfully killed.</param>
-        private void OnKillTagResponse(MxeControl sender, NorthernApex.RFID.EPCglobal.TDS.EPCEncoding dr,
+        private void OnKillTagResponse(MxeControl sender, EPCEncoding dr,
                                        bool isDead, string reason)
         {
             try
@@ -772,17 +752,17 @@ namespace CabineTRACK.CALVENEX.RGStation
                     return;
                 }
 
-                m_badgeControl.ActivityOccured();
+                _badgeControl.ActivityOccured();
 
                 // While the indicator is green, a kill reported as successful without a tag record
                 // is downgraded to a failure. Otherwise a success is downgraded whenever the
                 // record is not an AWC tag.
-                if (this.button2.BackColor == Color.LightGreen)
+                if (this.btnMultiTagScanning.BackColor == Color.LightGreen)
                 {
                     if (isDead && (dr == null))
                     {
                         isDead = false;
-                        reason = DICTIONARY.INVALID_KILL_RESPONSE;
+                        reason = Properties.Resources.INVALID_KILL_RESPONSE;
                     }
                 
                     if (dr != null)
@@ -790,18 +770,18 @@ namespace CabineTRACK.CALVENEX.RGStation
                         // The log messages read the stored kill data, not the response record, so
                         // they show the tag that was requested to be killed.
                         if (dr is IAWCTag)
-                            AppLogger.LogMsg(LogLevel.Verbose, "Kill Response: " + m_killTagData.EPCHexString + " IsDead: " + isDead.ToString() + " Reason: " + reason);
+                            AppLogger.LogMsg(LogLevel.Verbose, "Kill Response: " + _currentTag.FullEPCHexString + " IsDead: " + isDead.ToString() + " Reason: " + reason);
                         else
-                            AppLogger.LogMsg(LogLevel.Verbose, "Kill Response but is a non-validating credential: " + m_killTagData.EPCHexString);
+                            AppLogger.LogMsg(LogLevel.Verbose, "Kill Response but is a non-validating credential: " + _currentTag.FullEPCHexString);
                     }
                     else
-                        AppLogger.LogMsg(LogLevel.Verbose, "Kill Response but is a non-validating credential: " + m_killTagData.EPCHexString);
+                        AppLogger.LogMsg(LogLevel.Verbose, "Kill Response but is a non-validating credential: " + _currentTag.FullEPCHexString);
                     
-                    switch (m_runMode)
+                    switch (_runMode)
                     {
                         case RunModes.KillTags:
                             // Perform kill for a general kill tag operation.
-                            KillTagKillResult(dr, isDead, reason);
+                            HandleKillTagResults(dr, isDead, reason);
                             break;
 
                         default:
@@ -813,14 +793,14 @@ namespace CabineTRACK.CALVENEX.RGStation
                     if (isDead && !(dr is IAWCTag))
                     {
                         isDead = false;
-                        reason = DICTIONARY.INVALID_KILL_RESPONSE;
+                        reason = Properties.Resources.INVALID_KILL_RESPONSE;
                     }
 
-                    switch (m_runMode)
+                    switch (_runMode)
                     {
                         case RunModes.KillTags:
                             // Perform kill for a general kill tag operation.
-                            KillTagKillResult(dr, isDead, reason);
+                            HandleKillTagResults(dr, isDead, reason);
                             break;
 
                         default:
@@ -831,7 +811,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             catch (Exception ex)
             {
 
-                AppLogger.LogMsg(LogLevel.Error, DICTIONARY.ON_KILL_TAG_RESPONSE, ex.Message);
+                AppLogger.LogMsg(LogLevel.Error, Properties.Resources.ON_KILL_TAG_RESPONSE, ex.Message);
             }
         }
 
@@ -855,11 +835,11 @@ namespace CabineTRACK.CALVENEX.RGStation
                 return;
             }
 
-            m_badgeControl.ActivityOccured();
+            _badgeControl.ActivityOccured();
 
-            if (m_runMode == RunModes.RecodeTags)
+            if (_runMode == RunModes.RecodeTags)
             {
-                RecodeResult(success, oldTag, reason);
+                HandleRecodeResponse(success, oldTag, reason);
             }
         }
 
@@ -881,7 +861,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 return;
             }
 
-            m_badgeControl.ActivityOccured();
+            _badgeControl.ActivityOccured();
         }
 
         /// <summary>
@@ -896,11 +876,11 @@ namespace CabineTRACK.CALVENEX.RGStation
                 return;
             }
 
-            m_badgeControl.ActivityOccured();
+            _badgeControl.ActivityOccured();
 
-            if (m_runMode == RunModes.RecodeTags)
+            if (_runMode == RunModes.RecodeTags)
             {
-                RecodeReadTag(tag);
+                AddRecodeOriginalTag(tag);
             }
         }
 
@@ -935,15 +915,15 @@ namespace CabineTRACK.CALVENEX.RGStation
                                  new object[] { sender, tag });
                 return;
             }
-            m_badgeControl.ActivityOccured();
+            _badgeControl.ActivityOccured();
 
-            switch (m_runMode)
+            switch (_runMode)
             {
                 case RunModes.Clamping:
-                    ClampReadTag(tag);
+                    reader_OnTagRead(tag);
                     break;
                 case RunModes.AutoPOTS:
-                    AutoPOTSTagRead(tag);
+                    App_RFIDDevice1_OnDeviceTagRead(tag);
                     break;
                 
             }
@@ -962,14 +942,14 @@ namespace CabineTRACK.CALVENEX.RGStation
                 return;
             }
 
-            switch (m_runMode)
+            switch (_runMode)
             {
-                case RunModes.ReadTagForItemNumber: ItemNumberConfigureScreen();
+                case RunModes.ReadTagForItemNumber: StopReadTagForItemNumber();
                     break;
                 case RunModes.ScrapAndRepair:
                     // A timeout passes null so the scrap-and-repair handler can treat it as no
                     // tags read.
-                    ScrapAndRepairHeldTags(null);
+                    OnTagReleased(null);
                     break;
                 
             }
@@ -1030,21 +1010,21 @@ namespace CabineTRACK.CALVENEX.RGStation
 
                     if (itemTag != null)
                     {
-                        if (m_rfidConfig.LookupItemBase(itemTag.ItemNumber, out itemRecord))
+                        if (_coreClient.LookupItemBase(itemTag.ItemNumber, out itemRecord, out _lastErrorCode, out _lastErrorMessage))
                         {
                             description = itemRecord.Description;
                         }
                     }
                     else
                     {
-                        AWCPlacard placard = tag.EPCData as AWCPlacard;
+                        CALVENEXPlacard placard = tag.EPCData as CALVENEXPlacard;
                         if (placard != null)
                         {
                             description = "Placard: " + placard.ColorCode;
                         }
                         else
                         {
-                            AWCEmployee employee = tag.EPCData as AWCEmployee;
+                            CALVENEXEmployee employee = tag.EPCData as CALVENEXEmployee;
                             if (employee != null)
                             {
                                 description = "Employee: " + employee.BadgeId;
@@ -1080,12 +1060,65 @@ namespace CabineTRACK.CALVENEX.RGStation
                     this.lstTagReadList.Items.Insert(0, newItem);
                     // The unique read count rises only when a new key is added. Repeat reads of a
                     // listed tag raise just that row's count column.
-                    this.m_numTagReads++;
-                    this.lblUniqueReadCount.Text = this.m_numTagReads.ToString();
+                    this._totalCount++;
+                    this.lblUniqueReadCount.Text = this._totalCount.ToString();
                 }
 
             }
             this.ResumeLayout();
+        }
+
+        /// <summary>
+        /// Removes a leading "urn:epc:id:<scheme>:" from the displayed tag URI when set.
+        /// </summary>
+        private bool _stripOffUriPrefix = false;
+
+        private void SetContentDisplay(Label target, string text, bool isError = false)
+        {
+            target.Text = text;
+            target.ForeColor = isError ? Color.Red : Color.Black;
+        }
+
+        private void SetButtonBackColorAndSubTitle(Button button, string subTitle)
+        {
+            button.Text = button.Text.Split('\n')[0] + "\n" + subTitle;
+            button.BackColor = Color.LightGray;
+        }
+
+        private void EnableOperationButtons(bool enable, bool modeButtonsToo)
+        {
+            tmrStartStopReadTag.Enabled = enable;
+            if (modeButtonsToo)
+            {
+                panelModeButtons.Enabled = enable;
+            }
+        }
+
+        private void AntennaConnectionInitialized()
+        {
+            UpdateReaderStatusLabel();
+            UpdateControls();
+            if (_coreClient != null)
+            {
+                UpdateStationStatus();
+            }
+        }
+
+        private void AntennaPoweredDown_Initialized()
+        {
+            AntennaConnectionInitialized();
+        }
+
+        private void UpdateAntennaPowerDisplay()
+        {
+            lblTxPower.Text = _mxeControl.IsConnected ? string.Format("{0} dBm", _mxeControl.TxPower) : "";
+        }
+
+        /// <summary>
+        /// The reader class keeps its board temperature to itself, so nothing is shown.
+        /// </summary>
+        private void UpdateAntennaBoardTempDisplay()
+        {
         }
 
         private void FadeAntennaInventory()

@@ -1,19 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using DevExpress.XtraReports.UI;
-using NorthernApex.CabineTRACK;
-using NorthernApex.CabineTRACK.AWC;
-using NorthernApex.FTDI;
-using NorthernApex.RFID.EPCglobal.TDS;
-using NorthernApex.RFID.ThingMagic;
-using NorthernApex.RFID.ThingMagic.C1G2;
-using NorthernApex.Utility;
-using NorthernApex.Windows.Forms;
-using Westwind.Utilities;
+using RenleTro.CabineTRACK.CALVENEX;
+using RenleTro.RFID.EPCglobal.TDS;
+using RenleTro.RFID.ThingMagic;
+using RenleTro.Utility;
+using RenleTro.Windows.Forms;
 
 namespace CabineTRACK.CALVENEX.RGStation;
 
@@ -22,18 +15,18 @@ public partial class frmMain : Form
     private void UpdateStationStatus()
     {
         // The station counts as active only while a run other than ReadTags is going on.
-        var flag = ef9Wa3H7e7 != default(RunModes) && ef9Wa3H7e7 != RunModes.ReadTags;
-        NfnWGLVQjL.SetStationStatus(flag, true, TAFWuTF0Xv.IsConnected);
+        var flag = _runMode != default(RunModes) && _runMode != RunModes.ReadTags;
+        _coreClient.SetStationStatus(flag, true, _mxeControl.IsConnected);
     }
 
     private void UpdateServerStatusLabel()
     {
         var isConnected = false;
         var tagObservationCount = 0;
-        if (NfnWGLVQjL != null)
+        if (_coreClient != null)
         {
-            isConnected = NfnWGLVQjL.IsConnected;
-            tagObservationCount = NfnWGLVQjL.TagObservationCount;
+            isConnected = _coreClient.IsConnected;
+            tagObservationCount = _coreClient.TagObservationCount;
         }
 
         var text = string.Format(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12772), isConnected
@@ -45,43 +38,41 @@ public partial class frmMain : Form
             text += string.Format(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12832), tagObservationCount);
         }
 
-        d2o2xicIPm.Text = text;
-        d2o2xicIPm.ForeColor = isConnected ? Color.Black : Color.White;
-        d2o2xicIPm.BackColor = isConnected ? Color.LimeGreen : Color.Red;
+        lblHostStatus.Text = text;
+        lblHostStatus.ForeColor = isConnected ? Color.Black : Color.White;
+        lblHostStatus.BackColor = isConnected ? Color.LimeGreen : Color.Red;
     }
 
     private void SetRunMode(RunModes runMode)
     {
-        ef9Wa3H7e7 = runMode;
+        _runMode = runMode;
         UpdateControls();
     }
 
     private void SetBusy(bool busy)
     {
-        KN1WEPvrjt = busy;
-        if (KN1WEPvrjt)
+        _writePending = busy;
+        if (_writePending)
         {
             // Focus is remembered in Tag before controls are disabled, because disabled controls
             // lose focus; it is restored when busy ends.
-            jwltHeovJi.Tag = ((jwltHeovJi.Focused) ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848) : "");
-            niC2nya5Zk.Tag = ((niC2nya5Zk.Focused) ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848) : "");
+            btnInitClearToNext.Tag = ((btnInitClearToNext.Focused) ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848) : "");
+            btnRecodeTags.Tag = ((btnRecodeTags.Focused) ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848) : "");
         }
         else
         {
-            // Tag is assumed non-null here, so SetBusy(false) must not come before a SetBusy(true)
-            // has set it.
-            if (jwltHeovJi.Tag.ToString() == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848))
+            if (btnInitClearToNext.Tag?.ToString() == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848))
             {
-                _ = jwltHeovJi.Focus();
+                _ = btnInitClearToNext.Focus();
             }
 
-            if (niC2nya5Zk.Tag.ToString() == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848))
+            if (btnRecodeTags.Tag?.ToString() == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848))
             {
-                _ = niC2nya5Zk.Focus();
+                _ = btnRecodeTags.Focus();
             }
         }
 
-        Cursor = (KN1WEPvrjt ? Cursors.WaitCursor : Cursors.Default);
+        Cursor = (_writePending ? Cursors.WaitCursor : Cursors.Default);
         UpdateControls();
     }
 
@@ -89,52 +80,52 @@ public partial class frmMain : Form
     {
         var isConnected = false;
         var text = dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(6474);
-        if (TAFWuTF0Xv != null)
+        if (_mxeControl != null)
         {
-            isConnected = TAFWuTF0Xv.IsConnected;
-            text = TAFWuTF0Xv.SerialNumber;
+            isConnected = _mxeControl.IsConnected;
+            text = _mxeControl.SerialNumber;
         }
 
-        h9l2hgyqWc.Text = dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12866) + text;
-        h9l2hgyqWc.ForeColor = isConnected ? Color.Black : Color.White;
-        h9l2hgyqWc.BackColor = isConnected ? Color.LimeGreen : Color.Red;
+        lblReaderStatus.Text = dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12866) + text;
+        lblReaderStatus.ForeColor = isConnected ? Color.Black : Color.White;
+        lblReaderStatus.BackColor = isConnected ? Color.LimeGreen : Color.Red;
     }
 
     private void UpdateControls()
     {
-        ds0tk9n36w.Text = ((ef9Wa3H7e7 == RunModes.TagInitialization)
+        pbSaveTest.Text = ((_runMode == RunModes.TagInitialization)
             ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12902)
             : dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12886));
         // Start stays disabled during ReadTags and until the connection check and all input
         // controls pass.
-        ds0tk9n36w.Enabled = ef9Wa3H7e7 != RunModes.ReadTags && am2WXIAYtE() && GYEWYBrimE.AllControlsAreValid();
+        pbSaveTest.Enabled = _runMode != RunModes.ReadTags && ReaderIsConnected && _initValidator.AllControlsAreValid();
         // Setup fields are read-only while any run mode other than the default is active.
-        b7f9V3n8Pl.ReadOnly = ef9Wa3H7e7 != default(RunModes);
-        XyC9rbPNWs.ReadOnly = ef9Wa3H7e7 != default(RunModes);
-        OF39trPJXi.ReadOnly = ef9Wa3H7e7 != default(RunModes);
-        jwltHeovJi.Enabled = ef9Wa3H7e7 == RunModes.TagInitialization && !KN1WEPvrjt;
-        ps8tQehAHd.Text = ((ef9Wa3H7e7 == RunModes.RecodeTags)
+        tbItemNo.ReadOnly = _runMode != default(RunModes);
+        txSerialNumber.ReadOnly = _runMode != default(RunModes);
+        tbMaxTags.ReadOnly = _runMode != default(RunModes);
+        btnInitClearToNext.Enabled = _runMode == RunModes.TagInitialization && !_writePending;
+        btnRecodeStart.Text = ((_runMode == RunModes.RecodeTags)
             ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12902)
             : dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12886));
-        ps8tQehAHd.Enabled = am2WXIAYtE() && aeBWVqhNaR.AllControlsAreValid();
-        cmTtNromFu.ReadOnly = ef9Wa3H7e7 != default(RunModes);
-        jtgtm2AZIS.ReadOnly = ef9Wa3H7e7 != default(RunModes);
-        KEhtIbcWuL.ReadOnly = ef9Wa3H7e7 != default(RunModes);
+        btnRecodeStart.Enabled = ReaderIsConnected && _recodeValidator.AllControlsAreValid();
+        r_fromCoatColor.ReadOnly = _runMode != default(RunModes);
+        r_toCoatColor.ReadOnly = _runMode != default(RunModes);
+        r_tagCount.ReadOnly = _runMode != default(RunModes);
         // The light-green color acts as a mode switch: in it the button also needs at least one
         // row.
-        if (Swsrgl38fO.BackColor == Color.LightGreen)
+        if (btnMultiTagScanning.BackColor == Color.LightGreen)
         {
-            niC2nya5Zk.Enabled = AsvW1QSYbe != null && GOuruttKuU.Rows.Count > 0;
+            btnRecodeTags.Enabled = _readTags != null && eventGrid.Rows.Count > 0;
         }
         else
         {
-            niC2nya5Zk.Enabled = oEOWN5ig31 != null;
+            btnRecodeTags.Enabled = _currentTag != null;
         }
 
-        RwZ2GLQPmp.Text = ((ef9Wa3H7e7 == RunModes.ReadTags)
+        tmrStartStopReadTag.Text = ((_runMode == RunModes.ReadTags)
             ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12902)
             : dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12886));
-        RwZ2GLQPmp.Enabled = ef9Wa3H7e7 != RunModes.TagInitialization && am2WXIAYtE();
+        tmrStartStopReadTag.Enabled = _runMode != RunModes.TagInitialization && ReaderIsConnected;
     }
 
     private void NoOp()
@@ -177,7 +168,7 @@ public partial class frmMain : Form
     private void ModeButton_Click(object sender, EventArgs e)
     {
         // The mode can only be changed while no run is active.
-        if (ef9Wa3H7e7 != default(RunModes))
+        if (_runMode != default(RunModes))
         {
             return;
         }
@@ -189,16 +180,25 @@ public partial class frmMain : Form
         }
     }
 
+    private void ModeListButton_Click(object sender, EventArgs e)
+    {
+        // The mode buttons carry their mode in Tag; like the Mode button they act only while idle.
+        if (_runMode == default(RunModes) && sender is Button { Tag: OperationMode mode })
+        {
+            SetOperationMode(mode);
+        }
+    }
+
     private void ActionButton_Click(object sender, EventArgs e)
     {
-        swdZ5hqub2();
+        btnExecute_Click(sender, e);
     }
 
     private void SetOperationMode(OperationMode mode)
     {
         // Choosing the current mode again is ignored, except Initialize, which must run again so a
         // pending duplicate-tag disable state can be cleared by password.
-        if (k7nWfVJ9hG == mode && mode != OperationMode.Initialize)
+        if (_operationMode == mode && mode != OperationMode.Initialize)
         {
             return;
         }
@@ -206,9 +206,9 @@ public partial class frmMain : Form
         switch (mode)
         {
             case OperationMode.Recode:
-                LoadReasonCodes(BLttF4ESZu, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(11130));
-                TAFWuTF0Xv.TxPower = App.Configuration.RecodeTxPower_dBm;
-                Itkta9ACDM.SelectedIndex = 0;
+                LoadReasonCodes(r_reason, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(11130));
+                _mxeControl.TxPower = App.Configuration.RecodeTxPower_dBm;
+                tabControl1.SelectedIndex = 0;
                 break;
             case OperationMode.Initialize:
                 // In the duplicate-tag disable state, Initialize first asks for the password,
@@ -220,129 +220,133 @@ public partial class frmMain : Form
                     {
                         App.Configuration.InDuplicateTagDisableState = false;
                         App.Configuration.Write();
-                        euEt5glWmY.Visible = App.Configuration.InDuplicateTagDisableState;
-                        k7nWfVJ9hG = OperationMode.ReadTags;
-                        TAFWuTF0Xv.TxPower = App.Configuration.InitializeTxPower_dBm;
-                        SetOperationMode(k7nWfVJ9hG);
+                        lblDuplicateError.Visible = App.Configuration.InDuplicateTagDisableState;
+                        SetOperationMode(OperationMode.ReadTags);
+                        return;
                     }
                     else
                     {
-                        // A wrong or cancelled password re-applies the previous mode so the tabs
-                        // and Tx power match it again.
-                        SetOperationMode(k7nWfVJ9hG);
+                        // A wrong or cancelled password keeps the previous mode; from Initialize
+                        // itself the station drops to ReadTags so the call below cannot ask again.
+                        if (_operationMode == OperationMode.Initialize)
+                        {
+                            _operationMode = OperationMode.ReadTags;
+                        }
+
+                        SetOperationMode(_operationMode);
                         return;
                     }
                 }
                 else
                 {
-                    if (k7nWfVJ9hG == mode)
+                    if (_operationMode == mode)
                     {
                         return;
                     }
 
-                    LoadReasonCodes(qe69WLVMak, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(11146));
-                    if (o4HWTkBRlK == null)
+                    LoadReasonCodes(ctbOwner, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(11146));
+                    if (_logOnReply == null)
                     {
                         _ = BigMessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12916), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                         // With no required object loaded, Initialize cannot run; if it was already
                         // the current mode the station falls back to Startup so the recursive call
                         // does not select Initialize again.
-                        if (k7nWfVJ9hG == OperationMode.Initialize)
+                        if (_operationMode == OperationMode.Initialize)
                         {
-                            k7nWfVJ9hG = OperationMode.Startup;
+                            _operationMode = OperationMode.Startup;
                         }
 
-                        SetOperationMode(k7nWfVJ9hG);
+                        SetOperationMode(_operationMode);
                         return;
                     }
 
-                    TAFWuTF0Xv.TxPower = App.Configuration.InitializeTxPower_dBm;
+                    _mxeControl.TxPower = App.Configuration.InitializeTxPower_dBm;
                 }
 
-                Itkta9ACDM.SelectedIndex = 1;
+                tabControl1.SelectedIndex = 1;
                 break;
             case OperationMode.Clamping:
-                TAFWuTF0Xv.TxPower = App.Configuration.ClampingTxPower_dBm;
-                Itkta9ACDM.SelectedIndex = 4;
+                _mxeControl.TxPower = App.Configuration.ClampingTxPower_dBm;
+                tabControl1.SelectedIndex = 4;
                 break;
             case OperationMode.ScrapRepair:
-                JJvW8Wpaja = RunStateSR.ReadTag;
-                TAFWuTF0Xv.TxPower = App.Configuration.ScrapRepairTxPower_dBm;
-                Itkta9ACDM.SelectedIndex = 15;
+                _sortState = RunStateSR.ReadTag;
+                _mxeControl.TxPower = App.Configuration.ScrapRepairTxPower_dBm;
+                tabControl1.SelectedIndex = 15;
                 break;
             case OperationMode.AutoPOTS:
-                TAFWuTF0Xv.TxPower = App.Configuration.AutoPOTSTxPower_dBm;
-                Itkta9ACDM.SelectedIndex = 14;
+                _mxeControl.TxPower = App.Configuration.AutoPOTSTxPower_dBm;
+                tabControl1.SelectedIndex = 14;
                 break;
             case OperationMode.InitPlacard:
-                TAFWuTF0Xv.TxPower = App.Configuration.InitPlacardTxPower_dBm;
-                SfTnJo64cI.Enabled = lxyWdBqPI4.AllControlsAreValid();
-                Itkta9ACDM.SelectedIndex = 5;
+                _mxeControl.TxPower = App.Configuration.InitPlacardTxPower_dBm;
+                btnPlacard.Enabled = vldCtlGrp_Placard.AllControlsAreValid();
+                tabControl1.SelectedIndex = 5;
                 break;
             case OperationMode.RepairFinishTag:
-                LoadReasonCodes(m9SnClTiPx, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(11170));
-                TAFWuTF0Xv.TxPower = App.Configuration.FinishRepairTxPower_dBm;
-                HixWFSl36y = dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13026);
-                jQSnPofY3Y.Enabled = false;
-                e9LWUXNlAl = null;
-                EAwn6W2Y7K.Text = null;
-                EAwn6W2Y7K.BackColor = SystemColors.Control;
-                fiVnH9Djrm.Text = null;
-                fiVnH9Djrm.BackColor = SystemColors.Control;
-                ttXnOxhnWQ.Items.Clear();
-                Itkta9ACDM.SelectedIndex = 6;
+                LoadReasonCodes(ctbRfOwner, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(11170));
+                _mxeControl.TxPower = App.Configuration.FinishRepairTxPower_dBm;
+                _chosenReason = dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13026);
+                ttnAdoptFinishTag.Enabled = false;
+                _finishTagRepair = null;
+                txtFinishAdoptionExistingEPC.Text = null;
+                txtFinishAdoptionExistingEPC.BackColor = SystemColors.Control;
+                txtFinishRepairMsg.Text = null;
+                txtFinishRepairMsg.BackColor = SystemColors.Control;
+                lvwPreFinishAuditTrail.Items.Clear();
+                tabControl1.SelectedIndex = 6;
                 break;
             case OperationMode.KillTag:
-                LoadReasonCodes(ce124bXCpJ, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(5406));
+                LoadReasonCodes(ctbRecodeOwner, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(5406));
                 // Reason codes are loaded before the password prompt, so they are fetched even if
                 // the password is refused.
                 if (VerifyPassword(App.Configuration.InstalledResourceCode2))
                 {
-                    TAFWuTF0Xv.TxPower = App.Configuration.KillTxPower_dBm;
-                    Itkta9ACDM.SelectedIndex = 7;
+                    _mxeControl.TxPower = App.Configuration.KillTxPower_dBm;
+                    tabControl1.SelectedIndex = 7;
                     _ = BigMessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13064), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(5018), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 }
                 else
                 {
                     // A refused password while already in KillTag drops to Recode so the call
                     // below cannot loop back into KillTag.
-                    if (k7nWfVJ9hG == OperationMode.KillTag)
+                    if (_operationMode == OperationMode.KillTag)
                     {
-                        k7nWfVJ9hG = OperationMode.Recode;
+                        _operationMode = OperationMode.Recode;
                     }
 
-                    SetOperationMode(k7nWfVJ9hG);
+                    SetOperationMode(_operationMode);
                     return;
                 }
 
                 break;
             case OperationMode.ReadTags:
-                TAFWuTF0Xv.TxPower = App.Configuration.ReadTxPower_dBm;
-                Itkta9ACDM.SelectedIndex = 8;
+                _mxeControl.TxPower = App.Configuration.ReadTxPower_dBm;
+                tabControl1.SelectedIndex = 8;
                 break;
             case OperationMode.SingleTagRSSI:
-                TAFWuTF0Xv.TxPower = App.Configuration.SingleTagRSSITxPower_dBm;
-                Itkta9ACDM.SelectedIndex = 10;
+                _mxeControl.TxPower = App.Configuration.SingleTagRSSITxPower_dBm;
+                tabControl1.SelectedIndex = 10;
                 break;
             case OperationMode.Startup:
-                Itkta9ACDM.SelectedIndex = 11;
+                tabControl1.SelectedIndex = 11;
                 break;
         }
 
         // The mode label and field are only updated on paths that reach here; every fallback
         // returns early after its own recursive call has set them.
-        uoZtuXKgvH.Text = App.ModeToString(mode);
-        k7nWfVJ9hG = mode;
+        lblOperationMode.Text = App.ModeToString(mode);
+        _operationMode = mode;
     }
 
     private void LoadReasonCodes(ComboBox comboBox, string tableName)
     {
-        TFgWrhtoxs = null;
+        _chosenReason = null;
         // The code dictionary is cleared before reload; a duplicate code in the table throws on
         // Add.
-        knRW9V2fqB.Clear();
+        _reasonCodes.Clear();
         List<MasterItemRecord> items = null;
-        _ = NfnWGLVQjL.GetItemsFromMasterTable(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13234), tableName, out items, out oWkWtitrn4, out cRJWnf6V2W);
+        _ = _coreClient.GetItemsFromMasterTable(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13234), tableName, out items, out _lastErrorCode, out _lastErrorMessage);
         // On an empty or failed lookup the combo box keeps its old items, but the code dictionary
         // has already been cleared.
         if (items == null || items.Count == 0)
@@ -351,10 +355,10 @@ public partial class frmMain : Form
             return;
         }
 
-        if (Swsrgl38fO.BackColor == Color.LightGreen)
+        if (btnMultiTagScanning.BackColor == Color.LightGreen)
         {
-            h4brqHvED4.DataSource = null;
-            h4brqHvED4.Items.Clear();
+            colReason.DataSource = null;
+            colReason.Items.Clear();
         }
 
         comboBox.Sorted = true;
@@ -364,16 +368,16 @@ public partial class frmMain : Form
         {
             if (!string.IsNullOrWhiteSpace(item.Code))
             {
-                knRW9V2fqB.Add(item.Code, new CodeInfo(item.Code, item.CodeData));
+                _reasonCodes.Add(item.Code, new CodeInfo(item.Code, item.CodeData));
             }
         }
 
-        foreach (var value in knRW9V2fqB.Values)
+        foreach (var value in _reasonCodes.Values)
         {
             _ = comboBox.Items.Add(value);
         }
 
-        if (Swsrgl38fO.BackColor == Color.LightGreen)
+        if (btnMultiTagScanning.BackColor == Color.LightGreen)
         {
             var list = new List<string>();
             // A blank entry is offered only when a reason is not required.
@@ -382,15 +386,15 @@ public partial class frmMain : Form
                 list.Add("");
             }
 
-            foreach (var value2 in knRW9V2fqB.Values)
+            foreach (var value2 in _reasonCodes.Values)
             {
                 list.Add(value2.Code + dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9184) + value2.Data1);
             }
 
-            h4brqHvED4.DataSource = list;
-            if (h4brqHvED4.Items.Count == 1)
+            colReason.DataSource = list;
+            if (colReason.Items.Count == 1)
             {
-                h4brqHvED4.DisplayIndex = 0;
+                colReason.DisplayIndex = 0;
             }
         }
 
@@ -401,11 +405,16 @@ public partial class frmMain : Form
         }
     }
 
+    private void ReasonCombo_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        _chosenReason = ((sender as ComboBox)?.SelectedItem as CodeInfo)?.Code;
+    }
+
     private bool HasRequiredReason()
     {
         if (App.Configuration.RecodeReasonRequired)
         {
-            return !string.IsNullOrWhiteSpace(TFgWrhtoxs);
+            return !string.IsNullOrWhiteSpace(_chosenReason);
         }
 
         return true;
@@ -417,9 +426,9 @@ public partial class frmMain : Form
         // says whether a reason is still missing.
         if (force || !HasRequiredReason())
         {
-            TFgWrhtoxs = null;
+            _chosenReason = null;
             List<MasterItemRecord> items = null;
-            _ = NfnWGLVQjL.GetItemsFromMasterTable(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13234), tableName, out items, out oWkWtitrn4, out cRJWnf6V2W);
+            _ = _coreClient.GetItemsFromMasterTable(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13234), tableName, out items, out _lastErrorCode, out _lastErrorMessage);
             if (items == null || items.Count == 0)
             {
                 _ = BigMessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13362), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
@@ -429,7 +438,7 @@ public partial class frmMain : Form
                 comboBox.Items.Clear();
                 foreach (var item in items)
                 {
-                    _ = comboBox.Items.Add(item.DisplayString());
+                    _ = comboBox.Items.Add(new CodeInfo(item.Code, item.CodeData));
                 }
             }
         }
@@ -440,11 +449,11 @@ public partial class frmMain : Form
     private void StatusTimer_Tick(object sender, EventArgs e)
     {
         // The timer fires once; it is disabled on the first tick to clear the clamping status.
-        zep2DXvSXS.Enabled = false;
-        if (ef9Wa3H7e7 == RunModes.Clamping)
+        tmrClampingReadTagFilter.Enabled = false;
+        if (_runMode == RunModes.Clamping)
         {
-            L3QnRQD4vM.Text = null;
-            L3QnRQD4vM.BackColor = SystemColors.Control;
+            lblClampingTagDataEntry.Text = null;
+            lblClampingTagDataEntry.BackColor = SystemColors.Control;
         }
     }
 
@@ -455,8 +464,8 @@ public partial class frmMain : Form
             if (ClosePallet())
             {
                 // The count display is reset only after a successful close.
-                IB4rZ8af6E.Text = 0.ToString(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(7922));
-                OUHrsnPuw0.Enabled = false;
+                lblScrapAndRepairSalvageTagCnt.Text = 0.ToString(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(7922));
+                ttnScrapAndRepairRemove.Enabled = false;
             }
             else
             {
@@ -469,7 +478,7 @@ public partial class frmMain : Form
     {
         // An empty pallet is refused, which keeps the serial from advancing and no empty report
         // from printing.
-        if (MiMWxOhnOx.U4hudGYjMP() == 0)
+        if (_palletGroup.GetQueueSize() == 0)
         {
             return false;
         }
@@ -477,12 +486,12 @@ public partial class frmMain : Form
         // Items with no description are filled from the item base so the report shows text; the
         // lookup strips the first two characters of the item code, so codes shorter than two
         // characters would throw here.
-        foreach (var value4 in MiMWxOhnOx.pIkuJ4TeyU().Values)
+        foreach (var value4 in _palletGroup.GetLineItems().Values)
         {
             if (string.IsNullOrEmpty(value4.Description))
             {
                 RFIDItemBaseRecord baseRecord = null;
-                if (NfnWGLVQjL.LookupItemBase(value4.ItemCode.Substring(2), out baseRecord, out oWkWtitrn4, out cRJWnf6V2W))
+                if (_coreClient.LookupItemBase(value4.ItemCode.Substring(2), out baseRecord, out _lastErrorCode, out _lastErrorMessage))
                 {
                     value4.Description = baseRecord.Description;
                 }
@@ -494,8 +503,8 @@ public partial class frmMain : Form
         // its items while the report reads them.
         var text = NextPalletId(1);
         UploadPalletObservations(text);
-        PrintPalletReport(text, App.Configuration.LocationIdSR, KvgWyVuZ2D.CurrentUser.BadgeNumber, App.Configuration.PalletReportHeadingSR, MiMWxOhnOx);
-        MiMWxOhnOx.CfcuQXnDhD();
+        PrintPalletReport(text, App.Configuration.LocationIdSR, _badgeControl.CurrentUser?.BadgeNumber, App.Configuration.PalletReportHeadingSR, _palletGroup);
+        _palletGroup.ClearAll();
         return true;
     }
 
@@ -509,8 +518,8 @@ public partial class frmMain : Form
 
     private void RemovePalletTag(IAWCTag tag)
     {
-        MiMWxOhnOx.PbjuvUYqJH(tag, App.Configuration.LocationIdSR);
-        ePEWhs59b5.gPDy2acFs0(tag.GetHexStringFull(), 1);
+        _palletGroup.RemoveProduct(tag, App.Configuration.LocationIdSR);
+        _salvagePalletStore.DeleteRow(tag.GetHexStringFull(), 1);
     }
 
     private void OnPalletTagAdded(EPCEncoding encoding, bool restoring)
@@ -526,16 +535,16 @@ public partial class frmMain : Form
         // Only a tag the group accepts, and only when not restoring, is recorded as an
         // observation; restoring rebuilds the group from data that already has observations, so
         // recording again would duplicate them.
-        if (MiMWxOhnOx.yhlujfKKk5(tag, null, App.Configuration.LocationIdSR, 1) && !restoring)
+        if (_palletGroup.AddProduct(tag, null, App.Configuration.LocationIdSR, 1) && !restoring)
         {
-            var userID = KvgWyVuZ2D.CurrentUser?.BadgeNumber;
-            ePEWhs59b5.IXKytHdYrb(tag.GetHexStringFull(), null, 1, 1, userID);
+            var userID = _badgeControl.CurrentUser?.BadgeNumber;
+            _salvagePalletStore.AddRow(tag.GetHexStringFull(), null, 1, 1, userID);
         }
     }
 
     private int GetPalletItemCount(int group)
     {
-        return MiMWxOhnOx.U4hudGYjMP();
+        return _palletGroup.GetQueueSize();
     }
 
     private string NextPalletId(int group)
@@ -556,7 +565,7 @@ public partial class frmMain : Form
         var suffix = (string)null;
         // The lookup result is ignored; if it fails, suffix stays null and the id is formatted
         // without it.
-        _ = NfnWGLVQjL.LookupPalletIDSuffix(App.XNFKFqi9Sh(group), out suffix, out oWkWtitrn4, out cRJWnf6V2W);
+        _ = _coreClient.LookupPalletIDSuffix(group, out suffix, out _lastErrorCode, out _lastErrorMessage);
         return string.Format(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13648), num, suffix);
     }
 
@@ -573,14 +582,14 @@ public partial class frmMain : Form
         xtraReport.LiUykokRZH.Visible = false;
         xtraReport.jRfy3wfh1R.Value = DateTime.Now;
         xtraReport.jRfy3wfh1R.Visible = false;
-        xtraReport.DataSource = palletGroup.pIkuJ4TeyU().Values;
-        _ = ReportPrinter.tEOyXTJ7Kt(xtraReport, false);
+        xtraReport.DataSource = palletGroup.GetLineItems().Values;
+        ReportPrinter.PrintToPDF(xtraReport, false);
     }
 
     private void UploadPalletObservations(string palletId)
     {
         List<TagObservation> observations = null;
-        if (ePEWhs59b5.H18ynQp9eg(1, out observations))
+        if (_salvagePalletStore.GetResults(_salvagePalletStore.NumRows, ref observations))
         {
             foreach (var item in observations)
             {
@@ -588,8 +597,8 @@ public partial class frmMain : Form
                 // entry is then removed by its EPC, so an observation is only removed after its
                 // log call, whatever that call returns.
                 item.GroupId = palletId;
-                _ = NfnWGLVQjL.LogTagObservation(item.Clone());
-                ePEWhs59b5.gPDy2acFs0(item.EPCData, 1);
+                _ = _coreClient.LogTagObservation(item.Clone());
+                _salvagePalletStore.DeleteRow(item.EPCData, 1);
             }
         }
     }
@@ -597,9 +606,9 @@ public partial class frmMain : Form
     protected override void Dispose(bool disposing)
     {
         // The disposing check keeps managed objects from being touched during finalization.
-        if (disposing && W6GtVDrGlc != null)
+        if (disposing && components != null)
         {
-            W6GtVDrGlc.Dispose();
+            components.Dispose();
         }
 
         base.Dispose(disposing);

@@ -1,34 +1,5 @@
 using System.Windows.Forms;
 
-using RenleTro.General;
-using RenleTro.RFID.ThingMagic;
-using RenleTro.CabineTRACK.CALVENEX;
-using RenleTro.CabineTRACK.CALVENEX.Comm;
-using RenleTro.CabineTRACK.CALVENEX.Calibration;
-using RenleTro.CabineTRACK.CALVENEX.EF30;
-using RenleTro.CabineTRACK.CALVENEX.Inspection;
-using RenleTro.CabineTRACK.CALVENEX.AOG;
-using RenleTro.CabineTRACK.Database;
-using RenleTro.CabineTRACK.RGStation;
-using RenleTro.CabineTRACK.CALVENEX.RGStation;
-using RenleTro.CabineTRACK.CALVENEX.PrintingCTS622;
-
-using DevExpress.XtraPrinting;
-using DevExpress.XtraReports.Printing;
-
-using System.Management;
-using System.Dynamic;
-
-using CabineTRACK.CALVENEX.RGStation.Properties;
-using RenleTro.Melrera;
-using RenleTro.Melrera.CALVENEX;
-using CabineTRACK.CALVENEX.RGStation;
-using System.Data.SqlClient;
-using System.Reflection.Emit;
-using RenleTro.RFID.EPCglobal;
-using System.ServiceProcess;
-using RenleTro.FTDI;
-
 namespace CabineTRACK.CALVENEX.RGStation
 {
     public partial class frmMain : Form

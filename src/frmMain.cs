@@ -2,23 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using RenleTro.CabineTRACK.CALVENEX;
-using RenleTro.CabineTRACK.CALVENEX.Comm;
 using RenleTro.RFID.ThingMagic;
 using RenleTro.RFID.ThingMagic.C1G2;
-using RenleTro.RFID.EPCglobal;
-using RenleTro.RFID;
-using RenleTro.RFID.AWCSTagHandler;
-using RenleTro.LogTracker;
 using RenleTro.Windows.Forms;
-using RenleTro.Data;
-using DevExpress.XtraReports.Labels;
-using CabineTRACK.CALVENEX.RGStation.Properties;
-using RenleTro.AppTools;
-using System.Threading;
-using System.Data.Common;
-using static CabineTRACK.CALVENEX.RGStation.frmMain;
-using RenleTro.CabineTRACK.CALVENEX.EnterpriseDataService;
-using EpcTools.Tag;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
@@ -74,10 +60,10 @@ namespace CabineTRACK.CALVENEX.RGStation
         static SortedList<string, CodeInfo> _reasonCodes;
         static SortedList<string, CodeInfo> _dispositionCodes;
         string _stationName;
-        FormValidator _logOnValidator;
-        FormValidator _receiveValidator;
-        FormValidator _shipValidator;
-        FormValidator _locationValidator;
+        FormValidator _initValidator = new FormValidator();
+        FormValidator _recodeValidator = new FormValidator();
+        FormValidator _repairFinishValidator = new FormValidator();
+        FormValidator _killValidator = new FormValidator();
         MxeControl _mxeControl;
         CoreClientControl _coreClient;
         BadgeControl _badgeControl;
@@ -89,7 +75,23 @@ namespace CabineTRACK.CALVENEX.RGStation
         string _employeeId;
         int _shiftId;
         bool _isReading;
-        int _tagCount;
+        /// <summary>
+        /// Tags done in the current job (recoded, written, held).
+        /// </summary>
+        int _jobCount;
+        /// <summary>
+        /// Number of tags the current job aims for.
+        /// </summary>
+        int _jobTarget;
+        /// <summary>
+        /// Set while a tag write has been requested and its response is still awaited.
+        /// </summary>
+        bool _writePending;
+        /// <summary>
+        /// Error code and message of the last host lookup that failed.
+        /// </summary>
+        int _lastErrorCode;
+        string _lastErrorMessage;
         int _errorCount;
         RFIDTag _currentTag;
         List<RFIDTag> _readTags = new List<RFIDTag>();
@@ -122,7 +124,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         const int MaxSalvageListSize = 5000;
         CALVENEXPlacard _placard;
-        FormValidator _repairValidator = new FormValidator();
+        FormValidator _clampValidator = new FormValidator();
+        FormValidator vldCtlGrp_Placard = new FormValidator();
         FinishTagRepair _finishTagRepair;
         SortedList<string, string> _locationNames;
         /// <summary>
@@ -138,7 +141,10 @@ namespace CabineTRACK.CALVENEX.RGStation
         RFIDItemBaseRecord _sortRecord;
         string _sortDestination;
         CodeInfo _sortCode;
-        string _repairReason;
+        /// <summary>
+        /// Code of the reason chosen for the current job (recode, kill, repair); empty when none is chosen.
+        /// </summary>
+        string _chosenReason;
         CodeInfo _repairCode;
         /// <summary>
         /// -1 means no item is selected, matching the WinForms convention for an empty selection
@@ -334,12 +340,12 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Panel panel2;
         internal Label label67;
         internal StatusStrip statusStrip1;
-        internal ToolStripStatusLabel toolStripStatusLabel1;
-        internal ToolStripStatusLabel toolStripStatusLabel2;
-        internal ToolStripStatusLabel toolStripStatusLabel3;
-        internal ToolStripStatusLabel toolStripStatusLabel4;
-        internal System.Windows.Forms.Timer timer1;
-        internal ContextMenuStrip contextMenuStrip1;
+        internal ToolStripStatusLabel lblReaderStatus;
+        internal ToolStripStatusLabel lblHostStatus;
+        internal ToolStripStatusLabel lblOperationMode;
+        internal ToolStripStatusLabel lblVersion;
+        internal System.Windows.Forms.Timer tmrReadyTimer;
+        internal ContextMenuStrip optionMenu;
         internal ToolStripMenuItem toolStripMenuItem1;
         internal ToolStripSeparator toolStripSeparator1;
         internal ToolStripMenuItem toolStripMenuItem2;
@@ -446,12 +452,13 @@ namespace CabineTRACK.CALVENEX.RGStation
             // touches them.
             InitializeComponent();
 
-            // Registers the CALVENEX 128-bit, 96-bit, placard and employee tag factories once at
+            // Registers the CALVENEX 128-bit, 96-bit, placard, employee and bay tag factories once at
             // startup, before any tag is read, so that tag data can be turned into these types.
             CALVENEX128Factory.Register();
             CALVENEX96Factory.Register();
             CALVENEXPlacardFactory.Register();
             CALVENEXEmployeeFactory.Register();
+            AWCBayTagFactory.Register();
 
             // These fields are static, so this assignment clears any codes loaded by an earlier
             // instance of the form.

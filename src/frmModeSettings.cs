@@ -1,15 +1,5 @@
 using System;
 using System.Windows.Forms;
-using RenleTro.General;
-using RenleTro.General.Threading;
-using RenleTro.General.Timing;
-using RenleTro.RFID;
-using RenleTro.Windows;
-using RenleTro.Windows.Expressions;
-using RenleTro.Windows.Filtering;
-using RenleTro.Windows.Forms;
-using RenleTro.Windows.Sorting;
-using RenleTro.RFID.ThingMagic;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
@@ -102,15 +92,15 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
         /// <summary>
-        /// Only values strictly between -70 and -30 are stored, so -70 and -30 themselves are
-        /// ignored. Out-of-range values are dropped without any error.
+        /// Only values from -70 to -30 (inclusive) are stored. Out-of-range values are dropped
+        /// without any error.
         /// </summary>
         public int RxSens_dBm
         {
             get { return mRxSens_dBm; }
             set
             {
-                if (value > -70 && value < -30)
+                if (value >= -70 && value <= -30)
                 {
                     mRxSens_dBm = value;
                     txtRxSens.Text = mRxSens_dBm.ToString();
@@ -170,7 +160,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // Update the Form Variables to reflect the latest settings before we return.
             if (!mDisableTxPowerChange && mFormValidator.IsControlValid(txtTxPower))
                 mTxPower_dBm = double.Parse(txtTxPower.Text);
-            if (mDisableRxSensChange && mFormValidator.IsControlValid(txtRxSens))
+            if (!mDisableRxSensChange && mFormValidator.IsControlValid(txtRxSens))
                 mRxSens_dBm = int.Parse(txtRxSens.Text);
            
             // The comment is always taken as typed, even when the box is hidden.

@@ -4,12 +4,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using RenleTro.FTDI;
-using RenleTro.RFID.ThingMagic;
 using RenleTro.Windows.Forms;
 
 using CabineTRACK.CALVENEX.RGStation.Properties;
-using CabineTRACK.CALVENEX.Comm;
 
 using System.Data.SqlClient;
 
@@ -21,28 +18,28 @@ namespace CabineTRACK.CALVENEX.RGStation
     {
 		private bool ValidateControls()
 		{
-			TimeSpan dt1 = fq3Vg0IDnU.Value.TimeOfDay;
+			TimeSpan dt1 = dtpShift1Start.Value.TimeOfDay;
 			// Only the time of day is compared, so shift 1 must start strictly earlier in the day
 			// than shift 2. Equal times are rejected, and no shift can run past midnight into the
 			// next one.
-			if (dt1.CompareTo(vGCVGYKphu.Value.TimeOfDay) >= 0)
+			if (dt1.CompareTo(dtpShift2Start.Value.TimeOfDay) >= 0)
 			{
 				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24986), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				vGCVGYKphu.Focus();
+				dtpShift2Start.Focus();
 				return false;
 			}
-			dt1 = vGCVGYKphu.Value.TimeOfDay;
-			if (dt1.CompareTo(osTVqR73J2.Value.TimeOfDay) >= 0)
+			dt1 = dtpShift2Start.Value.TimeOfDay;
+			if (dt1.CompareTo(dtpShift3Start.Value.TimeOfDay) >= 0)
 			{
 				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25100), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				osTVqR73J2.Focus();
+				dtpShift3Start.Focus();
 				return false;
 			}
-			if (!TsVYytpDWy.IsControlValid(U1KVskA6rU))
+			if (!mValidator.IsControlValid(txtHostIPAddress))
 			{
 				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25214), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
-				U1KVskA6rU.Select();
+				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				txtHostIPAddress.Select();
 				return false;
 			}
 			int num = 0;
@@ -51,16 +48,16 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// and that mode must also be enabled.
 			foreach (OperationMode operationMode in Enum.GetValues(typeof(OperationMode)))
 			{
-				CheckBox ctrl = GetAnyControl(NAnVkp24ce, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24950), operationMode)) as CheckBox;
+				CheckBox ctrl = GetAnyControl(tlpModes, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24950), operationMode)) as CheckBox;
 				if (ctrl != null && ctrl.Checked)
 				{
 					num++;
 				}
-				RadioButton ctrl2 = GetAnyControl(NAnVkp24ce, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24912), operationMode)) as RadioButton;
+				RadioButton ctrl2 = GetAnyControl(tlpModes, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24912), operationMode)) as RadioButton;
 				if (ctrl2 != null && ctrl2.Checked && !ctrl.Checked)
 				{
 					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25372), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-					mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25514)];
+					tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25514)];
 					return false;
 				}
 			}
@@ -68,39 +65,39 @@ namespace CabineTRACK.CALVENEX.RGStation
 			if (num == 0)
 			{
 				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25534), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25612)];
+				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25612)];
 				return false;
 			}
-			if (!(EIM5BYw08M.Checked || Q3p5MIAIl3.Checked || sGp5wF2egd.Checked || za55i57FlX.Checked))
+			if (!(chkExpectedProcCode0.Checked || chkExpectedProcCode1.Checked || chkExpectedProcCode2.Checked || chkExpectedProcCode3.Checked))
 			{
 				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25630), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25788)];
+				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25788)];
 				return false;
 			}
-			if (!(eOd51rZe6o.Checked || d4U5StdfmO.Checked || A4r5R5MvSO.Checked))
+			if (!(chkScrapEnabled.Checked || chkSalvageEnabled.Checked || chkLongTermStorageEnabled.Checked))
 			{
 				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25812), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
 				return false;
 			}
-			if (m7W5mwco0v.Checked && !TsVYytpDWy.IsControlValid(Owrg4NCgvp))
+			if (chkScrapAreaEnabled.Checked && !mValidator.IsControlValid(txtScrapAreaGroup))
 			{
 				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25978), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
-				Owrg4NCgvp.Select();
+				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				txtScrapAreaGroup.Select();
 				return false;
 			}
-			if (!TsVYytpDWy.IsControlValid(nqY56QJNay))
+			if (!mValidator.IsControlValid(txtMaxRepairCount))
 			{
 				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26098), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
-				nqY56QJNay.Select();
+				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				txtMaxRepairCount.Select();
 				return false;
 			}
 			// This branch writes BadgeReaderComPort into the live configuration during validation,
 			// before SaveConfig runs. If detection fails and the user answers Yes, the value set
 			// here is what gets stored.
-			if (paHYIJUPew.Checked)
+			if (optBadgeReaderUSB.Checked)
 			{
 				App.Configuration.BadgeReaderComPort = bymALRf1lpiBkvXQPs.lRtaW9Zmr1(4714);
 				uint locationId;
@@ -108,8 +105,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 				{
 					if (BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26162), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.None) != DialogResult.Yes)
 					{
-						mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
-						suVYFTDv30.Select();
+						tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+						grpBadgeReader.Select();
 						return false;
 					}
 				}
@@ -121,69 +118,69 @@ namespace CabineTRACK.CALVENEX.RGStation
 					App.Configuration.BadgeReaderLocationId = locationId;
 				}
 			}
-			else if (IsuY7vZAcc.Checked)
+			else if (optBadgeReaderSerial.Checked)
 			{
-				if (tOIYc4eSfV.SelectedIndex == -1)
+				if (cboBadgeReaderComPort.SelectedIndex == -1)
 				{
 					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26382), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-					mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
-					tOIYc4eSfV.Select();
+					tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+					cboBadgeReaderComPort.Select();
 					return false;
 				}
-				if (!BarcodeComm.DetectReader(tOIYc4eSfV.Text))
+				if (!BarcodeComm.DetectReader(cboBadgeReaderComPort.Text))
 				{
-					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26486) + tOIYc4eSfV.Text + bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26552), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-					mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
-					tOIYc4eSfV.Select();
+					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26486) + cboBadgeReaderComPort.Text + bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26552), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+					cboBadgeReaderComPort.Select();
 					return false;
 				}
 			}
 			else
 			{
 				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26590), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				mKpV42pMBC.SelectedTab = mKpV42pMBC.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
-				suVYFTDv30.Select();
+				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				grpBadgeReader.Select();
 				return false;
 			}
 			// The data source and catalog checks are warnings. Answering Yes continues past them,
 			// so an empty server name can still be saved.
-			if (!TsVYytpDWy.IsControlValid(nb9VmoBS7V) && MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26676), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+			if (!mValidator.IsControlValid(txtDataSource) && MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26676), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
 			{
-				HighlightNavButton(wslYzwj6Z0);
-				nb9VmoBS7V.Select();
+				HighlightNavButton(btnNav4);
+				txtDataSource.Select();
 				return false;
 			}
-			if (!TsVYytpDWy.IsControlValid(l9QV7LCgik) && MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26750), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+			if (!mValidator.IsControlValid(txtSnapshotCatalog) && MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26750), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
 			{
-				HighlightNavButton(wslYzwj6Z0);
-				l9QV7LCgik.Select();
+				HighlightNavButton(btnNav4);
+				txtSnapshotCatalog.Select();
 				return false;
 			}
 			// User name and password are required only when SQL authentication is chosen.
-			if (G4jVIsOjpd.Checked)
+			if (chkSqlAuthentication.Checked)
 			{
-				if (!TsVYytpDWy.IsControlValid(kFsY3NkZTc))
+				if (!mValidator.IsControlValid(txtSqlUser))
 				{
 					MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26832), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-					HighlightNavButton(wslYzwj6Z0);
-					kFsY3NkZTc.Select();
+					HighlightNavButton(btnNav4);
+					txtSqlUser.Select();
 					return false;
 				}
-				if (!TsVYytpDWy.IsControlValid(Eb0Y6Y6aIk))
+				if (!mValidator.IsControlValid(txtSqlPassword))
 				{
 					MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26936), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-					HighlightNavButton(wslYzwj6Z0);
-					Eb0Y6Y6aIk.Select();
+					HighlightNavButton(btnNav4);
+					txtSqlPassword.Select();
 					return false;
 				}
 			}
-			// xOUYqX6Axa holds the last connection string that opened in TestConnection. Any
+			// mOriginalConnectionString holds the last connection string that opened in TestConnection. Any
 			// change to server, catalog, login mode or credentials since then, or no successful
 			// test at all, triggers this warning. Answering Yes still lets the save go ahead.
-			if (xOUYqX6Axa != BuildConnectionString() && BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27042), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+			if (mOriginalConnectionString != BuildConnectionString() && BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27042), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
 			{
-				HighlightNavButton(wslYzwj6Z0);
-				nb9VmoBS7V.Select();
+				HighlightNavButton(btnNav4);
+				txtDataSource.Select();
 				return false;
 			}
 			return true;
@@ -197,98 +194,98 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				return;
 			}
-			App.Configuration.HostIPAdrs = U1KVskA6rU.Text;
-			App.Configuration.InactivityTimeout = Yr1Yo0faEA.Value.TimeOfDay;
-			App.Configuration.RecodeReasonRequired = nrLYTaHXex.Checked;
-			App.Configuration.LongTermStorageEnabledSR = A4r5R5MvSO.Checked;
-			App.Configuration.ScrapEnabledSR = eOd51rZe6o.Checked;
-			App.Configuration.SalvageEnabledSR = d4U5StdfmO.Checked;
-			App.Configuration.ProviderLocationEnabledSR = lQr5c2ytjC.Checked;
-			App.Configuration.ScrapAreaEnabledSR = m7W5mwco0v.Checked;
-			App.Configuration.ScrapAreaGroupSR = Owrg4NCgvp.Text;
-			App.Configuration.MaxRepairCountSR = Convert.ToInt32(nqY56QJNay.Text);
-			if (paHYIJUPew.Checked)
+			App.Configuration.HostIPAdrs = txtHostIPAddress.Text;
+			App.Configuration.InactivityTimeout = dtpInactivityTimeout.Value.TimeOfDay;
+			App.Configuration.RecodeReasonRequired = chkRecodeReasonRequired.Checked;
+			App.Configuration.LongTermStorageEnabledSR = chkLongTermStorageEnabled.Checked;
+			App.Configuration.ScrapEnabledSR = chkScrapEnabled.Checked;
+			App.Configuration.SalvageEnabledSR = chkSalvageEnabled.Checked;
+			App.Configuration.ProviderLocationEnabledSR = chkProviderLocationEnabled.Checked;
+			App.Configuration.ScrapAreaEnabledSR = chkScrapAreaEnabled.Checked;
+			App.Configuration.ScrapAreaGroupSR = txtScrapAreaGroup.Text;
+			App.Configuration.MaxRepairCountSR = Convert.ToInt32(txtMaxRepairCount.Text);
+			if (optBadgeReaderUSB.Checked)
 			{
 				App.Configuration.BadgeReaderIsUSB = true;
 			}
 			else
 			{
 				App.Configuration.BadgeReaderIsUSB = false;
-				App.Configuration.BadgeReaderComPort = tOIYc4eSfV.Text;
+				App.Configuration.BadgeReaderComPort = cboBadgeReaderComPort.Text;
 			}
 			// The selected index is stored as a byte, so no selection (-1) is stored as 255.
-			App.Configuration.CALVENEX96_FilterValue = (byte)WprVr6TOI6.SelectedIndex;
-			App.Configuration.DuplicateTagWarnAndDisable = NCKYUKFhI2.Checked;
+			App.Configuration.CALVENEX96_FilterValue = (byte)cboFilterValue.SelectedIndex;
+			App.Configuration.DuplicateTagWarnAndDisable = optDuplicateTagWarnAndDisable.Checked;
 			// Seconds are dropped before storing, so the order checked in ValidateControls still
 			// holds for whole minutes.
-			App.Configuration.Shift1StartTime = TruncateToMinutes(fq3Vg0IDnU.Value.TimeOfDay);
-			App.Configuration.Shift2StartTime = TruncateToMinutes(vGCVGYKphu.Value.TimeOfDay);
-			App.Configuration.Shift3StartTime = TruncateToMinutes(osTVqR73J2.Value.TimeOfDay);
-			App.Configuration.RG900_SerialNumber = HEHVoq8K2X.Text;
-			App.Configuration.RecodeTxPower_dBm = double.Parse(thkgelLexL.Text);
-			App.Configuration.InitializeTxPower_dBm = double.Parse(ceSgaEZ5JV.Text);
-			App.Configuration.ClampingTxPower_dBm = double.Parse(RaSgqt3BPm.Text);
-			App.Configuration.ScrapRepairTxPower_dBm = double.Parse(CSbgyRMtcb.Text);
-			App.Configuration.AutoPOTSTxPower_dBm = double.Parse(AqRgGL7CAi.Text);
-			App.Configuration.InitPlacardTxPower_dBm = double.Parse(eIcguwuGcB.Text);
-			App.Configuration.FinishRepairTxPower_dBm = double.Parse(oNQggy0Myh.Text);
-			App.Configuration.KillTxPower_dBm = double.Parse(JwKgEXV753.Text);
-			App.Configuration.ReadTxPower_dBm = double.Parse(AOPgTbIrSk.Text);
-			App.Configuration.SingleTagRSSITxPower_dBm = double.Parse(JMsgfncIOS.Text);
+			App.Configuration.Shift1StartTime = TruncateToMinutes(dtpShift1Start.Value.TimeOfDay);
+			App.Configuration.Shift2StartTime = TruncateToMinutes(dtpShift2Start.Value.TimeOfDay);
+			App.Configuration.Shift3StartTime = TruncateToMinutes(dtpShift3Start.Value.TimeOfDay);
+			App.Configuration.RG900_SerialNumber = cboReaderSerialNumber.Text;
+			App.Configuration.RecodeTxPower_dBm = double.Parse(txtRecodeTxPower.Text);
+			App.Configuration.InitializeTxPower_dBm = double.Parse(txtInitializeTxPower.Text);
+			App.Configuration.ClampingTxPower_dBm = double.Parse(txtClampingTxPower.Text);
+			App.Configuration.ScrapRepairTxPower_dBm = double.Parse(txtScrapRepairTxPower.Text);
+			App.Configuration.AutoPOTSTxPower_dBm = double.Parse(txtAutoPOTSTxPower.Text);
+			App.Configuration.InitPlacardTxPower_dBm = double.Parse(txtInitPlacardTxPower.Text);
+			App.Configuration.FinishRepairTxPower_dBm = double.Parse(txtFinishRepairTxPower.Text);
+			App.Configuration.KillTxPower_dBm = double.Parse(txtKillTxPower.Text);
+			App.Configuration.ReadTxPower_dBm = double.Parse(txtReadTxPower.Text);
+			App.Configuration.SingleTagRSSITxPower_dBm = double.Parse(txtSingleTagRSSITxPower.Text);
 			// The mode list is rebuilt from scratch. A mode whose checkbox is missing from the
 			// form is dropped.
 			App.Configuration.operationModes.Clear();
 			foreach (OperationMode operationMode in Enum.GetValues(typeof(OperationMode)))
 			{
-				CheckBox ctrl = GetAnyControl(NAnVkp24ce, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24950), operationMode)) as CheckBox;
+				CheckBox ctrl = GetAnyControl(tlpModes, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24950), operationMode)) as CheckBox;
 				if (ctrl != null && ctrl.Checked)
 				{
 					App.Configuration.operationModes.Add(operationMode);
 				}
-				RadioButton ctrl2 = GetAnyControl(NAnVkp24ce, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24912), operationMode)) as RadioButton;
+				RadioButton ctrl2 = GetAnyControl(tlpModes, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24912), operationMode)) as RadioButton;
 				// If several default radio buttons were checked, the last one in enum order wins.
 				if (ctrl2 != null && ctrl2.Checked)
 				{
 					App.Configuration.DefaultMode = operationMode;
 				}
 			}
-			App.Configuration.DefectLocationCodeSR = qah538cJfa.Text;
-			App.Configuration.DefectLocationCode_StainedSR = Hmd5PrMH01.Text;
-			App.Configuration.DefectLocationCode_FinishedSR = FxK5oU6c3P.Text;
-			App.Configuration.DefectLocationCode_GlazedSR = XCd5vo8mMS.Text;
-			App.Configuration.DefectLocationTypeSR = rL85DbKTXa.Text;
-			App.Configuration.DefectLocationType_StainedSR = pBZ5CZdNgq.Text;
-			App.Configuration.DefectLocationType_FinishedSR = PR95xhgpyx.Text;
-			App.Configuration.DefectLocationType_GlazedSR = pMX5LXkJbD.Text;
+			App.Configuration.DefectLocationCodeSR = txtDefectLocationCode.Text;
+			App.Configuration.DefectLocationCode_StainedSR = txtDefectLocationCodeStained.Text;
+			App.Configuration.DefectLocationCode_FinishedSR = txtDefectLocationCodeFinished.Text;
+			App.Configuration.DefectLocationCode_GlazedSR = txtDefectLocationCodeGlazed.Text;
+			App.Configuration.DefectLocationTypeSR = txtDefectLocationType.Text;
+			App.Configuration.DefectLocationType_StainedSR = txtDefectLocationTypeStained.Text;
+			App.Configuration.DefectLocationType_FinishedSR = txtDefectLocationTypeFinished.Text;
+			App.Configuration.DefectLocationType_GlazedSR = txtDefectLocationTypeGlazed.Text;
 			// Each checked box sets one bit. For example, the first and third checked give 1 + 4 =
 			// 5; all four give 15.
 			int num = 0;
-			if (EIM5BYw08M.Checked)
+			if (chkExpectedProcCode0.Checked)
 			{
 				num++;
 			}
-			if (Q3p5MIAIl3.Checked)
+			if (chkExpectedProcCode1.Checked)
 			{
 				num += 2;
 			}
-			if (sGp5wF2egd.Checked)
+			if (chkExpectedProcCode2.Checked)
 			{
 				num += 4;
 			}
-			if (za55i57FlX.Checked)
+			if (chkExpectedProcCode3.Checked)
 			{
 				num += 8;
 			}
 			App.Configuration.ExpectedProcCodeSR = (byte)num;
-			App.Configuration.SQLDataSource = nb9VmoBS7V.Text;
-			App.Configuration.SQLSnapshotInitialCatalog = l9QV7LCgik.Text;
+			App.Configuration.SQLDataSource = txtDataSource.Text;
+			App.Configuration.SQLSnapshotInitialCatalog = txtSnapshotCatalog.Text;
 			// Integrated security is the inverse of the SQL login checkbox. Credentials are
 			// cleared when it is off, so no old password stays stored.
-			App.Configuration.SQLIntegratedSecurity = !G4jVIsOjpd.Checked;
-			if (G4jVIsOjpd.Checked)
+			App.Configuration.SQLIntegratedSecurity = !chkSqlAuthentication.Checked;
+			if (chkSqlAuthentication.Checked)
 			{
-				App.Configuration.SQLUser = kFsY3NkZTc.Text;
-				App.Configuration.SQLPassword = Eb0Y6Y6aIk.Text;
+				App.Configuration.SQLUser = txtSqlUser.Text;
+				App.Configuration.SQLPassword = txtSqlPassword.Text;
 			}
 			else
 			{
@@ -305,7 +302,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			// The tab name is the format prefix plus the button name minus its first three
 			// characters. A button name shorter than three characters throws.
-			TabPage selectedTab = GetAnyControl(mKpV42pMBC, bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27218) + sender.Name.Substring(3)) as TabPage;
+			TabPage selectedTab = GetAnyControl(tabOptions, bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27218) + sender.Name.Substring(3)) as TabPage;
 			SelectTab(selectedTab, sender);
 		}
 
@@ -317,26 +314,26 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			// Selecting the tab that is already current does nothing, so the caption label is not
 			// refreshed.
-			if (!newTab.Equals(E7rYuet2Yc))
+			if (!newTab.Equals(mSelectedTab))
 			{
-				mKpV42pMBC.SelectedTab = newTab;
-				E7rYuet2Yc = newTab;
+				tabOptions.SelectedTab = newTab;
+				mSelectedTab = newTab;
 				if (newButton == null)
 				{
 					// When called without a button, the nav button is found by the matching name
 					// rule in GetNavButtonName.
-					newButton = FindNavButton(MyyVXLVLHk, GetNavButtonName(newTab));
+					newButton = FindNavButton(pnlNavigation, GetNavButtonName(newTab));
 				}
 				if (newButton != null)
 				{
-					fSNVhI0TWE.Text = newButton.Text + bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27228);
+					lblPageCaption.Text = newButton.Text + bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27228);
 					return;
 				}
-				fSNVhI0TWE.Text = bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27248);
+				lblPageCaption.Text = bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27248);
 			}
 		}
 
-		private Button FindNavButton(TableLayoutPanel panelNav, string buttonButtonName)
+		private Button FindNavButton(Control panelNav, string buttonButtonName)
 		{
 			if (panelNav == null)
 			{
@@ -382,7 +379,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private void HighlightNavButton(Button newButton)
 		{
-			foreach (object control in MyyVXLVLHk.Controls)
+			foreach (object control in pnlNavigation.Controls)
 			{
 				// The direct cast means every control in the nav panel must be a Button, or this
 				// throws.
@@ -415,7 +412,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					sqlConnection.Open();
 					sqlConnection.Close();
 				}
-				xOUYqX6Axa = connectionString;
+				mOriginalConnectionString = connectionString;
 				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27274), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27344), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 			catch (SqlException ex)
@@ -439,25 +436,25 @@ namespace CabineTRACK.CALVENEX.RGStation
 		private void TimeoutUp_Click(object sender, EventArgs e)
 		{
 			// The timeout moves in 30-second steps. Stepping past MaxDate wraps to MinDate.
-			DateTime dateTime = Yr1Yo0faEA.Value.AddMinutes(0.5);
-			if (dateTime.CompareTo(Yr1Yo0faEA.MaxDate) > 0)
+			DateTime dateTime = dtpInactivityTimeout.Value.AddMinutes(0.5);
+			if (dateTime.CompareTo(dtpInactivityTimeout.MaxDate) > 0)
 			{
-				Yr1Yo0faEA.Value = Yr1Yo0faEA.MinDate;
+				dtpInactivityTimeout.Value = dtpInactivityTimeout.MinDate;
 				return;
 			}
-			Yr1Yo0faEA.Value = dateTime;
+			dtpInactivityTimeout.Value = dateTime;
 		}
 
 		private void TimeoutDown_Click(object sender, EventArgs e)
 		{
-			DateTime dateTime = Yr1Yo0faEA.Value.AddMinutes(-0.5);
+			DateTime dateTime = dtpInactivityTimeout.Value.AddMinutes(-0.5);
 			// Stepping below MinDate wraps to MaxDate, mirroring TimeoutUp_Click.
-			if (dateTime.CompareTo(Yr1Yo0faEA.MinDate) < 0)
+			if (dateTime.CompareTo(dtpInactivityTimeout.MinDate) < 0)
 			{
-				Yr1Yo0faEA.Value = Yr1Yo0faEA.MaxDate;
+				dtpInactivityTimeout.Value = dtpInactivityTimeout.MaxDate;
 				return;
 			}
-			Yr1Yo0faEA.Value = dateTime;
+			dtpInactivityTimeout.Value = dateTime;
 		}
 
 		private void RadioButtonImage_CheckedChanged(object sender, EventArgs e)
@@ -473,13 +470,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private void SerialReader_CheckedChanged(object sender, EventArgs e)
 		{
-			tOIYc4eSfV.Enabled = IsuY7vZAcc.Checked;
-			if (IsuY7vZAcc.Checked)
+			cboBadgeReaderComPort.Enabled = optBadgeReaderSerial.Checked;
+			if (optBadgeReaderSerial.Checked)
 			{
-				IsuY7vZAcc.Image = Resources.CheckSmall;
+				optBadgeReaderSerial.Image = Resources.CheckSmall;
 				return;
 			}
-			IsuY7vZAcc.Image = Resources.DeleteSmall;
+			optBadgeReaderSerial.Image = Resources.DeleteSmall;
 		}
 
 		private void SqlAuthentication_CheckedChanged(object sender, EventArgs e)
@@ -487,15 +484,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// Login fields are enabled and required only while SQL authentication is chosen.
 			// Turning it off removes their not-blank rules, so hidden empty fields do not block
 			// validation.
-			drHYkiWaQL.Enabled = G4jVIsOjpd.Checked;
-			if (G4jVIsOjpd.Checked)
+			grpSqlLogin.Enabled = chkSqlAuthentication.Checked;
+			if (chkSqlAuthentication.Checked)
 			{
-				TsVYytpDWy.AddNotBlank(kFsY3NkZTc, App.Configuration.SQLUser);
-				TsVYytpDWy.AddNotBlank(Eb0Y6Y6aIk, App.Configuration.SQLPassword);
+				mValidator.AddNotBlank(txtSqlUser, App.Configuration.SQLUser);
+				mValidator.AddNotBlank(txtSqlPassword, App.Configuration.SQLPassword);
 				return;
 			}
-			TsVYytpDWy.RemoveControl(kFsY3NkZTc);
-			TsVYytpDWy.RemoveControl(Eb0Y6Y6aIk);
+			mValidator.RemoveControl(txtSqlUser);
+			mValidator.RemoveControl(txtSqlPassword);
 		}
 
 		private string BuildConnectionString()
@@ -506,30 +503,30 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				ApplicationName = AppConfig.AssemblyInfo.ProductName,
 				ConnectTimeout = 5,
-				DataSource = nb9VmoBS7V.Text,
-				InitialCatalog = l9QV7LCgik.Text
+				DataSource = txtDataSource.Text,
+				InitialCatalog = txtSnapshotCatalog.Text
 			};
-			if (!G4jVIsOjpd.Checked)
+			if (!chkSqlAuthentication.Checked)
 			{
 				sqlConnectionStringBuilder.IntegratedSecurity = true;
 			}
 			else
 			{
 				sqlConnectionStringBuilder.IntegratedSecurity = false;
-				sqlConnectionStringBuilder.UserID = kFsY3NkZTc.Text;
-				sqlConnectionStringBuilder.Password = Eb0Y6Y6aIk.Text;
+				sqlConnectionStringBuilder.UserID = txtSqlUser.Text;
+				sqlConnectionStringBuilder.Password = txtSqlPassword.Text;
 			}
 			return sqlConnectionStringBuilder.ConnectionString;
 		}
 
 		private void RecodeReasonRequired_CheckedChanged(object sender, EventArgs e)
 		{
-			if (nrLYTaHXex.Checked)
+			if (chkRecodeReasonRequired.Checked)
 			{
-				nrLYTaHXex.Image = Resources.CheckSmall;
+				chkRecodeReasonRequired.Image = Resources.CheckSmall;
 				return;
 			}
-			nrLYTaHXex.Image = Resources.DeleteSmall;
+			chkRecodeReasonRequired.Image = Resources.DeleteSmall;
 		}
 
 		private void CheckBoxImageIndex_CheckedChanged(object sender, EventArgs e)
@@ -568,11 +565,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				if (checkBox.Checked)
 				{
-					TsVYytpDWy.AddNotBlank(Owrg4NCgvp, App.Configuration.ScrapAreaGroupSR);
+					mValidator.AddNotBlank(txtScrapAreaGroup, App.Configuration.ScrapAreaGroupSR);
 				}
 				else
 				{
-					TsVYytpDWy.RemoveControl(Owrg4NCgvp);
+					mValidator.RemoveControl(txtScrapAreaGroup);
 				}
 			}
 			checkBox.Image = ((!checkBox.Checked) ? Resources.DeleteSmall : Resources.CheckSmall);

@@ -1,10 +1,8 @@
 namespace CabineTRACK.CALVENEX.RGStation
 {
     using RenleTro.CabineTRACK.CALVENEX;
-    using RenleTro.CabineTRACK.CALVENEX.Comm;
     using RenleTro.Communications;
     using RenleTro.FTDI;
-    using RenleTro.RFID.ThingMagic;
     using RenleTro.Windows.Forms;
     using System;
     using System.Collections.Generic;
@@ -220,6 +218,17 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Label lblCurrentPassword4;
 
         /// <summary>
+        /// ReaderCtrl must be set before the form loads, because LoadSettings reads its transmit
+        /// power limits.
+        /// </summary>
+        public frmOptions(MxeControl ReaderCtrl, bool Locked)
+        {
+            mReaderCtrl = ReaderCtrl;
+            mLocked = Locked;
+            InitializeComponent();
+        }
+
+        /// <summary>
         /// Disables every tab page when the form is opened locked, before any settings are loaded,
         /// so a locked session can view values but not edit them.
         /// </summary>
@@ -235,8 +244,8 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
 
             mSelectedTab = null;
-            hSMYKYqICp(btnNav6);
-            h8QrppXXxS(btnNav6);
+            HighlightNavButton(btnNav6);
+            SelectTabForButton(btnNav6);
 
             cboReaderSerialNumber.Items.Clear();
             List<FTDI.DeviceInfo> devices = null;
@@ -379,7 +388,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // The button stays disabled while the test runs on the UI thread, so a second click
             // cannot start another test.
             btnTestConnection.Enabled = false;
-            IgFYeCT0d9(this.QXbY2rSjaT());
+            TestConnection(this.BuildConnectionString());
             btnTestConnection.Enabled = true;
         }
 
@@ -387,9 +396,9 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             // Settings are saved and the dialog closes with OK only when validation passes;
             // otherwise the dialog stays open.
-            if (this.o1vrk7sJ28())
+            if (this.ValidateControls())
             {
-                this.rb2r3m44Oo();
+                this.SaveConfig();
                 base.DialogResult = DialogResult.OK;
             }
         }
@@ -406,7 +415,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         public void mValidator_MovingFocusToControl(Control Ctrl)
         {
-            this.QJUr0CSQDq(Ctrl.Parent as TabPage, null);
+            this.SelectTab(Ctrl.Parent as TabPage, null);
         }
 
         private void LoadSettings()
@@ -486,7 +495,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             
             // The default mode's radio button and each enabled mode's check box are found by a
             // name built from the mode value. A mode with no matching control is silently skipped.
-            RadioButton optGroup = bcwrzQ7dMn(tlpModes, string.Format("B8aV6ajFAf.{0}", App.Configuration.DefaultMode)) as RadioButton;
+            RadioButton optGroup = GetAnyControl(tlpModes, string.Format("B8aV6ajFAf.{0}", App.Configuration.DefaultMode)) as RadioButton;
             {
 
                 if (optGroup != null)
@@ -496,7 +505,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
             foreach (OperationMode operationMode in App.Configuration.operationModes)
             {
-                CheckBox opts = bcwrzQ7dMn(tlpModes, string.Format("JvSVzn2Gns.{0}", operationMode)) as CheckBox;
+                CheckBox opts = GetAnyControl(tlpModes, string.Format("JvSVzn2Gns.{0}", operationMode)) as CheckBox;
                 {
 
                     if (opts != null)
@@ -531,7 +540,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // The connection string built from the loaded values is kept as the baseline, so later
             // code can tell whether the database settings changed. This must stay the last step,
             // after every database field is filled.
-            mOriginalConnectionString = QXbY2rSjaT();
+            mOriginalConnectionString = BuildConnectionString();
         }      
     }
 }
