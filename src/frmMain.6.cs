@@ -978,6 +978,30 @@ namespace CabineTRACK.CALVENEX.RGStation
             this.Close();
         }
 
+        /// <summary>
+        /// Transmit power and station comment for the current mode, while no job runs.
+        /// </summary>
+        void menuItem_ModeSettingsClick(object sender, EventArgs e)
+        {
+            if (this._runMode != RunModes.Idle)
+            {
+                return;
+            }
+
+            using (frmModeSettings f = new frmModeSettings(this._mxeControl))
+            {
+                f.DisableRxSensChange = true;
+                f.TxPower_dBm = this._mxeControl.TxPower;
+                f.Comment = this._chosenReason;
+                if (f.ShowDialog() == DialogResult.OK)
+                {
+                    this._mxeControl.TxPower = f.TxPower_dBm;
+                    this._chosenReason = f.Comment;
+                    this.UpdateAntennaPowerDisplay();
+                }
+            }
+        }
+
         void menuItem_RunConfigClick(object sender, EventArgs e)
         {
             if (!this.VerifyPassword(App.Configuration.InstalledResourceCode))

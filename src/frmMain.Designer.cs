@@ -7,6 +7,7 @@ namespace CabineTRACK.CALVENEX.RGStation
     partial class frmMain
     {
         internal Panel panelMain;
+        internal ToolStripMenuItem menuItemModeSettings;
         internal Panel panelHeader;
         internal Label msgBadgeScan;
         internal Label lblDuplicateError;
@@ -1834,6 +1835,9 @@ namespace CabineTRACK.CALVENEX.RGStation
             toolStripMenuItem2.Click += new System.EventHandler(menuItem_ChangeAccessCodeClick);
             toolStripMenuItem3.Text = "Close";
             toolStripMenuItem3.Click += new System.EventHandler(menuItem_CloseClick);
+            menuItemModeSettings = new ToolStripMenuItem("Mode Settings", null, menuItem_ModeSettingsClick);
+            menuItemModeSettings.Name = "menuItemModeSettings";
+            optionMenu.Items.Insert(1, menuItemModeSettings);
             tmrReadyTimer.Tick += new System.EventHandler(tmrReadyTimer_Tick);
             vldCtlGrp_Placard.ControlValidated += UpdateTextEntryState;
             tabPage1.Text = "Recode";
