@@ -1,9 +1,6 @@
 using System;
-using System.Runtime.CompilerServices;
 using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
-
-[assembly: InternalsVisibleTo("RGStation.Tests")]
 
 namespace CabineTRACK.CALVENEX.RGStation
 {

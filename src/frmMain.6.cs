@@ -197,7 +197,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     if (awcTag != null)
                     {
                         // The server is told about a tag only on its first sighting in this
-                        // session. In test mode the observation is sent flagged as a test.
+                        // session. In test mode nothing is sent.
                         if (!this.checkBoxTestMode.Checked)
                         {
                             this.LogTagObservation(awcTag, TagObservation.ObservationType.POTS, false);
@@ -258,10 +258,6 @@ namespace CabineTRACK.CALVENEX.RGStation
             this.labelStatus.Text = "POTS Station Not Active";
         }
 
-        /// <summary>
-        /// Clearing the list does not clear autoPOTSTagList. Tags already seen stay "Subsequent",
-        /// so they are neither recounted nor reported again after a clear.
-        /// </summary>
         private void buttonStartAutoPOTS_Click(object sender, EventArgs e)
         {
             if (this._runMode == RunModes.AutoPOTS)
@@ -274,6 +270,10 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
+        /// <summary>
+        /// Clearing the list does not clear autoPOTSTagList. Tags already seen stay "Subsequent",
+        /// so they are neither recounted nor reported again after a clear.
+        /// </summary>
         private void buttonClearTagList_Click(object sender, EventArgs e)
         {
             if (BigMessageBox.Show("Clear all tags displayed in the list?", "Ready Gear POTS Station", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, 0) == System.Windows.Forms.DialogResult.Yes)
