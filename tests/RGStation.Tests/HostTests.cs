@@ -54,7 +54,7 @@ namespace RGStation.Tests
 
         private static TagObservation Genesis(ushort serial)
         {
-            CALVENEX128 tag = new CALVENEX128(FilterValues.Product, ProcessCodes.None, "100100", 1, 3, 1, DateTime.Today, 1, serial);
+            CALVENEX128 tag = new CALVENEX128(FilterValues.Product, ProcessCodes.None, "1001000", 1, 3, 1, DateTime.Today, 1, serial);
             return new TagObservation(DateTime.Now, tag, null, 1, 1, TagObservation.ObservationType.Genesis);
         }
 
@@ -63,7 +63,7 @@ namespace RGStation.Tests
         {
             CoreClientControl client = ConnectedClient("RGSTATION1");
 
-            Assert.True(client.LookupItemBase("100200", out RFIDItemBaseRecord rec, out int errorCode, out string errorMessage));
+            Assert.True(client.LookupItemBase("1002000", out RFIDItemBaseRecord rec, out int errorCode, out string errorMessage));
             Assert.Equal("Base cabinet 12in, stained", rec.Description);
             Assert.Equal(0, errorCode);
             Assert.False(client.LookupItemBase("999999", out rec, out errorCode, out errorMessage));
