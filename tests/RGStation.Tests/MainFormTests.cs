@@ -1,0 +1,332 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CabineTRACK.CALVENEX.RGStation;
+using HostServer;
+using RenleTro.CabineTRACK.CALVENEX;
+using RenleTro.RFID.EPCglobal.TDS;
+using RenleTro.Utility;
+using Westwind.Utilities.Configuration;
+using Xunit;
+
+namespace RGStation.Tests
+{
+    /// <summary>
+    /// The main form as the program starts it: settings on a temporary file pointing at an
+    /// in-process host server and the simulated reader (a temporary field file). Dialogs the form
+    /// opens are answered by a form timer: the password dialog gets <see cref="_password"/>, any
+    /// other window is closed and counted.
+    /// </summary>
+    [Collection("App.Configuration swapped")]
+    public class MainFormTests : IDisposable
+    {
+        private const string TID1 = "E2003412013CF0000ABC0001";
+        private const string TID2 = "E2003412013CF0000ABC0002";
+        private const string TID3 = "E2003412013CF0000ABC0003";
+        private const string BLANK128 = "4000" + "00000000000000000000000000000000";
+
+        private readonly AppConfig _saved = App.Configuration;
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "rgstation-main-" + Guid.NewGuid().ToString("N"));
+        private readonly string _settings;
+        private readonly string _field;
+        private readonly FieldInfo _dataFolder = typeof(App).GetField("m_sCommonDataFolder", BindingFlags.Static | BindingFlags.NonPublic);
+        private readonly object _savedDataFolder;
+        private readonly HostStore _store;
+        private readonly StationServer _server;
+        private readonly System.Windows.Forms.Timer _dialogs = new System.Windows.Forms.Timer { Interval = 100 };
+        private readonly List<string> _closedDialogs = new List<string>();
+        private string _password;
+        private frmMain _form;
+
+        public MainFormTests()
+        {
+            Directory.CreateDirectory(_dir);
+            _settings = Path.Combine(_dir, "RGStation.json");
+            _field = Path.Combine(_dir, "field.txt");
+            File.WriteAllText(_field, "# empty field\n");
+            Environment.SetEnvironmentVariable("RGSTATION_FIELD_FILE", _field);
+            Environment.SetEnvironmentVariable("RGSTATION_READER_SERIAL", "RGSIMMAIN");
+            _savedDataFolder = _dataFolder.GetValue(null);
+            _dataFolder.SetValue(null, _dir);
+
+            _store = new HostStore(Path.Combine(_dir, "host.db"));
+            _server = new StationServer(IPAddress.Loopback, 0, HostData.Load(HostData.DefaultPath), _store);
+            _server.Start();
+
+            var config = new AppConfig();
+            config.Initialize(new JsonFileConfigurationProvider<AppConfig> { JsonConfigurationFile = _settings });
+            config.StationName = "RGSTATION1";
+            config.HostIPAdrs = "127.0.0.1";
+            config.HostPort = _server.Port;
+            config.SQLDataSource = "127.0.0.1";
+            config.RG900_SerialNumber = "RGSIMMAIN";
+            config.InstalledResourceCode = Security.EncryptStringSHA256("unlock-pw");
+            config.operationModes = new List<OperationMode> { OperationMode.Recode, OperationMode.Initialize, OperationMode.ReadTags, OperationMode.RepairFinishTag };
+            config.DefaultMode = OperationMode.ReadTags;
+            App.Configuration = config;
+
+            _dialogs.Tick += (sender, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f == _form || !f.Visible)
+                        continue;
+                    _closedDialogs.Add(f.GetType().Name);
+                    if (f is frmEnterPassword pw && _password != null)
+                    {
+                        pw.textBox_password.Text = _password;
+                        pw.button_ok.PerformClick();
+                    }
+                    else
+                    {
+                        f.Close();
+                    }
+                    break;
+                }
+            };
+        }
+
+        public void Dispose()
+        {
+            if (_form != null)
+            {
+                _form.Close();
+                _form.Dispose();
+            }
+            _dialogs.Dispose();
+            _server.Stop();
+            App.Configuration = _saved;
+            _dataFolder.SetValue(null, _savedDataFolder);
+            Environment.SetEnvironmentVariable("RGSTATION_FIELD_FILE", null);
+            Environment.SetEnvironmentVariable("RGSTATION_READER_SERIAL", null);
+            try { Directory.Delete(_dir, true); } catch (IOException) { }
+        }
+
+        private T F<T>(string name)
+        {
+            return (T)typeof(frmMain).GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(_form);
+        }
+
+        /// <summary>Runs the form's message loop until the condition holds (fails after 20 s).</summary>
+        private void WaitFor(Func<bool> condition, string what)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(20);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < deadline, "timed out waiting for " + what);
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        private static string Line(string tid, string epcBank)
+        {
+            return tid + " " + epcBank + " 00000000";
+        }
+
+        private static string Item(string item, ushort serial)
+        {
+            return new CALVENEX128(FilterValues.Product, ProcessCodes.None, item, 1, 3, 2, new DateTime(2024, 5, 6), 1, serial).GetHexStringFull();
+        }
+
+        private IAWCTag TagIn(string tid)
+        {
+            string line = File.ReadAllLines(_field).Single(l => l.StartsWith(tid));
+            return (IAWCTag)EPCEncodingFactory.Create(line.Split(' ')[1]);
+        }
+
+        /// <summary>Shows the form and waits until the reader and the host are both shown connected.</summary>
+        private void Start()
+        {
+            _form = new frmMain();
+            _dialogs.Start();
+            _form.Show();
+            WaitFor(() => F<ToolStripStatusLabel>("lblReaderStatus").BackColor == Color.LimeGreen, "the reader");
+            WaitFor(() => F<ToolStripStatusLabel>("lblHostStatus").BackColor == Color.LimeGreen, "the host");
+        }
+
+        [Fact]
+        public void StartShowsVersionAndDefaultModeAndModeButtonsSelectOnlyEnabledModes()
+        {
+            Start();
+            TabControl screens = F<TabControl>("tabControl1");
+            Assert.Equal("Version " + AppConfig.AssemblyInfo.Version, F<ToolStripStatusLabel>("lblVersion").Text);
+            Assert.Equal(8, screens.SelectedIndex);
+            Assert.Equal("Read Tags", F<ToolStripStatusLabel>("lblOperationMode").Text);
+
+            Assert.False(F<Button>("btnKillTag").Enabled);
+            F<Button>("btnKillTag").PerformClick();
+            Assert.Equal(8, screens.SelectedIndex);
+
+            F<Button>("btnRecodeMode").PerformClick();
+            Assert.Equal(0, screens.SelectedIndex);
+            Assert.Equal("Recode", F<ToolStripStatusLabel>("lblOperationMode").Text);
+            Assert.Equal(3, F<ComboBox>("r_reason").Items.Count);
+
+            F<Button>("btnInitMode").PerformClick();
+            Assert.Equal(1, screens.SelectedIndex);
+            Assert.Equal("Initialize", F<ToolStripStatusLabel>("lblOperationMode").Text);
+            Assert.Empty(_closedDialogs);
+        }
+
+        [Fact]
+        public void ReadTagsListsEachTagInTheFieldOnceWithItsDescription()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("1001000", 2)), Line(TID3, Item("2001000", 3)) });
+            Start();
+            Button startStop = F<Button>("tmrStartStopReadTag");
+
+            startStop.PerformClick();
+            ListView list = F<ListView>("lstTagReadList");
+            WaitFor(() => list.Items.Cast<ListViewItem>().Any(i => i.SubItems[2].Text != "1"), "a second inventory");
+            startStop.PerformClick();
+
+            Assert.Equal(3, list.Items.Count);
+            Assert.Equal("3", F<Label>("lblUniqueReadCount").Text);
+            Assert.Equal(2, list.Items.Cast<ListViewItem>().Count(i => i.SubItems[1].Text == "Base cabinet 12in, unfinished"));
+            Assert.Equal(1, list.Items.Cast<ListViewItem>().Count(i => i.SubItems[1].Text == "Wall cabinet 30in, unfinished"));
+        }
+
+        [Fact]
+        public void InitializationWritesTheCountOfNewTagsWithGenesisObservations()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, BLANK128) });
+            Start();
+            F<Button>("btnInitMode").PerformClick();
+            F<TextBox>("tbItemNo").Text = "1001000";
+            F<TextBox>("tbMaxTags").Text = "2";
+            F<ComboBox>("ctbOwner").SelectedIndex = 0;
+            Application.DoEvents();
+            Assert.True(F<Button>("pbSaveTest").Enabled);
+
+            string startText = F<Button>("pbSaveTest").Text;
+            F<Button>("pbSaveTest").PerformClick();
+            Control written = F<Control>("txtInitEPC");
+            WaitFor(() => !string.IsNullOrEmpty(written.Text), "the first tag written");
+            string first = written.Text;
+            // The operator puts the next blank tag in front of the antenna.
+            File.WriteAllLines(_field, new[] { Line(TID2, BLANK128) });
+            WaitFor(() => written.Text != first, "the second tag written");
+            WaitFor(() => F<Button>("pbSaveTest").Text == startText, "the run to end");
+
+            IAWCTag second = TagIn(TID2);
+            Assert.Equal("1001000", second.ItemNumber);
+            Assert.Equal(3, second.PlantCode);
+            Assert.Equal(2, second.SerialNumber);
+            Assert.Equal(2, App.Configuration.LastSerialNumber);
+            WaitFor(() => _store.CountObservations(second.UniqueId, TagObservation.ObservationTypeToString(TagObservation.ObservationType.Genesis)) == 1, "the Genesis observation at the host");
+            Assert.Equal(1, _store.CountObservations(second.UniqueId - 1, TagObservation.ObservationTypeToString(TagObservation.ObservationType.Genesis)));
+            Assert.Empty(_closedDialogs);
+        }
+
+        [Fact]
+        public void DuplicateTagDisablesInitializationUntilThePasswordIsGiven()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, BLANK128) });
+            Start();
+            F<Button>("btnInitMode").PerformClick();
+            F<TextBox>("tbItemNo").Text = "1001000";
+            F<TextBox>("tbMaxTags").Text = "1";
+            F<ComboBox>("ctbOwner").SelectedIndex = 0;
+            Application.DoEvents();
+            F<Button>("pbSaveTest").PerformClick();
+
+            // Another station has already produced the tag this one is about to write.
+            IAWCTag next = F<TagManager>("_tagManager").PeekNextTag();
+            var other = new CoreClientControl("127.0.0.1", _server.Port, "RGSTATION2");
+            try
+            {
+                using (var stored = new ManualResetEvent(false))
+                {
+                    other.TagObservationStored += (sender, recordId) => stored.Set();
+                    other.Start();
+                    other.LogTagObservation(new TagObservation(DateTime.Now, (EPCEncoding)next, null, 1, 1, TagObservation.ObservationType.Genesis));
+                    Assert.True(stored.WaitOne(10000), "the other station's tag was not stored");
+                }
+            }
+            finally
+            {
+                other.ShutdownWithWait(5000);
+            }
+
+            Label disabled = F<Label>("lblDuplicateError");
+            WaitFor(() => disabled.Visible, "the duplicate warning");
+            Assert.Equal(8, F<TabControl>("tabControl1").SelectedIndex);
+            var reread = new AppConfig();
+            reread.Initialize(new JsonFileConfigurationProvider<AppConfig> { JsonConfigurationFile = _settings });
+            Assert.True(reread.InDuplicateTagDisableState);
+
+            _password = "wrong-pw";
+            F<Button>("btnInitMode").PerformClick();
+            Assert.True(disabled.Visible);
+            Assert.Equal(8, F<TabControl>("tabControl1").SelectedIndex);
+
+            _password = "unlock-pw";
+            F<Button>("btnInitMode").PerformClick();
+            Assert.False(disabled.Visible);
+            Assert.False(App.Configuration.InDuplicateTagDisableState);
+            F<Button>("btnInitMode").PerformClick();
+            Assert.Equal(1, F<TabControl>("tabControl1").SelectedIndex);
+        }
+
+        [Fact]
+        public void RecodeRewritesOnlyTheFromItemTagsAndLogsRecodeObservations()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("2001000", 2)), Line(TID3, Item("1001000", 3)) });
+            Start();
+            F<Button>("btnRecodeMode").PerformClick();
+            F<TextBox>("r_fromCoatColor").Text = "1001000";
+            F<TextBox>("r_toCoatColor").Text = "1002000";
+            F<TextBox>("r_tagCount").Text = "2";
+            F<ComboBox>("r_reason").SelectedIndex = 0;
+            Application.DoEvents();
+            Assert.Equal("Base cabinet 12in, stained", F<Label>("r_toDescription").Text);
+            Button start = F<Button>("btnRecodeStart");
+            Assert.True(start.Enabled);
+
+            start.PerformClick();
+            WaitFor(() => F<Label>("lblRecodeCount").Text != null && F<TextBox>("r_toCoatColor").Text == "", "the recode of two tags");
+
+            foreach (string tid in new[] { TID1, TID3 })
+            {
+                IAWCTag tag = TagIn(tid);
+                Assert.Equal("1002000", tag.ItemNumber);
+                Assert.Equal((ProcessCodes)2, tag.ProcCode);
+                WaitFor(() => _store.CountObservations(tag.UniqueId, TagObservation.ObservationTypeToString(TagObservation.ObservationType.Recode)) == 1, "the Recode observation at the host");
+            }
+            Assert.Equal("2001000", TagIn(TID2).ItemNumber);
+            Assert.Equal(2, F<ListView>("lvRecode").Items.Cast<ListViewItem>().Count(i => i.SubItems[2].Text == "Recoded"));
+            Assert.Empty(_closedDialogs);
+        }
+
+        [Fact]
+        public void ClampingCountsPlantTagsAgainstTheItemBasesAndOtherTagsApart()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("9999999", 2)), Line(TID3, "3000" + "300000000000000000001234") });
+            App.Configuration.operationModes.Add(OperationMode.Clamping);
+            Start();
+            typeof(frmMain).GetMethod("SetOperationMode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, new object[] { OperationMode.Clamping });
+            Assert.Equal(4, F<TabControl>("tabControl1").SelectedIndex);
+            F<TextBox>("txtClamp").Text = "A1";
+            Application.DoEvents();
+            Button startStop = F<Button>("ttnClampInventory");
+
+            startStop.PerformClick();
+            WaitFor(() => F<Label>("lblInventoryTotalCnt").Text == "3", "three tags counted");
+            startStop.PerformClick();
+
+            Assert.Equal("2", F<Label>("lblTotalTagCnt").Text);
+            Assert.Equal("1", F<Label>("lblTagCount").Text);
+            string[] types = F<ListView>("cmbFinishTags").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(t => t).ToArray();
+            Assert.Equal(new[] { "Base cabinet 12in, unfinished", "NAP RFID Tag", "Third Party" }, types);
+            ulong counted = TagIn(TID1).UniqueId;
+            WaitFor(() => _store.CountObservations(counted, TagObservation.ObservationTypeToString(TagObservation.ObservationType.ScannableSystemRfidTagAttached)) == 1, "the clamping observation at the host");
+        }
+    }
+}
