@@ -147,14 +147,14 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
 
         #region UTILITY METHODS...
+        /// <summary>True while a debugger is attached; Auto POTS does not start then.</summary>
+        internal static bool IsInDebugMode => System.Diagnostics.Debugger.IsAttached;
+
         /// <summary>
         /// Built once and cached: the common application data folder, then the company name, then
         /// the product name, with characters illegal in file names replaced by "_". The folder is
         /// not created here.
         /// </summary>
-        /// <summary>True while a debugger is attached; Auto POTS does not start then.</summary>
-        internal static bool IsInDebugMode => System.Diagnostics.Debugger.IsAttached;
-
         internal static string GetCommonDataFolder()
         {
             if (m_sCommonDataFolder == null)

@@ -632,7 +632,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private bool LogConfirmedTagObservation(TagObservation e, bool transitionalScrap)
 		{
-			e.UserId = _badgeControl.CurrentUser.BadgeNumber;
+			e.UserId = _badgeControl.CurrentUser?.BadgeNumber;
 			e.ProviderBasedScrap = transitionalScrap;
 			e.Code3 = _lastEpc;
 			e.Code4 = _lastSerial;

@@ -260,6 +260,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
                 this.lblUserName.Text = badgedUser.EmployeeName;
                 this.msgBadgeScan.Visible = false;
+                if (_runMode == RunModes.Idle) EnableOperationButtons(true, true);
                 // Station status is reported after login, carrying the current antenna connection
                 // state.
                 _coreClient.SetStationStatus(true, true, _mxeControl.IsConnected);

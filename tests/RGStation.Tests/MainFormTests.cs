@@ -20,8 +20,9 @@ namespace RGStation.Tests
     /// <summary>
     /// The main form as the program starts it: settings on a temporary file pointing at an
     /// in-process host server and the simulated reader (a temporary field file). Dialogs the form
-    /// opens are answered by a form timer: the password dialog gets <see cref="_password"/>, any
-    /// other window is closed and counted.
+    /// opens are answered by a form timer: the password dialog gets <see cref="_password"/>, a
+    /// confirm box gets OK/Yes while <see cref="_confirm"/> is set, the mode settings dialog gets
+    /// <see cref="_txPower"/>, any other window is closed and counted.
     /// </summary>
     [Collection("App.Configuration swapped")]
     public class MainFormTests : IDisposable
@@ -42,6 +43,8 @@ namespace RGStation.Tests
         private readonly System.Windows.Forms.Timer _dialogs = new System.Windows.Forms.Timer { Interval = 100 };
         private readonly List<string> _closedDialogs = new List<string>();
         private string _password;
+        private bool _confirm;
+        private string _txPower;
         private frmMain _form;
 
         public MainFormTests()
@@ -83,6 +86,15 @@ namespace RGStation.Tests
                         pw.textBox_password.Text = _password;
                         pw.button_ok.PerformClick();
                     }
+                    else if (f is frmModeSettings settings && _txPower != null)
+                    {
+                        settings.txtTxPower.Text = _txPower;
+                        settings.btnAccept.PerformClick();
+                    }
+                    else if (_confirm && f.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.OK || b.DialogResult == DialogResult.Yes || b.Text == "OK" || b.Text == "Yes") is Button yes)
+                    {
+                        yes.PerformClick();
+                    }
                     else
                     {
                         f.Close();
@@ -105,6 +117,7 @@ namespace RGStation.Tests
             _dataFolder.SetValue(null, _savedDataFolder);
             Environment.SetEnvironmentVariable("RGSTATION_FIELD_FILE", null);
             Environment.SetEnvironmentVariable("RGSTATION_READER_SERIAL", null);
+            Environment.SetEnvironmentVariable("RGSTATION_PRINT_DIR", null);
             try { Directory.Delete(_dir, true); } catch (IOException) { }
         }
 
@@ -130,15 +143,42 @@ namespace RGStation.Tests
             return tid + " " + epcBank + " 00000000";
         }
 
-        private static string Item(string item, ushort serial)
+        private static string Item(string item, ushort serial, ProcessCodes proc = ProcessCodes.None)
         {
-            return new CALVENEX128(FilterValues.Product, ProcessCodes.None, item, 1, 3, 2, new DateTime(2024, 5, 6), 1, serial).GetHexStringFull();
+            return new CALVENEX128(FilterValues.Product, proc, item, 1, 3, 2, new DateTime(2024, 5, 6), 1, serial).GetHexStringFull();
         }
 
         private IAWCTag TagIn(string tid)
         {
             string line = File.ReadAllLines(_field).Single(l => l.StartsWith(tid));
             return (IAWCTag)EPCEncodingFactory.Create(line.Split(' ')[1]);
+        }
+
+        private static IEnumerable<Control> Under(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+                foreach (Control d in new[] { c }.Concat(Under(c)))
+                    yield return d;
+        }
+
+        /// <summary>Stores an observation at the host as another station does.</summary>
+        private void LogAtHost(TagObservation obs)
+        {
+            var other = new CoreClientControl("127.0.0.1", _server.Port, "RGSTATION2");
+            try
+            {
+                using (var stored = new ManualResetEvent(false))
+                {
+                    other.TagObservationStored += (sender, recordId) => stored.Set();
+                    other.Start();
+                    other.LogTagObservation(obs);
+                    Assert.True(stored.WaitOne(10000), "the other station's tag was not stored");
+                }
+            }
+            finally
+            {
+                other.ShutdownWithWait(5000);
+            }
         }
 
         /// <summary>Shows the form and waits until the reader and the host are both shown connected.</summary>
@@ -239,21 +279,7 @@ namespace RGStation.Tests
 
             // Another station has already produced the tag this one is about to write.
             IAWCTag next = F<TagManager>("_tagManager").PeekNextTag();
-            var other = new CoreClientControl("127.0.0.1", _server.Port, "RGSTATION2");
-            try
-            {
-                using (var stored = new ManualResetEvent(false))
-                {
-                    other.TagObservationStored += (sender, recordId) => stored.Set();
-                    other.Start();
-                    other.LogTagObservation(new TagObservation(DateTime.Now, (EPCEncoding)next, null, 1, 1, TagObservation.ObservationType.Genesis));
-                    Assert.True(stored.WaitOne(10000), "the other station's tag was not stored");
-                }
-            }
-            finally
-            {
-                other.ShutdownWithWait(5000);
-            }
+            LogAtHost(new TagObservation(DateTime.Now, (EPCEncoding)next, null, 1, 1, TagObservation.ObservationType.Genesis));
 
             Label disabled = F<Label>("lblDuplicateError");
             WaitFor(() => disabled.Visible, "the duplicate warning");
@@ -327,6 +353,165 @@ namespace RGStation.Tests
             Assert.Equal(new[] { "Base cabinet 12in, unfinished", "NAP RFID Tag", "Third Party" }, types);
             ulong counted = TagIn(TID1).UniqueId;
             WaitFor(() => _store.CountObservations(counted, TagObservation.ObservationTypeToString(TagObservation.ObservationType.ScannableSystemRfidTagAttached)) == 1, "the clamping observation at the host");
+        }
+
+        [Fact]
+        public void SingleKillMarksTheReadTagKilledAndLogsAKilledObservation()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)) });
+            App.Configuration.operationModes.Add(OperationMode.KillTag);
+            App.Configuration.InstalledResourceCode2 = Security.EncryptStringSHA256("kill-pw");
+            Start();
+            _password = "kill-pw";
+            F<Button>("btnKillTag").PerformClick();
+            Assert.Equal(7, F<TabControl>("tabControl1").SelectedIndex);
+            ulong id = TagIn(TID1).UniqueId;
+
+            F<Button>("btnStartReadTags").PerformClick();
+            WaitFor(() => F<Label>("txKillTag").Text == TagIn(TID1).ToString(), "the tag read");
+            _confirm = true;
+            F<Button>("btnRecodeTags").PerformClick();
+
+            WaitFor(() => File.ReadAllLines(_field).Single().EndsWith(" killed"), "the tag killed");
+            WaitFor(() => _store.CountObservations(id, TagObservation.ObservationTypeToString(TagObservation.ObservationType.Killed)) == 1, "the Killed observation at the host");
+        }
+
+        [Fact]
+        public void RepairFinishFindsThePaintedItemOfThePreFinishTagAndAdoptsTheTag()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 7)) });
+            IAWCTag preFinish = TagIn(TID1);
+            LogAtHost(new TagObservation(DateTime.Now, (EPCEncoding)preFinish, null, 1, 1, TagObservation.ObservationType.PrimeComponentRfidTagAttached) { Comment = "1002000" });
+            TdsServer tds = new TdsServer(IPAddress.Loopback, 0, _store.DatabasePath, "rgstation", "rgstation");
+            tds.Start();
+            try
+            {
+                App.Configuration.SQLDataSource = "127.0.0.1," + tds.Port;
+                App.Configuration.SQLIntegratedSecurity = false;
+                App.Configuration.SQLUser = "rgstation";
+                App.Configuration.SQLPassword = "rgstation";
+                Start();
+                F<Button>("btnPOTSRepair").PerformClick();
+                F<ComboBox>("ctbRfOwner").SelectedIndex = 0;
+                Application.DoEvents();
+
+                F<Button>("txtFinishAdoptionScan").PerformClick();
+                Button adopt = F<Button>("ttnAdoptFinishTag");
+                WaitFor(() => adopt.Enabled, "the painted item found");
+                Assert.Equal("1002000", F<ListView>("lvwPreFinishAuditTrail").Items.Cast<ListViewItem>().Single().SubItems[4].Text);
+                adopt.PerformClick();
+                WaitFor(() => F<TextBox>("txtFinishRepairMsg").Text == "Successful Adoption", "the adoption");
+            }
+            finally
+            {
+                tds.Stop();
+            }
+
+            IAWCTag adopted = TagIn(TID1);
+            Assert.Equal("1002000", adopted.ItemNumber);
+            Assert.Equal(ProcessCodes.PaintedPart, adopted.ProcCode);
+            Assert.Equal(preFinish.SerialNumber, adopted.SerialNumber);
+        }
+
+        [Fact]
+        public void ScrapAndRepairStepsLogTheScrapAtTheHostAndClosingThePalletPrintsItsReport()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 4, ProcessCodes.E_DIAMOND)) });
+            string print = Path.Combine(_dir, "print");
+            Environment.SetEnvironmentVariable("RGSTATION_PRINT_DIR", print);
+            App.Configuration.operationModes.Add(OperationMode.ScrapRepair);
+            App.Configuration.ExpectedProcCodeSR = 1;
+            App.Configuration.ScrapEnabledSR = true;
+            App.Configuration.UseSalvagePalletSR = true;
+            Start();
+            typeof(frmMain).GetMethod("SetOperationMode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, new object[] { OperationMode.ScrapRepair });
+            Assert.Equal(15, F<TabControl>("tabControl1").SelectedIndex);
+            TabControl steps = F<TabControl>("tabControl2");
+
+            F<Button>("ttnScrapAndRepair").PerformClick();
+            WaitFor(() => steps.SelectedTab == F<TabPage>("tabPage18"), "the location step");
+            RadioButton location = Under(F<Control>("panelTouchInterface1")).OfType<RadioButton>().First(r => r.Tag != null);
+            location.Checked = true;
+            WaitFor(() => steps.SelectedTab == F<TabPage>("tabPage19"), "the defect step");
+            Under(F<Control>("buttonList1")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
+            Assert.Equal(F<TabPage>("tabPage21"), steps.SelectedTab);
+            Under(F<Control>("buttonList2")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
+            Assert.Equal(F<TabPage>("tabPage20"), steps.SelectedTab);
+            F<RadioButton>("tglScrap").Checked = true;
+
+            ulong id = TagIn(TID1).UniqueId;
+            WaitFor(() => _store.CountObservations(id, TagObservation.ObservationTypeToString(TagObservation.ObservationType.InitializeTagRGInProcessScrap)) == 1, "the scrap observation at the host");
+            using (var conn = _store.Open())
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.CommandText = "SELECT PARAM_LOCCODE || '/' || PARAM_DEFECTCODE FROM TAGOBSERVATION WHERE TAGID = @TAGID";
+                cmd.Parameters.AddWithValue("@TAGID", unchecked((long)id));
+                Assert.Equal(location.Tag + "/SCR", cmd.ExecuteScalar());
+            }
+            Assert.Equal(F<TabPage>("tabPage17"), steps.SelectedTab);
+            Assert.Equal("1", F<Label>("lblScrapAndRepairSalvageTagCnt").Text);
+
+            _confirm = true;
+            F<Button>("ttnScrapAndRepairRemove").PerformClick();
+            string report = File.ReadAllText(Assert.Single(Directory.GetFiles(print)));
+            Assert.Contains("Description=Base cabinet 12in, unfinished; Qty=1", report);
+            Assert.False(F<Button>("ttnScrapAndRepairRemove").Enabled);
+        }
+
+        [Fact]
+        public void AutoPotsCountsEachTagOnceAndReportsItsFirstSighting()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("2001000", 2)) });
+            App.Configuration.operationModes.Add(OperationMode.AutoPOTS);
+            Start();
+            typeof(frmMain).GetMethod("SetOperationMode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, new object[] { OperationMode.AutoPOTS });
+            Button startStop = F<Button>("buttonStartAutoPOTS");
+
+            startStop.PerformClick();
+            ListView list = F<ListView>("listViewTags");
+            WaitFor(() => list.Items.Count == 2, "both tags listed");
+            // The second tag leaves the antenna for longer than the inventory's tag time-out and
+            // comes back: it is reported again as a subsequent read.
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)) });
+            DateTime back = DateTime.Now.AddSeconds(6);
+            WaitFor(() => DateTime.Now > back, "the tag time-out");
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("2001000", 2)) });
+            WaitFor(() => list.Items.Cast<ListViewItem>().Any(i => i.SubItems[2].Text == "Subsequent"), "the second sighting");
+            startStop.PerformClick();
+
+            Assert.Equal(2, list.Items.Count);
+            Assert.Equal("2", F<Label>("labelCount").Text);
+            foreach (string tid in new[] { TID1, TID2 })
+            {
+                ulong id = TagIn(tid).UniqueId;
+                WaitFor(() => _store.CountObservations(id, TagObservation.ObservationTypeToString(TagObservation.ObservationType.POTS)) == 1, "the POTS observation at the host");
+            }
+            Assert.Equal("Wall cabinet 30in, unfinished", list.Items.Cast<ListViewItem>().Single(i => i.Text == TagIn(TID2).ToString()).SubItems[1].Text);
+        }
+
+        [Fact]
+        public void BadgeScanLogsTheUserOnAndShowsTheName()
+        {
+            Start();
+            BadgeControl badge = F<BadgeControl>("_badgeControl");
+            // As the badge reader reports a scan.
+            typeof(BadgeControl).GetMethod("OnRxBarcode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(badge, new object[] { null, "1001" });
+
+            WaitFor(() => F<ToolStripStatusLabel>("lblUserName").Text == "Alice Operator", "the user shown");
+            Assert.Equal("1001", badge.CurrentUser.BadgeNumber);
+        }
+
+        [Fact]
+        public void ModeSettingsFromTheOptionsMenuSetTheReaderPower()
+        {
+            Start();
+            MxeControl reader = F<MxeControl>("_mxeControl");
+            Assert.NotEqual(18.0, reader.TxPower);
+            _txPower = "18";
+            F<ToolStripMenuItem>("menuItemModeSettings").PerformClick();
+
+            Assert.Equal(18.0, reader.TxPower);
+            Assert.Equal("18 dBm", F<Label>("lblTxPower").Text);
         }
     }
 }
