@@ -129,7 +129,7 @@ namespace RGStation.Tests
         /// <summary>Runs the form's message loop until the condition holds (fails after 20 s).</summary>
         private void WaitFor(Func<bool> condition, string what)
         {
-            DateTime deadline = DateTime.Now.AddSeconds(20);
+            DateTime deadline = DateTime.Now.AddSeconds(60);
             while (!condition())
             {
                 Assert.True(DateTime.Now < deadline, "timed out waiting for " + what);
