@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using RenleTro.Windows.Forms;
 
@@ -46,8 +47,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Label lblInstructionsPrint;
 
         /// <summary>
-        /// Builds the form: the generic controls of frmMain.cs, the screens of the designer parts
-        /// (InitializeComponentPart1/2) and the mode bar, status strip and the screens of frmMain.6-8.
+        /// Builds the form: the generic controls of frmMain.cs, the screens of frmMain.2-5
+        /// (InitializeComponentPart1/2 below) and the mode bar, status strip and the screens of frmMain.6-8.
         /// The generic controls no part uses are created hidden.
         /// </summary>
         private void InitializeComponent()
@@ -1621,7 +1622,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             optionMenu.Size = new System.Drawing.Size(200, 80);
             statusStrip1.Dock = DockStyle.Bottom;
             //
-            // screens of the other designer parts
+            // screens of frmMain.2-5
             //
             InitializeComponentPart1();
             InitializeComponentPart2();
@@ -1876,6 +1877,395 @@ namespace CabineTRACK.CALVENEX.RGStation
             tabControl1.ResumeLayout(false);
             ResumeLayout(false);
             PerformLayout();
+        }
+
+        // Recode screen (tabPage1)
+        internal TextBox r_fromCoatColor;
+        internal TextBox r_toCoatColor;
+        internal TextBox r_tagCount;
+        internal Label r_fromDescription;
+        internal Label r_toDescription;
+        internal ComboBox r_reason;
+        internal Button btnReadFromTag;
+        internal Button btnRecodeStart;
+        internal Label lblRecodeCount;
+        internal Label lblRecodeErrorMsg;
+        internal Label rw_message;
+        internal ListView lvRecode;
+
+        // Tag Initialization screen (tabPage2)
+        internal TextBox tbItemNo;
+        internal Label errLabel;
+        internal TextBox txSerialNumber;
+        internal TextBox tbMaxTags;
+        internal TextBox f_proc;
+        internal ComboBox ctbOwner;
+        internal Button pbSaveTest;
+        internal Button btnInitClearToNext;
+        internal Label ntyText;
+        internal Label lblInitErrorMsg;
+        internal Label txtInitEPC;
+        internal Label lblInitCount;
+        internal Label lbl_Setup_Serial;
+        internal Label lbl_Setup_Status;
+        internal Label lbl_Setup_Error_Count;
+        internal System.Windows.Forms.Timer tmrPurge;
+
+        // Repair-finish screen (tabPage7; the adoption controls are in Part2)
+        internal ComboBox ctbRfOwner;
+        internal Label lblMessage;
+
+        // Kill screen (tabPage8)
+        internal ComboBox ctbRecodeOwner;
+        internal Button btnStartReadTags;
+        internal Button btnRecodeTags;
+        internal Button btnMultiTagScanning;
+        internal CheckBox chkSelectAll;
+        internal CheckBox chkAutoFill;
+        internal Panel tagEventPanel;
+        internal Label txKillTag;
+        internal Label txKilledEpc;
+        internal Label lblKillResult;
+        internal DataGridView eventGrid;
+        internal DataGridViewCheckBoxColumn colSelect;
+        internal DataGridViewTextBoxColumn colTag;
+        internal DataGridViewComboBoxColumn colReason;
+        internal DataGridViewTextBoxColumn colStatus;
+
+        // Start-up labels placed on other screens
+        internal TextBox txtClamp;
+        internal Label lblHomeDescription;
+        internal Label lblSumMessage;
+        internal Panel rr_panel;
+        internal Label rr_label;
+        internal Label rr_total;
+        internal Panel rodSalvageSub;
+        internal Label lblRepTotal;
+        internal Label lblRepProdTotal;
+        internal Label lblRepSalvTotal;
+        internal System.Windows.Forms.Timer tmrCountDown;
+
+        /// <summary>
+        /// Creates the Recode, Tag Initialization, Kill and Repair-finish controls on the tab pages
+        /// InitializeComponent made, to the right of the generic controls, and wires their handlers.
+        /// </summary>
+        private void InitializeComponentPart1()
+        {
+            const int x1 = 480, x2 = 740;
+
+            // Recode (tabPage1)
+            r_fromCoatColor = AddPart1Control(new TextBox(), tabPage1, "r_fromCoatColor", x1, 10, 240);
+            r_fromDescription = AddPart1Control(new Label(), tabPage1, "r_fromDescription", x2, 10, 260);
+            r_toCoatColor = AddPart1Control(new TextBox(), tabPage1, "r_toCoatColor", x1, 44, 240);
+            r_toDescription = AddPart1Control(new Label(), tabPage1, "r_toDescription", x2, 44, 260);
+            r_tagCount = AddPart1Control(new TextBox(), tabPage1, "r_tagCount", x1, 78, 100);
+            r_reason = AddPart1Control(new ComboBox(), tabPage1, "r_reason", x1, 112, 240);
+            r_reason.DropDownStyle = ComboBoxStyle.DropDownList;
+            btnReadFromTag = AddPart1Control(new Button(), tabPage1, "btnReadFromTag", x2, 78, 160);
+            btnReadFromTag.Text = "Read From Tag";
+            btnRecodeStart = AddPart1Control(new Button(), tabPage1, "btnRecodeStart", x2, 112, 160);
+            lblRecodeCount = AddPart1Control(new Label(), tabPage1, "lblRecodeCount", x1, 146, 240);
+            lblRecodeErrorMsg = AddPart1Control(new Label(), tabPage1, "lblRecodeErrorMsg", x2, 146, 260);
+            rw_message = AddPart1Control(new Label(), tabPage1, "rw_message", x1, 180, 520);
+            lvRecode = AddPart1Control(new ListView(), tabPage1, "lvRecode", x1, 214, 520);
+            lvRecode.Height = 300;
+            lvRecode.View = View.Details;
+            lvRecode.FullRowSelect = true;
+            lvRecode.Columns.Add("Original tag", 200);
+            lvRecode.Columns.Add("New tag", 200);
+            lvRecode.Columns.Add("Status", 110);
+            btnRecodeStart.Click += btnRecodeStart_Click;
+            btnReadFromTag.Click += btnReadFromTag_Click;
+
+            // Tag Initialization (tabPage2)
+            tbItemNo = AddPart1Control(new TextBox(), tabPage2, "tbItemNo", x1, 10, 240);
+            errLabel = AddPart1Control(new Label(), tabPage2, "errLabel", x2, 10, 260);
+            txSerialNumber = AddPart1Control(new TextBox(), tabPage2, "txSerialNumber", x1, 44, 240);
+            tbMaxTags = AddPart1Control(new TextBox(), tabPage2, "tbMaxTags", x1, 78, 100);
+            f_proc = AddPart1Control(new TextBox(), tabPage2, "f_proc", x2, 78, 100);
+            ctbOwner = AddPart1Control(new ComboBox(), tabPage2, "ctbOwner", x1, 112, 240);
+            ctbOwner.DropDownStyle = ComboBoxStyle.DropDownList;
+            pbSaveTest = AddPart1Control(new Button(), tabPage2, "pbSaveTest", x1, 146, 160);
+            btnInitClearToNext = AddPart1Control(new Button(), tabPage2, "btnInitClearToNext", x2, 146, 160);
+            btnInitClearToNext.Text = "Clear To Next";
+            ntyText = AddPart1Control(new Label(), tabPage2, "ntyText", x1, 180, 520);
+            lblInitErrorMsg = AddPart1Control(new Label(), tabPage2, "lblInitErrorMsg", x1, 214, 520);
+            txtInitEPC = AddPart1Control(new Label(), tabPage2, "txtInitEPC", x1, 248, 520);
+            lblInitCount = AddPart1Control(new Label(), tabPage2, "lblInitCount", x1, 282, 520);
+            lbl_Setup_Serial = AddPart1Control(new Label(), tabPage2, "lbl_Setup_Serial", x1, 316, 240);
+            lbl_Setup_Status = AddPart1Control(new Label(), tabPage2, "lbl_Setup_Status", x2, 316, 260);
+            lbl_Setup_Error_Count = AddPart1Control(new Label(), tabPage2, "lbl_Setup_Error_Count", x1, 350, 240);
+            pbSaveTest.Click += lblStatus_TextChanged;
+            // The write loop: each tick writes the next tag while tags are initialized.
+            tmrPurge = new System.Windows.Forms.Timer(components);
+            tmrPurge.Interval = 250;
+            tmrPurge.Tick += PurgeTimer_Tick;
+
+            // Repair-finish (tabPage7)
+            ctbRfOwner = AddPart1Control(new ComboBox(), tabPage7, "ctbRfOwner", x1, 10, 240);
+            ctbRfOwner.DropDownStyle = ComboBoxStyle.DropDownList;
+            lblMessage = AddPart1Control(new Label(), tabPage7, "lblMessage", x1, 44, 520);
+
+            // Kill (tabPage8)
+            ctbRecodeOwner = AddPart1Control(new ComboBox(), tabPage8, "ctbRecodeOwner", x1, 10, 240);
+            ctbRecodeOwner.DropDownStyle = ComboBoxStyle.DropDownList;
+            btnMultiTagScanning = AddPart1Control(new Button(), tabPage8, "btnMultiTagScanning", x2, 10, 160);
+            btnMultiTagScanning.BackColor = Color.LightSalmon;
+            btnStartReadTags = AddPart1Control(new Button(), tabPage8, "btnStartReadTags", x1, 44, 160);
+            btnStartReadTags.Text = "Read";
+            btnRecodeTags = AddPart1Control(new Button(), tabPage8, "btnRecodeTags", x2, 44, 160);
+            btnRecodeTags.Text = "Kill";
+            txKillTag = AddPart1Control(new Label(), tabPage8, "txKillTag", x1, 78, 520);
+            lblKillResult = AddPart1Control(new Label(), tabPage8, "lblKillResult", x1, 112, 520);
+            txKilledEpc = AddPart1Control(new Label(), tabPage8, "txKilledEpc", x1, 146, 520);
+            chkSelectAll = AddPart1Control(new CheckBox(), tabPage8, "chkSelectAll", x1, 180, 160);
+            chkSelectAll.Text = "Select all";
+            chkSelectAll.Enabled = false;
+            chkAutoFill = AddPart1Control(new CheckBox(), tabPage8, "chkAutoFill", x2, 180, 160);
+            chkAutoFill.Text = "Auto fill";
+            chkAutoFill.Enabled = false;
+            tagEventPanel = AddPart1Control(new Panel(), tabPage8, "tagEventPanel", x2 + 170, 180, 90);
+            eventGrid = AddPart1Control(new DataGridView(), tabPage8, "eventGrid", x1, 214, 520);
+            eventGrid.Height = 300;
+            eventGrid.AllowUserToAddRows = false;
+            eventGrid.AllowUserToDeleteRows = false;
+            eventGrid.Enabled = false;
+            colSelect = new DataGridViewCheckBoxColumn() { Name = "colSelect", HeaderText = "", Width = 30 };
+            colTag = new DataGridViewTextBoxColumn() { Name = "colTag", HeaderText = "Tag", Width = 200, ReadOnly = true };
+            colReason = new DataGridViewComboBoxColumn() { Name = "colReason", HeaderText = "Reason", Width = 170 };
+            colStatus = new DataGridViewTextBoxColumn() { Name = "colStatus", HeaderText = "Status", Width = 100, ReadOnly = true };
+            eventGrid.Columns.AddRange(new DataGridViewColumn[] { colSelect, colTag, colReason, colStatus });
+            btnStartReadTags.Click += btnStartReadTags_Click;
+            btnRecodeTags.Click += btnRecodeTags_Click;
+            btnMultiTagScanning.Click += btnMultiTagScanning_Click;
+            chkSelectAll.CheckedChanged += chkSelectAll_CheckedChanged;
+            chkAutoFill.CheckedChanged += _chkAutoFill_CheckedChanged;
+            eventGrid.DataError += eventGrid_DataError;
+            eventGrid.CurrentCellDirtyStateChanged += eventGrid_CurrentCellDirtyStateChanged;
+            eventGrid.CellValueChanged += eventGrid_CellValueChanged;
+
+            // Start-up controls on other screens: clamp code (tabPage5), home (tabPage12),
+            // salvage pallet and repair totals (tabPage16)
+            txtClamp = AddPart1Control(new TextBox(), tabPage5, "txtClamp", x1, 10, 100);
+            lblHomeDescription = AddPart1Control(new Label(), tabPage12, "lblHomeDescription", x1, 10, 520);
+            lblSumMessage = AddPart1Control(new Label(), tabPage12, "lblSumMessage", x1, 44, 520);
+            rr_panel = AddPart1Control(new Panel(), tabPage16, "rr_panel", x2, 10, 260);
+            rr_panel.Height = 70;
+            rr_label = AddPart1Control(new Label(), rr_panel, "rr_label", 0, 0, 120);
+            rr_label.Text = "Salvage pallet";
+            rr_total = AddPart1Control(new Label(), rr_panel, "rr_total", 130, 0, 120);
+            rodSalvageSub = AddPart1Control(new Panel(), rr_panel, "rodSalvageSub", 0, 34, 250);
+            lblRepTotal = AddPart1Control(new Label(), tabPage16, "lblRepTotal", x2, 90, 80);
+            lblRepProdTotal = AddPart1Control(new Label(), tabPage16, "lblRepProdTotal", x2 + 90, 90, 80);
+            lblRepSalvTotal = AddPart1Control(new Label(), tabPage16, "lblRepSalvTotal", x2 + 180, 90, 80);
+            tmrCountDown = new System.Windows.Forms.Timer(components);
+
+            // The main screen's tab change clears the item fields of Tag Initialization.
+            tabControl1.Selected += tabControl_Selected;
+        }
+
+        private static T AddPart1Control<T>(T control, Control parent, string name, int x, int y, int width) where T : Control
+        {
+            control.Name = name;
+            control.Location = new Point(x, y);
+            control.Width = width;
+            parent.Controls.Add(control);
+            return control;
+        }
+
+        // Finish-tag adoption (tabPage7)
+        internal Button txtFinishAdoptionScan;
+        internal Button ttnAdoptFinishTag;
+        internal TextBox txtFinishAdoptionExistingEPC;
+        internal TextBox txtFinishRepairMsg;
+        internal ListView lvwPreFinishAuditTrail;
+
+        // Read tags (tabPage9)
+        internal Button tmrStartStopReadTag;
+        internal Button ttnFinishClearBuffer;
+        internal ListView lstTagReadList;
+        internal Label lblUniqueReadCount;
+        internal System.Windows.Forms.Timer tmrUpdateItemCnt;
+
+        // Clamping (tabPage5)
+        internal Button ttnClampInventory;
+        internal Label lblTotalTagCnt;
+        internal Label lblTagCount;
+        internal Label lblInventoryTotalCnt;
+        internal Label lblClampingTagDataEntry;
+        internal ListView cmbFinishTags;
+        internal System.Windows.Forms.Timer tmrClampingReadTagFilter;
+
+        // Scrap & Repair (tabPage16; step pages tabPage17..21 of tabControl2)
+        internal Panel jRd97Fnd4M;
+        internal Label zKQ9SBYKLJ;
+        internal Label nEI9N0n0r2;
+        internal Label kQW9M3KngR;
+        internal Label Wd89mqZJ6Z;
+        internal Label wUVrn4fnuE;
+        internal Label V1gr9AHu05;
+        internal Label OpKrY6wKZq;
+        internal Button lwtrWDPbe3;
+        internal Button tmrPwrUnload;
+        internal Button tmrPwrLoad;
+        internal Label lblScrapAndRepairSalvageTagCnt;
+        internal Button ttnScrapAndRepairRemove;
+        internal Label QiV9xVwJr5;
+        internal Label UYj9owEd6P;
+        internal CheckBox chkBoxLabelRemovalDetailsSR;
+        internal TextBox txtBoxRemovalLocation;
+        internal Button btnSelectNotifyTest;
+        internal Button btnNotifyWarning;
+        internal TextBox txtBoxScrapArea;
+        internal Button btn_SR_Scrap;
+        internal Button ttnScrapAndRepair;
+        internal FlowLayoutPanel gSO9DClQJy;
+        internal RadioButton tglRepair;
+        internal RadioButton tglScrap;
+        internal RadioButton tglRepairScrapSalvage;
+        internal Button b1l90LVb8a;
+        internal Button btnSelectWarningMessage;
+        internal Button btnSelectLocCode;
+
+        /// <summary>
+        /// The Read Tags, Clamping, Finish adoption and Scrap &amp; Repair screens, put on the tab
+        /// pages InitializeComponent has created.
+        /// </summary>
+        private void InitializeComponentPart2()
+        {
+            Font big = new Font(Font.FontFamily, 14f, FontStyle.Bold);
+
+            // ---- Finish-tag adoption ----
+            txtFinishAdoptionScan = new Button { Name = "txtFinishAdoptionScan", Text = "Scan Tag", Location = new Point(520, 10), Size = new Size(140, 40) };
+            txtFinishAdoptionScan.Click += btnReadRepairFinish_Click;
+            ttnAdoptFinishTag = new Button { Name = "ttnAdoptFinishTag", Text = "START Adoption", Location = new Point(670, 10), Size = new Size(140, 40), Enabled = false };
+            ttnAdoptFinishTag.Click += ttnAdoptFinishTag_Click;
+            txtFinishAdoptionExistingEPC = new TextBox { Name = "txtFinishAdoptionExistingEPC", ReadOnly = true, Location = new Point(520, 60), Size = new Size(460, 26) };
+            txtFinishRepairMsg = new TextBox { Name = "txtFinishRepairMsg", ReadOnly = true, Location = new Point(520, 94), Size = new Size(460, 26) };
+            lvwPreFinishAuditTrail = new ListView { Name = "lvwPreFinishAuditTrail", View = View.Details, FullRowSelect = true, Location = new Point(520, 130), Size = new Size(460, 260) };
+            lvwPreFinishAuditTrail.Columns.Add("Time", 130);
+            lvwPreFinishAuditTrail.Columns.Add("Observation", 90);
+            lvwPreFinishAuditTrail.Columns.Add("Comment", 80);
+            lvwPreFinishAuditTrail.Columns.Add("Item", 80);
+            lvwPreFinishAuditTrail.Columns.Add("Parent Item", 80);
+            tabPage7.Controls.AddRange(new Control[] { txtFinishAdoptionScan, ttnAdoptFinishTag, txtFinishAdoptionExistingEPC, txtFinishRepairMsg, lvwPreFinishAuditTrail });
+
+            // ---- Read tags ----
+            tmrStartStopReadTag = new Button { Name = "tmrStartStopReadTag", Text = "&Start", Location = new Point(520, 10), Size = new Size(140, 40) };
+            tmrStartStopReadTag.Click += tmrStartStopReadTag_Tick;
+            ttnFinishClearBuffer = new Button { Name = "ttnFinishClearBuffer", Text = "Clear", Location = new Point(670, 10), Size = new Size(140, 40) };
+            ttnFinishClearBuffer.Click += ttnFinishClearBuffer_Click;
+            lblUniqueReadCount = new Label { Name = "lblUniqueReadCount", Text = "0", Font = big, AutoSize = true, Location = new Point(820, 18) };
+            lstTagReadList = new ListView { Name = "lstTagReadList", View = View.Details, FullRowSelect = true, Location = new Point(520, 60), Size = new Size(460, 330) };
+            lstTagReadList.Columns.Add("RFID TAG", 250);
+            lstTagReadList.Columns.Add("PART NUMBER", 130);
+            lstTagReadList.Columns.Add("COUNT", 60);
+            tmrUpdateItemCnt = new System.Windows.Forms.Timer(components) { Interval = 1000 };
+            tmrUpdateItemCnt.Tick += tmrReadRate_Tick;
+            tabPage9.Controls.AddRange(new Control[] { tmrStartStopReadTag, ttnFinishClearBuffer, lblUniqueReadCount, lstTagReadList });
+
+            // ---- Clamping ----
+            ttnClampInventory = new Button { Name = "ttnClampInventory", Text = "&Clamping Start/Stop", Location = new Point(520, 10), Size = new Size(180, 40) };
+            ttnClampInventory.Click += ttnClampInventory_Click;
+            Label plantCaption = new Label { Text = "Plant tags:", AutoSize = true, Location = new Point(520, 62) };
+            lblTotalTagCnt = new Label { Name = "lblTotalTagCnt", Text = "0", Font = big, AutoSize = true, Location = new Point(610, 58) };
+            Label otherCaption = new Label { Text = "Other tags:", AutoSize = true, Location = new Point(680, 62) };
+            lblTagCount = new Label { Name = "lblTagCount", Text = "0", Font = big, AutoSize = true, Location = new Point(770, 58) };
+            Label totalCaption = new Label { Text = "Total:", AutoSize = true, Location = new Point(840, 62) };
+            lblInventoryTotalCnt = new Label { Name = "lblInventoryTotalCnt", Text = "0", Font = big, AutoSize = true, Location = new Point(900, 58) };
+            lblClampingTagDataEntry = new Label { Name = "lblClampingTagDataEntry", AutoSize = false, Location = new Point(520, 92), Size = new Size(460, 26) };
+            cmbFinishTags = new ListView { Name = "cmbFinishTags", View = View.Details, FullRowSelect = true, Location = new Point(520, 124), Size = new Size(460, 266) };
+            cmbFinishTags.Columns.Add("EPC", 200);
+            cmbFinishTags.Columns.Add("Type", 120);
+            cmbFinishTags.Columns.Add("Message", 120);
+            tmrClampingReadTagFilter = new System.Windows.Forms.Timer(components) { Interval = 5000 };
+            tmrClampingReadTagFilter.Tick += StatusTimer_Tick;
+            tabPage5.Controls.AddRange(new Control[] { ttnClampInventory, plantCaption, lblTotalTagCnt, otherCaption, lblTagCount, totalCaption, lblInventoryTotalCnt, lblClampingTagDataEntry, cmbFinishTags });
+
+            // ---- Scrap & Repair: results, counters, navigation, pallet, notify/scrap-area ----
+            jRd97Fnd4M = new Panel { Name = "jRd97Fnd4M", Location = new Point(10, 10), Size = new Size(460, 130), BorderStyle = BorderStyle.FixedSingle };
+            zKQ9SBYKLJ = new Label { Name = "zKQ9SBYKLJ", AutoSize = false, Location = new Point(4, 4), Size = new Size(450, 24) };
+            nEI9N0n0r2 = new Label { Name = "nEI9N0n0r2", AutoSize = false, Location = new Point(4, 32), Size = new Size(450, 24) };
+            kQW9M3KngR = new Label { Name = "kQW9M3KngR", AutoSize = false, Location = new Point(4, 60), Size = new Size(450, 24) };
+            Wd89mqZJ6Z = new Label { Name = "Wd89mqZJ6Z", AutoSize = false, Location = new Point(4, 88), Size = new Size(450, 24) };
+            jRd97Fnd4M.Controls.AddRange(new Control[] { zKQ9SBYKLJ, nEI9N0n0r2, kQW9M3KngR, Wd89mqZJ6Z });
+
+            QiV9xVwJr5 = new Label { Name = "QiV9xVwJr5", AutoSize = false, Location = new Point(10, 150), Size = new Size(460, 24) };
+            UYj9owEd6P = new Label { Name = "UYj9owEd6P", AutoSize = false, Location = new Point(10, 178), Size = new Size(460, 24) };
+
+            Label scrapCaption = new Label { Text = "Scrap:", AutoSize = true, Location = new Point(10, 214) };
+            wUVrn4fnuE = new Label { Name = "wUVrn4fnuE", Text = "0", Font = big, AutoSize = true, Location = new Point(70, 210) };
+            Label storageCaption = new Label { Text = "Long term:", AutoSize = true, Location = new Point(140, 214) };
+            V1gr9AHu05 = new Label { Name = "V1gr9AHu05", Text = "0", Font = big, AutoSize = true, Location = new Point(220, 210) };
+            Label repairCaption = new Label { Text = "Repair:", AutoSize = true, Location = new Point(290, 214) };
+            OpKrY6wKZq = new Label { Name = "OpKrY6wKZq", Text = "0", Font = big, AutoSize = true, Location = new Point(350, 210) };
+            lwtrWDPbe3 = new Button { Name = "lwtrWDPbe3", Text = "Reset Counters", Location = new Point(10, 244), Size = new Size(140, 36), Enabled = false };
+            lwtrWDPbe3.Click += udtForceSR_Click;
+
+            tmrPwrUnload = new Button { Name = "tmrPwrUnload", Text = "< Back", Location = new Point(160, 244), Size = new Size(100, 36), Enabled = false };
+            tmrPwrUnload.Click += tmrPwrUnload_Tick;
+            tmrPwrLoad = new Button { Name = "tmrPwrLoad", Text = "Next >", Location = new Point(270, 244), Size = new Size(100, 36), Enabled = false };
+            tmrPwrLoad.Click += tmrPwrLoad_Tick;
+
+            Label salvageCaption = new Label { Text = "Salvage pallet:", AutoSize = true, Location = new Point(10, 296) };
+            lblScrapAndRepairSalvageTagCnt = new Label { Name = "lblScrapAndRepairSalvageTagCnt", Text = "0", Font = big, AutoSize = true, Location = new Point(110, 292) };
+            ttnScrapAndRepairRemove = new Button { Name = "ttnScrapAndRepairRemove", Text = "Close Pallet", Location = new Point(180, 288), Size = new Size(140, 36), Enabled = false };
+            ttnScrapAndRepairRemove.Click += ClosePalletButton_Click;
+
+            chkBoxLabelRemovalDetailsSR = new CheckBox { Name = "chkBoxLabelRemovalDetailsSR", Text = "Notify provider", AutoSize = true, Location = new Point(10, 340) };
+            txtBoxRemovalLocation = new TextBox { Name = "txtBoxRemovalLocation", ReadOnly = true, Location = new Point(140, 338), Size = new Size(180, 26), Visible = false };
+            btnSelectNotifyTest = new Button { Name = "btnSelectNotifyTest", Text = "Select...", Location = new Point(330, 336), Size = new Size(70, 30) };
+            btnSelectNotifyTest.Click += btnSelectNotifyTest_Click;
+            btnNotifyWarning = new Button { Name = "btnNotifyWarning", Text = "Clear", Location = new Point(405, 336), Size = new Size(65, 30) };
+            btnNotifyWarning.Click += btnNotifyWarning_Click;
+
+            Label scrapAreaCaption = new Label { Text = "Scrap area:", AutoSize = true, Location = new Point(10, 380) };
+            txtBoxScrapArea = new TextBox { Name = "txtBoxScrapArea", ReadOnly = true, Location = new Point(140, 376), Size = new Size(180, 26) };
+            btn_SR_Scrap = new Button { Name = "btn_SR_Scrap", Text = "Select...", Location = new Point(330, 374), Size = new Size(70, 30) };
+            btn_SR_Scrap.Click += btnSelectWealthCertificate_Click;
+
+            tabPage16.Controls.AddRange(new Control[] { jRd97Fnd4M, QiV9xVwJr5, UYj9owEd6P, scrapCaption, wUVrn4fnuE, storageCaption, V1gr9AHu05, repairCaption, OpKrY6wKZq, lwtrWDPbe3, tmrPwrUnload, tmrPwrLoad,
+                salvageCaption, lblScrapAndRepairSalvageTagCnt, ttnScrapAndRepairRemove, chkBoxLabelRemovalDetailsSR, txtBoxRemovalLocation, btnSelectNotifyTest, btnNotifyWarning, scrapAreaCaption, txtBoxScrapArea, btn_SR_Scrap });
+
+            // ---- Scrap & Repair step pages ----
+            tabPage17.Text = "Read Tag";
+            ttnScrapAndRepair = new Button { Name = "ttnScrapAndRepair", Text = "Scan Tag", Font = big, Location = new Point(10, 60), Size = new Size(200, 60) };
+            ttnScrapAndRepair.Click += ttnScrapAndRepair_Click;
+            tabPage17.Controls.Add(ttnScrapAndRepair);
+
+            tabPage18.Text = "Location";
+            tabPage18.Controls.Add(panelTouchInterface1);
+            panelTouchInterface1.Location = new Point(4, 4);
+            panelTouchInterface1.Size = new Size(510, 460);
+            panelTouchInterface1.LocationSelected += SelectWarningMessage;
+
+            tabPage19.Text = "Defect";
+            tabPage19.Controls.Add(buttonList1);
+            buttonList1.Location = new Point(4, 4);
+            buttonList1.Size = new Size(510, 460);
+            buttonList1.ButtonPressed += ChangeItemCount;
+
+            tabPage21.Text = "Quantity";
+            tabPage21.Controls.Add(buttonList2);
+            buttonList2.Location = new Point(4, 4);
+            buttonList2.Size = new Size(510, 300);
+            buttonList2.ButtonPressed += SetDefectCode;
+
+            tabPage20.Text = "Outcome";
+            gSO9DClQJy = new FlowLayoutPanel { Name = "gSO9DClQJy", FlowDirection = FlowDirection.TopDown, Location = new Point(250, 10), Size = new Size(260, 130) };
+            tglRepair = new RadioButton { Name = "tglRepair", Text = "Repair (Keep In System)", AutoSize = true };
+            tglRepair.CheckedChanged += ttnRepPwr_CheckedChanged;
+            tglScrap = new RadioButton { Name = "tglScrap", Text = "Lab / QC", AutoSize = true };
+            tglScrap.CheckedChanged += ttnScrapPowerReject_CheckedChanged;
+            tglRepairScrapSalvage = new RadioButton { Name = "tglRepairScrapSalvage", Text = "Long Term Storage", AutoSize = true };
+            tglRepairScrapSalvage.CheckedChanged += ttnScrapSalvage_CheckedChanged;
+            gSO9DClQJy.Controls.AddRange(new Control[] { tglRepair, tglScrap, tglRepairScrapSalvage });
+            b1l90LVb8a = new Button { Name = "b1l90LVb8a", Text = "Submit", Location = new Point(250, 150), Size = new Size(260, 40), Visible = false };
+            b1l90LVb8a.Click += ttnSaveRepairs_Click;
+            btnSelectWarningMessage = new Button { Name = "btnSelectWarningMessage", Text = "Submit RG", Location = new Point(250, 200), Size = new Size(260, 40), Visible = false };
+            btnSelectLocCode = new Button { Name = "btnSelectLocCode", Text = "Add another location", Location = new Point(250, 250), Size = new Size(260, 40) };
+            btnSelectLocCode.Click += ttnSelectLocCode_Click;
+            tabPage20.Controls.AddRange(new Control[] { gSO9DClQJy, b1l90LVb8a, btnSelectWarningMessage, btnSelectLocCode });
         }
     }
 }
