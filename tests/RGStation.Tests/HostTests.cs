@@ -78,10 +78,11 @@ namespace RGStation.Tests
             var duplicates = new List<bool>();
             int stored = 0;
             using (SemaphoreSlim done = new SemaphoreSlim(0))
+            using (SemaphoreSlim reported = new SemaphoreSlim(0))
             {
                 foreach (CoreClientControl c in new[] { stationA, stationB })
                 {
-                    c.DuplicateTagProduced += (obs, stationDuplicate) => { lock (duplicates) duplicates.Add(stationDuplicate); };
+                    c.DuplicateTagProduced += (obs, stationDuplicate) => { lock (duplicates) duplicates.Add(stationDuplicate); reported.Release(); };
                     c.TagObservationStored += (sender, recordId) => { Interlocked.Increment(ref stored); done.Release(); };
                 }
 
@@ -93,6 +94,7 @@ namespace RGStation.Tests
                 Assert.True(done.Wait(WaitMs));
                 stationB.LogTagObservation(Genesis(7));
                 Assert.True(done.Wait(WaitMs));
+                Assert.True(reported.Wait(WaitMs) && reported.Wait(WaitMs));
             }
             Assert.Equal(3, stored);
             Assert.Equal(new[] { true, false }, duplicates);
