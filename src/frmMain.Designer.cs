@@ -2002,9 +2002,9 @@ namespace CabineTRACK.CALVENEX.RGStation
             tmrPurge.Tick += PurgeTimer_Tick;
 
             // Repair-finish (tabPage7)
-            ctbRfOwner = AddPart1Control(new ComboBox(), tabPage7, "ctbRfOwner", x1, 10, 240);
+            ctbRfOwner = AddPart1Control(new ComboBox(), tabPage7, "ctbRfOwner", 520, 400, 240);
             ctbRfOwner.DropDownStyle = ComboBoxStyle.DropDownList;
-            lblMessage = AddPart1Control(new Label(), tabPage7, "lblMessage", x1, 44, 520);
+            lblMessage = AddPart1Control(new Label(), tabPage7, "lblMessage", 520, 434, 460);
 
             // Kill (tabPage8)
             ctbRecodeOwner = AddPart1Control(new ComboBox(), tabPage8, "ctbRecodeOwner", x1, 10, 240);
@@ -2046,7 +2046,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // Start-up controls on other screens: clamp code (tabPage5), home (tabPage12),
             // salvage pallet and repair totals (tabPage16)
-            txtClamp = AddPart1Control(new TextBox(), tabPage5, "txtClamp", x1, 10, 100);
+            txtClamp = AddPart1Control(new TextBox(), tabPage5, "txtClamp", 520, 400, 100);
             lblHomeDescription = AddPart1Control(new Label(), tabPage12, "lblHomeDescription", x1, 10, 520);
             lblSumMessage = AddPart1Control(new Label(), tabPage12, "lblSumMessage", x1, 44, 520);
             rr_panel = AddPart1Control(new Panel(), tabPage16, "rr_panel", x2, 10, 260);
