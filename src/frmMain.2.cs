@@ -55,6 +55,8 @@ namespace CabineTRACK.CALVENEX.RGStation
             _killValidator = new FormValidator();
             _killValidator.ControlValidated += ctbOwner_SelectedIndexChanged;
 
+            vldCtlGrp_Placard.AddNotBlank(textBoxPlacardNumber, null);
+
             InitializeRecodeTagsForm();
             InitializeRepairForm();
             RecodeReasonRequired();

@@ -555,7 +555,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                             }
 
                             color = Color.LightYellow;
-                            this.txtBoxStatus_SingleTagRSSI.Text = epc + ", " + status;
+                            this.txtBoxStatus_SingleTagRSSI.Text = epc + ", " + string.Format(status, this._mxeControl.TxPower);
                             this.txtBoxStatus_SingleTagRSSI.BackColor = color;
                         }
                         else if (string.Compare(this._rssiTestEpc, epc) != 0)

@@ -31,6 +31,7 @@ namespace RGStation.Tests
         private const string TID2 = "E2003412013CF0000ABC0002";
         private const string TID3 = "E2003412013CF0000ABC0003";
         private const string BLANK128 = "4000" + "00000000000000000000000000000000";
+        private const string BLANK96 = "3000" + "000000000000000000000000";
 
         private readonly AppConfig _saved = App.Configuration;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "rgstation-main-" + Guid.NewGuid().ToString("N"));
@@ -150,8 +151,25 @@ namespace RGStation.Tests
 
         private IAWCTag TagIn(string tid)
         {
+            return (IAWCTag)EncodingIn(tid);
+        }
+
+        private EPCEncoding EncodingIn(string tid)
+        {
             string line = File.ReadAllLines(_field).Single(l => l.StartsWith(tid));
-            return (IAWCTag)EPCEncodingFactory.Create(line.Split(' ')[1]);
+            return EPCEncodingFactory.Create(line.Split(' ')[1]);
+        }
+
+        private void SetMode(OperationMode mode)
+        {
+            typeof(frmMain).GetMethod("SetOperationMode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, new object[] { mode });
+        }
+
+        private void WaitForSuccess(string statusBox)
+        {
+            TextBox status = F<TextBox>(statusBox);
+            WaitFor(() => status.BackColor == Color.PaleGreen, statusBox + " to show the write completed");
+            Assert.StartsWith("Completed Successfully", status.Text);
         }
 
         private static IEnumerable<Control> Under(Control parent)
@@ -337,7 +355,7 @@ namespace RGStation.Tests
             File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("9999999", 2)), Line(TID3, "3000" + "300000000000000000001234") });
             App.Configuration.operationModes.Add(OperationMode.Clamping);
             Start();
-            typeof(frmMain).GetMethod("SetOperationMode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, new object[] { OperationMode.Clamping });
+            SetMode(OperationMode.Clamping);
             Assert.Equal(4, F<TabControl>("tabControl1").SelectedIndex);
             F<TextBox>("txtClamp").Text = "A1";
             Application.DoEvents();
@@ -424,7 +442,7 @@ namespace RGStation.Tests
             App.Configuration.ScrapEnabledSR = true;
             App.Configuration.UseSalvagePalletSR = true;
             Start();
-            typeof(frmMain).GetMethod("SetOperationMode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, new object[] { OperationMode.ScrapRepair });
+            SetMode(OperationMode.ScrapRepair);
             Assert.Equal(15, F<TabControl>("tabControl1").SelectedIndex);
             TabControl steps = F<TabControl>("tabControl2");
 
@@ -464,7 +482,7 @@ namespace RGStation.Tests
             File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("2001000", 2)) });
             App.Configuration.operationModes.Add(OperationMode.AutoPOTS);
             Start();
-            typeof(frmMain).GetMethod("SetOperationMode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, new object[] { OperationMode.AutoPOTS });
+            SetMode(OperationMode.AutoPOTS);
             Button startStop = F<Button>("buttonStartAutoPOTS");
 
             startStop.PerformClick();
@@ -512,6 +530,78 @@ namespace RGStation.Tests
 
             Assert.Equal(18.0, reader.TxPower);
             Assert.Equal("18 dBm", F<Label>("lblTxPower").Text);
+        }
+
+        [Fact]
+        public void PlacardWritesTheEnteredNumberAndEnterWaitsForOne()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, BLANK96) });
+            App.Configuration.operationModes.Add(OperationMode.InitPlacard);
+            Start();
+            SetMode(OperationMode.InitPlacard);
+            Button enter = F<Button>("btnPlacard");
+            Assert.False(enter.Enabled);
+
+            F<TextBox>("textBoxPlacardNumber").Text = "WHT1234";
+            Assert.True(enter.Enabled);
+            enter.PerformClick();
+            WaitForSuccess("txtBoxStatus_Placard");
+
+            CALVENEXPlacard placard = Assert.IsType<CALVENEXPlacard>(EncodingIn(TID1));
+            Assert.Equal("urn:epc:id:cvxplc:WHT1234", placard.GetTagUriString());
+            Assert.Equal("WHT", placard.ColorCode);
+        }
+
+        [Fact]
+        public void EmployeeTagIsWrittenWithTheBadgedUsersNumber()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, BLANK96) });
+            Start();
+            typeof(BadgeControl).GetMethod("OnRxBarcode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(F<BadgeControl>("_badgeControl"), new object[] { null, "1002" });
+            WaitFor(() => F<BadgeControl>("_badgeControl").CurrentUser != null, "the user logged on");
+            F<TabControl>("tabControl1").SelectedTab = F<TabPage>("tabPage3");
+
+            F<Button>("btnProgEmpID").PerformClick();
+            WaitForSuccess("txtBoxStatus_ProgEmpID");
+            Assert.Equal("1002", Assert.IsType<CALVENEXEmployee>(EncodingIn(TID1)).BadgeId);
+        }
+
+        [Fact]
+        public void BayTagIsWrittenFromTheBayCodesParts()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, BLANK96) });
+            Start();
+            F<TabControl>("tabControl1").SelectedTab = F<TabPage>("tabPage4");
+            F<TextBox>("textBoxBayNonVin").Text = "BL10123452";
+
+            F<Button>("btnInitBayTag").PerformClick();
+            WaitForSuccess("txtBoxStatus_ProgramBayTag");
+            Assert.Equal("urn:epc:id:cvxbay:BL10123452.0", Assert.IsType<AWCBayTag>(EncodingIn(TID1)).GetTagUriString());
+            Assert.Equal("", F<TextBox>("textBoxBayNonVin").Text);
+        }
+
+        [Fact]
+        public void SingleTagRssiRecordsARowForEachPowerStep()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)) });
+            App.Configuration.operationModes.Add(OperationMode.SingleTagRSSI);
+            Start();
+            SetMode(OperationMode.SingleTagRSSI);
+            System.Windows.Forms.Timer steps = F<System.Windows.Forms.Timer>("delayTimer_SingleTagRSSI");
+            ListView rows = F<ListView>("listView_SingleTagRSSI");
+
+            F<Button>("btnMeasureTxPower").PerformClick();
+            // Each 5 s step runs for 1 s here: time enough for the simulated reader's inventories.
+            WaitFor(() =>
+            {
+                if (steps.Enabled && steps.Interval > 1000)
+                    steps.Interval = 1000;
+                return F<Label>("label_SingleTagRSSI").Text == "POTS Station Not Active";
+            }, "the sweep to end");
+
+            Assert.Equal(new[] { "12.0", "15.0", "18.0", "21.0", "24.0", "27.0", "30.0" }, rows.Items.Cast<ListViewItem>().Select(i => i.Text));
+            Assert.All(rows.Items.Cast<ListViewItem>(), i => Assert.False(string.IsNullOrEmpty(i.SubItems[3].Text)));
+            Assert.Equal(TagIn(TID1) + ", AWC Tag - RSSI Reading at 30 dBm", F<TextBox>("txtBoxStatus_SingleTagRSSI").Text);
         }
     }
 }

@@ -24,9 +24,9 @@
 //   16    serial number                      16    serial number
 // UniqueId = mfr<<48 | plant<<40 | station<<32 | date<<18 | shift<<16 | serial.
 //
-// Placard (6 words): 8 header 0xCA, 84 placard number (16 chars TEXT39 as two 8-char halves of 42
-//   bits), 4 zero. ColorCode = the leading letters of the placard number.
-// Employee (6 words): 8 header 0xCB, 84 badge id (16 chars TEXT39, two halves of 42 bits), 4 zero.
+// Placard (6 words): 8 header 0xCA, 86 placard number (16 chars TEXT39 as two 8-char halves of 43
+//   bits: 39^8 needs 43), 2 zero. ColorCode = the leading letters of the placard number.
+// Employee (6 words): 8 header 0xCB, 86 badge id (16 chars TEXT39, two halves of 43 bits), 2 zero.
 // Bay tag (6 words): 8 header 0xCC, 16 building id (3 chars TEXT39), 14 bay number, 7 repair number,
 //   4 wagon size, 1 long-form flag (bay code written BBB+7 digits rather than BBB+2), 16 section id,
 //   30 zero.
@@ -127,14 +127,14 @@ namespace RenleTro.CabineTRACK.CALVENEX
             if (s.Length > 16)
                 throw new EPCFieldInvalidException(field + " '" + s + "' is longer than 16 characters");
             s = s.PadRight(16);
-            b.Write(Encode(s.Substring(0, 8), 8, TEXT39, field), 42);
-            b.Write(Encode(s.Substring(8), 8, TEXT39, field), 42);
+            b.Write(Encode(s.Substring(0, 8), 8, TEXT39, field), 43);
+            b.Write(Encode(s.Substring(8), 8, TEXT39, field), 43);
         }
 
         public static string Read16(EPCBitBuffer b)
         {
-            string first = Decode(b.Read(42), 8, TEXT39).PadRight(8);
-            return (first + Decode(b.Read(42), 8, TEXT39)).TrimEnd();
+            string first = Decode(b.Read(43), 8, TEXT39).PadRight(8);
+            return (first + Decode(b.Read(43), 8, TEXT39)).TrimEnd();
         }
 
         public static ulong DateToDays(DateTime d)
