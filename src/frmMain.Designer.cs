@@ -1750,17 +1750,18 @@ namespace CabineTRACK.CALVENEX.RGStation
             listViewTags.Columns.Add("Description", 400);
             listViewTags.Columns.Add("Read", 150);
             textBoxPlacardNumber.Name = "textBoxPlacardNumber";
-            textBoxPlacardNumber.Location = new System.Drawing.Point(20, 20);
+            textBoxPlacardNumber.Location = new System.Drawing.Point(160, 20);
             textBoxPlacardNumber.Size = new System.Drawing.Size(300, 30);
             tabPage6.Controls.Add(textBoxPlacardNumber);
             textBoxPlacardNumber.TextChanged += new System.EventHandler(textBoxPlacardNumber_TextChanged);
             btnPlacard.Name = "btnPlacard";
-            btnPlacard.Location = new System.Drawing.Point(340, 14);
+            btnPlacard.Location = new System.Drawing.Point(480, 14);
             btnPlacard.Size = new System.Drawing.Size(120, 44);
             btnPlacard.Text = "Enter";
             tabPage6.Controls.Add(btnPlacard);
             btnPlacard.Enabled = false;
             btnPlacard.Click += new System.EventHandler(btnPlacard_Click);
+            Caption(label46, "Placard number:", textBoxPlacardNumber);
             txtBoxStatus_Placard.Name = "txtBoxStatus_Placard";
             txtBoxStatus_Placard.Location = new System.Drawing.Point(20, 70);
             txtBoxStatus_Placard.Size = new System.Drawing.Size(700, 30);
@@ -1778,15 +1779,16 @@ namespace CabineTRACK.CALVENEX.RGStation
             tabPage3.Controls.Add(txtBoxStatus_ProgEmpID);
             txtBoxStatus_ProgEmpID.ReadOnly = true;
             textBoxBayNonVin.Name = "textBoxBayNonVin";
-            textBoxBayNonVin.Location = new System.Drawing.Point(20, 20);
+            textBoxBayNonVin.Location = new System.Drawing.Point(160, 20);
             textBoxBayNonVin.Size = new System.Drawing.Size(300, 30);
             tabPage4.Controls.Add(textBoxBayNonVin);
             btnInitBayTag.Name = "btnInitBayTag";
-            btnInitBayTag.Location = new System.Drawing.Point(340, 14);
+            btnInitBayTag.Location = new System.Drawing.Point(480, 14);
             btnInitBayTag.Size = new System.Drawing.Size(120, 44);
             btnInitBayTag.Text = "Enter";
             tabPage4.Controls.Add(btnInitBayTag);
             btnInitBayTag.Click += new System.EventHandler(btnInitBayTag_Click);
+            Caption(label33, "Bay code:", textBoxBayNonVin);
             txtBoxStatus_ProgramBayTag.Name = "txtBoxStatus_ProgramBayTag";
             txtBoxStatus_ProgramBayTag.Location = new System.Drawing.Point(20, 70);
             txtBoxStatus_ProgramBayTag.Size = new System.Drawing.Size(700, 30);
@@ -1974,6 +1976,10 @@ namespace CabineTRACK.CALVENEX.RGStation
             lvRecode.Columns.Add("Original tag", 200);
             lvRecode.Columns.Add("New tag", 200);
             lvRecode.Columns.Add("Status", 110);
+            Caption(label4, "From item:", r_fromCoatColor);
+            Caption(label5, "To item:", r_toCoatColor);
+            Caption(label6, "Tag count:", r_tagCount);
+            Caption(label7, "Reason:", r_reason);
             btnRecodeStart.Click += btnRecodeStart_Click;
             btnReadFromTag.Click += btnReadFromTag_Click;
 
@@ -1995,6 +2001,11 @@ namespace CabineTRACK.CALVENEX.RGStation
             lbl_Setup_Serial = AddPart1Control(new Label(), tabPage2, "lbl_Setup_Serial", x1, 316, 240);
             lbl_Setup_Status = AddPart1Control(new Label(), tabPage2, "lbl_Setup_Status", x2, 316, 260);
             lbl_Setup_Error_Count = AddPart1Control(new Label(), tabPage2, "lbl_Setup_Error_Count", x1, 350, 240);
+            Caption(label16, "Item number:", tbItemNo);
+            Caption(label17, "Serial number:", txSerialNumber);
+            Caption(label18, "Tag count:", tbMaxTags);
+            Caption(label19, "Process code:", f_proc);
+            Caption(label20, "Reason:", ctbOwner);
             pbSaveTest.Click += lblStatus_TextChanged;
             // The write loop: each tick writes the next tag while tags are initialized.
             tmrPurge = new System.Windows.Forms.Timer(components);
@@ -2005,10 +2016,12 @@ namespace CabineTRACK.CALVENEX.RGStation
             ctbRfOwner = AddPart1Control(new ComboBox(), tabPage7, "ctbRfOwner", 520, 400, 240);
             ctbRfOwner.DropDownStyle = ComboBoxStyle.DropDownList;
             lblMessage = AddPart1Control(new Label(), tabPage7, "lblMessage", 520, 434, 460);
+            Caption(label48, "Reason:", ctbRfOwner);
 
             // Kill (tabPage8)
             ctbRecodeOwner = AddPart1Control(new ComboBox(), tabPage8, "ctbRecodeOwner", x1, 10, 240);
             ctbRecodeOwner.DropDownStyle = ComboBoxStyle.DropDownList;
+            Caption(label51, "Reason:", ctbRecodeOwner);
             btnMultiTagScanning = AddPart1Control(new Button(), tabPage8, "btnMultiTagScanning", x2, 10, 160);
             btnMultiTagScanning.BackColor = Color.LightSalmon;
             btnStartReadTags = AddPart1Control(new Button(), tabPage8, "btnStartReadTags", x1, 44, 160);
@@ -2047,6 +2060,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // Start-up controls on other screens: clamp code (tabPage5), home (tabPage12),
             // salvage pallet and repair totals (tabPage16)
             txtClamp = AddPart1Control(new TextBox(), tabPage5, "txtClamp", 520, 400, 100);
+            Caption(label39, "Clamp code:", txtClamp);
             lblHomeDescription = AddPart1Control(new Label(), tabPage12, "lblHomeDescription", x1, 10, 520);
             lblSumMessage = AddPart1Control(new Label(), tabPage12, "lblSumMessage", x1, 44, 520);
             rr_panel = AddPart1Control(new Panel(), tabPage16, "rr_panel", x2, 10, 260);
@@ -2071,6 +2085,14 @@ namespace CabineTRACK.CALVENEX.RGStation
             control.Width = width;
             parent.Controls.Add(control);
             return control;
+        }
+
+        /// <summary>Shows a page's free generic label as the caption to the left of an input box.</summary>
+        private static void Caption(Label label, string text, Control box)
+        {
+            label.Text = text;
+            label.Location = new Point(box.Left - 140, box.Top + 3);
+            label.Visible = true;
         }
 
         // Finish-tag adoption (tabPage7)
