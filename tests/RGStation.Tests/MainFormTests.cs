@@ -165,6 +165,12 @@ namespace RGStation.Tests
             typeof(frmMain).GetMethod("SetOperationMode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, new object[] { mode });
         }
 
+        /// <summary>As the badge reader reports a scan.</summary>
+        private void ScanBadge(string number)
+        {
+            typeof(BadgeControl).GetMethod("OnRxBarcode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(F<BadgeControl>("_badgeControl"), new object[] { null, number });
+        }
+
         private void WaitForSuccess(string statusBox)
         {
             TextBox status = F<TextBox>(statusBox);
@@ -512,8 +518,7 @@ namespace RGStation.Tests
         {
             Start();
             BadgeControl badge = F<BadgeControl>("_badgeControl");
-            // As the badge reader reports a scan.
-            typeof(BadgeControl).GetMethod("OnRxBarcode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(badge, new object[] { null, "1001" });
+            ScanBadge("1001");
 
             WaitFor(() => F<ToolStripStatusLabel>("lblUserName").Text == "Alice Operator", "the user shown");
             Assert.Equal("1001", badge.CurrentUser.BadgeNumber);
@@ -557,7 +562,7 @@ namespace RGStation.Tests
         {
             File.WriteAllLines(_field, new[] { Line(TID1, BLANK96) });
             Start();
-            typeof(BadgeControl).GetMethod("OnRxBarcode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(F<BadgeControl>("_badgeControl"), new object[] { null, "1002" });
+            ScanBadge("1002");
             WaitFor(() => F<BadgeControl>("_badgeControl").CurrentUser != null, "the user logged on");
             F<TabControl>("tabControl1").SelectedTab = F<TabPage>("tabPage3");
 
