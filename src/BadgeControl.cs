@@ -257,7 +257,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             get
             {
-                return mLastActivityTime.Add(mActivityTimeout);
+                return mActivityTimeout == TimeSpan.MinValue ? DateTime.MaxValue : mLastActivityTime.Add(mActivityTimeout);
             }
         }
 

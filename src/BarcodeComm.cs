@@ -150,7 +150,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
     public void Connect()
     {
-      ConnectSerial( this.PortName, this.BaudRate );
+      ConnectSerial( this.PortName, this.BaudRate, this.Parity, this.DataBits, this.StopBits );
     }
 
     public void Connect( string PortName )
@@ -167,11 +167,15 @@ namespace CabineTRACK.CALVENEX.RGStation
     }
 
     /// <summary>
-    /// Only the port name from this overload reaches the connection. The link is then opened with
-    /// the stored baud rate and the fixed 8-N-1 framing.
+    /// The settings are stored, and the link is opened with them.
     /// </summary>
     public void Connect( string PortName, int BaudRate, Parity Parity, int DataBits, StopBits StopBits, Handshake HandShaking )
     {
+      this.BaudRate = BaudRate;
+      this.Parity = Parity;
+      this.DataBits = DataBits;
+      this.StopBits = StopBits;
+      _HandShake = HandShaking;
       Connect( PortName );
     }
 
@@ -230,7 +234,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
         // Raised outside the lock, so a handler that calls GetLastBarcodeData cannot deadlock
         // against this thread.
-        RxBarcode?.Invoke( this, _LastBarcodeScan );
+        RxBarcode?.Invoke( this, Line );
       }
     }
 
@@ -299,6 +303,7 @@ namespace CabineTRACK.CALVENEX.RGStation
       catch ( Exception e )
       {
         AppLogger.LogMsg( LogLevel.Error, "Barcode Reader on [{0}] Error: [{1}]", ComPort, e.Message );
+        test.Disconnect();
       }
       return Result;
     }

@@ -284,6 +284,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		///<summary>
 		///Public method to clear the WriteTag buffer.
 		///</summary>
+		[MethodImpl(MethodImplOptions.Synchronized)]	// not while a write pass uses the manager
 		public void ClearWriteTagBuffer()
 		{
 			// Clearing mCurrentItemNumber as well as the manager stops DoWriteTag from treating
@@ -345,9 +346,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 		public void StartFinishRecodeTag(List<PaintedItemRecord> PaintedItemList,
 			int NumTagsToProcess, bool IsGlaze, bool IsUnRecode, bool IsSPCCHR)
 		{
-			// The request is stored at once in mFinishTagReq, even when the list is null and
-			// nothing is queued.
-			mFinishTagReq = new FinishTagRequest(NumTagsToProcess, IsGlaze, IsUnRecode, IsSPCCHR);
+			// The request is filled here and handed to the worker thread, which stores it in
+			// mFinishTagReq; nothing is queued when the list is null.
+			FinishTagRequest request = new FinishTagRequest(NumTagsToProcess, IsGlaze, IsUnRecode, IsSPCCHR);
 
 			if (PaintedItemList != null)
 			{
@@ -356,18 +357,18 @@ namespace CabineTRACK.CALVENEX.RGStation
 					// For a finish, lookups go from component to parent. For an un-recode, the key
 					// is reversed to parent to component. Several components can share a parent,
 					// so only the first component for a parent is kept.
-					if (!mFinishTagReq.IsUnRecode)
-						mFinishTagReq.FinishRecodeList.Add(itemRec.ComponentItemBase, itemRec.ParentItemBase);
+					if (!request.IsUnRecode)
+						request.FinishRecodeList.Add(itemRec.ComponentItemBase, itemRec.ParentItemBase);
 					else
 					{
-						if (!mFinishTagReq.FinishRecodeList.ContainsKey(itemRec.ParentItemBase))
-							mFinishTagReq.FinishRecodeList.Add(itemRec.ParentItemBase, itemRec.ComponentItemBase);
+						if (!request.FinishRecodeList.ContainsKey(itemRec.ParentItemBase))
+							request.FinishRecodeList.Add(itemRec.ParentItemBase, itemRec.ComponentItemBase);
 					}
 				}
 
 				// The request is queued only when a list was supplied. An empty list still starts
 				// a process, but every tag then fails the cross reference lookup.
-				_EventQueue.Enqueue(new CtrlEvent(CtrlEventId.FinishRecodeStart, mFinishTagReq));
+				_EventQueue.Enqueue(new CtrlEvent(CtrlEventId.FinishRecodeStart, request));
 			}
 			else
 				AppLogger.LogMsg(LogLevel.INFO, "Attempt to enter FinishRecode processing state with no items to finish recode");
@@ -777,6 +778,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				// go to Idle state, able to accept user requests
 				_IsIdle = true;
+				SetState(CtrlState.Idle);
 			}
 			else
 				MercuryConcentratorClose();
@@ -939,7 +941,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			if (retStatus)
 			{
 				retStatus = _MercuryComm.SetProtocolConfiguration(ProtocolValue.GEN2_STARTQ,
-					SetQMode.EnableDynamicQ, (byte)1, (byte)mGen2Target);
+					SetQMode.EnableDynamicQ, mGen2StartingQ, (byte)mGen2Target);
 			}
 			// Set Gen2 MAX Q
 			if (retStatus)
@@ -1153,6 +1155,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				ArrayEx.GetSubset<ushort>(((EPCMemory)WTRec.NewTag).GetFullData(), 1, 3));
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void DoRecodeTag()
 		{
 			try
@@ -1358,6 +1361,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			return doneWriting;
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void DoFinishRecodeTag()
 		{
 			try
@@ -1589,9 +1593,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// followed by a timeout event.
 			_WriteTagEvent.Reset();
 			_ProcessTimeOutTimer.Change(Timeout.Infinite, Timeout.Infinite);
+			_IsIdle = true;
 			SetState(CtrlState.Idle);
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private bool DoWriteTag()
 		{
 			bool success = false;

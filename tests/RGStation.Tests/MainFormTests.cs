@@ -522,6 +522,9 @@ namespace RGStation.Tests
 
             WaitFor(() => F<ToolStripStatusLabel>("lblUserName").Text == "Alice Operator", "the user shown");
             Assert.Equal("1001", badge.CurrentUser.BadgeNumber);
+            Assert.True(badge.TimeoutTime > DateTime.Now, "the log-off time lies ahead");
+            badge.ActivityTimeout = TimeSpan.MinValue;  // no inactivity log-off
+            Assert.Equal(DateTime.MaxValue, badge.TimeoutTime);
         }
 
         [Fact]

@@ -64,13 +64,19 @@ namespace RGStation.Tests
         private void Connect()
         {
             var connected = new BlockingCollection<bool>();
+            var states = new BlockingCollection<MxeControl.CtrlState>();
             _reader.ConnectionStatusChanged += ok => connected.Add(ok);
+            _reader.StatusChange += (s, state) => states.Add(state);
             _reader.SerialNumber = "RGSIMTEST";
             _reader.Start();
             bool ok2;
-            while (connected.TryTake(out ok2, Wait))
-                if (ok2) return;
-            Assert.True(false, "reader did not connect");
+            while (connected.TryTake(out ok2, Wait) && !ok2) { }
+            Assert.True(ok2, "reader did not connect");
+            // once connected, the controller tells its listeners it is idle and ready
+            MxeControl.CtrlState state;
+            while (states.TryTake(out state, Wait))
+                if (state == MxeControl.CtrlState.Idle) return;
+            Assert.Fail("reader did not report Idle after connecting");
         }
 
         private List<RFIDTag> ReadOnce()
@@ -103,6 +109,7 @@ namespace RGStation.Tests
             Assert.Equal(TID1, result.TIDAsString);
             Assert.Contains(newTag.GetHexStringFull(), TagLine(TID1));
             Assert.Equal("# test field", File.ReadAllLines(_field)[0]);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => _reader.IsIdle, 5000), "the ended write left the reader busy");
         }
 
         [Fact]
