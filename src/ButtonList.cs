@@ -89,7 +89,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
           SuspendLayout();
           // Clearing and refilling rebuilds the buttons for the new grid size. The captions stay
-          // empty until SetPageIndex is called again.
+          // empty until SetPageIndex is called again. The old buttons are disposed.
+          foreach ( Control c in TLP_Buttons.Controls.Cast<Control>().ToArray() ) c.Dispose();
           TLP_Buttons.Controls.Clear();
           TLP_Buttons.ColumnCount = value;
           TLP_Buttons.ColumnStyles.Clear();
@@ -109,6 +110,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         if ( value != TLP_Buttons.RowCount )
         {
           SuspendLayout();
+          foreach ( Control c in TLP_Buttons.Controls.Cast<Control>().ToArray() ) c.Dispose();
           TLP_Buttons.Controls.Clear();
           TLP_Buttons.RowCount = value;
           TLP_Buttons.RowStyles.Clear();
@@ -189,8 +191,15 @@ namespace CabineTRACK.CALVENEX.RGStation
       }
       else if ( NumPages == 0 )
       {
-        // With no items, the label reads "0 of 0". Both paging buttons are then disabled, because
-        // OnLastPage holds at index 0.
+        // With no items, the label reads "0 of 0" and the page goes back to 0, so both paging
+        // buttons are disabled; the old captions are cleared and disabled.
+        mCurPageIndex = 0;
+        foreach ( Control c in TLP_Buttons.Controls )
+        {
+          c.Text    = null;
+          c.Tag     = -1;
+          c.Enabled = false;
+        }
         TXT_CurPage.Text = string.Format( "{0} of {0}", NumPages );
       }
       BTN_PrevPage.Enabled = !OnFirstPage;

@@ -112,6 +112,11 @@ namespace CabineTRACK.CALVENEX.RGStation
                 // The reported key is the button's Tag, not its Text or Name. Several buttons
                 // share one Tag, so the host cannot tell which of them was pressed.
                 SelectedLocation = RadioButtonClicked.Tag.ToString();
+                // Each panel is its own radio group: the buttons of the other panels are cleared,
+                // so pressing one of them again is a change too.
+                foreach (Control Group in Controls)
+                    if (!Group.Contains(RadioButtonClicked))
+                        ClearAllRadioButtons(Group);
                 Debouncer.Enabled = true;
             }
         }
@@ -907,7 +912,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 PanelChangeFile.Controls.Add(RadioButton_LOC_HCG6, 3, 1);
                 PanelChangeFile.Controls.Add(RadioButton_LOC_STA6, 1, 1);
                 PanelChangeFile.Controls.Add(RadioButton_LOC_INSP, 2, 2);
-                PanelChangeFile.Controls.Add(RadioButton_LOC_G2, 0, 4);
+                PanelChangeFile.Controls.Add(RadioButton_LOC_G2, 1, 4);
                 PanelChangeFile.Controls.Add(RadioButton_LOC_RPA, 0, 0);
                 PanelChangeFile.Controls.Add(RadioButton_LOC_ONA, 4, 0);
                 PanelChangeFile.Controls.Add(RadioButton_LOC_G1, 1, 0);
@@ -1030,7 +1035,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 PanelControls.Controls.Add(RadioButton_LOC_ONG, 7, 1);
                 PanelControls.Controls.Add(RadioButton_LOC_HCG4, 6, 0);
                 PanelControls.Controls.Add(RadioButton_LOC_OND, 3, 1);
-                PanelControls.Controls.Add(RadioButton_LOC_ONC, 9, 1);
+                PanelControls.Controls.Add(RadioButton_LOC_ONC, 8, 1);
                 PanelControls.Controls.Add(RadioButton_LOC_ONB, 1, 1);
                 PanelControls.Controls.Add(RadioButton_LOC_ONF, 2, 1);
                 PanelControls.Controls.Add(RadioButton_LOC_HCG3, 0, 0);

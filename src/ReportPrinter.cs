@@ -32,8 +32,8 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
 
             // Printing goes to the default printer via the print tool.
-            ReportPrintTool printTool = new ReportPrintTool(_rpt, false);
-            printTool.Print();
+            using (ReportPrintTool printTool = new ReportPrintTool(_rpt, false))
+                printTool.Print();
         }
 
         public static void PrintToPDF(XtraReport1 reportEstop, bool bPrint)

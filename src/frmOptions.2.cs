@@ -18,18 +18,18 @@ namespace CabineTRACK.CALVENEX.RGStation
     {
 		private bool ValidateControls()
 		{
-			TimeSpan dt1 = dtpShift1Start.Value.TimeOfDay;
+			TimeSpan dt1 = TruncateToMinutes(dtpShift1Start.Value.TimeOfDay);
 			// Only the time of day is compared, so shift 1 must start strictly earlier in the day
 			// than shift 2. Equal times are rejected, and no shift can run past midnight into the
 			// next one.
-			if (dt1.CompareTo(dtpShift2Start.Value.TimeOfDay) >= 0)
+			if (dt1.CompareTo(TruncateToMinutes(dtpShift2Start.Value.TimeOfDay)) >= 0)
 			{
 				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24986), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				dtpShift2Start.Focus();
 				return false;
 			}
-			dt1 = dtpShift2Start.Value.TimeOfDay;
-			if (dt1.CompareTo(dtpShift3Start.Value.TimeOfDay) >= 0)
+			dt1 = TruncateToMinutes(dtpShift2Start.Value.TimeOfDay);
+			if (dt1.CompareTo(TruncateToMinutes(dtpShift3Start.Value.TimeOfDay)) >= 0)
 			{
 				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25100), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				dtpShift3Start.Focus();
@@ -216,8 +216,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// The selected index is stored as a byte, so no selection (-1) is stored as 255.
 			App.Configuration.CALVENEX96_FilterValue = (byte)cboFilterValue.SelectedIndex;
 			App.Configuration.DuplicateTagWarnAndDisable = optDuplicateTagWarnAndDisable.Checked;
-			// Seconds are dropped before storing, so the order checked in ValidateControls still
-			// holds for whole minutes.
+			// Seconds are dropped before storing, as ValidateControls compared them.
 			App.Configuration.Shift1StartTime = TruncateToMinutes(dtpShift1Start.Value.TimeOfDay);
 			App.Configuration.Shift2StartTime = TruncateToMinutes(dtpShift2Start.Value.TimeOfDay);
 			App.Configuration.Shift3StartTime = TruncateToMinutes(dtpShift3Start.Value.TimeOfDay);

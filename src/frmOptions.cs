@@ -475,9 +475,8 @@ namespace CabineTRACK.CALVENEX.RGStation
             dtpShift3Start.Value = DateTime.Now.Date.Add(App.Configuration.Shift3StartTime);
 
             
-            // FindString does a prefix match, so a saved serial number that starts another entry's
-            // text selects the first such entry; -1 leaves no selection.
-            cboReaderSerialNumber.SelectedIndex = cboReaderSerialNumber.FindString(App.Configuration.RG900_SerialNumber);
+            // FindStringExact selects only the saved serial number's entry; -1 leaves no selection.
+            cboReaderSerialNumber.SelectedIndex = cboReaderSerialNumber.FindStringExact(App.Configuration.RG900_SerialNumber);
             
             // Every transmit power must fall within the limits the reader control reports. This
             // uses mReaderCtrl, so it must be set before the form loads.
