@@ -61,7 +61,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             if (GetLastInputInfo(ref lastInputInfo))
             {
                 DateTime LastInputTime = DateTime.Now;
-                return LastInputTime.Subtract(TimeSpan.FromMilliseconds(Environment.TickCount - lastInputInfo.dwTime));
+                return LastInputTime.Subtract(TimeSpan.FromMilliseconds((uint)Environment.TickCount - lastInputInfo.dwTime));
             }
             // If the call fails this returns DateTime.MinValue rather than throwing.
             return new DateTime();

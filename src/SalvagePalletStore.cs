@@ -91,6 +91,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					{
 						tableList.Add(SqlConnectionManager.GetStringValue(reader["TABLE_NAME"], "", true));
 					}
+					reader.Close();
 					return true;
 				}
 				catch (Exception err) { AppLogger.LogMsg(LogLevel.ERROR, "GetTableList(): " + err); }
@@ -113,6 +114,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					{
 						colList.Add(SqlConnectionManager.GetStringValue(reader["COLUMN_NAME"], "", true));
 					}
+					reader.Close();
 					return true;
 				}
 				catch (Exception err) { AppLogger.LogMsg(LogLevel.ERROR, "TableExists(): " + err); }
@@ -201,14 +203,16 @@ namespace CabineTRACK.CALVENEX.RGStation
 						Directory.CreateDirectory(tmpDirPath);
 					}
 
-					SqlCeEngine eng = new SqlCeEngine(dbConnectStr);
-					eng.CreateDatabase();
-					SqlCeConnection conn = new SqlCeConnection(dbConnectStr);
-					conn.Open();
+					using (SqlCeEngine eng = new SqlCeEngine(dbConnectStr))
+						eng.CreateDatabase();
+					using (SqlCeConnection conn = new SqlCeConnection(dbConnectStr))
+					{
+						conn.Open();
 
-					CreateTables(conn);
+						CreateTables(conn);
 
-					conn.Close();
+						conn.Close();
+					}
 
 					return true;
 				}
@@ -341,7 +345,8 @@ namespace CabineTRACK.CALVENEX.RGStation
                 bool rc = false;
                 try
                 {
-                    string sqlStr = string.Format("DELETE FROM SalvagePallet WHERE EPCData = {0} LIMIT {1}"
+                    // EPCData is the primary key, so this deletes at most one row.
+                    string sqlStr = string.Format("DELETE FROM SalvagePallet WHERE EPCData = {0}"
                         , AsValueString(epcStr, 60, false)
                         , AsValueString(ret));
 

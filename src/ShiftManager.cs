@@ -206,25 +206,31 @@ namespace CabineTRACK.CALVENEX.RGStation
                 mShiftCheckBusy = true;
             }
 
-            CheckForShiftChange();
-            // Polling is fast near a shift start and slow otherwise. Within 5 s it checks every
-            // 0.5 s, within 30 s every 5 s, and otherwise every 30 s. Duration() makes the gap
-            // absolute.
-            TimeSpan tsTimeToStartShift = (mNextStartShiftDateTime - DateTime.Now).Duration();
-            if (tsTimeToStartShift.TotalSeconds <= 5.0)
+            try
             {
-                mShiftCheckTimer.Interval = 500.0;
+                CheckForShiftChange();
+                // Polling is fast near a shift start and slow otherwise. Within 5 s it checks every
+                // 0.5 s, within 30 s every 5 s, and otherwise every 30 s. Duration() makes the gap
+                // absolute.
+                TimeSpan tsTimeToStartShift = (mNextStartShiftDateTime - DateTime.Now).Duration();
+                if (tsTimeToStartShift.TotalSeconds <= 5.0)
+                {
+                    mShiftCheckTimer.Interval = 500.0;
+                }
+                else if (tsTimeToStartShift.TotalSeconds <= 30.0)
+                {
+                    mShiftCheckTimer.Interval = 5000.0;
+                }
+                else
+                {
+                    mShiftCheckTimer.Interval = 30000.0;
+                }
             }
-            else if (tsTimeToStartShift.TotalSeconds <= 30.0)
+            finally
             {
-                mShiftCheckTimer.Interval = 5000.0;
+                // also when a shift change handler throws, so later checks still run
+                mShiftCheckBusy = false;
             }
-            else
-            {
-                mShiftCheckTimer.Interval = 30000.0;
-            }
-
-            mShiftCheckBusy = false;
         }
     }
 }

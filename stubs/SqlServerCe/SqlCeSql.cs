@@ -3,7 +3,7 @@
 //   N'text'                                  -> 'text'
 //   INFORMATION_SCHEMA.TABLES/COLUMNS/INDEXES -> sub-queries over sqlite_master
 //   SELECT [DISTINCT] TOP(n) ...             -> SELECT [DISTINCT] ... LIMIT n
-//   DELETE FROM t WHERE c LIMIT n            -> DELETE FROM t WHERE rowid IN (SELECT rowid FROM t WHERE c LIMIT n)
+// A DELETE with LIMIT, which SQL Server Compact does not parse, is refused as it refuses it.
 // Text inside quotes is left alone. nvarchar(n), datetime, int and [bracketed] names SQLite takes as they are.
 using System;
 using System.Text;
@@ -53,13 +53,8 @@ namespace System.Data.SqlServerCe
                 sql = m.Groups[1].Value + m.Groups[4].Value + " LIMIT " + n;
             }
 
-            m = s_deleteLimit.Match(sql);
-            if (m.Success)
-            {
-                string table = m.Groups[1].Value;
-                sql = "DELETE FROM " + table + " WHERE rowid IN (SELECT rowid FROM " + table
-                    + " WHERE " + m.Groups[2].Value + " LIMIT " + m.Groups[3].Value + ")";
-            }
+            if (s_deleteLimit.IsMatch(sql))
+                throw new NotSupportedException("There was an error parsing the query. [ Token in error = LIMIT ]");
             return sql;
         }
 

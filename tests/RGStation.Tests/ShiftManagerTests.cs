@@ -32,6 +32,27 @@ namespace RGStation.Tests
             Assert.Equal(shift, shiftNum);
         }
 
+        [Fact]
+        public void ShiftChangesAreStillSeenAfterAHandlerThrew()
+        {
+            TimeSpan now = DateTime.Now.TimeOfDay;
+            if (now > TimeSpan.FromHours(23.9))
+                return;     // the shifts below must start today
+            var changes = new System.Collections.Concurrent.BlockingCollection<int>();
+            var shifts = new ShiftManager(now.Add(TimeSpan.FromSeconds(1.5)), now.Add(TimeSpan.FromSeconds(3)), now.Add(TimeSpan.FromHours(0.05)));
+            shifts.OnShiftChange += mgr =>
+            {
+                changes.Add(mgr.CurrentShiftNum);
+                if (mgr.CurrentShiftNum == 1)
+                    throw new InvalidOperationException("a display that failed");
+            };
+
+            Assert.True(changes.TryTake(out int first, TimeSpan.FromSeconds(10)));
+            Assert.Equal(1, first);
+            Assert.True(changes.TryTake(out int second, TimeSpan.FromSeconds(10)), "the change to shift 2 went unseen");
+            Assert.Equal(2, second);
+        }
+
         [Theory]
         [InlineData("23:59:59", 1, "06:00", 1)]
         [InlineData("00:00:00", 0, "06:00", 1)]
