@@ -92,12 +92,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				itemNo = Ctrl.Text.Trim();
 				rfRec = null;
-				// A leading "-" or two spaces mark a prefixed entry; two characters are always
+				// A leading "-" or two spaces mark a prefixed entry; that prefix is
 				// dropped, so "-1234567" becomes "1234567" and the caret is moved to the end of
 				// the rewritten text.
 				if ( Regex.IsMatch( itemNo, "^(-| {2}|  )" ) )
 				{
-					itemNo = itemNo.Substring( 2 );
+					itemNo = Regex.Replace( itemNo, "^(-| {2}|  )", "" );
 
 					Ctrl.Text = itemNo;
 					( (TextBox)Ctrl ).SelectionStart = Ctrl.Text.Length;

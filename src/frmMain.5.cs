@@ -705,7 +705,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					defectListType = App.Configuration.DefectLocationCode_GlazedSR;
 					break;
 			}
-			_sortCodes = GetDefectLocationCodes(defectListType);
+			_sortCodes = GetDefectLocationCodes(defectListType) ?? new List<CodeInfo>();	// none when the look-up failed
 		}
 
 		private void btnNotifyWarning_Click(object sender, EventArgs e)

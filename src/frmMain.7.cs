@@ -192,7 +192,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 if (this.InvokeRequired)
                 {
                     // Shift changes arrive off the UI thread and are re-posted asynchronously. Any
-                    // exception after that is silently dropped.
+                    // exception after that is logged.
                     this.BeginInvoke(new ShiftManager.OnShiftChangeDelegate(OnShiftChange), new object[] { sender });
                     return;
                 }
@@ -204,8 +204,9 @@ namespace CabineTRACK.CALVENEX.RGStation
                     RefreshEPCDisplay();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                AppLogger.LogMsg(LogLevel.Error, "Showing the shift change: {0}", ex);
             }
         }
 
@@ -729,8 +730,9 @@ namespace CabineTRACK.CALVENEX.RGStation
                         break;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                AppLogger.LogMsg(LogLevel.Error, "Handling a tag write response: {0}", ex);
             }
         }
 
@@ -1162,7 +1164,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                         // Alpha drops from 255 to 0 while blue drops from 255 to 153, so the entry
                         // moves from white toward a yellow tint as it fades.
                         int A = 255 - (int)Math.Round(255.0 * delta);
-                        item.BackColor = Color.FromArgb(R, G, B, A);
+                        item.BackColor = Color.FromArgb(A, R, G, B);
                         // At the 30 second cap the timestamp is cleared, so the item is skipped on
                         // later passes and keeps its final color until it is read again. The next
                         // read sets it back to white and restamps it.

@@ -263,7 +263,10 @@ namespace RGStation.Tests
             File.WriteAllLines(_field, new[] { Line(TID1, BLANK128) });
             Start();
             F<Button>("btnInitMode").PerformClick();
-            F<TextBox>("tbItemNo").Text = "1001000";
+            TextBox item = F<TextBox>("tbItemNo");
+            item.Text = "-";
+            item.Text = "-1001000";     // the prefix is dropped, not the first digit
+            Assert.Equal("1001000", item.Text);
             F<TextBox>("tbMaxTags").Text = "2";
             F<ComboBox>("ctbOwner").SelectedIndex = 0;
             Application.DoEvents();
@@ -480,6 +483,25 @@ namespace RGStation.Tests
             string report = File.ReadAllText(Assert.Single(Directory.GetFiles(print)));
             Assert.Contains("Description=Base cabinet 12in, unfinished; Qty=1", report);
             Assert.False(F<Button>("ttnScrapAndRepairRemove").Enabled);
+        }
+
+        [Fact]
+        public void ScrapAndRepairWithoutDefectCodesAtTheHostOffersNoneAfterTheLocation()
+        {
+            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 4, ProcessCodes.E_DIAMOND)) });
+            App.Configuration.operationModes.Add(OperationMode.ScrapRepair);
+            App.Configuration.ExpectedProcCodeSR = 1;
+            App.Configuration.ScrapEnabledSR = true;
+            App.Configuration.DefectLocationCodeSR = "NOSUCHTYPE";
+            Start();
+            SetMode(OperationMode.ScrapRepair);
+            TabControl steps = F<TabControl>("tabControl2");
+
+            F<Button>("ttnScrapAndRepair").PerformClick();
+            WaitFor(() => steps.SelectedTab == F<TabPage>("tabPage18"), "the location step");
+            Under(F<Control>("panelTouchInterface1")).OfType<RadioButton>().First(r => r.Tag != null).Checked = true;
+            WaitFor(() => steps.SelectedTab == F<TabPage>("tabPage19"), "the defect step");
+            Assert.DoesNotContain(Under(F<Control>("buttonList1")).OfType<Button>(), b => b.Enabled && b.Tag is int i && i >= 0);
         }
 
         [Fact]
