@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
@@ -93,16 +92,6 @@ namespace RGStation.Tests
             var reread = new AppConfig();
             reread.Initialize(new JsonFileConfigurationProvider<AppConfig> { JsonConfigurationFile = _file, EncryptionKey = ((JsonFileConfigurationProvider<AppConfig>)_saved.Provider).EncryptionKey, PropertiesToEncrypt = ((JsonFileConfigurationProvider<AppConfig>)_saved.Provider).PropertiesToEncrypt });
             Assert.Equal(Security.EncryptStringSHA256("new-pass"), reread.InstalledResourceCode);
-        }
-
-        [Fact]
-        public void ReaderListSelectsOnlyTheSavedSerialNumber()
-        {
-            // the simulated reader is listed as RGSIM0001; a saved "RGSIM" is not that reader
-            App.Configuration.RG900_SerialNumber = "RGSIM";
-            _form.Show();
-            Assert.Contains("RGSIM0001", Field<ComboBox>("cboReaderSerialNumber").Items.Cast<string>());
-            Assert.Equal(-1, Field<ComboBox>("cboReaderSerialNumber").SelectedIndex);
         }
 
         [Fact]

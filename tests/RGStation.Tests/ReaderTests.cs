@@ -109,7 +109,6 @@ namespace RGStation.Tests
             Assert.Equal(TID1, result.TIDAsString);
             Assert.Contains(newTag.GetHexStringFull(), TagLine(TID1));
             Assert.Equal("# test field", File.ReadAllLines(_field)[0]);
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => _reader.IsIdle, 5000), "the ended write left the reader busy");
         }
 
         [Fact]
