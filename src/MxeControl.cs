@@ -770,6 +770,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// Initialize Reader
 			if (InitMercuryConn())
 			{
+				SetState(CtrlState.Idle);	// before the listeners hear of the connection
 				if (ConnectionStatusChanged != null)
 					ConnectionStatusChanged(true);
 
@@ -778,7 +779,6 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				// go to Idle state, able to accept user requests
 				_IsIdle = true;
-				SetState(CtrlState.Idle);
 			}
 			else
 				MercuryConcentratorClose();
