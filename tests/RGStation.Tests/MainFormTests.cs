@@ -178,7 +178,7 @@ namespace RGStation.Tests
             Assert.StartsWith("Completed Successfully", status.Text);
         }
 
-        private static IEnumerable<Control> Under(Control parent)
+        internal static IEnumerable<Control> Under(Control parent)
         {
             foreach (Control c in parent.Controls)
                 foreach (Control d in new[] { c }.Concat(Under(c)))

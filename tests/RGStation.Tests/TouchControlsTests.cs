@@ -9,18 +9,11 @@ namespace RGStation.Tests
     /// <summary>The Scrap &amp; Repair screen's touch controls: the location panel and the code button list.</summary>
     public class TouchControlsTests
     {
-        private static IEnumerable<Control> Under(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-                foreach (Control d in new[] { c }.Concat(Under(c)))
-                    yield return d;
-        }
-
         [Fact]
         public void ComplexLocationLayoutPutsEachButtonInItsOwnCellsInsideTheGrid()
         {
             var panel = new PanelTouchInterface { DisplayPanel = PanelTouchInterface.PanelStyle.Complex };
-            foreach (TableLayoutPanel grid in Under(panel).OfType<TableLayoutPanel>().Where(g => g.Visible))
+            foreach (TableLayoutPanel grid in MainFormTests.Under(panel).OfType<TableLayoutPanel>().Where(g => g.Visible))
             {
                 var used = new HashSet<string>();
                 foreach (RadioButton b in grid.Controls.OfType<RadioButton>())
@@ -40,7 +33,7 @@ namespace RGStation.Tests
         public void PressingAButtonAgainAfterOneInAnotherPanelSelectsItAgain()
         {
             var panel = new PanelTouchInterface { DisplayPanel = PanelTouchInterface.PanelStyle.Complex };
-            RadioButton[] first = Under(panel).OfType<TableLayoutPanel>().Where(g => g.Visible)
+            RadioButton[] first = MainFormTests.Under(panel).OfType<TableLayoutPanel>().Where(g => g.Visible)
                 .Select(g => g.Controls.OfType<RadioButton>().First(b => b.Tag != null)).ToArray();
             Assert.Equal(2, first.Length);
             Assert.NotEqual(first[0].Tag, first[1].Tag);
