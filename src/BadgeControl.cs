@@ -36,7 +36,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         protected System.TimeSpan mActivityTimeout;
         protected CALVENEXUser mUser;
 
-        protected ManualResetEvent mInactiveEvent;
+        protected ManualResetEvent mTimeoutChangedEvent;
         protected ManualResetEvent mBarcodeRead;
         #endregion
 
@@ -89,7 +89,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             mLocationId = -1;
             mNoBadgeReader = true;
 
-            mInactiveEvent = new ManualResetEvent(false);
+            mTimeoutChangedEvent = new ManualResetEvent(false);
             mBarcodeRead = new ManualResetEvent(false);
 
             // Values below 30 seconds become 30 seconds and values above 12 hours become 12 hours.
@@ -204,7 +204,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 mActivityTimeout = value;
                 // Wakes the worker thread so the wait it is in is recalculated with the new
                 // timeout.
-                mInactiveEvent.Set();	// Make sure that this change is noticed...
+                mTimeoutChangedEvent.Set();	// Make sure that this change is noticed...
             }
         }
 
@@ -297,7 +297,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 {
                     // The WaitAny index follows this array order: 0 shutdown, 1 timeout change, 2
                     // barcode read.
-                    WaitHandle[] Handles = { ShutdownEvent, mInactiveEvent, mBarcodeRead };
+                    WaitHandle[] Handles = { ShutdownEvent, mTimeoutChangedEvent, mBarcodeRead };
                     bool ShutdownRequest = false;
                     int WhichOccurred = -1;
 
@@ -327,7 +327,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                                 {
                                     // The events are manual reset, so they must be reset here or
                                     // every later wait would return at once.
-                                    mInactiveEvent.Reset();
+                                    mTimeoutChangedEvent.Reset();
                                 }
                                 else if (WhichOccurred == 2)
                                 {

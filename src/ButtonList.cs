@@ -28,7 +28,7 @@ namespace CabineTRACK.CALVENEX.RGStation
     internal TableLayoutPanel TLP_Buttons;
     internal Button BTN_PrevPage;
     internal Button BTN_NextPage;
-    internal Label TXT_CurPage;
+    internal Label LBL_CurPage;
 
     public event ButtonPressedDelegate ButtonPressed;
     public event PageChangedDelegate PageChanged;
@@ -184,7 +184,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             TLP_Buttons.Controls[c].Enabled = false;
           }
         }
-        TXT_CurPage.Text = string.Format( "{0} of {1}", mCurPageIndex + 1, NumPages );
+        LBL_CurPage.Text = string.Format( "{0} of {1}", mCurPageIndex + 1, NumPages );
         ResumeLayout();
         if ( TriggerEvent )
           PageChanged?.Invoke(this);
@@ -200,7 +200,7 @@ namespace CabineTRACK.CALVENEX.RGStation
           c.Tag     = -1;
           c.Enabled = false;
         }
-        TXT_CurPage.Text = string.Format( "{0} of {0}", NumPages );
+        LBL_CurPage.Text = string.Format( "{0} of {0}", NumPages );
       }
       BTN_PrevPage.Enabled = !OnFirstPage;
       BTN_NextPage.Enabled = !OnLastPage;
@@ -222,7 +222,7 @@ namespace CabineTRACK.CALVENEX.RGStation
     protected Control CreateNewControl()
     {
       Button ctrl = new Button() { Text = null, Tag = -1 };
-      ctrl.Click      += new EventHandler( Ctrl_Click );
+      ctrl.Click      += new EventHandler( ListButton_Click );
       ctrl.Font       = mButtonFont;
       ctrl.Margin     = mButtonMargin;
       ctrl.TextAlign  = mButtonTextAlign;
@@ -241,7 +241,7 @@ namespace CabineTRACK.CALVENEX.RGStation
       NextPage();
     }
 
-    private void Ctrl_Click( object sender, EventArgs e )
+    private void ListButton_Click( object sender, EventArgs e )
     {
       if ( sender as Button != null )
       {
@@ -269,7 +269,7 @@ namespace CabineTRACK.CALVENEX.RGStation
       this.TLP_Buttons = new System.Windows.Forms.TableLayoutPanel();
       this.BTN_PrevPage = new System.Windows.Forms.Button();
       this.BTN_NextPage = new System.Windows.Forms.Button();
-      this.TXT_CurPage = new System.Windows.Forms.Label();
+      this.LBL_CurPage = new System.Windows.Forms.Label();
       this.SuspendLayout();
       // 
       // TLP_Buttons
@@ -314,17 +314,17 @@ namespace CabineTRACK.CALVENEX.RGStation
       this.BTN_NextPage.UseVisualStyleBackColor = false;
       this.BTN_NextPage.Click += new System.EventHandler( this.BTN_NextPage_Click );
       // 
-      // TXT_CurPage
+      // LBL_CurPage
       // 
-      this.TXT_CurPage.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( ( System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom )
+      this.LBL_CurPage.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( ( System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom )
             | System.Windows.Forms.AnchorStyles.Right ) ) );
-      this.TXT_CurPage.Font = new System.Drawing.Font( "Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ( (byte)( 0 ) ) );
-      this.TXT_CurPage.Location = new System.Drawing.Point( 271, 96 );
-      this.TXT_CurPage.Name = "TXT_CurPage";
-      this.TXT_CurPage.Size = new System.Drawing.Size( 90, 50 );
-      this.TXT_CurPage.TabIndex = 20;
-      this.TXT_CurPage.Text = "0 of 0";
-      this.TXT_CurPage.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+      this.LBL_CurPage.Font = new System.Drawing.Font( "Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ( (byte)( 0 ) ) );
+      this.LBL_CurPage.Location = new System.Drawing.Point( 271, 96 );
+      this.LBL_CurPage.Name = "LBL_CurPage";
+      this.LBL_CurPage.Size = new System.Drawing.Size( 90, 50 );
+      this.LBL_CurPage.TabIndex = 20;
+      this.LBL_CurPage.Text = "0 of 0";
+      this.LBL_CurPage.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
       // 
       // ButtonList
       // 
@@ -333,7 +333,7 @@ namespace CabineTRACK.CALVENEX.RGStation
       this.Controls.Add( this.TLP_Buttons );
       this.Controls.Add( this.BTN_PrevPage );
       this.Controls.Add( this.BTN_NextPage );
-      this.Controls.Add( this.TXT_CurPage );
+      this.Controls.Add( this.LBL_CurPage );
       this.Name = "ButtonList";
       this.Size = new System.Drawing.Size( 364, 242 );
       this.ResumeLayout( false );

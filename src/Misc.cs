@@ -60,8 +60,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             lastInputInfo.dwTime = 0;
             if (GetLastInputInfo(ref lastInputInfo))
             {
-                DateTime LastInputTime = DateTime.Now;
-                return LastInputTime.Subtract(TimeSpan.FromMilliseconds((uint)Environment.TickCount - lastInputInfo.dwTime));
+                return DateTime.Now.Subtract(TimeSpan.FromMilliseconds((uint)Environment.TickCount - lastInputInfo.dwTime));
             }
             // If the call fails this returns DateTime.MinValue rather than throwing.
             return new DateTime();

@@ -153,7 +153,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			get { return "RFID Controller"; }
 		}
 
-		private string mCurrentItemNumber;
+		private string mCurrentTagTid;
 
 		protected WriteTagManager mWriteTagMgr;
 
@@ -210,7 +210,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			_ReadTagStopped = new AutoResetEvent(false);
 			_WriteTagStopped = new AutoResetEvent(false);
 			_KillTagStopped = new AutoResetEvent(false);
-			_ProcessTimeOutTimer = new System.Threading.Timer(IdlePollTagWriteResponse, null, Timeout.Infinite, Timeout.Infinite);
+			_ProcessTimeOutTimer = new System.Threading.Timer(ProcessTimeOutTimer_Callback, null, Timeout.Infinite, Timeout.Infinite);
 			// the order is the search order when connecting
 			BaudRateList = new List<int> { 115200, 9600, 230400, 57600, 38400, 19200 };
 			mWakeupInterval = DEFAULT_WAKEUP_INTERVAL_MS;
@@ -226,7 +226,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			// Uses the default 500 ms read window. The read runs once on the worker thread and is
 			// not a polling session.
-			ReadTag(500);
+			ReadTag(TIMEOUT_ms);
 		}
 		public void ReadTag(ushort Timeout_ms)
 		{
@@ -262,7 +262,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			// -1 is Timeout.Infinite for the process timer, so an inventory runs until
 			// StopInventory is called.
-			_ProcessTimeOut_ms = -1;
+			_ProcessTimeOut_ms = Timeout.Infinite;
 			InventoryRequest req = new InventoryRequest(TagTimeout_ms);
 			_EventQueue.Enqueue(new CtrlEvent(CtrlEventId.InventoryStart, req));
 		}
@@ -287,9 +287,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 		[MethodImpl(MethodImplOptions.Synchronized)]	// not while a write pass uses the manager
 		public void ClearWriteTagBuffer()
 		{
-			// Clearing mCurrentItemNumber as well as the manager stops DoWriteTag from treating
+			// Clearing mCurrentTagTid as well as the manager stops DoWriteTag from treating
 			// the next tag as a verify of a tag that has been forgotten.
-			mCurrentItemNumber = null;
+			mCurrentTagTid = null;
 			mWriteTagMgr = new WriteTagManager();
 		}
 
@@ -335,7 +335,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			RecodeTagRequest recodeTagReq = new RecodeTagRequest(CurrentItemNum, NewItemNum, NewProcCode, NumTagsToRecode);
 			// A recode has no process timeout, so it ends only on reaching its tag count or when
 			// stopped.
-			_ProcessTimeOut_ms = -1;
+			_ProcessTimeOut_ms = Timeout.Infinite;
 			_EventQueue.Enqueue(new CtrlEvent(CtrlEventId.RecodeTagStart, recodeTagReq));
 		}
 
@@ -726,7 +726,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		private void MercuryConcentratorOpen()
 		{
 			// determine communication port
-			string comPort = null;
+			string findError = null;
 			// 9600 is kept only when no search runs. Each Find method overwrites it through its
 			// out parameter.
 			int curBaudRate = 9600;
@@ -735,23 +735,23 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 			if (!string.IsNullOrEmpty(_SerialNumber))
 			{
-				comPort = FindFTDIReader(_SerialNumber, out curBaudRate);
+				findError = FindFTDIReader(_SerialNumber, out curBaudRate);
 			}
 			else if (!string.IsNullOrEmpty(_ComPort))
 			{
-				comPort = FindRS232Reader(_ComPort, out curBaudRate);
+				findError = FindRS232Reader(_ComPort, out curBaudRate);
 			}
 			else
 			{
 				// A non-empty text marks failure, which sends the controller to Faulted below when
 				// neither a serial number nor a COM port is configured.
-				comPort = "All communication methods checked";
+				findError = "All communication methods checked";
 			}
 
 
 			// The Find methods return null on success and a message on failure, so a non-empty
 			// string here means no reader was reached.
-			if (!string.IsNullOrEmpty(comPort))
+			if (!string.IsNullOrEmpty(findError))
 			{
 				// no connection
 				SetState(CtrlState.Faulted);
@@ -1022,7 +1022,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				foreach (RFIDTag tag in TagList)
 				{
-					string strTag = ((EPCMemory)tag.EPCData).GetHexStringFull();
+					string strTag = tag.EPCData.GetHexStringFull();
 					if (mInvRequest.TagMgr != null)
 					{
 						TagRecord tagRec;
@@ -1064,14 +1064,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 		///Reads the serialized tags in the field and reports them to the inventory
 		///or to the tag read listeners.
 		///</summary>
-		///<param name="TagMask"></param>
+		///<param name="TidWordCount"></param>
 		///<param name="Timeout_ms"></param>
-		private void DoIdlePollTagRead(byte TagMask, ushort Timeout_ms)
+		private void DoIdlePollTagRead(byte TidWordCount, ushort Timeout_ms)
 		{
 			List<RFIDTag> rfidTagList;
 			// Any reader failure ends this poll without raising events. An empty read still raises
 			// RFIDTagsRead with an empty list.
-			if (!DoReadTags(TagMask, Timeout_ms, out rfidTagList))
+			if (!DoReadTags(TidWordCount, Timeout_ms, out rfidTagList))
 				return;
 
 			// in an inventory?
@@ -1149,10 +1149,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// tag types are not written and return false.
 			if (WTRec.OriginalTag is CALVENEX128)
 				return DoWriteTagToConcentrator(WTRec.TIDAsBytes, 2,
-					ArrayEx.GetSubset<ushort>(((EPCMemory)WTRec.NewTag).GetFullData(), 1, 5));
+					ArrayEx.GetSubset<ushort>(WTRec.NewTag.GetFullData(), 1, 5));
 
 			return (WTRec.OriginalTag is CALVENEX96) && DoWriteTagToConcentrator(WTRec.TIDAsBytes, 2,
-				ArrayEx.GetSubset<ushort>(((EPCMemory)WTRec.NewTag).GetFullData(), 1, 3));
+				ArrayEx.GetSubset<ushort>(WTRec.NewTag.GetFullData(), 1, 3));
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -1263,17 +1263,17 @@ namespace CabineTRACK.CALVENEX.RGStation
 		///Creates the recode record for a tag not yet seen in this recode process
 		///and writes the new item number and process code.
 		///</summary>
-		private bool HandleRecodeNewTag(RFIDTag TA)
+		private bool HandleRecodeNewTag(RFIDTag FoundTag)
 		{
 			bool doneWriting = false;
 			WriteTagRecord newTag;
 
 			// Only CALVENEX tags whose item number equals CurrentItemNumber are recoded. All others
 			// are recorded with an error status so later polls ignore them.
-			IAWCTag scanTag = TA.EPCData as IAWCTag;
+			IAWCTag scanTag = FoundTag.EPCData as IAWCTag;
 			if (scanTag == null)
 			{
-				newTag = new WriteTagRecord(TA.EPCData, TA.TagData);
+				newTag = new WriteTagRecord(FoundTag.EPCData, FoundTag.TagData);
 				newTag.Status = WriteTagRecord.TagStatus.NotCALVENEXTag;
 				newTag.LastError = "Not an CALVENEX Tag";
 				doneWriting = true;
@@ -1282,7 +1282,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			else if (scanTag.ItemNumber != mRecodeTagReq.CurrentItemNumber)
 			{
-				newTag = new WriteTagRecord((EPCEncoding)scanTag, TA.TagData);
+				newTag = new WriteTagRecord((EPCEncoding)scanTag, FoundTag.TagData);
 				newTag.Status = WriteTagRecord.TagStatus.WrongItemNumber;
 				newTag.LastError = "Tag item number does not match the item to recode";
 				doneWriting = true;
@@ -1304,13 +1304,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 					// cannot be encoded in this tag's format. That tag is then reported as needing
 					// conversion.
 					recodedTag.ItemNumber = mRecodeTagReq.NewItemNumber;
-					newTag = new WriteTagRecord((EPCEncoding)scanTag, TA.TagData, (EPCEncoding)recodedTag);
+					newTag = new WriteTagRecord((EPCEncoding)scanTag, FoundTag.TagData, (EPCEncoding)recodedTag);
 					if (RFIDTagRead != null)
 						RFIDTagRead(this, scanTag);
 				}
 				catch (EPCFieldInvalidException)
 				{
-					newTag = new WriteTagRecord((EPCEncoding)scanTag, TA.TagData);
+					newTag = new WriteTagRecord((EPCEncoding)scanTag, FoundTag.TagData);
 					newTag.Status = WriteTagRecord.TagStatus.WouldRequireConversion;
 					newTag.LastError = "New item number would require a tag conversion";
 					doneWriting = true;
@@ -1331,7 +1331,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					if (RecodeResponse != null)
 						RecodeResponse(this, false, newTag, newTag.LastError);
 				}
-				else if (EPCMemory.Compare((EPCMemory)scanTag, (EPCMemory)newTag.NewTag) != 0)
+				else if (EPCMemory.Compare((EPCMemory)scanTag, newTag.NewTag) != 0)
 				{
 					mRecodeTagReq.IncrementTagsInProcess();
 					if (DoWriteRecodedTag(newTag))
@@ -1460,16 +1460,16 @@ namespace CabineTRACK.CALVENEX.RGStation
 		///Creates the finish recode record for a tag not yet seen in this process
 		///and writes the cross referenced item number and new process code.
 		///</summary>
-		private bool HandleFinishRecodeNewTag(RFIDTag TA)
+		private bool HandleFinishRecodeNewTag(RFIDTag FoundTag)
 		{
 			bool doneWriting = false;
 			bool visibilityOnly = false;
 			WriteTagRecord newTag;
 
-			IAWCTag scanTag = TA.EPCData as IAWCTag;
+			IAWCTag scanTag = FoundTag.EPCData as IAWCTag;
 			if (scanTag == null)
 			{
-				newTag = new WriteTagRecord(TA.EPCData, TA.TagData);
+				newTag = new WriteTagRecord(FoundTag.EPCData, FoundTag.TagData);
 				newTag.Status = WriteTagRecord.TagStatus.NotCALVENEXTag;
 				newTag.LastError = "Not an CALVENEX Tag";
 				newTag.ErrorCode = WriteTagRecord.TagError.NotCALVENEXTag;
@@ -1481,7 +1481,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				// Every CALVENEX tag is reported to finish listeners before it is checked, including
 				// tags that need no change.
-				OnFinishTagRead(scanTag, TA.RSSI);
+				OnFinishTagRead(scanTag, FoundTag.RSSI);
 
 				// determine if the tag already has the requested finish
 				switch (scanTag.ProcCodeCheck)
@@ -1507,7 +1507,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				if (visibilityOnly)
 				{
-					newTag = new WriteTagRecord((EPCEncoding)scanTag, TA.TagData);
+					newTag = new WriteTagRecord((EPCEncoding)scanTag, FoundTag.TagData);
 					newTag.ErrorCode = WriteTagRecord.TagError.None;
 					newTag.LastError = "Tag seen, no finish recode required";
 					newTag.Status = WriteTagRecord.TagStatus.Visibility;
@@ -1537,11 +1537,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 							recodedTag.ProcCode = mFinishTagReq.IsGlaze ? ProcessCodes.Decorated : ProcessCodes.None;
 
 						recodedTag.ItemNumber = newItemNumber;
-						newTag = new WriteTagRecord((EPCEncoding)scanTag, TA.TagData, (EPCEncoding)recodedTag);
+						newTag = new WriteTagRecord((EPCEncoding)scanTag, FoundTag.TagData, (EPCEncoding)recodedTag);
 					}
 					else
 					{
-						newTag = new WriteTagRecord((EPCEncoding)scanTag, TA.TagData);
+						newTag = new WriteTagRecord((EPCEncoding)scanTag, FoundTag.TagData);
 						newTag.Status = WriteTagRecord.TagStatus.RecodeLookupFailed;
 						newTag.LastError = "Item cross reference lookup failed";
 						newTag.ErrorCode = WriteTagRecord.TagError.RecodeLookupFailed;
@@ -1554,7 +1554,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 			if (!doneWriting)
 			{
-				if (EPCMemory.Compare((EPCMemory)scanTag, (EPCMemory)newTag.NewTag) != 0)
+				if (EPCMemory.Compare((EPCMemory)scanTag, newTag.NewTag) != 0)
 				{
 					if (DoWriteRecodedTag(newTag))
 					{
@@ -1600,7 +1600,6 @@ namespace CabineTRACK.CALVENEX.RGStation
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		private bool DoWriteTag()
 		{
-			bool success = false;
 			bool verified = false;
 			try
 			{
@@ -1610,15 +1609,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// No tag or a reader error leaves the process running. The next poll tries again
 				// until the timeout.
 				if (!status || tagList.Count==0)
-					return success;
+					return false;
 
 				// too many tags
 				if (tagList.Count > 1)
 				{
 					WriteTagRecord wtResult = null;
-					if (!string.IsNullOrEmpty(mCurrentItemNumber) && mWriteTagMgr.ContainsKey(mCurrentItemNumber))
+					if (!string.IsNullOrEmpty(mCurrentTagTid) && mWriteTagMgr.ContainsKey(mCurrentTagTid))
 					{
-						wtResult = mWriteTagMgr[mCurrentItemNumber];
+						wtResult = mWriteTagMgr[mCurrentTagTid];
 						wtResult.LastError = string.Format("{0} tags were found.",tagList.Count);
 						wtResult.ErrorCode = WriteTagRecord.TagError.NewTagError;
 					}
@@ -1626,50 +1625,50 @@ namespace CabineTRACK.CALVENEX.RGStation
 					{
 						wtResult = new WriteTagRecord(string.Format("{0} tags were found.", tagList.Count), WriteTagRecord.TagError.NewTagError);
 					}
-					mCurrentItemNumber = null;
+					mCurrentTagTid = null;
 					HandleTagWriteResult(wtResult);
 					return false;
 				}
 
 				// only handle 1 tag (currently)
-				RFIDTag TA = tagList[0];
+				RFIDTag FoundTag = tagList[0];
 
 
 				// check if this is a new tag
 				WriteTagRecord wtr = null;
-				// mCurrentItemNumber holds the TID of the tag being written. A different TID seen
+				// mCurrentTagTid holds the TID of the tag being written. A different TID seen
 				// before verification ends the process with an error instead of writing a second
 				// tag.
-				if (!string.IsNullOrWhiteSpace(mCurrentItemNumber) && mCurrentItemNumber != TA.TagDataHexString)
+				if (!string.IsNullOrWhiteSpace(mCurrentTagTid) && mCurrentTagTid != FoundTag.TagDataHexString)
 				{
-					AppLogger.LogMsg(LogLevel.WARNING, "Verifying tag {0}, but we read a different tag {1}", mCurrentItemNumber, TA.TagDataHexString);
-					if (mWriteTagMgr.ContainsKey(mCurrentItemNumber))
+					AppLogger.LogMsg(LogLevel.WARNING, "Verifying tag {0}, but we read a different tag {1}", mCurrentTagTid, FoundTag.TagDataHexString);
+					if (mWriteTagMgr.ContainsKey(mCurrentTagTid))
 					{
-						wtr = mWriteTagMgr[mCurrentItemNumber];
+						wtr = mWriteTagMgr[mCurrentTagTid];
 						wtr.ErrorCode = WriteTagRecord.TagError.NewTagError;
-						wtr.LastError = @"Verifying tag " + wtr.TIDAsString + @", but we read a different tag " + TA.TagDataHexString;
+						wtr.LastError = @"Verifying tag " + wtr.TIDAsString + @", but we read a different tag " + FoundTag.TagDataHexString;
 
 					}
 					else
 					{
-						wtr = new WriteTagRecord(@"Verifying tag " + mCurrentItemNumber + @", but we read a different tag " + TA.TagDataHexString, WriteTagRecord.TagError.NewTagError);
+						wtr = new WriteTagRecord(@"Verifying tag " + mCurrentTagTid + @", but we read a different tag " + FoundTag.TagDataHexString, WriteTagRecord.TagError.NewTagError);
 					}
 
-					mCurrentItemNumber = null;
+					mCurrentTagTid = null;
 					HandleTagWriteResult(wtr);
 					return false;
 
 				}
-				else if (!mWriteTagMgr.ContainsKey(TA.TagDataHexString))
+				else if (!mWriteTagMgr.ContainsKey(FoundTag.TagDataHexString))
 				{
-					HandleTagWriteNewTag(TA);
+					HandleTagWriteNewTag(FoundTag);
 					verified = true;
 
 				}
-				wtr = mWriteTagMgr[TA.TagDataHexString];
+				wtr = mWriteTagMgr[FoundTag.TagDataHexString];
 
 				// since we are basically polling here, use this to signal a verify vs a new tag
-				mCurrentItemNumber = TA.TagDataHexString;
+				mCurrentTagTid = FoundTag.TagDataHexString;
 
 				// A tag handled just now in HandleTagWriteNewTag is left until the next poll,
 				// which reads back and checks its result.
@@ -1681,12 +1680,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 						case WriteTagRecord.TagStatus.Verified:
 							wtr.LastError = "Tag already verified prior";
 							wtr.ErrorCode = WriteTagRecord.TagError.AlreadyVerified;
-							mCurrentItemNumber = null;
+							mCurrentTagTid = null;
 							HandleTagWriteResult(wtr);
 							break;
 						case WriteTagRecord.TagStatus.AlreadyCALVENEXTag:
 						case WriteTagRecord.TagStatus.NotCALVENEXTag:
-							mCurrentItemNumber = null;
+							mCurrentTagTid = null;
 							HandleTagWriteResult(wtr);
 							break;
 						case WriteTagRecord.TagStatus.Read:
@@ -1702,7 +1701,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 							break;
 
 						case WriteTagRecord.TagStatus.WriteSuccess:
-							if (!TA.EPCData.Equals(wtr.NewTag))
+							if (!FoundTag.EPCData.Equals(wtr.NewTag))
 							{
 								// wrong tag, retry write
 								wtr.Status = WriteTagRecord.TagStatus.WriteError;
@@ -1720,7 +1719,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 								_WriteTagEvent.Reset();
 								wtr.Status = WriteTagRecord.TagStatus.Verified;
 								wtr.ErrorCode = WriteTagRecord.TagError.Success;
-								mCurrentItemNumber = null;
+								mCurrentTagTid = null;
 								HandleTagWriteResult(wtr);
 							}
 							break;
@@ -1736,10 +1735,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 				AppLogger.LogMsg(LogLevel.WARNING, "Error handling write tag request: {0}", ex);
 				return false;
 			}
-			return success;
+			return false;
 		}
 
-		private bool DoReadTags(byte TagMask, ushort Timeout_ms, out List<RFIDTag> TagList)
+		private bool DoReadTags(byte TidWordCount, ushort Timeout_ms, out List<RFIDTag> TagList)
 		{
 			TagList = new List<RFIDTag>();
 			byte totalTagsFound = 0;
@@ -1751,7 +1750,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				retStat = _MercuryComm.ClearTagBuffer();
 
 				// check for serialization
-				retStat = _MercuryComm.ReadTagMultipleWithData(AntennaSelection.NO_SELECT, MemoryBank.TID, 0, TagMask, Timeout_ms, ref totalTagsFound);
+				retStat = _MercuryComm.ReadTagMultipleWithData(AntennaSelection.NO_SELECT, MemoryBank.TID, 0, TidWordCount, Timeout_ms, ref totalTagsFound);
 				if (retStat && totalTagsFound > 0)
 				{
 					List<RFIDTag> rawTagList = new List<RFIDTag>();
@@ -1793,20 +1792,20 @@ namespace CabineTRACK.CALVENEX.RGStation
 		///<summary>
 		///Creates the write record for a tag not yet seen in this write process.
 		///</summary>
-		///<param name="TA"></param>
+		///<param name="FoundTag"></param>
 		///<remarks>
 		///Performs the tag-write if match conditions are met.
 		///The write may take multiple iterations of DoWriteTag()
 		///if there are complications.
 		///</remarks>
-		protected bool HandleTagWriteNewTag(RFIDTag TA)
+		protected bool HandleTagWriteNewTag(RFIDTag FoundTag)
 		{
 			bool doneWriting = false;
 			// Initialize
-			WriteTagRecord newTag = new WriteTagRecord(TA.EPCData, TA.TagData, _TagDataToWrite);
+			WriteTagRecord newTag = new WriteTagRecord(FoundTag.EPCData, FoundTag.TagData, _TagDataToWrite);
 
 			// Check to see if we're in the middle of a write operation
-			IAWCTag scanTag = TA.EPCData as IAWCTag;
+			IAWCTag scanTag = FoundTag.EPCData as IAWCTag;
 			bool tagIsCALVENEX = scanTag != null;
 			// A plain write needs a tag that is not CALVENEX yet. A rewrite needs one that is CALVENEX
 			// already. Each mismatch ends the process with a status.
@@ -2026,7 +2025,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		///<summary>
 		///Process timer callback; queues a process timeout event.
 		///</summary>
-		private void IdlePollTagWriteResponse(object e)
+		private void ProcessTimeOutTimer_Callback(object e)
 		{
 			// Runs on a timer thread, so it only enqueues the event. The worker thread then
 			// performs the timeout.

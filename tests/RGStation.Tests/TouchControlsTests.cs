@@ -59,7 +59,7 @@ namespace RGStation.Tests
             Assert.Equal(0, list.CurrentPageIndex);
             Assert.All(list.TLP_Buttons.Controls.Cast<Control>(), b => Assert.False(b.Enabled));
             Assert.False(list.BTN_PrevPage.Enabled);
-            Assert.Equal("0 of 0", list.TXT_CurPage.Text);
+            Assert.Equal("0 of 0", list.LBL_CurPage.Text);
         }
     }
 }
