@@ -183,14 +183,14 @@ namespace CabineTRACK.CALVENEX.RGStation
             rr_total.Text = null;
             if (App.Configuration.ScrapAreaEnabledSR)
             {
-                btn_SR_Scrap.Visible = true;
+                btnSelectScrapAreaSR.Visible = true;
             }
             else
             {
-                btn_SR_Scrap.Visible = false;
+                btnSelectScrapAreaSR.Visible = false;
             }
 
-            buttonList2.SetButtonList(new List<string>() { "Choice 1", "Choice 2", "Choice 3", "Choice 4" });
+            buttonListQuantity.SetButtonList(new List<string>() { "Choice 1", "Choice 2", "Choice 3", "Choice 4" });
         }
 
         private void InitializeRepairForm()
@@ -235,9 +235,9 @@ namespace CabineTRACK.CALVENEX.RGStation
         private void PaintValuesInit()
         {
             _jobCount = 0;
-            _goodCount = 0;
-            _badCount = 0;
-            _totalCount = 0;
+            _repairCount = 0;
+            _scrapCount = 0;
+            _uniqueReadCount = 0;
             ShowInProcessCounters();
         }
 

@@ -245,8 +245,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         private void ttnFinishClearBuffer_Click(object sender, EventArgs e)
         {
             lstTagReadList.Items.Clear();
-            _totalCount = 0;
-            lblUniqueReadCount.Text = _totalCount.ToString();
+            _uniqueReadCount = 0;
+            lblUniqueReadCount.Text = _uniqueReadCount.ToString();
         }
 
         private void StartReadTag()
@@ -533,22 +533,22 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
 
         /// <summary>
-        /// Each tick advances the state only while PwrLoad returns a new state. When the state
-        /// stops changing, the timer turns itself off.
+        /// Each press moves to the next step while there is one; on the last step the button turns
+        /// itself off.
         /// </summary>
-        private void tmrPwrLoad_Tick(object sender, EventArgs e)
+        private void btnNextSR_Click(object sender, EventArgs e)
         {
             try
             {
-                RunStateSR result = GoNextRunState(_sortState);
+                RunStateSR result = GoNextRunState(_runStateSR);
                 
-                if (result != _sortState)
+                if (result != _runStateSR)
                 {
                     SetRunState(result);
                 }
                 else
                 {
-                    tmrPwrLoad.Enabled = false;
+                    btnNextSR.Enabled = false;
                 }
             }
             catch (Exception Ex)
@@ -558,20 +558,20 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
 
         /// <summary>
-        /// Works the same way as tmrPwrLoad_Tick, but drives PwrUnload.
+        /// Works the same way as btnNextSR_Click, but steps back.
         /// </summary>
-        private void tmrPwrUnload_Tick(object sender, EventArgs e)
+        private void btnBackSR_Click(object sender, EventArgs e)
         {
             try
             {
-                RunStateSR result = GoBackToRunState(_sortState);
-                if (result != _sortState)
+                RunStateSR result = GoBackToRunState(_runStateSR);
+                if (result != _runStateSR)
                 {
                     SetRunState(result);
                 }
                 else
                 {
-                    tmrPwrUnload.Enabled = false;
+                    btnBackSR.Enabled = false;
                 }
             }
             catch (Exception Ex)
@@ -580,7 +580,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
-        private void ttnScrapAndRepair_Click(object sender, EventArgs e)
+        private void btnScanTagSR_Click(object sender, EventArgs e)
         {
             if (!ReaderIsConnected)
                 return;
@@ -590,10 +590,10 @@ namespace CabineTRACK.CALVENEX.RGStation
             if (_operationMode != OperationMode.ScrapRepair)
                 return;
 
-            if (_sortState != RunStateSR.ReadTag)
+            if (_runStateSR != RunStateSR.ReadTag)
                 return;
 
-            ttnScrapAndRepair.Enabled = false;
+            btnScanTagSR.Enabled = false;
 
             // Refresh repaints the form so the disabled button shows before the read begins.
             Refresh();
@@ -618,18 +618,18 @@ namespace CabineTRACK.CALVENEX.RGStation
             finally
             {
                 Cursor = Cursors.Default;
-                ttnScrapAndRepair.Enabled = true;
+                btnScanTagSR.Enabled = true;
             }
         }
 
-        private void ChangeItemCount(Control sender, int ChngItemCnt)
+        private void buttonListDefects_ButtonPressed(Control sender, int defectIndex)
         {
             try
             {
-                // Indexes outside _sortCodes are ignored, and the state does not advance.
-                if (0 <= ChngItemCnt && ChngItemCnt < _sortCodes.Count)
+                // Indexes outside _defectCodes are ignored, and the state does not advance.
+                if (0 <= defectIndex && defectIndex < _defectCodes.Count)
                 {
-                    DefSelectionCodeChanged(_sortCodes[ChngItemCnt]);
+                    DefSelectionCodeChanged(_defectCodes[defectIndex]);
                     SetRunState(RunStateSR.SelectQuantity);
                 }
             }
@@ -639,13 +639,13 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
-        private void SelectWarningMessage(string MessageSelection)
+        private void panelTouchLocations_LocationSelected(string selectedLocationCode)
         {
             try
             {
                 // The chosen location code is paired with its description. Unknown codes get an
                 // empty description.
-                LocSelectionCodeChanged(new CodeInfo(MessageSelection, LookupLocationDescription(MessageSelection)));
+                LocSelectionCodeChanged(new CodeInfo(selectedLocationCode, LookupLocationDescription(selectedLocationCode)));
 
                 SetDefectCodeSelectionStates();
 
@@ -657,23 +657,23 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
-        private void ttnSaveRepairs_Click(object sender, EventArgs e)
+        private void btnSubmitSR_Click(object sender, EventArgs e)
         {
             // Pending codes are folded into the observation before validation. If validation
             // fails, they stay on _lastObservation.
-            if (_repairCode != null)
-                UpdateDatabaseWithRepairsLogic();
+            if (_selectedDefect != null)
+                AddSelectedCodesToObservation();
 
             if (!CanValidateSelections())
                 return;
 
-            ttnScrapAndRepair.Enabled = false;
+            btnScanTagSR.Enabled = false;
 
             Cursor = Cursors.WaitCursor;
 
             try
             {
-                if (LogConfirmedTagObservation(_lastObservation, chkBoxLabelRemovalDetailsSR.Checked))
+                if (LogConfirmedTagObservation(_lastObservation, chkNotifyProviderSR.Checked))
                 {
                     if (App.Configuration.UseSalvagePalletSR)
                     {
@@ -685,7 +685,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                             OnPalletTagAdded(_lastObservation.TagId, false);
 
                             lblScrapAndRepairSalvageTagCnt.Text = _palletGroup.GetQueueSize().ToString("N0");
-                            ttnScrapAndRepairRemove.Enabled = (_palletGroup.GetQueueSize() > 0);
+                            btnClosePalletSR.Enabled = (_palletGroup.GetQueueSize() > 0);
                         }
                     }
 
@@ -706,36 +706,36 @@ namespace CabineTRACK.CALVENEX.RGStation
             {
                 Cursor = Cursors.Default;
 
-                ttnScrapAndRepair.Enabled = true;
+                btnScanTagSR.Enabled = true;
             }
         }
 
-        private void udtForceSR_Click(object sender, EventArgs e)
+        private void btnResetCountersSR_Click(object sender, EventArgs e)
         {
-            btnSelectLocCode.Select();
+            btnAddLocationSR.Select();
             if (BigMessageBox.Show("Are_you_sure_you_want_to_reset_the_S&R_displays?", "S&R_Display_Reset", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                _goodCount = 0;
-                _badCount = 0;
+                _repairCount = 0;
+                _scrapCount = 0;
                 _storageCount = 0;
                 ShowInProcessCounters();
             }
         }
 
-        private void ttnSelectLocCode_Click(object sender, EventArgs e)
+        private void btnAddLocationSR_Click(object sender, EventArgs e)
         {
-            if (_sortState == RunStateSR.SelectObsType)
+            if (_runStateSR == RunStateSR.SelectObsType)
             {
-                UpdateDatabaseWithRepairsLogic();
+                AddSelectedCodesToObservation();
 
                 SetRunState(RunStateSR.SelectLocationCode);
 
-                btnSelectWarningMessage.Visible = false;
-                panelTouchInterface1.ClearSelection();
+                btnSubmitRG.Visible = false;
+                panelTouchLocations.ClearSelection();
             }
         }
 
-        private void ttnRepPwr_CheckedChanged(object sender, EventArgs e)
+        private void tglRepair_CheckedChanged(object sender, EventArgs e)
         {
             try
             {
@@ -750,7 +750,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
-        private void ttnScrapPowerReject_CheckedChanged(object sender, EventArgs e)
+        private void tglScrap_CheckedChanged(object sender, EventArgs e)
         {
             try
             {
@@ -765,11 +765,11 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
-        private void ttnScrapSalvage_CheckedChanged(object sender, EventArgs e)
+        private void tglLongTermStorage_CheckedChanged(object sender, EventArgs e)
         {
             try
             {
-                if (tglRepairScrapSalvage.Checked)
+                if (tglLongTermStorage.Checked)
                 {
                     ObsTypeChanged(TagObservation.ObservationType.InitializeTagRGInProcessLongTermStorage);
                 }
@@ -781,15 +781,15 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
-        private void SetDefectCode(Control sender, int chngDefectCode)
+        private void buttonListQuantity_ButtonPressed(Control sender, int quantityIndex)
         {
             try
             {
                 // Only four defect buttons are accepted. Index 0..3 becomes flag 1..4, for example
                 // index 2 sets flag 3.
-                if (0 <= chngDefectCode && chngDefectCode < 4)
+                if (0 <= quantityIndex && quantityIndex < 4)
                 {
-                    QuantitySelectionChanged(chngDefectCode + 1);
+                    QuantitySelectionChanged(quantityIndex + 1);
                     SetRunState(RunStateSR.SelectObsType);
                 }
             }
@@ -800,20 +800,20 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
 
         /// <summary>
-        /// Adds the current location and defect code _selectedIndex times. The first entry fills
+        /// Adds the current location and defect code _selectedQuantity times. The first entry fills
         /// the observation's main codes if its DefectCode is blank, and later entries go to
         /// SubCodes. For example, a quantity of 3 on a blank observation gives the main code plus 2
         /// sub-codes. A quantity of 0 adds nothing.
         /// </summary>
-        private void UpdateDatabaseWithRepairsLogic()
+        private void AddSelectedCodesToObservation()
         {
-            for (int i = 1; i <= _selectedIndex; i++)
+            for (int i = 1; i <= _selectedQuantity; i++)
             {
                 if (string.IsNullOrWhiteSpace(_lastObservation.DefectCode))
                 {
-                    _lastObservation.LocationCode = _sortCode.Code;
-                    _lastObservation.DefectCode = _repairCode.Code;
-                    _lastObservation.ProviderBasedScrap = chkBoxLabelRemovalDetailsSR.Checked;
+                    _lastObservation.LocationCode = _selectedLocation.Code;
+                    _lastObservation.DefectCode = _selectedDefect.Code;
+                    _lastObservation.ProviderBasedScrap = chkNotifyProviderSR.Checked;
                 }
                 else
                 {
@@ -823,7 +823,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     {
                         _lastObservation.SubCodes = new List<TagObservation.AWCCodeFlag>();
                     }
-                    _lastObservation.SubCodes.Add(new TagObservation.AWCCodeFlag(_sortCode.Code, _repairCode.Code, chkBoxLabelRemovalDetailsSR.Checked));
+                    _lastObservation.SubCodes.Add(new TagObservation.AWCCodeFlag(_selectedLocation.Code, _selectedDefect.Code, chkNotifyProviderSR.Checked));
                 }
             }
         }
@@ -842,15 +842,15 @@ namespace CabineTRACK.CALVENEX.RGStation
                 case RunStateSR.Startup:
                     return null;
                 case RunStateSR.ReadTag:
-                    return tabPage17;
+                    return tabReadTagSR;
                 case RunStateSR.SelectLocationCode:
-                    return tabPage18;
+                    return tabLocationSR;
                 case RunStateSR.SelectDefectCode:
-                    return tabPage19;
+                    return tabDefectSR;
                 case RunStateSR.SelectQuantity:
-                    return tabPage21;
+                    return tabQuantitySR;
                 case RunStateSR.SelectObsType:
-                    return tabPage20;
+                    return tabOutcomeSR;
             }
             return null;
         }

@@ -27,10 +27,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// Order matters here. The state being left is cleaned up first, the previous state
 				// is saved, and the new one is entered. Exceptions are logged and swallowed, so a
 				// failed transition can leave the state half changed.
-				ExitPreviousState(_sortState);
-				_previousSortState = _sortState;
-				_sortState = runStateSR;
-				EnterNewState(_sortState);
+				ExitPreviousState(_runStateSR);
+				_previousRunStateSR = _runStateSR;
+				_runStateSR = runStateSR;
+				EnterNewState(_runStateSR);
 			}
 			catch (Exception x1)
 			{
@@ -51,57 +51,57 @@ namespace CabineTRACK.CALVENEX.RGStation
 					switch (runStateSR)
 					{
 						case RunStateSR.Startup:
-							tmrPwrUnload.Enabled = false;
-							tmrPwrLoad.Enabled = false;
+							btnBackSR.Enabled = false;
+							btnNextSR.Enabled = false;
 							break;
 
 						case RunStateSR.ReadTag:
-							tmrPwrUnload.Enabled = false;
-							tmrPwrLoad.Enabled = _lastObservation != null;
+							btnBackSR.Enabled = false;
+							btnNextSR.Enabled = _lastObservation != null;
 							break;
 
 						case RunStateSR.SelectLocationCode:
-							tmrPwrUnload.Enabled = true;
-							tmrPwrLoad.Enabled = _sortCode != null;
+							btnBackSR.Enabled = true;
+							btnNextSR.Enabled = _selectedLocation != null;
 							break;
 
 						case RunStateSR.SelectDefectCode:
-							tmrPwrUnload.Enabled = true;
-							tmrPwrLoad.Enabled = _repairCode != null;
+							btnBackSR.Enabled = true;
+							btnNextSR.Enabled = _selectedDefect != null;
 							break;
 
 						case RunStateSR.SelectQuantity:
-							tmrPwrUnload.Enabled = true;
-							tmrPwrLoad.Enabled = _selectedIndex > 0;
+							btnBackSR.Enabled = true;
+							btnNextSR.Enabled = _selectedQuantity > 0;
 							break;
 
 						case RunStateSR.SelectObsType:
 							// The forced scrap path cannot go back, so both navigation buttons
 							// stay disabled.
-							if (_sortActive)
+							if (_forcedScrap)
 							{
-								tmrPwrUnload.Enabled = false;
-								tmrPwrLoad.Enabled = false;
+								btnBackSR.Enabled = false;
+								btnNextSR.Enabled = false;
 								ObsCodeReset();
 							}
 							else
 							{
-								tmrPwrUnload.Enabled = true;
-								tmrPwrLoad.Enabled = false;
-								btnSelectWarningMessage.Text = "Submit RG";
-								btnSelectWarningMessage.Visible = true;
+								btnBackSR.Enabled = true;
+								btnNextSR.Enabled = false;
+								btnSubmitRG.Text = "Submit RG";
+								btnSubmitRG.Visible = true;
 								ObsCodeReset();
 							}
 							break;
 
 						default:
-							tmrPwrUnload.Enabled = false;
-							tmrPwrLoad.Enabled = false;
+							btnBackSR.Enabled = false;
+							btnNextSR.Enabled = false;
 							break;
 					}
 
 					// point tab control at page for run state.
-					tabControl2.SelectedTab = GetPageFromState(_sortState);
+					tabControlStepsSR.SelectedTab = GetPageFromState(_runStateSR);
 				}
 				catch (Exception x1)
 				{
@@ -150,7 +150,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		RunStateSR GoBackToRunState(RunStateSR value)
 		{
-			switch (_sortState)
+			switch (_runStateSR)
 			{
 				case RunStateSR.Startup:
 					// there is no back state for this state
@@ -185,7 +185,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		RunStateSR GoNextRunState(RunStateSR value)
 		{
-			switch (_sortState)
+			switch (_runStateSR)
 			{
 				case RunStateSR.Startup:
 					break;
@@ -216,8 +216,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 		#region app funcs
 		private void ResetSelections()
 		{
-			_sortTag = null;
-			_sortRecord = null;
+			_scannedTagSR = null;
+			_itemRecordSR = null;
 			ShowAppResults(null, Color.Empty);
 		}
 
@@ -231,10 +231,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// On RG, we track the number of items repaired, scrapped, or moved to long term storage at this station.  On AG, these are tracked with
 				// the NewCount011, NewCount012, and NewCount013, fields
 				case TagObservation.ObservationType.InitializeTagRGInProcessRepair:
-					_goodCount++;
+					_repairCount++;
 					break;
 				case TagObservation.ObservationType.InitializeTagRGInProcessScrap:
-					_badCount++;
+					_scrapCount++;
 					break;
 				case TagObservation.ObservationType.InitializeTagRGInProcessLongTermStorage:
 					_storageCount++;
@@ -244,14 +244,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 		}
 		private void ShowInProcessCounters()
 		{
-			wUVrn4fnuE.Text = _badCount.ToString("#,##0");
-			V1gr9AHu05.Text = _storageCount.ToString("#,##0");
-			OpKrY6wKZq.Text = _goodCount.ToString("#,##0");
+			lblScrapCountSR.Text = _scrapCount.ToString("#,##0");
+			lblLongTermCountSR.Text = _storageCount.ToString("#,##0");
+			lblRepairCountSR.Text = _repairCount.ToString("#,##0");
 
 			// The button is enabled only while at least one outcome has been counted.
-			lwtrWDPbe3.Enabled = _badCount + _storageCount + _goodCount > 0;
+			btnResetCountersSR.Enabled = _scrapCount + _storageCount + _repairCount > 0;
 		}
-		private void OnTagReleased(List<RFIDTag> taglst)
+		private void ScrapRepairTagsRead(List<RFIDTag> taglst)
 		{
 			if (IsDisposed) { return; }
 			if (taglst == null)
@@ -317,7 +317,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// This flag switches the observation choices to scrap only, lets
 				// CanValidateSelections accept the observation without location or defect codes,
 				// and disables both navigation buttons in the SelectObsType state.
-				_sortActive = true;
+				_forcedScrap = true;
 				ChangeObsSelections();
 				SetRunState(RunStateSR.SelectObsType);
 				return;
@@ -357,34 +357,34 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 
 			// Lookup Item Info
-			if (_coreClient.LookupItemBase(oTag.ItemNumber, out _sortRecord, out _lastErrorCode,
+			if (_coreClient.LookupItemBase(oTag.ItemNumber, out _itemRecordSR, out _lastErrorCode,
 					out _lastErrorMessage))
 			{
-				panelTouchInterface1.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
+				panelTouchLocations.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
 				// Jewelry items use the simple panel, except bracelets. An item that cannot be
 				// found falls back to the complex panel.
-				if (_sortRecord.ProductGroup.Contains("JEWELRY") && !_sortRecord.SubType1.Contains("BRACELT"))
+				if (_itemRecordSR.ProductGroup.Contains("JEWELRY") && !_itemRecordSR.SubType1.Contains("BRACELT"))
 				{
-					panelTouchInterface1.DisplayPanel = PanelTouchInterface.PanelStyle.Simple;
+					panelTouchLocations.DisplayPanel = PanelTouchInterface.PanelStyle.Simple;
 				}
 			}
 			else
 			{
-				panelTouchInterface1.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
+				panelTouchLocations.DisplayPanel = PanelTouchInterface.PanelStyle.Complex;
 			}
 
 			// Add valid tag query
 			_lastObservation = new TagObservation(DateTime.Now, (EPCEncoding)oTag, null, 1, 1, TagObservation.ObservationType.Reset);
 
 			// Show results
-			if (_sortRecord == null)
+			if (_itemRecordSR == null)
 			{
 				ShowAppResults(sUri, Color.LightGreen, scanMessage, "ok tag with item not found");
 			}
 			else
 			{
-				ShowAppResults(sUri, Color.LightGreen, scanMessage, _sortRecord.Description,
-						_sortRecord.Department);
+				ShowAppResults(sUri, Color.LightGreen, scanMessage, _itemRecordSR.Description,
+						_itemRecordSR.Department);
 			}
 
 			// This must run after _lastObservation is set, because DefectLocationInit reads its process
@@ -407,7 +407,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				// if there is a defaulted defect code, then we can skip getting the inputs
 				// and defaulting to the location.
 
-				var locationInfo = new CodeInfo(_sortDestination, LookupLocationDescription(_sortDestination));
+				var locationInfo = new CodeInfo(_defaultLocationCode, LookupLocationDescription(_defaultLocationCode));
 				// locationInfo is always non-null because it was just constructed, so the else
 				// branch below never runs. A bad default location shows up only as a missing
 				// description.
@@ -459,22 +459,22 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				backColor = Control.DefaultBackColor;
 			}
-			zKQ9SBYKLJ.Text = uri;
-			nEI9N0n0r2.Text = text;
-			kQW9M3KngR.Text = text1;
-			Wd89mqZJ6Z.Text = text2;
-			jRd97Fnd4M.BackColor = backColor;
+			lblScanUriSR.Text = uri;
+			lblScanMessageSR.Text = text;
+			lblScanDetailSR.Text = text1;
+			lblScanDetail2SR.Text = text2;
+			pnlScanResultSR.BackColor = backColor;
 			Refresh();
 
 		}
 
 		/// <summary>
-		/// This is a linear search in _sortCodes, the list loaded by DefectLocationInit. It returns
+		/// This is a linear search in _defectCodes, the list loaded by DefectLocationInit. It returns
 		/// null when the code is absent.
 		/// </summary>
 		private CodeInfo LookupDefectCode(string code)
 		{
-			foreach (CodeInfo oInfo in _sortCodes)
+			foreach (CodeInfo oInfo in _defectCodes)
 			{
 				if (oInfo.Code == code)
 				{
@@ -486,68 +486,68 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private void LocSelectionCodeChanged(CodeInfo codeInfo)
 		{
-			_sortCode = codeInfo;
-			QiV9xVwJr5.Text = _sortCode.Code + " - " +
-				_sortCode.Data1;
+			_selectedLocation = codeInfo;
+			lblSelectedLocationSR.Text = _selectedLocation.Code + " - " +
+				_selectedLocation.Data1;
 			ResetSelectedDefect();
 		}
 
 		private void ResetSelectedLocation()
 		{
-			_sortCode = null;
-			QiV9xVwJr5.Text = null;
-			buttonList1.SetButtonList(new List<string>());
+			_selectedLocation = null;
+			lblSelectedLocationSR.Text = null;
+			buttonListDefects.SetButtonList(new List<string>());
 		}
 
 		private void SetDefectCodeSelectionStates()
 		{
 			var codes = new List<string>();
-			foreach (CodeInfo oInfo in _sortCodes)
+			foreach (CodeInfo oInfo in _defectCodes)
 			{
 				string code = oInfo.Code + " - " + oInfo.Data1;
 				codes.Add(code);
 			}
 
-			buttonList1.SetButtonList(codes);
+			buttonListDefects.SetButtonList(codes);
 		}
 
 		private void DefSelectionCodeChanged(CodeInfo codeInfo)
 		{
-			_repairCode = codeInfo;
-			UYj9owEd6P.Text = _repairCode.Code + " - " +
-				_repairCode.Data1;
+			_selectedDefect = codeInfo;
+			lblSelectedDefectSR.Text = _selectedDefect.Code + " - " +
+				_selectedDefect.Data1;
 		}
 
 		private void ResetSelectedDefect()
 		{
-			_repairCode = null;
-			UYj9owEd6P.Text = null;
+			_selectedDefect = null;
+			lblSelectedDefectSR.Text = null;
 		}
 
 		void QuantitySelectionChanged(int quantity)
 		{
-			_selectedIndex = quantity;
+			_selectedQuantity = quantity;
 		}
 
 		private void ResetSelectedQuantity()
 		{
 			// -1 marks that no quantity has been chosen. It keeps the forward button disabled,
 			// since that needs a quantity above zero.
-			_selectedIndex = -1;
+			_selectedQuantity = -1;
 		}
 
 		private void ChangeObsSelections()
 		{
 			// when confirming a tag repaired too many times, there is not a salvage but there is a QC/lab selection
-			if (_sortActive)
+			if (_forcedScrap)
 			{
-				tglRepairScrapSalvage.Visible = false;
+				tglLongTermStorage.Visible = false;
 				tglScrap.Visible = true;
 				tglRepair.Visible = false;
 			}
 			else
 			{
-				tglRepairScrapSalvage.Visible = App.Configuration.LongTermStorageEnabledSR;
+				tglLongTermStorage.Visible = App.Configuration.LongTermStorageEnabledSR;
 				tglScrap.Visible = App.Configuration.ScrapEnabledSR;
 				tglRepair.Visible = App.Configuration.SalvageEnabledSR;
 			}
@@ -583,15 +583,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 						s = null;
 						break;
 				}
-				b1l90LVb8a.Text = s;
-				b1l90LVb8a.Visible = s != null;
+				btnSubmitSR.Text = s;
+				btnSubmitSR.Visible = s != null;
 				this.ResumeLayout();
 			}
 			else
 			{
 				// if confirmation not required, then just process the form input (the hidden
 				// Submit button would ignore PerformClick)
-				ttnSaveRepairs_Click(b1l90LVb8a, EventArgs.Empty);
+				btnSubmitSR_Click(btnSubmitSR, EventArgs.Empty);
 			}
 		}
 
@@ -599,15 +599,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			_observationType = TagObservation.ObservationType.Reset;
 			this.SuspendLayout();
-			foreach (Control w in gSO9DClQJy.Controls)
+			foreach (Control w in flpOutcomeSR.Controls)
 			{
 				if (w is RadioButton r)
 				{
 					r.Checked = false;
 				}
 			}
-			b1l90LVb8a.Text = "Submit";
-			b1l90LVb8a.Visible = false;
+			btnSubmitSR.Text = "Submit";
+			btnSubmitSR.Visible = false;
 			this.ResumeLayout();
 		}
 
@@ -617,7 +617,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private bool CanValidateSelections()
 		{
-			if (_sortActive)
+			if (_forcedScrap)
 			{
 				return _lastObservation != null && _lastObservation.TagId != null && _lastObservation.ObsType != TagObservation.ObservationType.Reset;
 			}
@@ -634,8 +634,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			e.UserId = _badgeControl.CurrentUser?.BadgeNumber;
 			e.ProviderBasedScrap = transitionalScrap;
-			e.Code3 = _lastEpc;
-			e.Code4 = _lastSerial;
+			e.Code3 = _notifyProviderCode;
+			e.Code4 = _scrapAreaCode;
 			return _coreClient.LogTagObservation(e);
 		}
 
@@ -654,26 +654,26 @@ namespace CabineTRACK.CALVENEX.RGStation
 		private void ResetState()
 		{
 			if (IsDisposed) { return; }
-			_sortActive = false;
+			_forcedScrap = false;
 			ChangeObsSelections();
 			
-			jRd97Fnd4M.BackColor = Control.DefaultBackColor;
-			btnSelectWarningMessage.Visible = false;
+			pnlScanResultSR.BackColor = Control.DefaultBackColor;
+			btnSubmitRG.Visible = false;
 
 			_lastObservation = null;
-			_sortTag = null;
+			_scannedTagSR = null;
 
-			zKQ9SBYKLJ.Text = null;
-			nEI9N0n0r2.Text = null;
-			kQW9M3KngR.Text = null;
-			Wd89mqZJ6Z.Text = null;
+			lblScanUriSR.Text = null;
+			lblScanMessageSR.Text = null;
+			lblScanDetailSR.Text = null;
+			lblScanDetail2SR.Text = null;
 
-			tmrPwrUnload.Enabled = false;
-			tmrPwrLoad.Enabled = false;
+			btnBackSR.Enabled = false;
+			btnNextSR.Enabled = false;
 
-			_sortRecord = null;
+			_itemRecordSR = null;
 
-			panelTouchInterface1.ClearSelection();
+			panelTouchLocations.ClearSelection();
 			ResetSelectedLocation();
 			ResetSelectedDefect();
 
@@ -705,17 +705,17 @@ namespace CabineTRACK.CALVENEX.RGStation
 					defectListType = App.Configuration.DefectLocationCode_GlazedSR;
 					break;
 			}
-			_sortCodes = GetDefectLocationCodes(defectListType) ?? new List<CodeInfo>();	// none when the look-up failed
+			_defectCodes = GetDefectLocationCodes(defectListType) ?? new List<CodeInfo>();	// none when the look-up failed
 		}
 
-		private void btnNotifyWarning_Click(object sender, EventArgs e)
+		private void btnClearNotifyProviderSR_Click(object sender, EventArgs e)
 		{
-			txtBoxRemovalLocation.Text = "";
-			txtBoxRemovalLocation.Visible = false;
-			_lastEpc = null;
+			txtNotifyProviderSR.Text = "";
+			txtNotifyProviderSR.Visible = false;
+			_notifyProviderCode = null;
 		}
 
-		private void btnSelectNotifyTest_Click(object sender, EventArgs e)
+		private void btnSelectNotifyProviderSR_Click(object sender, EventArgs e)
 		{
 			if (App.Configuration.ProviderLocationEnabledSR)
 			{
@@ -723,7 +723,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 		}
 
-		private void btnSelectWealthCertificate_Click(object sender, EventArgs e)
+		private void btnSelectScrapAreaSR_Click(object sender, EventArgs e)
 		{
 			ScrapAreaSelectionEvents(true);
 		}
@@ -732,7 +732,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			// This is true when the feature is off, when the notify option is unchecked, or when a
 			// provider code has already been chosen.
-			return (!App.Configuration.ProviderLocationEnabledSR || chkBoxLabelRemovalDetailsSR.Checked == false || !string.IsNullOrWhiteSpace(_lastEpc));
+			return (!App.Configuration.ProviderLocationEnabledSR || chkNotifyProviderSR.Checked == false || !string.IsNullOrWhiteSpace(_notifyProviderCode));
 		}
 
 		/// <summary>Called from UI button events.</summary> 
@@ -740,8 +740,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			if (force || this.NotifyProviderSelectionsMade() == false)
 			{
-				_lastEpc = null;
-				txtBoxRemovalLocation.Visible = true;
+				_notifyProviderCode = null;
+				txtNotifyProviderSR.Visible = true;
 				List<CodeInfo> lstCodes = GetFilteredListOfMasterCodesXRef("NOTIFY_PROVIDER");
 				if (lstCodes == null || lstCodes.Count == 0)
 				{
@@ -754,12 +754,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 					{
 						if (oFrm.ShowDialog() == DialogResult.OK)
 						{
-							txtBoxRemovalLocation.Text = oFrm.SelectedCode.ToString();
-							_lastEpc = oFrm.SelectedCode.Code;
+							txtNotifyProviderSR.Text = oFrm.SelectedCode.ToString();
+							_notifyProviderCode = oFrm.SelectedCode.Code;
 						}
 						else
 						{
-							txtBoxRemovalLocation.Text = "(SELECT)";
+							txtNotifyProviderSR.Text = "(SELECT)";
 						}
 					}
 				}
@@ -770,7 +770,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		private bool ScrapAreaSelected()
 		{
 			// This is true when the scrap area feature is off or an area code has been chosen.
-			return (!App.Configuration.ScrapAreaEnabledSR || !string.IsNullOrWhiteSpace(_lastSerial));
+			return (!App.Configuration.ScrapAreaEnabledSR || !string.IsNullOrWhiteSpace(_scrapAreaCode));
 		}
 
 		/// <summary>Called from UI button events.</summary> 
@@ -778,13 +778,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			if (force || this.ScrapAreaSelected() == false)
 			{
-				_lastSerial = null;
+				_scrapAreaCode = null;
 				List<CodeInfo> lstCodes = GetScrapAreaCodes(App.Configuration.ScrapAreaGroupSR);
 				if (lstCodes == null || lstCodes.Count == 0)
 				{
 					BigMessageBox.Show("Unable to locate a list of combined selections needed for Transition Scrap Area within Master List database.",
 						"RG Station", MessageBoxButtons.OK, MessageBoxIcon.Error);
-					_lastSerial = null;
+					_scrapAreaCode = null;
 				}
 				else
 				{
@@ -793,12 +793,12 @@ namespace CabineTRACK.CALVENEX.RGStation
 						if (oFrm.ShowDialog() == DialogResult.OK)
 						{
 							txtBoxScrapArea.Text = oFrm.SelectedCode.ToString();
-							_lastSerial = oFrm.SelectedCode.Code;
+							_scrapAreaCode = oFrm.SelectedCode.Code;
 						}
 						else
 						{
 							txtBoxScrapArea.Text = "(SELECT)";
-							_lastSerial = null;
+							_scrapAreaCode = null;
 						}
 					}
 				}

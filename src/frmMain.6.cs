@@ -1050,17 +1050,17 @@ namespace CabineTRACK.CALVENEX.RGStation
                 this.txtBoxScrapArea.Visible = App.Configuration.ScrapAreaEnabledSR;
                 if (!App.Configuration.ScrapAreaEnabledSR)
                 {
-                    this._lastSerial = null;
+                    this._scrapAreaCode = null;
                 }
                 else if (this._runMode == RunModes.ScrapAndRepair)
                 {
                     this.ScrapAreaSelectionEvents(false);
                 }
 
-                this.txtBoxRemovalLocation.Visible = App.Configuration.ProviderLocationEnabledSR && this.chkBoxLabelRemovalDetailsSR.Checked;
+                this.txtNotifyProviderSR.Visible = App.Configuration.ProviderLocationEnabledSR && this.chkNotifyProviderSR.Checked;
                 if (!App.Configuration.ProviderLocationEnabledSR)
                 {
-                    this._lastEpc = null;
+                    this._notifyProviderCode = null;
                 }
                 else if (this._runMode == RunModes.ScrapAndRepair)
                 {

@@ -660,7 +660,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                         }
                     case RunModes.ScrapAndRepair:
                         {
-                            OnTagReleased(tagList);
+                            ScrapRepairTagsRead(tagList);
                             break;
                         }
                     case RunModes.SingleTagRSSI:
@@ -952,7 +952,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 case RunModes.ScrapAndRepair:
                     // A timeout passes null so the scrap-and-repair handler can treat it as no
                     // tags read.
-                    OnTagReleased(null);
+                    ScrapRepairTagsRead(null);
                     break;
                 
             }
@@ -1063,8 +1063,8 @@ namespace CabineTRACK.CALVENEX.RGStation
                     this.lstTagReadList.Items.Insert(0, newItem);
                     // The unique read count rises only when a new key is added. Repeat reads of a
                     // listed tag raise just that row's count column.
-                    this._totalCount++;
-                    this.lblUniqueReadCount.Text = this._totalCount.ToString();
+                    this._uniqueReadCount++;
+                    this.lblUniqueReadCount.Text = this._uniqueReadCount.ToString();
                 }
 
             }

@@ -270,7 +270,7 @@ public partial class frmMain : Form
                 tabControl1.SelectedIndex = 4;
                 break;
             case OperationMode.ScrapRepair:
-                _sortState = RunStateSR.ReadTag;
+                _runStateSR = RunStateSR.ReadTag;
                 _mxeControl.TxPower = App.Configuration.ScrapRepairTxPower_dBm;
                 tabControl1.SelectedIndex = 15;
                 break;
@@ -465,7 +465,7 @@ public partial class frmMain : Form
             {
                 // The count display is reset only after a successful close.
                 lblScrapAndRepairSalvageTagCnt.Text = 0.ToString(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(7922));
-                ttnScrapAndRepairRemove.Enabled = false;
+                btnClosePalletSR.Enabled = false;
             }
             else
             {

@@ -129,34 +129,33 @@ namespace CabineTRACK.CALVENEX.RGStation
         FinishTagRepair _finishTagRepair;
         SortedList<string, string> _locationNames;
         /// <summary>
-        /// The previous sort state is kept beside the current one so the state before a transition
+        /// The previous step is kept beside the current one so the step before a transition
         /// can still be read.
         /// </summary>
-        frmMain.RunStateSR _sortState;
-        frmMain.RunStateSR _previousSortState;
-        bool _sortActive;
-        List<CodeInfo> _sortCodes;
+        frmMain.RunStateSR _runStateSR;
+        frmMain.RunStateSR _previousRunStateSR;
+        bool _forcedScrap;
+        List<CodeInfo> _defectCodes;
         TagObservation _lastObservation;
-        IAWCTag _sortTag;
-        RFIDItemBaseRecord _sortRecord;
-        string _sortDestination;
-        CodeInfo _sortCode;
+        IAWCTag _scannedTagSR;
+        RFIDItemBaseRecord _itemRecordSR;
+        string _defaultLocationCode;
+        CodeInfo _selectedLocation;
         /// <summary>
         /// Code of the reason chosen for the current job (recode, kill, repair); empty when none is chosen.
         /// </summary>
         string _chosenReason;
-        CodeInfo _repairCode;
+        CodeInfo _selectedDefect;
         /// <summary>
-        /// -1 means no item is selected, matching the WinForms convention for an empty selection
-        /// index.
+        /// -1 means no quantity has been chosen yet.
         /// </summary>
-        int _selectedIndex = -1;
+        int _selectedQuantity = -1;
         TagObservation.ObservationType _observationType;
-        string _lastEpc;
-        string _lastSerial;
-        int _goodCount;
-        int _badCount;
-        int _totalCount;
+        string _notifyProviderCode;
+        string _scrapAreaCode;
+        int _repairCount;
+        int _scrapCount;
+        int _uniqueReadCount;
         /// <summary>
         /// Upper bound on the history kept for display.
         /// </summary>
@@ -384,7 +383,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal ColumnHeader columnHeader29;
         internal ColumnHeader columnHeader30;
         internal ColumnHeader columnHeader31;
-        private TabPage tabPage16;
+        private TabPage tabScrapAndRepair;
         internal Panel panel4;
         internal Label label80;
         internal Label label81;
@@ -406,21 +405,21 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Label label92;
         internal Label label93;
         internal Label label94;
-        internal TabControl tabControl2;
-        internal TabPage tabPage17;
+        internal TabControl tabControlStepsSR;
+        internal TabPage tabReadTagSR;
         internal Button button29;
-        internal TabPage tabPage18;
-        internal PanelTouchInterface panelTouchInterface1;
-        internal TabPage tabPage19;
-        internal TabPage tabPage20;
+        internal TabPage tabLocationSR;
+        internal PanelTouchInterface panelTouchLocations;
+        internal TabPage tabDefectSR;
+        internal TabPage tabOutcomeSR;
         internal TableLayoutPanel tableLayoutPanel4;
         internal RadioButton radioButton3;
         internal RadioButton radioButton4;
         internal RadioButton radioButton5;
         internal Button button30;
-        internal TabPage tabPage21;
-        internal ButtonList buttonList1;
-        internal ButtonList buttonList2;
+        internal TabPage tabQuantitySR;
+        internal ButtonList buttonListDefects;
+        internal ButtonList buttonListQuantity;
         internal RadioButton radioButton6;
         internal RadioButton radioButton7;
         internal Panel panel7;

@@ -453,17 +453,17 @@ namespace RGStation.Tests
             Start();
             SetMode(OperationMode.ScrapRepair);
             Assert.Equal(15, F<TabControl>("tabControl1").SelectedIndex);
-            TabControl steps = F<TabControl>("tabControl2");
+            TabControl steps = F<TabControl>("tabControlStepsSR");
 
-            F<Button>("ttnScrapAndRepair").PerformClick();
-            WaitFor(() => steps.SelectedTab == F<TabPage>("tabPage18"), "the location step");
-            RadioButton location = Under(F<Control>("panelTouchInterface1")).OfType<RadioButton>().First(r => r.Tag != null);
+            F<Button>("btnScanTagSR").PerformClick();
+            WaitFor(() => steps.SelectedTab == F<TabPage>("tabLocationSR"), "the location step");
+            RadioButton location = Under(F<Control>("panelTouchLocations")).OfType<RadioButton>().First(r => r.Tag != null);
             location.Checked = true;
-            WaitFor(() => steps.SelectedTab == F<TabPage>("tabPage19"), "the defect step");
-            Under(F<Control>("buttonList1")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
-            Assert.Equal(F<TabPage>("tabPage21"), steps.SelectedTab);
-            Under(F<Control>("buttonList2")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
-            Assert.Equal(F<TabPage>("tabPage20"), steps.SelectedTab);
+            WaitFor(() => steps.SelectedTab == F<TabPage>("tabDefectSR"), "the defect step");
+            Under(F<Control>("buttonListDefects")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
+            Assert.Equal(F<TabPage>("tabQuantitySR"), steps.SelectedTab);
+            Under(F<Control>("buttonListQuantity")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
+            Assert.Equal(F<TabPage>("tabOutcomeSR"), steps.SelectedTab);
             F<RadioButton>("tglScrap").Checked = true;
 
             ulong id = TagIn(TID1).UniqueId;
@@ -475,14 +475,14 @@ namespace RGStation.Tests
                 cmd.Parameters.AddWithValue("@TAGID", unchecked((long)id));
                 Assert.Equal(location.Tag + "/SCR", cmd.ExecuteScalar());
             }
-            Assert.Equal(F<TabPage>("tabPage17"), steps.SelectedTab);
+            Assert.Equal(F<TabPage>("tabReadTagSR"), steps.SelectedTab);
             Assert.Equal("1", F<Label>("lblScrapAndRepairSalvageTagCnt").Text);
 
             _confirm = true;
-            F<Button>("ttnScrapAndRepairRemove").PerformClick();
+            F<Button>("btnClosePalletSR").PerformClick();
             string report = File.ReadAllText(Assert.Single(Directory.GetFiles(print)));
             Assert.Contains("Description=Base cabinet 12in, unfinished; Qty=1", report);
-            Assert.False(F<Button>("ttnScrapAndRepairRemove").Enabled);
+            Assert.False(F<Button>("btnClosePalletSR").Enabled);
         }
 
         [Fact]
@@ -495,13 +495,13 @@ namespace RGStation.Tests
             App.Configuration.DefectLocationCodeSR = "NOSUCHTYPE";
             Start();
             SetMode(OperationMode.ScrapRepair);
-            TabControl steps = F<TabControl>("tabControl2");
+            TabControl steps = F<TabControl>("tabControlStepsSR");
 
-            F<Button>("ttnScrapAndRepair").PerformClick();
-            WaitFor(() => steps.SelectedTab == F<TabPage>("tabPage18"), "the location step");
-            Under(F<Control>("panelTouchInterface1")).OfType<RadioButton>().First(r => r.Tag != null).Checked = true;
-            WaitFor(() => steps.SelectedTab == F<TabPage>("tabPage19"), "the defect step");
-            Assert.DoesNotContain(Under(F<Control>("buttonList1")).OfType<Button>(), b => b.Enabled && b.Tag is int i && i >= 0);
+            F<Button>("btnScanTagSR").PerformClick();
+            WaitFor(() => steps.SelectedTab == F<TabPage>("tabLocationSR"), "the location step");
+            Under(F<Control>("panelTouchLocations")).OfType<RadioButton>().First(r => r.Tag != null).Checked = true;
+            WaitFor(() => steps.SelectedTab == F<TabPage>("tabDefectSR"), "the defect step");
+            Assert.DoesNotContain(Under(F<Control>("buttonListDefects")).OfType<Button>(), b => b.Enabled && b.Tag is int i && i >= 0);
         }
 
         [Fact]
