@@ -171,8 +171,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // Pads the station name to at least 8 characters and appends only the first digit of
             // the antenna id, e.g. "RG1" with 12 gives "RG1     _1". Longer names are not cut, and
             // a negative id gives "-".
-            string sStationWithAnt = Configuration.StationName.PadRight(8, ' ') + "_" + AntId.ToString()[0];
-            return sStationWithAnt;
+            return Configuration.StationName.PadRight(8, ' ') + "_" + AntId.ToString()[0];
         }
 
         internal static string GetCabineTRACKConnString()

@@ -6,33 +6,33 @@ namespace CabineTRACK.CALVENEX.RGStation
   public class CodeInfo
   {
     public string Code;
-    public string Data1;
+    public string CodeDescription;
     public bool   IsGlaze;
 
     /// <summary>
     /// Same text as ToString, for example "A1 : Oak".
     /// </summary>
-    public string ButtonText { get { return Code + " : " + Data1; } }
+    public string ButtonText { get { return Code + " : " + CodeDescription; } }
 
     public CodeInfo()
     {
       // default
     }
 
-    public CodeInfo( string Code, string Data1 ) : this( Code, Data1, false )
+    public CodeInfo( string Code, string CodeDescription ) : this( Code, CodeDescription, false )
     {
     }
 
-    public CodeInfo( string Code, string Data1, bool IsGlaze )
+    public CodeInfo( string Code, string CodeDescription, bool IsGlaze )
     {
       this.Code = Code;
-      this.Data1 = Data1;
+      this.CodeDescription = CodeDescription;
       this.IsGlaze = IsGlaze;
     }
 
     public override string ToString()
     {
-      return Code + " : " + Data1;
+      return Code + " : " + CodeDescription;
     }
   }
 }

@@ -68,9 +68,8 @@ namespace CabineTRACK.CALVENEX.RGStation
             {
                 if (!DBManager.CheckServerConnection(conn, out _))
                 {
-                    // default(bool) is false, so a failed connection reports the same result as a
-                    // failed query.
-                    return default(bool);
+                    // A failed connection reports the same result as a failed query.
+                    return false;
                 }
 
                 try
@@ -147,7 +146,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // its formatting depends on that helper.
             string sql = string.Format(" SELECT TAGOBSERVATION.* FROM TAGOBSERVATION  WHERE TAGID = {0} ORDER BY TAGOBSERVATION.OBSV_DTTM ", SqlConnectionManager.AsValueString(tagId));
 
-            SqlDataReader reader = default(SqlDataReader);
+            SqlDataReader reader = null;
             try
             {
                 reader = this.ExecuteQuery(sql);

@@ -23,7 +23,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             return LineItems;
         }
 
-        public int GetQueueSize()
+        public int GetProductCount()
         {
             return this.Products.Count;
         }

@@ -12,7 +12,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         const string    REPORTPATH                      = @"..\bin\Debug\Reports\Estop.repx";
         const string    PRINTER_NAME                    = @"Microsoft XPS Document Writer";
 
-        bool            F_objDisposed;
+        bool            _disposed;
         internal XtraReport1    _rpt;
 
         /// <summary>
@@ -36,11 +36,11 @@ namespace CabineTRACK.CALVENEX.RGStation
                 printTool.Print();
         }
 
-        public static void PrintToPDF(XtraReport1 reportEstop, bool bPrint)
+        public static void PrintReport(XtraReport1 palletReport, bool showPreview)
         {
             // The printer is not disposed here.
-            ReportPrinter report = new ReportPrinter(reportEstop);
-            report.Print(bPrint);
+            ReportPrinter report = new ReportPrinter(palletReport);
+            report.Print(showPreview);
         }
 
         #region "IDisposable Members"
@@ -63,13 +63,13 @@ namespace CabineTRACK.CALVENEX.RGStation
         private void Dispose(bool disposing)
         {
             // Check if gracefully disposal has been done ready allready
-            if (F_objDisposed)
+            if (_disposed)
             {
                 return;
             }
 
             // Set the disposal status
-            F_objDisposed = true; 
+            _disposed = true; 
         }
         #endregion // Dispose(bool disposing)
         #endregion // "IDisposable Members"

@@ -44,7 +44,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             // Minimum starts at the sbyte maximum and Maximum at the sbyte minimum, so any value
             // narrows them.
-            Count = 0; mRSSISum = 0; Minimum = 127; Maximum = -128;
+            Count = 0; mRSSISum = 0; Minimum = sbyte.MaxValue; Maximum = sbyte.MinValue;
         }
 
         /// <summary>

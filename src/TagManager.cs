@@ -118,8 +118,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         protected IAWCTag Build(ref DateTime CurStartShiftDateTime, ref int CurShiftNum, ref ushort CurSerialNumber)
         {
-            DateTime dtNow = default(DateTime);
-            dtNow = DateTime.Now;
+            DateTime dtNow = DateTime.Now;
             CurStartShiftDateTime = mLastStartShiftDateTime;
             CurShiftNum = mLastShiftNum;
             CurSerialNumber = mLastSerialNumber;

@@ -122,7 +122,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             // True only when verification passed and the error code is explicitly Success. The
             // default None does not count.
-            get{ return Status == TagStatus.Verified && ErrorCode == TagError.Success ? true : false; }
+            get{ return Status == TagStatus.Verified && ErrorCode == TagError.Success; }
         }
 
         public bool IsExpired

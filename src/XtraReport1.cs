@@ -11,15 +11,15 @@ namespace CabineTRACK.CALVENEX.RGStation
     internal class XtraReport1 : XtraReport
     {
         /// <summary>Pallet id.</summary>
-        internal Parameter GUFyODv5Ut;
+        internal Parameter paramPalletId;
         /// <summary>Report heading.</summary>
-        internal Parameter iiBypEmpY7;
+        internal Parameter paramHeading;
         /// <summary>Location id.</summary>
-        internal Parameter NCOyDJvHbC;
+        internal Parameter paramLocationId;
         /// <summary>Badge number of the user closing the pallet.</summary>
-        internal Parameter LiUykokRZH;
+        internal Parameter paramBadgeNumber;
         /// <summary>Print date.</summary>
-        internal Parameter jRfy3wfh1R;
+        internal Parameter paramPrintDate;
 
         public XtraReport1()
         {
@@ -28,13 +28,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void InitializeComponent()
         {
-            GUFyODv5Ut = new Parameter { Name = "PalletId", Description = "Pallet Id" };
-            iiBypEmpY7 = new Parameter { Name = "Heading", Description = "Heading" };
-            NCOyDJvHbC = new Parameter { Name = "LocationId", Description = "Location Id" };
-            LiUykokRZH = new Parameter { Name = "BadgeNumber", Description = "Badge Number" };
-            jRfy3wfh1R = new Parameter { Name = "PrintDate", Description = "Date", Value = DateTime.Now };
+            paramPalletId = new Parameter { Name = "PalletId", Description = "Pallet Id" };
+            paramHeading = new Parameter { Name = "Heading", Description = "Heading" };
+            paramLocationId = new Parameter { Name = "LocationId", Description = "Location Id" };
+            paramBadgeNumber = new Parameter { Name = "BadgeNumber", Description = "Badge Number" };
+            paramPrintDate = new Parameter { Name = "PrintDate", Description = "Date", Value = DateTime.Now };
             Name = "PalletReport";
-            Parameters.AddRange(new Parameter[] { GUFyODv5Ut, iiBypEmpY7, NCOyDJvHbC, LiUykokRZH, jRfy3wfh1R });
+            Parameters.AddRange(new Parameter[] { paramPalletId, paramHeading, paramLocationId, paramBadgeNumber, paramPrintDate });
         }
     }
 }

@@ -20,7 +20,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// The port text the options dialog stores when a USB badge reader is chosen (the same
         /// hidden-string entry it writes), so the two always agree.
         /// </summary>
-        public static readonly string WstrBadgeReaderDefaultPort = dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(4714);
+        public static readonly string WstrBadgeReaderDefaultPort = HiddenStrings.StringTable.GetString(4714);
 
         /// <summary>A clamp code: one to four capital letters or digits, spaces allowed only around it.</summary>
         public const string WstrCodeRegex = @"\A *[A-Z0-9]{1,4} *\Z";

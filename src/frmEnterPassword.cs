@@ -11,8 +11,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 	{
 		private string password;
 		private IContainer components;
-		internal Label Label1;
-		internal Label Label2;
+		internal Label lblDivider;
+		internal Label lblPasswordPrompt;
 		internal TextBox textBox_password;
 		internal Button button_ok;
 		internal Button button_cancel;
@@ -65,25 +65,25 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private void InitializeComponent()
 		{
-			Label1 = new Label();
-			Label2 = new Label();
+			lblDivider = new Label();
+			lblPasswordPrompt = new Label();
 			textBox_password = new TextBox();
 			button_ok = new Button();
 			button_cancel = new Button();
 			SuspendLayout();
-			Label1.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			Label1.BorderStyle = BorderStyle.Fixed3D;
-			Label1.Location = new Point(12, 79);
-			Label1.Name = "Label1";
-			Label1.Size = new Size(385, 2);
-			Label1.TabIndex = 9;
-			Label2.AutoSize = true;
-			Label2.Font = new Font("Microsoft Sans Serif", 14.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
-			Label2.Location = new Point(12, 20);
-			Label2.Name = "Label2";
-			Label2.Size = new Size(97, 24);
-			Label2.TabIndex = 5;
-			Label2.Text = "Enter Password";
+			lblDivider.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			lblDivider.BorderStyle = BorderStyle.Fixed3D;
+			lblDivider.Location = new Point(12, 79);
+			lblDivider.Name = "Label1";
+			lblDivider.Size = new Size(385, 2);
+			lblDivider.TabIndex = 9;
+			lblPasswordPrompt.AutoSize = true;
+			lblPasswordPrompt.Font = new Font("Microsoft Sans Serif", 14.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			lblPasswordPrompt.Location = new Point(12, 20);
+			lblPasswordPrompt.Name = "Label2";
+			lblPasswordPrompt.Size = new Size(97, 24);
+			lblPasswordPrompt.TabIndex = 5;
+			lblPasswordPrompt.Text = "Enter Password";
 			textBox_password.Font = new Font("Microsoft Sans Serif", 14.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
 			textBox_password.Location = new Point(115, 18);
 			textBox_password.Name = "textBox_password";
@@ -115,8 +115,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 			base.CancelButton = button_cancel;
 			ClientSize = new Size(409, 155);
 			ControlBox = false;
-			Controls.Add(Label1);
-			Controls.Add(Label2);
+			Controls.Add(lblDivider);
+			Controls.Add(lblPasswordPrompt);
 			Controls.Add(textBox_password);
 			Controls.Add(button_ok);
 			Controls.Add(button_cancel);

@@ -402,7 +402,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void tabControl_Selected(object sender, TabControlEventArgs e)
         {
-            if (e.TabPage == tabPage2)
+            if (e.TabPage == tabInitialize)
             {
                 tbItemNo.Text = null;
                 errLabel.Text = null;

@@ -680,7 +680,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					foreach ( DataGridViewRow row in eventGrid.Rows )
 					{
 						// The cell takes the same text the reason column lists (see LoadReasonCodes).
-						row.Cells[2].Value = _reasonCodes[keys[0]].Code + dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9184) + _reasonCodes[keys[0]].Data1;
+						row.Cells[2].Value = _reasonCodes[keys[0]].Code + HiddenStrings.StringTable.GetString(9184) + _reasonCodes[keys[0]].CodeDescription;
 					}
 				}
 			}

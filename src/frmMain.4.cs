@@ -684,8 +684,8 @@ namespace CabineTRACK.CALVENEX.RGStation
                         {
                             OnPalletTagAdded(_lastObservation.TagId, false);
 
-                            lblScrapAndRepairSalvageTagCnt.Text = _palletGroup.GetQueueSize().ToString("N0");
-                            btnClosePalletSR.Enabled = (_palletGroup.GetQueueSize() > 0);
+                            lblScrapAndRepairSalvageTagCnt.Text = _palletGroup.GetProductCount().ToString("N0");
+                            btnClosePalletSR.Enabled = (_palletGroup.GetProductCount() > 0);
                         }
                     }
 

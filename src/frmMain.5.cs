@@ -488,7 +488,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			_selectedLocation = codeInfo;
 			lblSelectedLocationSR.Text = _selectedLocation.Code + " - " +
-				_selectedLocation.Data1;
+				_selectedLocation.CodeDescription;
 			ResetSelectedDefect();
 		}
 
@@ -504,7 +504,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			var codes = new List<string>();
 			foreach (CodeInfo oInfo in _defectCodes)
 			{
-				string code = oInfo.Code + " - " + oInfo.Data1;
+				string code = oInfo.Code + " - " + oInfo.CodeDescription;
 				codes.Add(code);
 			}
 
@@ -515,7 +515,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			_selectedDefect = codeInfo;
 			lblSelectedDefectSR.Text = _selectedDefect.Code + " - " +
-				_selectedDefect.Data1;
+				_selectedDefect.CodeDescription;
 		}
 
 		private void ResetSelectedDefect()
@@ -846,7 +846,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					CodeInfo info = new CodeInfo
 					{
 						Code = oItemDB.Code,
-						Data1 = oItemDB.CodeData,
+						CodeDescription = oItemDB.CodeData,
 					};
 					output.Add(info);
 				}
@@ -882,7 +882,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					CodeInfo info = new CodeInfo
 					{
 						Code = oItemDB.Code,
-						Data1 = oItemDB.CodeData,
+						CodeDescription = oItemDB.CodeData,
 					};
 					output.Add(info);
 				}

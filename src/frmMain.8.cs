@@ -29,13 +29,13 @@ public partial class frmMain : Form
             tagObservationCount = _coreClient.TagObservationCount;
         }
 
-        var text = string.Format(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12772), isConnected
-            ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12814)
-            : dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12794));
+        var text = string.Format(HiddenStrings.StringTable.GetString(12772), isConnected
+            ? HiddenStrings.StringTable.GetString(12814)
+            : HiddenStrings.StringTable.GetString(12794));
         // The observation count is appended only when observations are waiting.
         if (tagObservationCount > 0)
         {
-            text += string.Format(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12832), tagObservationCount);
+            text += string.Format(HiddenStrings.StringTable.GetString(12832), tagObservationCount);
         }
 
         lblHostStatus.Text = text;
@@ -56,17 +56,17 @@ public partial class frmMain : Form
         {
             // Focus is remembered in Tag before controls are disabled, because disabled controls
             // lose focus; it is restored when busy ends.
-            btnInitClearToNext.Tag = ((btnInitClearToNext.Focused) ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848) : "");
-            btnRecodeTags.Tag = ((btnRecodeTags.Focused) ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848) : "");
+            btnInitClearToNext.Tag = ((btnInitClearToNext.Focused) ? HiddenStrings.StringTable.GetString(12848) : "");
+            btnRecodeTags.Tag = ((btnRecodeTags.Focused) ? HiddenStrings.StringTable.GetString(12848) : "");
         }
         else
         {
-            if (btnInitClearToNext.Tag?.ToString() == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848))
+            if (btnInitClearToNext.Tag?.ToString() == HiddenStrings.StringTable.GetString(12848))
             {
                 _ = btnInitClearToNext.Focus();
             }
 
-            if (btnRecodeTags.Tag?.ToString() == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12848))
+            if (btnRecodeTags.Tag?.ToString() == HiddenStrings.StringTable.GetString(12848))
             {
                 _ = btnRecodeTags.Focus();
             }
@@ -79,14 +79,14 @@ public partial class frmMain : Form
     private void UpdateReaderStatusLabel()
     {
         var isConnected = false;
-        var text = dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(6474);
+        var text = HiddenStrings.StringTable.GetString(6474);
         if (_mxeControl != null)
         {
             isConnected = _mxeControl.IsConnected;
             text = _mxeControl.SerialNumber;
         }
 
-        lblReaderStatus.Text = dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12866) + text;
+        lblReaderStatus.Text = HiddenStrings.StringTable.GetString(12866) + text;
         lblReaderStatus.ForeColor = isConnected ? Color.Black : Color.White;
         lblReaderStatus.BackColor = isConnected ? Color.LimeGreen : Color.Red;
     }
@@ -94,8 +94,8 @@ public partial class frmMain : Form
     private void UpdateControls()
     {
         pbSaveTest.Text = ((_runMode == RunModes.TagInitialization)
-            ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12902)
-            : dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12886));
+            ? HiddenStrings.StringTable.GetString(12902)
+            : HiddenStrings.StringTable.GetString(12886));
         // Start stays disabled during ReadTags and until the connection check and all input
         // controls pass.
         pbSaveTest.Enabled = _runMode != RunModes.ReadTags && ReaderIsConnected && _initValidator.AllControlsAreValid();
@@ -105,8 +105,8 @@ public partial class frmMain : Form
         tbMaxTags.ReadOnly = _runMode != default(RunModes);
         btnInitClearToNext.Enabled = _runMode == RunModes.TagInitialization && !_writePending;
         btnRecodeStart.Text = ((_runMode == RunModes.RecodeTags)
-            ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12902)
-            : dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12886));
+            ? HiddenStrings.StringTable.GetString(12902)
+            : HiddenStrings.StringTable.GetString(12886));
         btnRecodeStart.Enabled = ReaderIsConnected && _recodeValidator.AllControlsAreValid();
         r_fromCoatColor.ReadOnly = _runMode != default(RunModes);
         r_toCoatColor.ReadOnly = _runMode != default(RunModes);
@@ -123,8 +123,8 @@ public partial class frmMain : Form
         }
 
         tmrStartStopReadTag.Text = ((_runMode == RunModes.ReadTags)
-            ? dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12902)
-            : dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12886));
+            ? HiddenStrings.StringTable.GetString(12902)
+            : HiddenStrings.StringTable.GetString(12886));
         tmrStartStopReadTag.Enabled = _runMode != RunModes.TagInitialization && ReaderIsConnected;
     }
 
@@ -146,7 +146,7 @@ public partial class frmMain : Form
             }
             else
             {
-                _ = MessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(5694), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(5732), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                _ = MessageBox.Show(HiddenStrings.StringTable.GetString(5694), HiddenStrings.StringTable.GetString(5732), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 
@@ -206,7 +206,7 @@ public partial class frmMain : Form
         switch (mode)
         {
             case OperationMode.Recode:
-                LoadReasonCodes(r_reason, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(11130));
+                LoadReasonCodes(r_reason, HiddenStrings.StringTable.GetString(11130));
                 _mxeControl.TxPower = App.Configuration.RecodeTxPower_dBm;
                 tabControl1.SelectedIndex = 0;
                 break;
@@ -244,10 +244,10 @@ public partial class frmMain : Form
                         return;
                     }
 
-                    LoadReasonCodes(ctbOwner, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(11146));
+                    LoadReasonCodes(ctbOwner, HiddenStrings.StringTable.GetString(11146));
                     if (_logOnReply == null)
                     {
-                        _ = BigMessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(12916), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                        _ = BigMessageBox.Show(HiddenStrings.StringTable.GetString(12916), HiddenStrings.StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                         // With no required object loaded, Initialize cannot run; if it was already
                         // the current mode the station falls back to Startup so the recursive call
                         // does not select Initialize again.
@@ -284,9 +284,9 @@ public partial class frmMain : Form
                 tabControl1.SelectedIndex = 5;
                 break;
             case OperationMode.RepairFinishTag:
-                LoadReasonCodes(ctbRfOwner, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(11170));
+                LoadReasonCodes(ctbRfOwner, HiddenStrings.StringTable.GetString(11170));
                 _mxeControl.TxPower = App.Configuration.FinishRepairTxPower_dBm;
-                _chosenReason = dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13026);
+                _chosenReason = HiddenStrings.StringTable.GetString(13026);
                 ttnAdoptFinishTag.Enabled = false;
                 _finishTagRepair = null;
                 txtFinishAdoptionExistingEPC.Text = null;
@@ -297,14 +297,14 @@ public partial class frmMain : Form
                 tabControl1.SelectedIndex = 6;
                 break;
             case OperationMode.KillTag:
-                LoadReasonCodes(ctbRecodeOwner, dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(5406));
+                LoadReasonCodes(ctbRecodeOwner, HiddenStrings.StringTable.GetString(5406));
                 // Reason codes are loaded before the password prompt, so they are fetched even if
                 // the password is refused.
                 if (VerifyPassword(App.Configuration.InstalledResourceCode2))
                 {
                     _mxeControl.TxPower = App.Configuration.KillTxPower_dBm;
                     tabControl1.SelectedIndex = 7;
-                    _ = BigMessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13064), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(5018), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                    _ = BigMessageBox.Show(HiddenStrings.StringTable.GetString(13064), HiddenStrings.StringTable.GetString(5018), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 }
                 else
                 {
@@ -346,12 +346,12 @@ public partial class frmMain : Form
         // Add.
         _reasonCodes.Clear();
         List<MasterItemRecord> items = null;
-        _ = _coreClient.GetItemsFromMasterTable(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13234), tableName, out items, out _lastErrorCode, out _lastErrorMessage);
+        _ = _coreClient.GetItemsFromMasterTable(HiddenStrings.StringTable.GetString(13234), tableName, out items, out _lastErrorCode, out _lastErrorMessage);
         // On an empty or failed lookup the combo box keeps its old items, but the code dictionary
         // has already been cleared.
         if (items == null || items.Count == 0)
         {
-            _ = BigMessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13250) + tableName + dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13356), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+            _ = BigMessageBox.Show(HiddenStrings.StringTable.GetString(13250) + tableName + HiddenStrings.StringTable.GetString(13356), HiddenStrings.StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
             return;
         }
 
@@ -388,7 +388,7 @@ public partial class frmMain : Form
 
             foreach (var value2 in _reasonCodes.Values)
             {
-                list.Add(value2.Code + dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9184) + value2.Data1);
+                list.Add(value2.Code + HiddenStrings.StringTable.GetString(9184) + value2.CodeDescription);
             }
 
             colReason.DataSource = list;
@@ -428,10 +428,10 @@ public partial class frmMain : Form
         {
             _chosenReason = null;
             List<MasterItemRecord> items = null;
-            _ = _coreClient.GetItemsFromMasterTable(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13234), tableName, out items, out _lastErrorCode, out _lastErrorMessage);
+            _ = _coreClient.GetItemsFromMasterTable(HiddenStrings.StringTable.GetString(13234), tableName, out items, out _lastErrorCode, out _lastErrorMessage);
             if (items == null || items.Count == 0)
             {
-                _ = BigMessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13362), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                _ = BigMessageBox.Show(HiddenStrings.StringTable.GetString(13362), HiddenStrings.StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
             }
             else
             {
@@ -459,17 +459,17 @@ public partial class frmMain : Form
 
     private void ClosePalletButton_Click(object sender, EventArgs e)
     {
-        if (BigMessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13460), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(8070), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
+        if (BigMessageBox.Show(HiddenStrings.StringTable.GetString(13460), HiddenStrings.StringTable.GetString(8070), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
         {
             if (ClosePallet())
             {
                 // The count display is reset only after a successful close.
-                lblScrapAndRepairSalvageTagCnt.Text = 0.ToString(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(7922));
+                lblScrapAndRepairSalvageTagCnt.Text = 0.ToString(HiddenStrings.StringTable.GetString(7922));
                 btnClosePalletSR.Enabled = false;
             }
             else
             {
-                _ = BigMessageBox.Show(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13570), dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13634), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                _ = BigMessageBox.Show(HiddenStrings.StringTable.GetString(13570), HiddenStrings.StringTable.GetString(13634), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
             }
         }
     }
@@ -478,7 +478,7 @@ public partial class frmMain : Form
     {
         // An empty pallet is refused, which keeps the serial from advancing and no empty report
         // from printing.
-        if (_palletGroup.GetQueueSize() == 0)
+        if (_palletGroup.GetProductCount() == 0)
         {
             return false;
         }
@@ -544,7 +544,7 @@ public partial class frmMain : Form
 
     private int GetPalletItemCount(int group)
     {
-        return _palletGroup.GetQueueSize();
+        return _palletGroup.GetProductCount();
     }
 
     private string NextPalletId(int group)
@@ -552,7 +552,7 @@ public partial class frmMain : Form
         // Take the serial before advancing it; the % 100000 keeps it at five digits. Example:
         // stored 99999 gives 99999 for this pallet and the next value wraps to 1, so 0 is never
         // handed out after a wrap.
-        var num = App.Configuration.ReportIdNext5DigitSerialValueSR % 100000;
+        var palletSerial = App.Configuration.ReportIdNext5DigitSerialValueSR % 100000;
         App.Configuration.ReportIdNext5DigitSerialValueSR++;
         if (App.Configuration.ReportIdNext5DigitSerialValueSR > 99999)
         {
@@ -566,24 +566,24 @@ public partial class frmMain : Form
         // The lookup result is ignored; if it fails, suffix stays null and the id is formatted
         // without it.
         _ = _coreClient.LookupPalletIDSuffix(group, out suffix, out _lastErrorCode, out _lastErrorMessage);
-        return string.Format(dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(13648), num, suffix);
+        return string.Format(HiddenStrings.StringTable.GetString(13648), palletSerial, suffix);
     }
 
     private void PrintPalletReport(string palletId, string locationId, string badgeNumber, string heading, PalletGroup palletGroup)
     {
         using var xtraReport = new XtraReport1();
-        xtraReport.GUFyODv5Ut.Value = palletId;
-        xtraReport.GUFyODv5Ut.Visible = false;
-        xtraReport.iiBypEmpY7.Value = heading;
-        xtraReport.iiBypEmpY7.Visible = false;
-        xtraReport.NCOyDJvHbC.Value = locationId;
-        xtraReport.NCOyDJvHbC.Visible = false;
-        xtraReport.LiUykokRZH.Value = badgeNumber;
-        xtraReport.LiUykokRZH.Visible = false;
-        xtraReport.jRfy3wfh1R.Value = DateTime.Now;
-        xtraReport.jRfy3wfh1R.Visible = false;
+        xtraReport.paramPalletId.Value = palletId;
+        xtraReport.paramPalletId.Visible = false;
+        xtraReport.paramHeading.Value = heading;
+        xtraReport.paramHeading.Visible = false;
+        xtraReport.paramLocationId.Value = locationId;
+        xtraReport.paramLocationId.Visible = false;
+        xtraReport.paramBadgeNumber.Value = badgeNumber;
+        xtraReport.paramBadgeNumber.Visible = false;
+        xtraReport.paramPrintDate.Value = DateTime.Now;
+        xtraReport.paramPrintDate.Visible = false;
         xtraReport.DataSource = palletGroup.GetLineItems().Values;
-        ReportPrinter.PrintToPDF(xtraReport, false);
+        ReportPrinter.PrintReport(xtraReport, false);
     }
 
     private void UploadPalletObservations(string palletId)

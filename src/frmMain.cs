@@ -193,7 +193,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Button button2;
         internal PictureBox pictureBox1;
         internal TabControl tabControl1;
-        internal TabPage tabPage1;
+        internal TabPage tabRecode;
         internal Panel panel1;
         internal Label label4;
         internal ComboBox comboBox1;
@@ -217,7 +217,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Button button4;
         internal Label label14;
         internal Label label15;
-        internal TabPage tabPage2;
+        internal TabPage tabInitialize;
         internal Label label16;
         internal Label label17;
         internal Label label18;
@@ -231,7 +231,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Label label24;
         internal Label label25;
         internal Label label26;
-        internal TabPage tabPage3;
+        internal TabPage tabEmployeeTag;
         internal Label label27;
         internal ComboBox comboBox2;
         internal Label label28;
@@ -252,7 +252,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Button button7;
         internal Button button8;
         internal Button button9;
-        internal TabPage tabPage4;
+        internal TabPage tabBayTag;
         internal TableLayoutPanel tableLayoutPanel1;
         internal Label label33;
         internal Label label34;
@@ -263,7 +263,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Label label38;
         internal ListView listView3;
         internal ColumnHeader columnHeader12;
-        internal TabPage tabPage5;
+        internal TabPage tabClamping;
         internal TableLayoutPanel tableLayoutPanel2;
         internal Label label39;
         internal Button button11;
@@ -277,12 +277,12 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal ColumnHeader columnHeader13;
         internal ColumnHeader columnHeader14;
         internal ColumnHeader columnHeader15;
-        internal TabPage tabPage6;
+        internal TabPage tabPlacard;
         internal Label label46;
         internal Button button12;
         internal TextBox textBox4;
         internal Label label47;
-        internal TabPage tabPage7;
+        internal TabPage tabRepairFinish;
         internal ComboBox comboBox3;
         internal Label label48;
         internal Button button13;
@@ -295,7 +295,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal ColumnHeader columnHeader20;
         internal Label label50;
         internal Button button14;
-        internal TabPage tabPage8;
+        internal TabPage tabKillTag;
         internal ComboBox comboBox4;
         internal Label label51;
         internal Label label52;
@@ -306,7 +306,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Label label57;
         internal Button button15;
         internal Button button16;
-        internal TabPage tabPage9;
+        internal TabPage tabReadTags;
         internal Label label58;
         internal Label label59;
         internal ListView listView6;
@@ -322,7 +322,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal ColumnHeader columnHeader24;
         internal Label label60;
         internal Label label61;
-        internal TabPage tabPage11;
+        internal TabPage tabSingleTagRSSI;
         internal Label label62;
         internal ListView listView8;
         internal ColumnHeader columnHeader25;
@@ -333,7 +333,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Label label64;
         internal Label label65;
         internal Button button20;
-        internal TabPage tabPage12;
+        internal TabPage tabLogOn;
         internal Button button21;
         internal Label label66;
         internal Panel panel2;
@@ -372,7 +372,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal TextBox textBox7;
         internal Label label77;
         internal TextBox textBox8;
-        private TabPage tabPage15;
+        private TabPage tabAutoPOTS;
         internal Button button24;
         internal RadioButton radioButton1;
         internal RadioButton radioButton2;

@@ -4,26 +4,26 @@ namespace CabineTRACK.CALVENEX.RGStation {
     
     public partial class frmOptions : System.Windows.Forms.Form {
         
-        private void checkboxOption_CheckedChanged(object sender, global::System.EventArgs e) {
-            if (dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.nsualCT6S6(292)) {
+        private void ExpectedProcCode_CheckedChanged(object sender, global::System.EventArgs e) {
+            if (HiddenStrings.StringTable.nsualCT6S6(292)) {
                 global::System.Windows.Forms.CheckBox val = sender as global::System.Windows.Forms.CheckBox;
                 if (val != null) {
-                    val.Image = ((global::System.Drawing.Image)((val.Checked ? global::CabineTRACK.CALVENEX.RGStation.Properties.Resources.CheckSmall : global::CabineTRACK.CALVENEX.RGStation.Properties.Resources.DeleteSmall)));
+                    val.Image = val.Checked ? global::CabineTRACK.CALVENEX.RGStation.Properties.Resources.CheckSmall : global::CabineTRACK.CALVENEX.RGStation.Properties.Resources.DeleteSmall;
                     string text = val.Tag as string;
                     if (((text != null) 
-                                && (text == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(1388)))) {
+                                && (text == HiddenStrings.StringTable.GetString(1388)))) {
                         this.pnlDefectLocation.Enabled = val.Checked;
                     }
                     else if (((text != null) 
-                                && (text == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(4260)))) {
+                                && (text == HiddenStrings.StringTable.GetString(4260)))) {
                         this.pnlStained.Enabled = val.Checked;
                     }
                     else if (((text != null) 
-                                && (text == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(4266)))) {
+                                && (text == HiddenStrings.StringTable.GetString(4266)))) {
                         this.pnlFinished.Enabled = val.Checked;
                     }
                     else if (((text != null) 
-                                && (text == dl4pTOyHsMQbSo8Rxd.bymALRf1lpiBkvXQPs.lRtaW9Zmr1(4272)))) {
+                                && (text == HiddenStrings.StringTable.GetString(4272)))) {
                         this.pnlGlazed.Enabled = val.Checked;
                     }
                 }
@@ -57,9 +57,9 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.tabDatabase = new global::System.Windows.Forms.TabPage();
             this.tabModes = new global::System.Windows.Forms.TabPage();
             this.tabScrapRepair = new global::System.Windows.Forms.TabPage();
-            this.tabPage1 = new global::System.Windows.Forms.TabPage();
-            this.tabPage2 = new global::System.Windows.Forms.TabPage();
-            this.tabPage3 = new global::System.Windows.Forms.TabPage();
+            this.tabPasswords = new global::System.Windows.Forms.TabPage();
+            this.tabTxPower = new global::System.Windows.Forms.TabPage();
+            this.tabGeneral = new global::System.Windows.Forms.TabPage();
             this.lblHostIPAddress = new global::System.Windows.Forms.Label();
             this.txtHostIPAddress = new global::System.Windows.Forms.TextBox();
             this.lblReaderSerialNumber = new global::System.Windows.Forms.Label();
@@ -106,7 +106,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.optMode2 = new global::System.Windows.Forms.RadioButton();
             this.lblMode3 = new global::System.Windows.Forms.Label();
             this.chkMode3 = new global::System.Windows.Forms.CheckBox();
-            this.B8aV6ajFAf = new global::System.Windows.Forms.RadioButton();
+            this.optMode3 = new global::System.Windows.Forms.RadioButton();
             this.lblMode4 = new global::System.Windows.Forms.Label();
             this.chkMode4 = new global::System.Windows.Forms.CheckBox();
             this.optMode4 = new global::System.Windows.Forms.RadioButton();
@@ -121,7 +121,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.optMode7 = new global::System.Windows.Forms.RadioButton();
             this.lblMode8 = new global::System.Windows.Forms.Label();
             this.chkMode8 = new global::System.Windows.Forms.CheckBox();
-            this.JvSVzn2Gns = new global::System.Windows.Forms.RadioButton();
+            this.optMode8 = new global::System.Windows.Forms.RadioButton();
             this.lblMode9 = new global::System.Windows.Forms.Label();
             this.chkMode9 = new global::System.Windows.Forms.CheckBox();
             this.lblMode10 = new global::System.Windows.Forms.Label();
@@ -386,9 +386,9 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.tabOptions.Controls.Add(this.tabDatabase);
             this.tabOptions.Controls.Add(this.tabModes);
             this.tabOptions.Controls.Add(this.tabScrapRepair);
-            this.tabOptions.Controls.Add(this.tabPage1);
-            this.tabOptions.Controls.Add(this.tabPage2);
-            this.tabOptions.Controls.Add(this.tabPage3);
+            this.tabOptions.Controls.Add(this.tabPasswords);
+            this.tabOptions.Controls.Add(this.tabTxPower);
+            this.tabOptions.Controls.Add(this.tabGeneral);
             this.tabOptions.Dock = global::System.Windows.Forms.DockStyle.Fill;
             this.tabOptions.Name = "tabOptions";
             this.tabOptions.SelectedIndex = 0;
@@ -441,29 +441,29 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.tabScrapRepair.Padding = new global::System.Windows.Forms.Padding(3);
             this.tabScrapRepair.UseVisualStyleBackColor = true;
             // 
-            // tabPage1
+            // tabPasswords
             // 
-            this.tabPage1.Name = "tabPage1";
-            this.tabPage1.TabIndex = 16;
-            this.tabPage1.Text = "Passwords";
-            this.tabPage1.Padding = new global::System.Windows.Forms.Padding(3);
-            this.tabPage1.UseVisualStyleBackColor = true;
+            this.tabPasswords.Name = "tabPasswords";
+            this.tabPasswords.TabIndex = 16;
+            this.tabPasswords.Text = "Passwords";
+            this.tabPasswords.Padding = new global::System.Windows.Forms.Padding(3);
+            this.tabPasswords.UseVisualStyleBackColor = true;
             // 
-            // tabPage2
+            // tabTxPower
             // 
-            this.tabPage2.Name = "tabPage2";
-            this.tabPage2.TabIndex = 17;
-            this.tabPage2.Text = "Transmit Power";
-            this.tabPage2.Padding = new global::System.Windows.Forms.Padding(3);
-            this.tabPage2.UseVisualStyleBackColor = true;
+            this.tabTxPower.Name = "tabTxPower";
+            this.tabTxPower.TabIndex = 17;
+            this.tabTxPower.Text = "Transmit Power";
+            this.tabTxPower.Padding = new global::System.Windows.Forms.Padding(3);
+            this.tabTxPower.UseVisualStyleBackColor = true;
             // 
-            // tabPage3
+            // tabGeneral
             // 
-            this.tabPage3.Name = "tabPage3";
-            this.tabPage3.TabIndex = 18;
-            this.tabPage3.Text = "General";
-            this.tabPage3.Padding = new global::System.Windows.Forms.Padding(3);
-            this.tabPage3.UseVisualStyleBackColor = true;
+            this.tabGeneral.Name = "tabGeneral";
+            this.tabGeneral.TabIndex = 18;
+            this.tabGeneral.Text = "General";
+            this.tabGeneral.Padding = new global::System.Windows.Forms.Padding(3);
+            this.tabGeneral.UseVisualStyleBackColor = true;
             // 
             // lblHostIPAddress
             // 
@@ -795,7 +795,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.tlpModes.Controls.Add(this.optMode2, 2, 2);
             this.tlpModes.Controls.Add(this.lblMode3, 0, 3);
             this.tlpModes.Controls.Add(this.chkMode3, 1, 3);
-            this.tlpModes.Controls.Add(this.B8aV6ajFAf, 2, 3);
+            this.tlpModes.Controls.Add(this.optMode3, 2, 3);
             this.tlpModes.Controls.Add(this.lblMode4, 0, 4);
             this.tlpModes.Controls.Add(this.chkMode4, 1, 4);
             this.tlpModes.Controls.Add(this.optMode4, 2, 4);
@@ -810,7 +810,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.tlpModes.Controls.Add(this.optMode7, 2, 7);
             this.tlpModes.Controls.Add(this.lblMode8, 0, 8);
             this.tlpModes.Controls.Add(this.chkMode8, 1, 8);
-            this.tlpModes.Controls.Add(this.JvSVzn2Gns, 2, 8);
+            this.tlpModes.Controls.Add(this.optMode8, 2, 8);
             this.tlpModes.Controls.Add(this.lblMode9, 0, 9);
             this.tlpModes.Controls.Add(this.chkMode9, 1, 9);
             this.tlpModes.Controls.Add(this.lblMode10, 0, 10);
@@ -901,13 +901,13 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.chkMode3.Dock = global::System.Windows.Forms.DockStyle.Fill;
             this.chkMode3.CheckedChanged += new global::System.EventHandler(this.CheckBoxImageIndex_CheckedChanged);
             // 
-            // B8aV6ajFAf
+            // optMode3
             // 
-            this.B8aV6ajFAf.ImageList = this.imlIcons;
-            this.B8aV6ajFAf.Name = "B8aV6ajFAf.Clamping";
-            this.B8aV6ajFAf.TabIndex = 45;
-            this.B8aV6ajFAf.Dock = global::System.Windows.Forms.DockStyle.Fill;
-            this.B8aV6ajFAf.CheckedChanged += new global::System.EventHandler(this.RadioButtonImageIndex_CheckedChanged);
+            this.optMode3.ImageList = this.imlIcons;
+            this.optMode3.Name = "B8aV6ajFAf.Clamping";
+            this.optMode3.TabIndex = 45;
+            this.optMode3.Dock = global::System.Windows.Forms.DockStyle.Fill;
+            this.optMode3.CheckedChanged += new global::System.EventHandler(this.RadioButtonImageIndex_CheckedChanged);
             // 
             // lblMode4
             // 
@@ -1016,13 +1016,13 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.chkMode8.Dock = global::System.Windows.Forms.DockStyle.Fill;
             this.chkMode8.CheckedChanged += new global::System.EventHandler(this.CheckBoxImageIndex_CheckedChanged);
             // 
-            // JvSVzn2Gns
+            // optMode8
             // 
-            this.JvSVzn2Gns.ImageList = this.imlIcons;
-            this.JvSVzn2Gns.Name = "B8aV6ajFAf.SingleTagRSSI";
-            this.JvSVzn2Gns.TabIndex = 55;
-            this.JvSVzn2Gns.Dock = global::System.Windows.Forms.DockStyle.Fill;
-            this.JvSVzn2Gns.CheckedChanged += new global::System.EventHandler(this.RadioButtonImageIndex_CheckedChanged);
+            this.optMode8.ImageList = this.imlIcons;
+            this.optMode8.Name = "B8aV6ajFAf.SingleTagRSSI";
+            this.optMode8.TabIndex = 55;
+            this.optMode8.Dock = global::System.Windows.Forms.DockStyle.Fill;
+            this.optMode8.CheckedChanged += new global::System.EventHandler(this.RadioButtonImageIndex_CheckedChanged);
             // 
             // lblMode9
             // 
@@ -1175,7 +1175,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.chkExpectedProcCode0.Dock = global::System.Windows.Forms.DockStyle.Fill;
             this.chkExpectedProcCode0.Tag = "0";
             this.chkExpectedProcCode0.TextImageRelation = global::System.Windows.Forms.TextImageRelation.ImageBeforeText;
-            this.chkExpectedProcCode0.CheckedChanged += new global::System.EventHandler(this.checkboxOption_CheckedChanged);
+            this.chkExpectedProcCode0.CheckedChanged += new global::System.EventHandler(this.ExpectedProcCode_CheckedChanged);
             // 
             // chkExpectedProcCode1
             // 
@@ -1185,7 +1185,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.chkExpectedProcCode1.Dock = global::System.Windows.Forms.DockStyle.Fill;
             this.chkExpectedProcCode1.Tag = "1";
             this.chkExpectedProcCode1.TextImageRelation = global::System.Windows.Forms.TextImageRelation.ImageBeforeText;
-            this.chkExpectedProcCode1.CheckedChanged += new global::System.EventHandler(this.checkboxOption_CheckedChanged);
+            this.chkExpectedProcCode1.CheckedChanged += new global::System.EventHandler(this.ExpectedProcCode_CheckedChanged);
             // 
             // chkExpectedProcCode2
             // 
@@ -1195,7 +1195,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.chkExpectedProcCode2.Dock = global::System.Windows.Forms.DockStyle.Fill;
             this.chkExpectedProcCode2.Tag = "2";
             this.chkExpectedProcCode2.TextImageRelation = global::System.Windows.Forms.TextImageRelation.ImageBeforeText;
-            this.chkExpectedProcCode2.CheckedChanged += new global::System.EventHandler(this.checkboxOption_CheckedChanged);
+            this.chkExpectedProcCode2.CheckedChanged += new global::System.EventHandler(this.ExpectedProcCode_CheckedChanged);
             // 
             // chkExpectedProcCode3
             // 
@@ -1205,7 +1205,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.chkExpectedProcCode3.Dock = global::System.Windows.Forms.DockStyle.Fill;
             this.chkExpectedProcCode3.Tag = "3";
             this.chkExpectedProcCode3.TextImageRelation = global::System.Windows.Forms.TextImageRelation.ImageBeforeText;
-            this.chkExpectedProcCode3.CheckedChanged += new global::System.EventHandler(this.checkboxOption_CheckedChanged);
+            this.chkExpectedProcCode3.CheckedChanged += new global::System.EventHandler(this.ExpectedProcCode_CheckedChanged);
             // 
             // pnlDefectLocation
             // 
@@ -1370,7 +1370,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.grpPassword.Size = new global::System.Drawing.Size(640, 150);
             this.grpPassword.TabIndex = 82;
             this.grpPassword.Text = "Password 1";
-            this.tabPage1.Controls.Add(this.grpPassword);
+            this.tabPasswords.Controls.Add(this.grpPassword);
             // 
             // lblCurrentPassword
             // 
@@ -1440,7 +1440,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.grpPassword2.Size = new global::System.Drawing.Size(640, 150);
             this.grpPassword2.TabIndex = 87;
             this.grpPassword2.Text = "Password 2";
-            this.tabPage1.Controls.Add(this.grpPassword2);
+            this.tabPasswords.Controls.Add(this.grpPassword2);
             // 
             // lblCurrentPassword2
             // 
@@ -1510,7 +1510,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.grpPassword4.Size = new global::System.Drawing.Size(640, 150);
             this.grpPassword4.TabIndex = 92;
             this.grpPassword4.Text = "Password 4";
-            this.tabPage1.Controls.Add(this.grpPassword4);
+            this.tabPasswords.Controls.Add(this.grpPassword4);
             // 
             // lblCurrentPassword4
             // 
@@ -1617,7 +1617,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.tlpTxPower.SetColumnSpan(this.lblTxPower12, 2);
             this.tlpTxPower.Dock = global::System.Windows.Forms.DockStyle.Fill;
             this.tlpTxPower.Name = "tlpTxPower";
-            this.tabPage2.Controls.Add(this.tlpTxPower);
+            this.tabTxPower.Controls.Add(this.tlpTxPower);
             // 
             // lblTxPower1
             // 
@@ -1752,7 +1752,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.chkRecodeReasonRequired.Size = new global::System.Drawing.Size(320, 30);
             this.chkRecodeReasonRequired.TabIndex = 107;
             this.chkRecodeReasonRequired.Text = "Recode reason required";
-            this.tabPage3.Controls.Add(this.chkRecodeReasonRequired);
+            this.tabGeneral.Controls.Add(this.chkRecodeReasonRequired);
             this.chkRecodeReasonRequired.TextImageRelation = global::System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.chkRecodeReasonRequired.CheckedChanged += new global::System.EventHandler(this.RecodeReasonRequired_CheckedChanged);
             // 
@@ -1763,7 +1763,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.grpDuplicateTag.Size = new global::System.Drawing.Size(420, 110);
             this.grpDuplicateTag.TabIndex = 108;
             this.grpDuplicateTag.Text = "Duplicate tag";
-            this.tabPage3.Controls.Add(this.grpDuplicateTag);
+            this.tabGeneral.Controls.Add(this.grpDuplicateTag);
             // 
             // optDuplicateTagIgnore
             // 
@@ -1793,7 +1793,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.lblInactivityTimeout.Name = "lblInactivityTimeout";
             this.lblInactivityTimeout.Size = new global::System.Drawing.Size(200, 26);
             this.lblInactivityTimeout.Text = "Inactivity timeout:";
-            this.tabPage3.Controls.Add(this.lblInactivityTimeout);
+            this.tabGeneral.Controls.Add(this.lblInactivityTimeout);
             // 
             // dtpInactivityTimeout
             // 
@@ -1801,7 +1801,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.dtpInactivityTimeout.Name = "dtpInactivityTimeout";
             this.dtpInactivityTimeout.Size = new global::System.Drawing.Size(120, 26);
             this.dtpInactivityTimeout.TabIndex = 111;
-            this.tabPage3.Controls.Add(this.dtpInactivityTimeout);
+            this.tabGeneral.Controls.Add(this.dtpInactivityTimeout);
             this.dtpInactivityTimeout.CustomFormat = "HH:mm:ss";
             this.dtpInactivityTimeout.Format = global::System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dtpInactivityTimeout.MinDate = new global::System.DateTime(2000, 1, 1, 0, 0, 0);
@@ -1815,7 +1815,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.btnTimeoutUp.Size = new global::System.Drawing.Size(50, 40);
             this.btnTimeoutUp.TabIndex = 112;
             this.btnTimeoutUp.Text = "+";
-            this.tabPage3.Controls.Add(this.btnTimeoutUp);
+            this.tabGeneral.Controls.Add(this.btnTimeoutUp);
             this.btnTimeoutUp.Click += new global::System.EventHandler(this.TimeoutUp_Click);
             // 
             // btnTimeoutDown
@@ -1825,7 +1825,7 @@ namespace CabineTRACK.CALVENEX.RGStation {
             this.btnTimeoutDown.Size = new global::System.Drawing.Size(50, 40);
             this.btnTimeoutDown.TabIndex = 113;
             this.btnTimeoutDown.Text = "-";
-            this.tabPage3.Controls.Add(this.btnTimeoutDown);
+            this.tabGeneral.Controls.Add(this.btnTimeoutDown);
             this.btnTimeoutDown.Click += new global::System.EventHandler(this.TimeoutDown_Click);
             // 
             // unused generic controls (declared in frmOptions.cs, referenced nowhere; not placed)

@@ -80,8 +80,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal DateTimePicker dtpShift2Start;
         internal Label lblShift3Start;
         internal DateTimePicker dtpShift3Start;
-        internal TabPage tabPage1;
-        internal TabPage tabPage2;
+        internal TabPage tabPasswords;
+        internal TabPage tabTxPower;
         internal TabPage tabDatabase;
         internal GroupBox grpDatabase;
         internal Button btnTestConnection;
@@ -90,7 +90,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Label lblSnapshotCatalog;
         internal TextBox txtDataSource;
         internal Label lblDataSource;
-        internal TabPage tabPage3;
+        internal TabPage tabGeneral;
         internal CheckBox checkBox1;
         internal Label label4;
         internal TextBox textBox3;
@@ -119,8 +119,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         private Label lblModeHeader1;
         private Label lblModeHeader2;
         private Label lblModeHeader3;
-        private RadioButton B8aV6ajFAf;
-        private RadioButton JvSVzn2Gns;
+        private RadioButton optMode3;
+        private RadioButton optMode8;
         private Label lblMode1;
         private CheckBox chkMode1;
         private RadioButton optMode1;
@@ -238,9 +238,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             base.OnLoad(e);
 
-            foreach (TabPage pgZ in tabOptions.TabPages)
+            foreach (TabPage optionsPage in tabOptions.TabPages)
             {
-                pgZ.Enabled = !mLocked;
+                optionsPage.Enabled = !mLocked;
             }
 
             mSelectedTab = null;
@@ -460,7 +460,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // The saved filter value is used directly as the list index. This lines up with the
             // list only while no "Reserved" member comes before a used one and the values run from
             // 0 without gaps.
-            cboFilterValue.SelectedIndex = (int)App.Configuration.CALVENEX96_FilterValue;
+            cboFilterValue.SelectedIndex = App.Configuration.CALVENEX96_FilterValue;
             txtMfrCode.Text = App.Configuration.CALVENEX96_MfrCode.ToString();
             txtPlantCode.Text = App.Configuration.CALVENEX96_PlantCode.ToString();
             txtStationId.Text = App.Configuration.CALVENEX96_StationId.ToString();
@@ -494,22 +494,22 @@ namespace CabineTRACK.CALVENEX.RGStation
             
             // The default mode's radio button and each enabled mode's check box are found by a
             // name built from the mode value. A mode with no matching control is silently skipped.
-            RadioButton optGroup = GetAnyControl(tlpModes, string.Format("B8aV6ajFAf.{0}", App.Configuration.DefaultMode)) as RadioButton;
+            RadioButton optDefault = GetAnyControl(tlpModes, string.Format("B8aV6ajFAf.{0}", App.Configuration.DefaultMode)) as RadioButton;
             {
 
-                if (optGroup != null)
+                if (optDefault != null)
                 {
-                    optGroup.Checked = true;
+                    optDefault.Checked = true;
                 }
             }
             foreach (OperationMode operationMode in App.Configuration.operationModes)
             {
-                CheckBox opts = GetAnyControl(tlpModes, string.Format("JvSVzn2Gns.{0}", operationMode)) as CheckBox;
+                CheckBox chkEnabled = GetAnyControl(tlpModes, string.Format("JvSVzn2Gns.{0}", operationMode)) as CheckBox;
                 {
 
-                    if (opts != null)
+                    if (chkEnabled != null)
                     {
-                        opts.Checked = true;
+                        chkEnabled.Checked = true;
                     }
                 }
             }

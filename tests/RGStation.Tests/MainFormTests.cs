@@ -589,7 +589,7 @@ namespace RGStation.Tests
             Start();
             ScanBadge("1002");
             WaitFor(() => F<BadgeControl>("_badgeControl").CurrentUser != null, "the user logged on");
-            F<TabControl>("tabControl1").SelectedTab = F<TabPage>("tabPage3");
+            F<TabControl>("tabControl1").SelectedTab = F<TabPage>("tabEmployeeTag");
 
             F<Button>("btnProgEmpID").PerformClick();
             WaitForSuccess("txtBoxStatus_ProgEmpID");
@@ -601,7 +601,7 @@ namespace RGStation.Tests
         {
             File.WriteAllLines(_field, new[] { Line(TID1, BLANK96) });
             Start();
-            F<TabControl>("tabControl1").SelectedTab = F<TabPage>("tabPage4");
+            F<TabControl>("tabControl1").SelectedTab = F<TabPage>("tabBayTag");
             F<TextBox>("textBoxBayNonVin").Text = "BL10123452";
 
             F<Button>("btnInitBayTag").PerformClick();

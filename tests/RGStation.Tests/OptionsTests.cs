@@ -80,12 +80,12 @@ namespace RGStation.Tests
             Field<TextBox>("txtCurrentPassword").Text = "wrong-pass";
             Field<TextBox>("txtNewPassword").Text = "new-pass";
             Field<TextBox>("txtConfirmPassword").Text = "new-pass";
-            Click("tabPage1", "btnChangePassword");
+            Click("tabPasswords", "btnChangePassword");
             Assert.Equal(Security.EncryptStringSHA256("old-pass"), App.Configuration.InstalledResourceCode);
             Assert.Single(_closedBoxes);
 
             Field<TextBox>("txtCurrentPassword").Text = "old-pass";
-            Click("tabPage1", "btnChangePassword");
+            Click("tabPasswords", "btnChangePassword");
             Assert.Equal(Security.EncryptStringSHA256("new-pass"), App.Configuration.InstalledResourceCode);
             Assert.Equal("", Field<TextBox>("txtCurrentPassword").Text);
             // Written at once: a configuration read back from the file has the new code.

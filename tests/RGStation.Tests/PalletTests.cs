@@ -61,9 +61,9 @@ namespace RGStation.Tests
             {
                 using (var report = new XtraReport1())
                 {
-                    report.GUFyODv5Ut.Value = "12345-AZ";
+                    report.paramPalletId.Value = "12345-AZ";
                     report.DataSource = group.GetLineItems().Values;
-                    ReportPrinter.PrintToPDF(report, false);
+                    ReportPrinter.PrintReport(report, false);
                 }
             }
             finally

@@ -10,7 +10,7 @@ using CabineTRACK.CALVENEX.RGStation.Properties;
 
 using System.Data.SqlClient;
 
-using dl4pTOyHsMQbSo8Rxd;
+using HiddenStrings;
 
 namespace CabineTRACK.CALVENEX.RGStation
 {
@@ -18,79 +18,79 @@ namespace CabineTRACK.CALVENEX.RGStation
     {
 		private bool ValidateControls()
 		{
-			TimeSpan dt1 = TruncateToMinutes(dtpShift1Start.Value.TimeOfDay);
+			TimeSpan previousShiftStart = TruncateToMinutes(dtpShift1Start.Value.TimeOfDay);
 			// Only the time of day is compared, so shift 1 must start strictly earlier in the day
 			// than shift 2. Equal times are rejected, and no shift can run past midnight into the
 			// next one.
-			if (dt1.CompareTo(TruncateToMinutes(dtpShift2Start.Value.TimeOfDay)) >= 0)
+			if (previousShiftStart.CompareTo(TruncateToMinutes(dtpShift2Start.Value.TimeOfDay)) >= 0)
 			{
-				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24986), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(StringTable.GetString(24986), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				dtpShift2Start.Focus();
 				return false;
 			}
-			dt1 = TruncateToMinutes(dtpShift2Start.Value.TimeOfDay);
-			if (dt1.CompareTo(TruncateToMinutes(dtpShift3Start.Value.TimeOfDay)) >= 0)
+			previousShiftStart = TruncateToMinutes(dtpShift2Start.Value.TimeOfDay);
+			if (previousShiftStart.CompareTo(TruncateToMinutes(dtpShift3Start.Value.TimeOfDay)) >= 0)
 			{
-				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25100), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(StringTable.GetString(25100), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				dtpShift3Start.Focus();
 				return false;
 			}
 			if (!mValidator.IsControlValid(txtHostIPAddress))
 			{
-				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25214), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				BigMessageBox.Show(StringTable.GetString(25214), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25348)];
 				txtHostIPAddress.Select();
 				return false;
 			}
-			int num = 0;
+			int enabledModeCount = 0;
 			// A mode counts as enabled only if a checkbox named from the format string plus the
 			// enum name exists and is checked. The matching radio button marks the default mode,
 			// and that mode must also be enabled.
 			foreach (OperationMode operationMode in Enum.GetValues(typeof(OperationMode)))
 			{
-				CheckBox ctrl = GetAnyControl(tlpModes, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24950), operationMode)) as CheckBox;
+				CheckBox ctrl = GetAnyControl(tlpModes, string.Format(StringTable.GetString(24950), operationMode)) as CheckBox;
 				if (ctrl != null && ctrl.Checked)
 				{
-					num++;
+					enabledModeCount++;
 				}
-				RadioButton ctrl2 = GetAnyControl(tlpModes, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24912), operationMode)) as RadioButton;
-				if (ctrl2 != null && ctrl2.Checked && !ctrl.Checked)
+				RadioButton optDefault = GetAnyControl(tlpModes, string.Format(StringTable.GetString(24912), operationMode)) as RadioButton;
+				if (optDefault != null && optDefault.Checked && !ctrl.Checked)
 				{
-					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25372), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-					tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25514)];
+					BigMessageBox.Show(StringTable.GetString(25372), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25514)];
 					return false;
 				}
 			}
 			// At least one operation mode must be enabled.
-			if (num == 0)
+			if (enabledModeCount == 0)
 			{
-				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25534), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25612)];
+				BigMessageBox.Show(StringTable.GetString(25534), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25612)];
 				return false;
 			}
 			if (!(chkExpectedProcCode0.Checked || chkExpectedProcCode1.Checked || chkExpectedProcCode2.Checked || chkExpectedProcCode3.Checked))
 			{
-				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25630), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25788)];
+				BigMessageBox.Show(StringTable.GetString(25630), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25788)];
 				return false;
 			}
 			if (!(chkScrapEnabled.Checked || chkSalvageEnabled.Checked || chkLongTermStorageEnabled.Checked))
 			{
-				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25812), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				BigMessageBox.Show(StringTable.GetString(25812), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25348)];
 				return false;
 			}
 			if (chkScrapAreaEnabled.Checked && !mValidator.IsControlValid(txtScrapAreaGroup))
 			{
-				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25978), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				BigMessageBox.Show(StringTable.GetString(25978), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25348)];
 				txtScrapAreaGroup.Select();
 				return false;
 			}
 			if (!mValidator.IsControlValid(txtMaxRepairCount))
 			{
-				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26098), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				BigMessageBox.Show(StringTable.GetString(26098), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25348)];
 				txtMaxRepairCount.Select();
 				return false;
 			}
@@ -99,13 +99,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// here is what gets stored.
 			if (optBadgeReaderUSB.Checked)
 			{
-				App.Configuration.BadgeReaderComPort = bymALRf1lpiBkvXQPs.lRtaW9Zmr1(4714);
+				App.Configuration.BadgeReaderComPort = StringTable.GetString(4714);
 				uint locationId;
 				if (!BarcodeComm.DetectUSBReader(out locationId))
 				{
-					if (BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26162), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.None) != DialogResult.Yes)
+					if (BigMessageBox.Show(StringTable.GetString(26162), StringTable.GetString(26358), MessageBoxButtons.YesNo, MessageBoxIcon.None) != DialogResult.Yes)
 					{
-						tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+						tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25348)];
 						grpBadgeReader.Select();
 						return false;
 					}
@@ -122,35 +122,35 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				if (cboBadgeReaderComPort.SelectedIndex == -1)
 				{
-					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26382), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-					tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+					BigMessageBox.Show(StringTable.GetString(26382), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25348)];
 					cboBadgeReaderComPort.Select();
 					return false;
 				}
 				if (!BarcodeComm.DetectReader(cboBadgeReaderComPort.Text))
 				{
-					BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26486) + cboBadgeReaderComPort.Text + bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26552), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-					tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+					BigMessageBox.Show(StringTable.GetString(26486) + cboBadgeReaderComPort.Text + StringTable.GetString(26552), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25348)];
 					cboBadgeReaderComPort.Select();
 					return false;
 				}
 			}
 			else
 			{
-				BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26590), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				tabOptions.SelectedTab = tabOptions.TabPages[bymALRf1lpiBkvXQPs.lRtaW9Zmr1(25348)];
+				BigMessageBox.Show(StringTable.GetString(26590), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				tabOptions.SelectedTab = tabOptions.TabPages[StringTable.GetString(25348)];
 				grpBadgeReader.Select();
 				return false;
 			}
 			// The data source and catalog checks are warnings. Answering Yes continues past them,
 			// so an empty server name can still be saved.
-			if (!mValidator.IsControlValid(txtDataSource) && MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26676), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+			if (!mValidator.IsControlValid(txtDataSource) && MessageBox.Show(StringTable.GetString(26676), StringTable.GetString(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
 			{
 				HighlightNavButton(btnNav4);
 				txtDataSource.Select();
 				return false;
 			}
-			if (!mValidator.IsControlValid(txtSnapshotCatalog) && MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26750), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+			if (!mValidator.IsControlValid(txtSnapshotCatalog) && MessageBox.Show(StringTable.GetString(26750), StringTable.GetString(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
 			{
 				HighlightNavButton(btnNav4);
 				txtSnapshotCatalog.Select();
@@ -161,14 +161,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				if (!mValidator.IsControlValid(txtSqlUser))
 				{
-					MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26832), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					MessageBox.Show(StringTable.GetString(26832), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					HighlightNavButton(btnNav4);
 					txtSqlUser.Select();
 					return false;
 				}
 				if (!mValidator.IsControlValid(txtSqlPassword))
 				{
-					MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26936), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					MessageBox.Show(StringTable.GetString(26936), StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					HighlightNavButton(btnNav4);
 					txtSqlPassword.Select();
 					return false;
@@ -177,7 +177,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			// mOriginalConnectionString holds the last connection string that opened in TestConnection. Any
 			// change to server, catalog, login mode or credentials since then, or no successful
 			// test at all, triggers this warning. Answering Yes still lets the save go ahead.
-			if (mOriginalConnectionString != BuildConnectionString() && BigMessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27042), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+			if (mOriginalConnectionString != BuildConnectionString() && BigMessageBox.Show(StringTable.GetString(27042), StringTable.GetString(26358), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
 			{
 				HighlightNavButton(btnNav4);
 				txtDataSource.Select();
@@ -190,7 +190,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			// When this check is true, nothing is written and the configuration on disk stays
 			// unchanged.
-			if (bymALRf1lpiBkvXQPs.nsualCT6S6(288))
+			if (StringTable.nsualCT6S6(288))
 			{
 				return;
 			}
@@ -236,14 +236,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 			App.Configuration.operationModes.Clear();
 			foreach (OperationMode operationMode in Enum.GetValues(typeof(OperationMode)))
 			{
-				CheckBox ctrl = GetAnyControl(tlpModes, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24950), operationMode)) as CheckBox;
+				CheckBox ctrl = GetAnyControl(tlpModes, string.Format(StringTable.GetString(24950), operationMode)) as CheckBox;
 				if (ctrl != null && ctrl.Checked)
 				{
 					App.Configuration.operationModes.Add(operationMode);
 				}
-				RadioButton ctrl2 = GetAnyControl(tlpModes, string.Format(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(24912), operationMode)) as RadioButton;
+				RadioButton optDefault = GetAnyControl(tlpModes, string.Format(StringTable.GetString(24912), operationMode)) as RadioButton;
 				// If several default radio buttons were checked, the last one in enum order wins.
-				if (ctrl2 != null && ctrl2.Checked)
+				if (optDefault != null && optDefault.Checked)
 				{
 					App.Configuration.DefaultMode = operationMode;
 				}
@@ -258,24 +258,24 @@ namespace CabineTRACK.CALVENEX.RGStation
 			App.Configuration.DefectLocationType_GlazedSR = txtDefectLocationTypeGlazed.Text;
 			// Each checked box sets one bit. For example, the first and third checked give 1 + 4 =
 			// 5; all four give 15.
-			int num = 0;
+			int procCodeMask = 0;
 			if (chkExpectedProcCode0.Checked)
 			{
-				num++;
+				procCodeMask++;
 			}
 			if (chkExpectedProcCode1.Checked)
 			{
-				num += 2;
+				procCodeMask += 2;
 			}
 			if (chkExpectedProcCode2.Checked)
 			{
-				num += 4;
+				procCodeMask += 4;
 			}
 			if (chkExpectedProcCode3.Checked)
 			{
-				num += 8;
+				procCodeMask += 8;
 			}
-			App.Configuration.ExpectedProcCodeSR = (byte)num;
+			App.Configuration.ExpectedProcCodeSR = (byte)procCodeMask;
 			App.Configuration.SQLDataSource = txtDataSource.Text;
 			App.Configuration.SQLSnapshotInitialCatalog = txtSnapshotCatalog.Text;
 			// Integrated security is the inverse of the SQL login checkbox. Credentials are
@@ -301,7 +301,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			// The tab name is the format prefix plus the button name minus its first three
 			// characters. A button name shorter than three characters throws.
-			TabPage selectedTab = GetAnyControl(tabOptions, bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27218) + sender.Name.Substring(3)) as TabPage;
+			TabPage selectedTab = GetAnyControl(tabOptions, StringTable.GetString(27218) + sender.Name.Substring(3)) as TabPage;
 			SelectTab(selectedTab, sender);
 		}
 
@@ -325,20 +325,20 @@ namespace CabineTRACK.CALVENEX.RGStation
 				}
 				if (newButton != null)
 				{
-					lblPageCaption.Text = newButton.Text + bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27228);
+					lblPageCaption.Text = newButton.Text + StringTable.GetString(27228);
 					return;
 				}
-				lblPageCaption.Text = bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27248);
+				lblPageCaption.Text = StringTable.GetString(27248);
 			}
 		}
 
-		private Button FindNavButton(Control panelNav, string buttonButtonName)
+		private Button FindNavButton(Control panelNav, string navButtonName)
 		{
 			if (panelNav == null)
 			{
 				return null;
 			}
-			return GetAnyControl(panelNav, buttonButtonName) as Button;
+			return GetAnyControl(panelNav, navButtonName) as Button;
 		}
 
 		/// <summary>
@@ -354,9 +354,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 					return control;
 				}
 			}
-			foreach (Control parentControl2 in parentControl.Controls)
+			foreach (Control childControl in parentControl.Controls)
 			{
-				Control anyControl = GetAnyControl(parentControl2, controlName);
+				Control anyControl = GetAnyControl(childControl, controlName);
 				if (anyControl != null)
 				{
 					return anyControl;
@@ -367,7 +367,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 		private string GetNavButtonName(TabPage newTab)
 		{
-			return bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27264) + newTab.Name.Substring(3);
+			return StringTable.GetString(27264) + newTab.Name.Substring(3);
 		}
 
 		private void NavButton_Click(object sender, EventArgs e)
@@ -398,9 +398,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// The stored string is updated only after Open succeeds. A failure keeps the previous
 		/// tested string, so the save-time warning stays in effect.
 		/// </summary>
-		private void TestConnection(string connStr)
+		private void TestConnection(string connectionString)
 		{
-			string connectionString = connStr;
 			try
 			{
 				// A bad connection-string format throws an ArgumentException here, which the
@@ -412,15 +411,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 					sqlConnection.Close();
 				}
 				mOriginalConnectionString = connectionString;
-				MessageBox.Show(bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27274), bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27344), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(StringTable.GetString(27274), StringTable.GetString(27344), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 			catch (SqlException ex)
 			{
-				MessageBox.Show(ex.Message, bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27378), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(ex.Message, StringTable.GetString(27378), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 			catch (Exception ex2)
 			{
-				MessageBox.Show(ex2.Message, bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27408), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(ex2.Message, StringTable.GetString(27408), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
@@ -560,7 +559,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			CheckBox checkBox = sender as CheckBox;
 			// Only the checkbox with this name ties the scrap area group field's not-blank rule to
 			// its checked state, matching the check in ValidateControls.
-			if (checkBox.Name == bymALRf1lpiBkvXQPs.lRtaW9Zmr1(27430))
+			if (checkBox.Name == StringTable.GetString(27430))
 			{
 				if (checkBox.Checked)
 				{
