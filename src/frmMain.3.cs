@@ -252,7 +252,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				lblInitErrorMsg.Text = Properties.Resources.StatusWriteSuccess;
 				lblInitErrorMsg.ForeColor = Color.Black;
 
-				txtInitEPC.Text = Tag.NewTag.GetTagUriString();
+				lblInitEPC.Text = Tag.NewTag.GetTagUriString();
 
 				_currentCalvenexTag = null;
 				

@@ -221,7 +221,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// TagInitialization the timer switches itself off, so toggling ends until it is enabled
         /// again.
         /// </summary>
-        private void tmrStartStopReadTag_Tick(object sender, EventArgs e)
+        private void btnStartStopReadTag_Click(object sender, EventArgs e)
         {
             if (!ReaderIsConnected)
                 return;
@@ -233,7 +233,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     break;
 
                 case RunModes.TagInitialization:
-                    tmrStartStopReadTag.Enabled = false;
+                    btnStartStopReadTag.Enabled = false;
                     break;
 
                 case RunModes.ReadTags:
@@ -328,15 +328,15 @@ namespace CabineTRACK.CALVENEX.RGStation
                 BigMessageBox.Show("Error retrieving the RFID item bases!", "GetRFIDItemBases Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
 
-            _receivedItems = new SortedDictionary<string, RFIDItemBaseRecord>();
+            _itemBases = new SortedDictionary<string, RFIDItemBaseRecord>();
             if (rpiList != null)
             {
                 foreach (var rpi in rpiList)
                 {
                     // If two records share an ItemBase, only the first one returned is kept.
-                    if (!_receivedItems.ContainsKey(rpi.ItemBase))
+                    if (!_itemBases.ContainsKey(rpi.ItemBase))
                     {
-                        _receivedItems.Add(rpi.ItemBase, rpi);
+                        _itemBases.Add(rpi.ItemBase, rpi);
                     }
                 }
             }
@@ -484,9 +484,9 @@ namespace CabineTRACK.CALVENEX.RGStation
         private bool RFIDItemBaseRecordLookup(string ItemNumber, ref RFIDItemBaseRecord rpi)
         {
             rpi = null;
-            if (_receivedItems.ContainsKey(ItemNumber))
+            if (_itemBases.ContainsKey(ItemNumber))
             {
-                rpi = _receivedItems[ItemNumber];
+                rpi = _itemBases[ItemNumber];
             }
             return rpi != null;
         }

@@ -914,7 +914,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					}
 				case RunModes.TagInitialization:
 					{
-						tmrStartStopReadTag.Enabled = false;
+						btnStartStopReadTag.Enabled = false;
 						break;
 					}
 			}
@@ -925,7 +925,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// </summary>
 		private void ReadTagAuto()
 		{
-			App_RFIDDevice1_OnInventoryStopped();
+			StopAutoPOTS();
 		}
 	}
 }

@@ -33,7 +33,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// <summary>
         /// Phase of the single-tag RSSI test: 0 find the tag, 1 measure per power, 2 done.
         /// </summary>
-        private int singleTagRSSI_ReadingInd;
+        private int _rssiTestPhase;
         /// <summary>
         /// Mode entered when the activity timer expires (used when badge log-on is disabled).
         /// </summary>
@@ -71,15 +71,15 @@ namespace CabineTRACK.CALVENEX.RGStation
             // The dictionary is rebuilt on every start, so item base changes on the server take
             // effect at the next start. When item bases repeat, the first record wins and later
             // duplicates are skipped, so Add never throws.
-            this._receivedItems = new SortedDictionary<string, RFIDItemBaseRecord>();
+            this._itemBases = new SortedDictionary<string, RFIDItemBaseRecord>();
 
             if (listRFIDItemBase != null)
             {
                 foreach (var rec in listRFIDItemBase)
                 {
-                    if (!this._receivedItems.ContainsKey(rec.ItemBase))
+                    if (!this._itemBases.ContainsKey(rec.ItemBase))
                     {
-                        this._receivedItems.Add(rec.ItemBase, rec);
+                        this._itemBases.Add(rec.ItemBase, rec);
                     }
                 }
             }
@@ -106,7 +106,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// the existing row. Exceptions are logged rather than thrown, so one bad tag cannot stop
         /// the event stream.
         /// </summary>
-        private void App_RFIDDevice1_OnDeviceTagRead(RFIDTag tag)
+        private void HandleAutoPOTSTagRead(RFIDTag tag)
         {
             try
             {
@@ -115,7 +115,6 @@ namespace CabineTRACK.CALVENEX.RGStation
                 IAWCTag awcTag = tag.EPCData as IAWCTag;
                 string epc;
                 string descr;
-                string resultDescr;
 
                 if (awcTag != null)
                 {
@@ -126,14 +125,10 @@ namespace CabineTRACK.CALVENEX.RGStation
                     if (this.RFIDItemBaseRecordLookup(awcTag.ItemNumber, ref rec))
                     {
                         descr = rec.Description;
-
-                        resultDescr = descr;
                     }
                     else
                     {
                         descr = "Item not found in Item Base";
-
-                        resultDescr = "Item Base Error: " + awcTag.ItemNumber;
                     }
 
                 }
@@ -143,8 +138,6 @@ namespace CabineTRACK.CALVENEX.RGStation
                     // it is never counted and never reported.
                     epc = ((EPCMemory)tag.EPCData).GetHexStringFull();
                     descr = "Non-AWC Tag";
-
-                    resultDescr = epc;   // error: wrong tag data
                 }
 
                 // The EPC string is the identity key. Two sightings count as the same tag only
@@ -183,8 +176,6 @@ namespace CabineTRACK.CALVENEX.RGStation
                 {
                     readCntType = "Subsequent";
                 }
-
-                resultDescr += ", Read: " + readCntType;
 
                 // update count even if not now active
 
@@ -236,7 +227,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
             catch (Exception ex)
             {
-                AppLogger.LogMsg(LogLevel.Error, "In App_RFIDDevice1_OnDeviceTagRead(...):", ex);
+                AppLogger.LogMsg(LogLevel.Error, "In HandleAutoPOTSTagRead(...):", ex);
             }
         }
 
@@ -244,7 +235,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// Runs whenever inventory stops. It ignores the stop unless POTS counting was the active
         /// mode, so stops caused by other modes leave their state alone.
         /// </summary>
-        private void App_RFIDDevice1_OnInventoryStopped()
+        private void StopAutoPOTS()
         {
             if (this._runMode != RunModes.AutoPOTS)
             {
@@ -262,7 +253,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
             if (this._runMode == RunModes.AutoPOTS)
             {
-                this.App_RFIDDevice1_OnInventoryStopped();
+                this.StopAutoPOTS();
             }
             else
             {
@@ -355,7 +346,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             this.btnPlacard.Focus();
         }
 
-        private void App_RFIDDevice1_OnWriteTagOperationComplete(WriteTagRecord rec)
+        private void HandlePlacardWriteResponse(WriteTagRecord rec)
         {
             // Pink is set first and only a successful write of a placard record turns it green.
             // Any other outcome therefore stays marked as an error.
@@ -394,7 +385,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
         }
 
-        private void UpdateTextEntryState(Control c, bool isEnterKey)
+        private void vldCtlGrp_Placard_ControlValidated(Control c, bool isValid)
         {
             // The Enter button stays enabled only while every control in the placard validation
             // group is valid.
@@ -449,7 +440,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     break;
                 case RunModes.SingleTagRSSI:
                     // Pressing the button again while measuring aborts the run (error index 1).
-                    this.HandleMeasureSingleTagRSSIErrors(1);
+                    this.EndMeasureSingleTagRSSI(1);
                     break;
                 default:
                     break;
@@ -469,7 +460,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             this.SetRunMode(RunModes.SingleTagRSSI);
 
-            this.singleTagRSSI_ReadingInd = 0;
+            this._rssiTestPhase = 0;
             this._powerLevelIndex = 0;
             this._rssiTestEpc = null;
             this._rssiData = new List<SingleTagRSSIData>();
@@ -508,7 +499,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// EPC in either phase ends the test with an error, because the sweep is valid only for one
         /// isolated tag.
         /// </summary>
-        private void App_RFIDDevice1_OnDeviceTagRead_SingleTagRSSI(RFIDTag tag)
+        private void HandleSingleTagRSSIRead(RFIDTag tag)
         {
             try
             {
@@ -533,7 +524,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     epc = String.Format("ProtoCntrl: {0}, Data: [{1}]", ((EPCMemory)tag.EPCData).ProtocolControl, ((EPCMemory)tag.EPCData).GetEPCData().AsString<ushort>("", " "));
                 } // non-AWC tag data
 
-                switch (this.singleTagRSSI_ReadingInd)
+                switch (this._rssiTestPhase)
                 {
                     case 0:
                         // we're looking for our first target tag to initialize the test
@@ -560,7 +551,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                         }
                         else if (string.Compare(this._rssiTestEpc, epc) != 0)
                         {
-                            this.HandleMeasureSingleTagRSSIErrors(2, "Error: detected multiple tags, please isolate specific tag!");
+                            this.EndMeasureSingleTagRSSI(2, "Error: detected multiple tags, please isolate specific tag!");
                         }
                         break;
 
@@ -578,7 +569,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                             }
                             else
                             {
-                                this.HandleMeasureSingleTagRSSIErrors(2, "Error: detected different tags, please isolate specific tag!");
+                                this.EndMeasureSingleTagRSSI(2, "Error: detected different tags, please isolate specific tag!");
                             }
                         }
                         break;
@@ -592,7 +583,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
                 // The live RSSI box follows only the locked tag, and only during search and
                 // measurement.
-                if (this.singleTagRSSI_ReadingInd < 2)     // no sense updating the count as we're close to starting a new count
+                if (this._rssiTestPhase < 2)     // no sense updating the count as we're close to starting a new count
                 {
                     if (string.Compare(this._rssiTestEpc, epc) == 0)
                     {
@@ -602,7 +593,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
             catch (Exception ex)
             {
-                AppLogger.LogMsg(LogLevel.Error, String.Format("In App_RFIDDevice1_OnDeviceTagRead_SingleTagRSSI(...): {0}", ex));
+                AppLogger.LogMsg(LogLevel.Error, String.Format("In HandleSingleTagRSSIRead(...): {0}", ex));
             }
         }
 
@@ -613,19 +604,19 @@ namespace CabineTRACK.CALVENEX.RGStation
             // while it is being finalised.
             this._mxeControl.StopReadTag();
 
-            switch (this.singleTagRSSI_ReadingInd)
+            switch (this._rssiTestPhase)
             {
                 case 0:
                     if (this._rssiTestEpc == null)
                     {
                         // No tag was seen during the 5 s search, so the test ends through the
                         // error path (index 4 maps to error 2).
-                        this.singleTagRSSI_ReadingInd = 4; // trigger sequence complete error
+                        this._rssiTestPhase = 4; // trigger sequence complete error
                     }
                     else
                     {
                         this._powerLevelIndex = 0;
-                        this.singleTagRSSI_ReadingInd = 1;
+                        this._rssiTestPhase = 1;
 
                         this.txtBoxStatus_SingleTagRSSI.BackColor = Color.PaleGreen;
                     }
@@ -655,7 +646,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     if (this._powerLevelIndex >= this._powerLevels.Length)
                     {
                         // we're at the end, ready to compute the stats and shut divice down...
-                        this.singleTagRSSI_ReadingInd = 2;
+                        this._rssiTestPhase = 2;
                     }
                     break;
                 case 2:
@@ -667,7 +658,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     break;
             }
 
-            switch (this.singleTagRSSI_ReadingInd)
+            switch (this._rssiTestPhase)
             {
                 case 0:
                     break;
@@ -688,28 +679,28 @@ namespace CabineTRACK.CALVENEX.RGStation
                     this.delayTimer_SingleTagRSSI.Enabled = true;
                     break;
                 case 2:
-                    this.HandleMeasureSingleTagRSSIErrors(0);
+                    this.EndMeasureSingleTagRSSI(0);
                     break;
                 case 3:
-                    this.HandleMeasureSingleTagRSSIErrors(1);
+                    this.EndMeasureSingleTagRSSI(1);
                     break;
                 case 4:
-                    this.HandleMeasureSingleTagRSSIErrors(2);
+                    this.EndMeasureSingleTagRSSI(2);
                     break;
             }
 
         }
 
         /// <summary>
-        /// Ends the RSSI test in every case. errInd 0 means finished, 1 means user abort, and 2
+        /// Ends the RSSI test in every case. endReason 0 means finished, 1 means user abort, and 2
         /// means error. Setting the phase to 2 and stopping the timer and reader first means no
         /// further tick or reading can change the results.
         /// </summary>
-        private void HandleMeasureSingleTagRSSIErrors(int errInd, string msg = null)
+        private void EndMeasureSingleTagRSSI(int endReason, string msg = null)
         {
             this.delayTimer_SingleTagRSSI.Enabled = false;
 
-            this.singleTagRSSI_ReadingInd = 2; // end test and handle things...
+            this._rssiTestPhase = 2; // end test and handle things...
 
             this._mxeControl.StopReadTag();
 
@@ -718,7 +709,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             string rowStatusText = DONE_TXT;
 
-            switch (errInd)
+            switch (endReason)
             {
                 case 0:
                     break;
@@ -752,7 +743,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // A message box appears only for an abort or error that comes with text. A run that
             // ends with no tag found shows just the pink row.
-            if ((errInd > 0) & (msg != null))
+            if ((endReason > 0) & (msg != null))
             {
                 BigMessageBox.Show(msg, "RSSI Read Operation " + rowStatusText, MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1, 0);
             }
@@ -831,7 +822,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             this.btnProgEmpID.Focus();
         }
 
-        private void App_RFIDDevice1_OnWriteTagOperationComplete_ProgEmpID(WriteTagRecord rec)
+        private void HandleEmployeeTagWriteResponse(WriteTagRecord rec)
         {
             // Pink is set first. Only a successful write of an employee record turns it green.
             this.txtBoxStatus_ProgEmpID.BackColor = Color.LightPink; // i.e. error if still the case
@@ -932,7 +923,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             this.textBoxBayNonVin.Focus();
         }
 
-        private void App_RFIDDevice1_OnWriteTagOperationComplete_ProgramBayTag(WriteTagRecord rec)
+        private void HandleBayTagWriteResponse(WriteTagRecord rec)
         {
             // Pink is set first. Only a successful write of a bay tag record turns it green.
             this.txtBoxStatus_ProgramBayTag.BackColor = Color.LightPink; // i.e. error if still the case
@@ -968,7 +959,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         #region System Menu Items
 
-        void menuItem_OptionsClick(object sender, EventArgs e)
+        void menuBtnOptions_Click(object sender, EventArgs e)
         {
             this.optionMenu.Show(this.menuBtnOptions.PointToScreen(new Point(0, 0)), ToolStripDropDownDirection.AboveRight);
         }
@@ -1015,7 +1006,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // restart.
             using (frmOptions f = new frmOptions(this._mxeControl, this._runMode != RunModes.Idle))
             {
-                byte awc96_FilterValue = App.Configuration.CALVENEX96_FilterValue;
+                byte calvenex96FilterValue = App.Configuration.CALVENEX96_FilterValue;
 
                 TimeSpan shift1StartTime = App.Configuration.Shift1StartTime;
                 TimeSpan shift2StartTime = App.Configuration.Shift2StartTime;
@@ -1024,10 +1015,6 @@ namespace CabineTRACK.CALVENEX.RGStation
                 bool enableVerboseLogging = App.Configuration.VerboseLoggingEnabled;
 
                 CALVENEXUser userAcc = this._badgeControl.CurrentUser;
-
-                OperationMode defaultOpMode = App.Configuration.DefaultMode;
-
-                var inactivityTimeout = App.Configuration.InactivityTimeout;
 
                 string host = App.Configuration.HostIPAdrs;
 
@@ -1106,11 +1093,11 @@ namespace CabineTRACK.CALVENEX.RGStation
                         App.Configuration.Shift3StartTime);
                     this._shiftManager.OnShiftChange += this.OnShiftChange;
 
-                    this.DisplayNextShiftNumberOnList();
+                    this.ShowCurrentShift();
 
                     this._tagManager = new TagManager(this._shiftManager);
                 }
-                else if (App.Configuration.CALVENEX96_FilterValue != awc96_FilterValue)
+                else if (App.Configuration.CALVENEX96_FilterValue != calvenex96FilterValue)
                 {
                     this._tagManager = new TagManager(this._shiftManager);
                 }
@@ -1129,7 +1116,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 if (!this._mxeControl.IsRunning)
                 {
                     // if wrong device or no device is running
-                    if (Regex.IsMatch(App.Configuration.RG900_SerialNumber, @"^COM\d+$"))
+                    if (Regex.IsMatch(App.Configuration.RG900_SerialNumber, clsConstants.WstrComPortRegex))
                     {
                         this._mxeControl.ComPort = App.Configuration.RG900_SerialNumber;
                     }
@@ -1162,14 +1149,14 @@ namespace CabineTRACK.CALVENEX.RGStation
                     // change without checking the typed code again.
                     if (Security.EncryptStringSHA256(frm.Password) == App.Configuration.InstalledResourceCode3)
                     {
-                        this.VerifyExitAccessCode("<SUPERVISOR_ACCESS_CODE>", true);
+                        this.ChangeAccessCode("<SUPERVISOR_ACCESS_CODE>", true);
 
                         return;
                     }
 
                     // Any other password must itself pass the access code check. Otherwise the
                     // user is told the code is wrong.
-                    if (!this.VerifyExitAccessCode(frm.Password, false))
+                    if (!this.ChangeAccessCode(frm.Password, false))
                     {
                         MessageBox.Show("Incorrect access code.", "Credential Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
@@ -1243,8 +1230,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         private void UpdateMenuBtnSecurity()
         {
-            this.toolStripMenuItem1.Enabled = this._runMode == RunModes.Idle;
-            this.toolStripMenuItem3.Enabled = this._runMode == RunModes.Idle;
+            this.menuItemRunConfig.Enabled = this._runMode == RunModes.Idle;
+            this.menuItemClose.Enabled = this._runMode == RunModes.Idle;
         }
 
         private void UpdateMenuBtnEnableState()
@@ -1256,7 +1243,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// Changes the access code. A supervisor skips the check of the old code; anyone else must
         /// give the installed code. The new code is asked twice and stored as its SHA-256 hash.
         /// </summary>
-        private bool VerifyExitAccessCode(string code, bool isSupervisor)
+        private bool ChangeAccessCode(string code, bool isSupervisor)
         {
             if (!isSupervisor && Security.EncryptStringSHA256(code) != App.Configuration.InstalledResourceCode)
             {

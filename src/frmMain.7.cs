@@ -71,15 +71,15 @@ namespace CabineTRACK.CALVENEX.RGStation
             _coreClient.LogTagObservation(record);
         }
 
-        private void DisplayNextShiftNumberOnList()
+        private void ShowCurrentShift()
         {
-            this.lblNextShiftNumber.Text = string.Format(Properties.Resources.DISPLAY, _shiftManager.CurrentShiftNum.ToString(),
+            this.lblCurrentShift.Text = string.Format(Properties.Resources.DISPLAY, _shiftManager.CurrentShiftNum.ToString(),
                                                          this._shiftManager.CurrentStartShiftDateTime);
         }
 
         private void RefreshEPCDisplay()
         {
-            Label currentLabel = null;
+            Label nextEpcLabel = null;
             Label currentErrorLabel = null;
             Label currentCountLabel = null;
             Button currentButton = null;
@@ -92,7 +92,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     break;
 
                 case RunModes.TagInitialization:
-                    currentLabel = this.txtInitEPC;
+                    nextEpcLabel = this.lblInitEPC;
                     currentErrorLabel = this.lblInitErrorMsg;
                     currentCountLabel = this.lblInitCount;
                     currentButton = this.btnInitClearToNext;
@@ -108,14 +108,14 @@ namespace CabineTRACK.CALVENEX.RGStation
                 break;
             }
 
-            bool currentTagNotNull = false;
+            bool hasNextTag = false;
             try
             {
-                IAWCTag tagData = this._tagManager.PeekNextTag();
+                IAWCTag nextTag = this._tagManager.PeekNextTag();
 
-                if (tagData != null)
+                if (nextTag != null)
                 {
-                    string data = tagData.GetTagUriString();
+                    string data = nextTag.GetTagUriString();
                     if (this._stripOffUriPrefix)
                     {
                         // This strips a leading scheme prefix of lowercase letters and digits,
@@ -124,16 +124,16 @@ namespace CabineTRACK.CALVENEX.RGStation
                         data = System.Text.RegularExpressions.Regex.Replace(data, "^urn:epc:id:[a-z0-9]+:", "");
                     }
 
-                    if (currentLabel != null)
+                    if (nextEpcLabel != null)
                     {
-                        currentLabel.Text = data;
+                        nextEpcLabel.Text = data;
                     }
-                    currentTagNotNull = true;
+                    hasNextTag = true;
                 }
                 if (currentErrorLabel != null)
                 {
                     // "No tag." stays when the buffer is empty; a peeked tag clears the label.
-                    currentErrorLabel.Text = currentTagNotNull ? null : "No tag.";
+                    currentErrorLabel.Text = hasNextTag ? null : "No tag.";
                     currentErrorLabel.ForeColor = System.Drawing.Color.Black;
                 }
             }
@@ -152,7 +152,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             // only in tag initialization mode.
             if (currentButton != null)
             {
-                currentButton.Enabled = currentTagNotNull;
+                currentButton.Enabled = hasNextTag;
             }
         }
 
@@ -196,7 +196,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     this.BeginInvoke(new ShiftManager.OnShiftChangeDelegate(OnShiftChange), new object[] { sender });
                     return;
                 }
-                DisplayNextShiftNumberOnList();
+                ShowCurrentShift();
                 // The EPC display is refreshed only while the number selector is still a valid
                 // control.
                 if (this._initValidator.IsControlValid(this.tbMaxTags))
@@ -272,7 +272,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             return success;
         }
 
-        private void Operation_EnableNotReady()
+        private void StopCurrentJob()
         {
             switch (_runMode)
             {
@@ -303,7 +303,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 }
                 case RunModes.SingleTagRSSI:
                 {
-                    HandleMeasureSingleTagRSSIErrors(1);
+                    EndMeasureSingleTagRSSI(1);
                     break;
                 }
                 case RunModes.ReadTagForItemNumber:
@@ -334,7 +334,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             _badgeControl.LogOutUser();
 
             // Determine Run mode and call appropriate Not Ready method.
-            Operation_EnableNotReady();
+            StopCurrentJob();
 
             switch (_operationMode)
             {
@@ -395,8 +395,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// <param name="success">
         ///   true if successfully downloaded management record; false otherwise.
         /// </param>
-        /// <param name="mgmt">Management record downloaded.</param>
-        private void OnConnectionStatusChanged(object sender, bool success, StationLogOnReply mgmt)
+        /// <param name="logOnReply">Management record downloaded.</param>
+        private void OnConnectionStatusChanged(object sender, bool success, StationLogOnReply logOnReply)
         {
             try
             {
@@ -407,14 +407,14 @@ namespace CabineTRACK.CALVENEX.RGStation
                     this.BeginInvoke(new HostControl.ConnectionStatusChangedDelegate(OnConnectionStatusChanged),
                                                                                      new object[] { sender,
                                                                                                     success,
-                                                                                                    mgmt });
+                                                                                                    logOnReply });
                 }
                 else
                 {
-                        if (mgmt != null)
+                        if (logOnReply != null)
                         {
                             // update plant code and station Id if needed.
-                            _logOnReply = mgmt;
+                            _logOnReply = logOnReply;
                             // The plant code and station id are cast to byte when written, so
                             // values above 255 would wrap. The config file is rewritten only when
                             // either value differs from the downloaded record.
@@ -469,7 +469,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     BigMessageBox.Show(string.Format(Properties.Resources.DUPLICATE_TAG, obs), Properties.Resources.DUPLICATE_TAG_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Running the not-ready setup for the current mode comes first, then the
                     // station is forced back into read mode.
-                    Operation_EnableNotReady();
+                    StopCurrentJob();
                     // Change operational mode to default: reading.
                     SetOperationMode(OperationMode.ReadTags);
                 }
@@ -543,7 +543,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     return;
                 }
 
-                AntennaConnectionInitialized();
+                RefreshForReaderConnection();
                 UpdateAntennaPowerDisplay();
                 UpdateAntennaBoardTempDisplay();
             }
@@ -578,7 +578,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     HandleWriteTagResults(new WriteTagRecord(Properties.Resources.NO_TAG_WRITTEN, WriteTagRecord.TagError.None));
                 }
 
-                AntennaPoweredDown_Initialized();
+                RefreshForReaderState();
                 
             }
             catch (Exception ex)
@@ -668,7 +668,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                             // Single-tag RSSI handles a batch only when it holds exactly one tag.
                             // Batches with zero or several tags are dropped.
                             if(tagList.Count == 1)
-                                App_RFIDDevice1_OnDeviceTagRead_SingleTagRSSI(tagList[0]);
+                                HandleSingleTagRSSIRead(tagList[0]);
                             break;
                         }
                     default:
@@ -707,13 +707,13 @@ namespace CabineTRACK.CALVENEX.RGStation
                         break;
                         }
                     case RunModes.InitPlacard:
-                        App_RFIDDevice1_OnWriteTagOperationComplete(data);
+                        HandlePlacardWriteResponse(data);
                         break;
                     case RunModes.EmployeeTagInit:
-                        App_RFIDDevice1_OnWriteTagOperationComplete_ProgEmpID(data);
+                        HandleEmployeeTagWriteResponse(data);
                         break;
                     case RunModes.BayTagInit:
-                        App_RFIDDevice1_OnWriteTagOperationComplete_ProgramBayTag(data);
+                        HandleBayTagWriteResponse(data);
                         break;
                     case RunModes.TagInitialization:
                         {
@@ -740,10 +740,10 @@ namespace CabineTRACK.CALVENEX.RGStation
         ///   Handles what to do when the RFID reader responds to a kill request.
         /// </summary>
         /// <param name="sender">The object sending the event.</param>
-        /// <param name="dr">Tag data record that was killed.</param>
+        /// <param name="responseTag">Tag data record that was killed.</param>
         /// <param name="isDead">True if tag was killed; false otherwise.</param>
         /// <param name="reason">Reason for failure if tag was not successfully killed.</param>
-        private void OnKillTagResponse(MxeControl sender, EPCEncoding dr,
+        private void OnKillTagResponse(MxeControl sender, EPCEncoding responseTag,
                                        bool isDead, string reason)
         {
             try
@@ -751,7 +751,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 if (this.InvokeRequired)
                 {
                     this.BeginInvoke(new MxeControl.KillTagResponseDelegate(OnKillTagResponse),
-                                     new object[] { sender, dr, isDead, reason });
+                                     new object[] { sender, responseTag, isDead, reason });
                     return;
                 }
 
@@ -762,17 +762,17 @@ namespace CabineTRACK.CALVENEX.RGStation
                 // record is not an AWC tag.
                 if (this.btnMultiTagScanning.BackColor == Color.LightGreen)
                 {
-                    if (isDead && (dr == null))
+                    if (isDead && (responseTag == null))
                     {
                         isDead = false;
                         reason = Properties.Resources.INVALID_KILL_RESPONSE;
                     }
                 
-                    if (dr != null)
+                    if (responseTag != null)
                     {
                         // The log messages read the stored kill data, not the response record, so
                         // they show the tag that was requested to be killed.
-                        if (dr is IAWCTag)
+                        if (responseTag is IAWCTag)
                             AppLogger.LogMsg(LogLevel.Verbose, "Kill Response: " + _currentTag.FullEPCHexString + " IsDead: " + isDead.ToString() + " Reason: " + reason);
                         else
                             AppLogger.LogMsg(LogLevel.Verbose, "Kill Response but is a non-validating credential: " + _currentTag.FullEPCHexString);
@@ -784,7 +784,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     {
                         case RunModes.KillTags:
                             // Perform kill for a general kill tag operation.
-                            HandleKillTagResults(dr, isDead, reason);
+                            HandleKillTagResults(responseTag, isDead, reason);
                             break;
 
                         default:
@@ -793,7 +793,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 }
                 else
                 {
-                    if (isDead && !(dr is IAWCTag))
+                    if (isDead && !(responseTag is IAWCTag))
                     {
                         isDead = false;
                         reason = Properties.Resources.INVALID_KILL_RESPONSE;
@@ -803,7 +803,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     {
                         case RunModes.KillTags:
                             // Perform kill for a general kill tag operation.
-                            HandleKillTagResults(dr, isDead, reason);
+                            HandleKillTagResults(responseTag, isDead, reason);
                             break;
 
                         default:
@@ -926,7 +926,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     reader_OnTagRead(tag);
                     break;
                 case RunModes.AutoPOTS:
-                    App_RFIDDevice1_OnDeviceTagRead(tag);
+                    HandleAutoPOTSTagRead(tag);
                     break;
                 
             }
@@ -980,7 +980,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     key = tag.FullEPCHexString;
 
                 // Find out if this tag has been read before.
-                ListViewItem newItem;
+                ListViewItem tagRow;
                 // Items are found by Name, and Name is set to the same key below. The key is the
                 // decoded EPC text when the tag decodes, or the raw hex otherwise, so the same tag
                 // must always produce the same key.
@@ -992,15 +992,15 @@ namespace CabineTRACK.CALVENEX.RGStation
                 {
                     // Only the first match is updated. New keys are added only when no match
                     // exists, so this list never holds two items with one key.
-                    newItem = matchingItems[0];
+                    tagRow = matchingItems[0];
                     // Update the read count.
-                    newItem.SubItems[2].Text = (int.Parse(newItem.SubItems[2].Text) + 1).ToString();
+                    tagRow.SubItems[2].Text = (int.Parse(tagRow.SubItems[2].Text) + 1).ToString();
 
                     // Make its entry go to white.
-                    newItem.BackColor = Color.White;
+                    tagRow.BackColor = Color.White;
 
                     // Save the time it was last read.
-                    newItem.Tag = DateTime.Now;
+                    tagRow.Tag = DateTime.Now;
                 }
                 else
                 {
@@ -1043,7 +1043,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                             }
                         }
 
-                    newItem = new ListViewItem(new string[] { key, // RFID TAG column
+                    tagRow = new ListViewItem(new string[] { key, // RFID TAG column
                                                               description, // PART NUMBER column
                                                               "1" })
                                               { // COUNT column
@@ -1060,7 +1060,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                                               };
 
                     // Add the entry (always add to start of list).
-                    this.lstTagReadList.Items.Insert(0, newItem);
+                    this.lstTagReadList.Items.Insert(0, tagRow);
                     // The unique read count rises only when a new key is added. Repeat reads of a
                     // listed tag raise just that row's count column.
                     this._uniqueReadCount++;
@@ -1090,14 +1090,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void EnableOperationButtons(bool enable, bool modeButtonsToo)
         {
-            tmrStartStopReadTag.Enabled = enable;
+            btnStartStopReadTag.Enabled = enable;
             if (modeButtonsToo)
             {
                 panelModeButtons.Enabled = enable;
             }
         }
 
-        private void AntennaConnectionInitialized()
+        private void RefreshForReaderConnection()
         {
             UpdateReaderStatusLabel();
             UpdateControls();
@@ -1107,9 +1107,9 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
-        private void AntennaPoweredDown_Initialized()
+        private void RefreshForReaderState()
         {
-            AntennaConnectionInitialized();
+            RefreshForReaderConnection();
         }
 
         private void UpdateAntennaPowerDisplay()

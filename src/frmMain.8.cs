@@ -122,10 +122,10 @@ public partial class frmMain : Form
             btnRecodeTags.Enabled = _currentTag != null;
         }
 
-        tmrStartStopReadTag.Text = ((_runMode == RunModes.ReadTags)
+        btnStartStopReadTag.Text = ((_runMode == RunModes.ReadTags)
             ? HiddenStrings.StringTable.GetString(12902)
             : HiddenStrings.StringTable.GetString(12886));
-        tmrStartStopReadTag.Enabled = _runMode != RunModes.TagInitialization && ReaderIsConnected;
+        btnStartStopReadTag.Enabled = _runMode != RunModes.TagInitialization && ReaderIsConnected;
     }
 
     private void NoOp()

@@ -23,7 +23,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Button btnPOTSRepair;
         internal Button btnKillTag;
         internal ToolStripStatusLabel lblUserName;
-        internal ToolStripStatusLabel lblNextShiftNumber;
+        internal ToolStripStatusLabel lblCurrentShift;
         internal Label labelCount;
         internal Label labelStatus;
         internal CheckBox checkBoxTestMode;
@@ -213,11 +213,11 @@ namespace CabineTRACK.CALVENEX.RGStation
             lblVersion = new ToolStripStatusLabel();
             tmrReadyTimer = new System.Windows.Forms.Timer(components);
             optionMenu = new ContextMenuStrip();
-            toolStripMenuItem1 = new ToolStripMenuItem();
+            menuItemRunConfig = new ToolStripMenuItem();
             toolStripSeparator1 = new ToolStripSeparator();
-            toolStripMenuItem2 = new ToolStripMenuItem();
+            menuItemChangeAccessCode = new ToolStripMenuItem();
             toolStripSeparator2 = new ToolStripSeparator();
-            toolStripMenuItem3 = new ToolStripMenuItem();
+            menuItemClose = new ToolStripMenuItem();
             timer2 = new System.Windows.Forms.Timer(components);
             timer3 = new System.Windows.Forms.Timer(components);
             tabPage13 = new TabPage();
@@ -323,7 +323,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             btnPOTSRepair = new Button();
             btnKillTag = new Button();
             lblUserName = new ToolStripStatusLabel();
-            lblNextShiftNumber = new ToolStripStatusLabel();
+            lblCurrentShift = new ToolStripStatusLabel();
             labelCount = new Label();
             labelStatus = new Label();
             checkBoxTestMode = new CheckBox();
@@ -1030,16 +1030,16 @@ namespace CabineTRACK.CALVENEX.RGStation
             lblVersion.Spring = true;
             statusStrip1.Items.Add(lblVersion);
             optionMenu.Name = "optionMenu";
-            toolStripMenuItem1.Name = "toolStripMenuItem1";
-            optionMenu.Items.Add(toolStripMenuItem1);
+            menuItemRunConfig.Name = "menuItemRunConfig";
+            optionMenu.Items.Add(menuItemRunConfig);
             toolStripSeparator1.Name = "toolStripSeparator1";
             optionMenu.Items.Add(toolStripSeparator1);
-            toolStripMenuItem2.Name = "toolStripMenuItem2";
-            optionMenu.Items.Add(toolStripMenuItem2);
+            menuItemChangeAccessCode.Name = "menuItemChangeAccessCode";
+            optionMenu.Items.Add(menuItemChangeAccessCode);
             toolStripSeparator2.Name = "toolStripSeparator2";
             optionMenu.Items.Add(toolStripSeparator2);
-            toolStripMenuItem3.Name = "toolStripMenuItem3";
-            optionMenu.Items.Add(toolStripMenuItem3);
+            menuItemClose.Name = "menuItemClose";
+            optionMenu.Items.Add(menuItemClose);
             tabPage13.Name = "tabPage13";
             tabPage13.Text = "tabPage13";
             tabPage13.UseVisualStyleBackColor = true;
@@ -1667,7 +1667,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             menuBtnOptions.Size = new System.Drawing.Size(110, 60);
             menuBtnOptions.Text = "Options";
             panelHeader.Controls.Add(menuBtnOptions);
-            menuBtnOptions.Click += new System.EventHandler(menuItem_OptionsClick);
+            menuBtnOptions.Click += new System.EventHandler(menuBtnOptions_Click);
             panelModeButtons.Name = "panelModeButtons";
             panelModeButtons.Location = new System.Drawing.Point(0, 656);
             panelModeButtons.Size = new System.Drawing.Size(1024, 22);
@@ -1710,8 +1710,8 @@ namespace CabineTRACK.CALVENEX.RGStation
             btnKillTag.Click += new System.EventHandler(ModeListButton_Click);
             lblUserName.Name = "lblUserName";
             statusStrip1.Items.Add(lblUserName);
-            lblNextShiftNumber.Name = "lblNextShiftNumber";
-            statusStrip1.Items.Add(lblNextShiftNumber);
+            lblCurrentShift.Name = "lblCurrentShift";
+            statusStrip1.Items.Add(lblCurrentShift);
             labelCount.Name = "labelCount";
             labelCount.Location = new System.Drawing.Point(20, 20);
             labelCount.Size = new System.Drawing.Size(200, 40);
@@ -1832,17 +1832,17 @@ namespace CabineTRACK.CALVENEX.RGStation
             tabScrapAndRepair.Controls.Add(lblInstructionsPrint);
             lblReaderStatus.Name = "lblReaderStatus";
             lblHostStatus.Name = "lblHostStatus";
-            toolStripMenuItem1.Text = "Run Configuration";
-            toolStripMenuItem1.Click += new System.EventHandler(menuItem_RunConfigClick);
-            toolStripMenuItem2.Text = "Change Access Code";
-            toolStripMenuItem2.Click += new System.EventHandler(menuItem_ChangeAccessCodeClick);
-            toolStripMenuItem3.Text = "Close";
-            toolStripMenuItem3.Click += new System.EventHandler(menuItem_CloseClick);
+            menuItemRunConfig.Text = "Run Configuration";
+            menuItemRunConfig.Click += new System.EventHandler(menuItem_RunConfigClick);
+            menuItemChangeAccessCode.Text = "Change Access Code";
+            menuItemChangeAccessCode.Click += new System.EventHandler(menuItem_ChangeAccessCodeClick);
+            menuItemClose.Text = "Close";
+            menuItemClose.Click += new System.EventHandler(menuItem_CloseClick);
             menuItemModeSettings = new ToolStripMenuItem("Mode Settings", null, menuItem_ModeSettingsClick);
             menuItemModeSettings.Name = "menuItemModeSettings";
             optionMenu.Items.Insert(1, menuItemModeSettings);
             tmrReadyTimer.Tick += new System.EventHandler(tmrReadyTimer_Tick);
-            vldCtlGrp_Placard.ControlValidated += UpdateTextEntryState;
+            vldCtlGrp_Placard.ControlValidated += vldCtlGrp_Placard_ControlValidated;
             tabRecode.Text = "Recode";
             tabInitialize.Text = "Initialize";
             tabEmployeeTag.Text = "Employee Tag";
@@ -1906,7 +1906,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Button btnInitClearToNext;
         internal Label ntyText;
         internal Label lblInitErrorMsg;
-        internal Label txtInitEPC;
+        internal Label lblInitEPC;
         internal Label lblInitCount;
         internal Label lbl_Setup_Serial;
         internal Label lbl_Setup_Status;
@@ -1996,7 +1996,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             btnInitClearToNext.Text = "Clear To Next";
             ntyText = AddPart1Control(new Label(), tabInitialize, "ntyText", x1, 180, 520);
             lblInitErrorMsg = AddPart1Control(new Label(), tabInitialize, "lblInitErrorMsg", x1, 214, 520);
-            txtInitEPC = AddPart1Control(new Label(), tabInitialize, "txtInitEPC", x1, 248, 520);
+            lblInitEPC = AddPart1Control(new Label(), tabInitialize, "lblInitEPC", x1, 248, 520);
             lblInitCount = AddPart1Control(new Label(), tabInitialize, "lblInitCount", x1, 282, 520);
             lbl_Setup_Serial = AddPart1Control(new Label(), tabInitialize, "lbl_Setup_Serial", x1, 316, 240);
             lbl_Setup_Status = AddPart1Control(new Label(), tabInitialize, "lbl_Setup_Status", x2, 316, 260);
@@ -2103,7 +2103,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal ListView lvwPreFinishAuditTrail;
 
         // Read tags (tabReadTags)
-        internal Button tmrStartStopReadTag;
+        internal Button btnStartStopReadTag;
         internal Button ttnFinishClearBuffer;
         internal ListView lstTagReadList;
         internal Label lblUniqueReadCount;
@@ -2173,8 +2173,8 @@ namespace CabineTRACK.CALVENEX.RGStation
             tabRepairFinish.Controls.AddRange(new Control[] { txtFinishAdoptionScan, ttnAdoptFinishTag, txtFinishAdoptionExistingEPC, txtFinishRepairMsg, lvwPreFinishAuditTrail });
 
             // ---- Read tags ----
-            tmrStartStopReadTag = new Button { Name = "tmrStartStopReadTag", Text = "&Start", Location = new Point(520, 10), Size = new Size(140, 40) };
-            tmrStartStopReadTag.Click += tmrStartStopReadTag_Tick;
+            btnStartStopReadTag = new Button { Name = "btnStartStopReadTag", Text = "&Start", Location = new Point(520, 10), Size = new Size(140, 40) };
+            btnStartStopReadTag.Click += btnStartStopReadTag_Click;
             ttnFinishClearBuffer = new Button { Name = "ttnFinishClearBuffer", Text = "Clear", Location = new Point(670, 10), Size = new Size(140, 40) };
             ttnFinishClearBuffer.Click += ttnFinishClearBuffer_Click;
             lblUniqueReadCount = new Label { Name = "lblUniqueReadCount", Text = "0", Font = big, AutoSize = true, Location = new Point(820, 18) };
@@ -2184,7 +2184,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             lstTagReadList.Columns.Add("COUNT", 60);
             tmrUpdateItemCnt = new System.Windows.Forms.Timer(components) { Interval = 1000 };
             tmrUpdateItemCnt.Tick += tmrReadRate_Tick;
-            tabReadTags.Controls.AddRange(new Control[] { tmrStartStopReadTag, ttnFinishClearBuffer, lblUniqueReadCount, lstTagReadList });
+            tabReadTags.Controls.AddRange(new Control[] { btnStartStopReadTag, ttnFinishClearBuffer, lblUniqueReadCount, lstTagReadList });
 
             // ---- Clamping ----
             ttnClampInventory = new Button { Name = "ttnClampInventory", Text = "&Clamping Start/Stop", Location = new Point(520, 10), Size = new Size(180, 40) };

@@ -107,7 +107,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// Keyed by string and kept sorted, so each key appears once and a repeat read of the same
         /// key cannot add a second entry.
         /// </summary>
-        SortedDictionary<string, RFIDItemBaseRecord> _receivedItems;
+        SortedDictionary<string, RFIDItemBaseRecord> _itemBases;
         int _receivedCount;
         int _rejectedCount;
         List<string> _shippedEpcs;
@@ -345,11 +345,11 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal ToolStripStatusLabel lblVersion;
         internal System.Windows.Forms.Timer tmrReadyTimer;
         internal ContextMenuStrip optionMenu;
-        internal ToolStripMenuItem toolStripMenuItem1;
+        internal ToolStripMenuItem menuItemRunConfig;
         internal ToolStripSeparator toolStripSeparator1;
-        internal ToolStripMenuItem toolStripMenuItem2;
+        internal ToolStripMenuItem menuItemChangeAccessCode;
         internal ToolStripSeparator toolStripSeparator2;
-        internal ToolStripMenuItem toolStripMenuItem3;
+        internal ToolStripMenuItem menuItemClose;
         internal System.Windows.Forms.Timer timer2;
         internal System.Windows.Forms.Timer timer3;
         internal TabPage tabPage13;

@@ -43,7 +43,7 @@ namespace RGStation.Tests
             using (ManualResetEvent connected = new ManualResetEvent(false))
             {
                 StationLogOnReply reply = null;
-                client.ConnectionStatusChanged += (sender, success, mgmt) => { if (success) { reply = mgmt; connected.Set(); } };
+                client.ConnectionStatusChanged += (sender, success, logOnReply) => { if (success) { reply = logOnReply; connected.Set(); } };
                 client.Start();
                 Assert.True(connected.WaitOne(WaitMs), "station did not log on");
                 Assert.Equal(3, reply.PlantCode);

@@ -244,7 +244,7 @@ namespace RGStation.Tests
         {
             File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("1001000", 2)), Line(TID3, Item("2001000", 3)) });
             Start();
-            Button startStop = F<Button>("tmrStartStopReadTag");
+            Button startStop = F<Button>("btnStartStopReadTag");
 
             startStop.PerformClick();
             ListView list = F<ListView>("lstTagReadList");
@@ -274,7 +274,7 @@ namespace RGStation.Tests
 
             string startText = F<Button>("pbSaveTest").Text;
             F<Button>("pbSaveTest").PerformClick();
-            Control written = F<Control>("txtInitEPC");
+            Control written = F<Control>("lblInitEPC");
             WaitFor(() => !string.IsNullOrEmpty(written.Text), "the first tag written");
             string first = written.Text;
             // The operator puts the next blank tag in front of the antenna.

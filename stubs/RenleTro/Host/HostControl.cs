@@ -8,7 +8,7 @@ namespace RenleTro.CabineTRACK.CALVENEX
 {
     public abstract class HostControl : ThreadManager
     {
-        public delegate void ConnectionStatusChangedDelegate(object sender, bool success, StationLogOnReply mgmt);
+        public delegate void ConnectionStatusChangedDelegate(object sender, bool success, StationLogOnReply logOnReply);
         public delegate void DuplicateTagProducedDelegate(TagObservation obs, bool stationDuplicate);
         public delegate void TagObservationSentDelegate(object sender, int recordId);
         public delegate void TagObservationStoredDelegate(object sender, int recordId);
@@ -18,9 +18,9 @@ namespace RenleTro.CabineTRACK.CALVENEX
         public event TagObservationSentDelegate TagObservationSent;
         public event TagObservationStoredDelegate TagObservationStored;
 
-        protected void OnConnectionStatusChanged(bool success, StationLogOnReply mgmt)
+        protected void OnConnectionStatusChanged(bool success, StationLogOnReply logOnReply)
         {
-            ConnectionStatusChanged?.Invoke(this, success, mgmt);
+            ConnectionStatusChanged?.Invoke(this, success, logOnReply);
         }
 
         protected void OnDuplicateTagProduced(TagObservation obs, bool stationDuplicate)
