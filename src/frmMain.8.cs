@@ -15,8 +15,8 @@ public partial class frmMain : Form
     private void UpdateStationStatus()
     {
         // The station counts as active only while a run other than ReadTags is going on.
-        var flag = _runMode != default(RunModes) && _runMode != RunModes.ReadTags;
-        _coreClient.SetStationStatus(flag, true, _mxeControl.IsConnected);
+        var isStationActive = _runMode != RunModes.Idle && _runMode != RunModes.ReadTags;
+        _coreClient.SetStationStatus(isStationActive, true, _mxeControl.IsConnected);
     }
 
     private void UpdateServerStatusLabel()
@@ -100,17 +100,17 @@ public partial class frmMain : Form
         // controls pass.
         pbSaveTest.Enabled = _runMode != RunModes.ReadTags && ReaderIsConnected && _initValidator.AllControlsAreValid();
         // Setup fields are read-only while any run mode other than the default is active.
-        tbItemNo.ReadOnly = _runMode != default(RunModes);
-        txSerialNumber.ReadOnly = _runMode != default(RunModes);
-        tbMaxTags.ReadOnly = _runMode != default(RunModes);
+        tbItemNo.ReadOnly = _runMode != RunModes.Idle;
+        txSerialNumber.ReadOnly = _runMode != RunModes.Idle;
+        tbMaxTags.ReadOnly = _runMode != RunModes.Idle;
         btnInitClearToNext.Enabled = _runMode == RunModes.TagInitialization && !_writePending;
         btnRecodeStart.Text = ((_runMode == RunModes.RecodeTags)
             ? HiddenStrings.StringTable.GetString(12902)
             : HiddenStrings.StringTable.GetString(12886));
         btnRecodeStart.Enabled = ReaderIsConnected && _recodeValidator.AllControlsAreValid();
-        r_fromCoatColor.ReadOnly = _runMode != default(RunModes);
-        r_toCoatColor.ReadOnly = _runMode != default(RunModes);
-        r_tagCount.ReadOnly = _runMode != default(RunModes);
+        r_fromCoatColor.ReadOnly = _runMode != RunModes.Idle;
+        r_toCoatColor.ReadOnly = _runMode != RunModes.Idle;
+        r_tagCount.ReadOnly = _runMode != RunModes.Idle;
         // The light-green color acts as a mode switch: in it the button also needs at least one
         // row.
         if (btnMultiTagScanning.BackColor == Color.LightGreen)
@@ -168,7 +168,7 @@ public partial class frmMain : Form
     private void ModeButton_Click(object sender, EventArgs e)
     {
         // The mode can only be changed while no run is active.
-        if (_runMode != default(RunModes))
+        if (_runMode != RunModes.Idle)
         {
             return;
         }
@@ -183,7 +183,7 @@ public partial class frmMain : Form
     private void ModeListButton_Click(object sender, EventArgs e)
     {
         // The mode buttons carry their mode in Tag; like the Mode button they act only while idle.
-        if (_runMode == default(RunModes) && sender is Button { Tag: OperationMode mode })
+        if (_runMode == RunModes.Idle && sender is Button { Tag: OperationMode mode })
         {
             SetOperationMode(mode);
         }
@@ -386,9 +386,9 @@ public partial class frmMain : Form
                 list.Add("");
             }
 
-            foreach (var value2 in _reasonCodes.Values)
+            foreach (var reasonCode in _reasonCodes.Values)
             {
-                list.Add(value2.Code + HiddenStrings.StringTable.GetString(9184) + value2.CodeDescription);
+                list.Add(reasonCode.Code + HiddenStrings.StringTable.GetString(9184) + reasonCode.CodeDescription);
             }
 
             colReason.DataSource = list;
@@ -486,14 +486,14 @@ public partial class frmMain : Form
         // Items with no description are filled from the item base so the report shows text; the
         // lookup strips the first two characters of the item code, so codes shorter than two
         // characters would throw here.
-        foreach (var value4 in _palletGroup.GetLineItems().Values)
+        foreach (var lineItem in _palletGroup.GetLineItems().Values)
         {
-            if (string.IsNullOrEmpty(value4.Description))
+            if (string.IsNullOrEmpty(lineItem.Description))
             {
                 RFIDItemBaseRecord baseRecord = null;
-                if (_coreClient.LookupItemBase(value4.ItemCode.Substring(2), out baseRecord, out _lastErrorCode, out _lastErrorMessage))
+                if (_coreClient.LookupItemBase(lineItem.ItemCode.Substring(2), out baseRecord, out _lastErrorCode, out _lastErrorMessage))
                 {
-                    value4.Description = baseRecord.Description;
+                    lineItem.Description = baseRecord.Description;
                 }
             }
         }
@@ -562,7 +562,7 @@ public partial class frmMain : Form
         // The advanced serial is written to configuration before the suffix lookup, so a failed
         // lookup or crash later still consumes the number and two pallets never share it.
         App.Configuration.Write();
-        var suffix = (string)null;
+        string suffix = null;
         // The lookup result is ignored; if it fails, suffix stays null and the id is formatted
         // without it.
         _ = _coreClient.LookupPalletIDSuffix(group, out suffix, out _lastErrorCode, out _lastErrorMessage);
