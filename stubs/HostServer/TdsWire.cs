@@ -369,8 +369,7 @@ namespace HostServer
         {
             try
             {
-                object v = ((System.Data.IDataRecord)reader).GetString(i);
-                return v;
+                return reader.GetString(i);
             }
             catch (Exception)
             {

@@ -1,6 +1,6 @@
 // Stand-in for the plant's host server (HostServer): the station protocol's messages, plain JSON,
 // one object per line each way (request from the station, reply from the server, matched by id).
-// The client half is RenleTro.CabineTRACK.CALVENEX.CoreClientControl (stubs/RenleTro/Host).
+// The client half is RenleTro.CabineTRACK.CALVENEX.CoreClientControl (stubs/RenleTro/CabineTRACK/CALVENEX).
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;

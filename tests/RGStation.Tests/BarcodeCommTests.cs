@@ -21,7 +21,7 @@ namespace RGStation.Tests
         public BarcodeCommTests()
         {
             _badgeReader = Process.Start(new ProcessStartInfo("python3",
-                string.Format("\"{0}\" --link \"{1}\" --watch \"{2}\"", Script(), _link, _scans))
+                string.Format("\"{0}\" --link \"{1}\" --watch \"{2}\"", BadgeReaderScript(), _link, _scans))
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
@@ -31,7 +31,7 @@ namespace RGStation.Tests
             Assert.StartsWith("badge reader on", _badgeReader.StandardOutput.ReadLine());
         }
 
-        private static string Script([CallerFilePath] string thisFile = "")
+        private static string BadgeReaderScript([CallerFilePath] string thisFile = "")
         {
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "stubs", "BadgeReader", "badge_reader.py"));
         }

@@ -22,7 +22,8 @@ namespace RGStation.Tests
     /// in-process host server and the simulated reader (a temporary field file). Dialogs the form
     /// opens are answered by a form timer: the password dialog gets <see cref="_password"/>, a
     /// confirm box gets OK/Yes while <see cref="_confirm"/> is set, the mode settings dialog gets
-    /// <see cref="_txPower"/>, any other window is closed and counted.
+    /// <see cref="_txPower"/>, any other window is closed; every dialog seen is counted in
+    /// <see cref="_dialogsSeen"/>.
     /// </summary>
     [Collection("App.Configuration swapped")]
     public class MainFormTests : IDisposable
@@ -41,8 +42,8 @@ namespace RGStation.Tests
         private readonly object _savedDataFolder;
         private readonly HostStore _store;
         private readonly StationServer _server;
-        private readonly System.Windows.Forms.Timer _dialogs = new System.Windows.Forms.Timer { Interval = 100 };
-        private readonly List<string> _closedDialogs = new List<string>();
+        private readonly System.Windows.Forms.Timer _dialogAnswerer = new System.Windows.Forms.Timer { Interval = 100 };
+        private readonly List<string> _dialogsSeen = new List<string>();
         private string _password;
         private bool _confirm;
         private string _txPower;
@@ -75,13 +76,13 @@ namespace RGStation.Tests
             config.DefaultMode = OperationMode.ReadTags;
             App.Configuration = config;
 
-            _dialogs.Tick += (sender, e) =>
+            _dialogAnswerer.Tick += (sender, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (f == _form || !f.Visible)
                         continue;
-                    _closedDialogs.Add(f.GetType().Name);
+                    _dialogsSeen.Add(f.GetType().Name);
                     if (f is frmEnterPassword pw && _password != null)
                     {
                         pw.textBox_password.Text = _password;
@@ -112,7 +113,7 @@ namespace RGStation.Tests
                 _form.Close();
                 _form.Dispose();
             }
-            _dialogs.Dispose();
+            _dialogAnswerer.Dispose();
             _server.Stop();
             App.Configuration = _saved;
             _dataFolder.SetValue(null, _savedDataFolder);
@@ -122,12 +123,12 @@ namespace RGStation.Tests
             try { Directory.Delete(_dir, true); } catch (IOException) { }
         }
 
-        private T F<T>(string name)
+        private T Field<T>(string name)
         {
             return (T)typeof(frmMain).GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(_form);
         }
 
-        /// <summary>Runs the form's message loop until the condition holds (fails after 20 s).</summary>
+        /// <summary>Runs the form's message loop until the condition holds (fails after a minute).</summary>
         private void WaitFor(Func<bool> condition, string what)
         {
             DateTime deadline = DateTime.Now.AddSeconds(60);
@@ -139,12 +140,12 @@ namespace RGStation.Tests
             }
         }
 
-        private static string Line(string tid, string epcBank)
+        private static string FieldLine(string tid, string epcBank)
         {
             return tid + " " + epcBank + " 00000000";
         }
 
-        private static string Item(string item, ushort serial, ProcessCodes proc = ProcessCodes.None)
+        private static string ItemEpcBank(string item, ushort serial, ProcessCodes proc = ProcessCodes.None)
         {
             return new CALVENEX128(FilterValues.Product, proc, item, 1, 3, 2, new DateTime(2024, 5, 6), 1, serial).GetHexStringFull();
         }
@@ -168,20 +169,20 @@ namespace RGStation.Tests
         /// <summary>As the badge reader reports a scan.</summary>
         private void ScanBadge(string number)
         {
-            typeof(BadgeControl).GetMethod("OnRxBarcode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(F<BadgeControl>("_badgeControl"), new object[] { null, number });
+            typeof(BadgeControl).GetMethod("OnRxBarcode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<BadgeControl>("_badgeControl"), new object[] { null, number });
         }
 
         private void WaitForSuccess(string statusBox)
         {
-            TextBox status = F<TextBox>(statusBox);
+            TextBox status = Field<TextBox>(statusBox);
             WaitFor(() => status.BackColor == Color.PaleGreen, statusBox + " to show the write completed");
             Assert.StartsWith("Completed Successfully", status.Text);
         }
 
-        internal static IEnumerable<Control> Under(Control parent)
+        internal static IEnumerable<Control> Descendants(Control parent)
         {
             foreach (Control c in parent.Controls)
-                foreach (Control d in new[] { c }.Concat(Under(c)))
+                foreach (Control d in new[] { c }.Concat(Descendants(c)))
                     yield return d;
         }
 
@@ -206,53 +207,53 @@ namespace RGStation.Tests
         }
 
         /// <summary>Shows the form and waits until the reader and the host are both shown connected.</summary>
-        private void Start()
+        private void StartStation()
         {
             _form = new frmMain();
-            _dialogs.Start();
+            _dialogAnswerer.Start();
             _form.Show();
-            WaitFor(() => F<ToolStripStatusLabel>("lblReaderStatus").BackColor == Color.LimeGreen, "the reader");
-            WaitFor(() => F<ToolStripStatusLabel>("lblHostStatus").BackColor == Color.LimeGreen, "the host");
+            WaitFor(() => Field<ToolStripStatusLabel>("lblReaderStatus").BackColor == Color.LimeGreen, "the reader");
+            WaitFor(() => Field<ToolStripStatusLabel>("lblHostStatus").BackColor == Color.LimeGreen, "the host");
         }
 
         [Fact]
         public void StartShowsVersionAndDefaultModeAndModeButtonsSelectOnlyEnabledModes()
         {
-            Start();
-            TabControl screens = F<TabControl>("tabControl1");
-            Assert.Equal("Version " + AppConfig.AssemblyInfo.Version, F<ToolStripStatusLabel>("lblVersion").Text);
+            StartStation();
+            TabControl screens = Field<TabControl>("tabControl1");
+            Assert.Equal("Version " + AppConfig.AssemblyInfo.Version, Field<ToolStripStatusLabel>("lblVersion").Text);
             Assert.Equal(8, screens.SelectedIndex);
-            Assert.Equal("Read Tags", F<ToolStripStatusLabel>("lblOperationMode").Text);
+            Assert.Equal("Read Tags", Field<ToolStripStatusLabel>("lblOperationMode").Text);
 
-            Assert.False(F<Button>("btnKillTag").Enabled);
-            F<Button>("btnKillTag").PerformClick();
+            Assert.False(Field<Button>("btnKillTag").Enabled);
+            Field<Button>("btnKillTag").PerformClick();
             Assert.Equal(8, screens.SelectedIndex);
 
-            F<Button>("btnRecodeMode").PerformClick();
+            Field<Button>("btnRecodeMode").PerformClick();
             Assert.Equal(0, screens.SelectedIndex);
-            Assert.Equal("Recode", F<ToolStripStatusLabel>("lblOperationMode").Text);
-            Assert.Equal(3, F<ComboBox>("r_reason").Items.Count);
+            Assert.Equal("Recode", Field<ToolStripStatusLabel>("lblOperationMode").Text);
+            Assert.Equal(3, Field<ComboBox>("r_reason").Items.Count);
 
-            F<Button>("btnInitMode").PerformClick();
+            Field<Button>("btnInitMode").PerformClick();
             Assert.Equal(1, screens.SelectedIndex);
-            Assert.Equal("Initialize", F<ToolStripStatusLabel>("lblOperationMode").Text);
-            Assert.Empty(_closedDialogs);
+            Assert.Equal("Initialize", Field<ToolStripStatusLabel>("lblOperationMode").Text);
+            Assert.Empty(_dialogsSeen);
         }
 
         [Fact]
         public void ReadTagsListsEachTagInTheFieldOnceWithItsDescription()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("1001000", 2)), Line(TID3, Item("2001000", 3)) });
-            Start();
-            Button startStop = F<Button>("btnStartStopReadTag");
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 1)), FieldLine(TID2, ItemEpcBank("1001000", 2)), FieldLine(TID3, ItemEpcBank("2001000", 3)) });
+            StartStation();
+            Button startStop = Field<Button>("btnStartStopReadTag");
 
             startStop.PerformClick();
-            ListView list = F<ListView>("lstTagReadList");
+            ListView list = Field<ListView>("lstTagReadList");
             WaitFor(() => list.Items.Cast<ListViewItem>().Any(i => i.SubItems[2].Text != "1"), "a second inventory");
             startStop.PerformClick();
 
             Assert.Equal(3, list.Items.Count);
-            Assert.Equal("3", F<Label>("lblUniqueReadCount").Text);
+            Assert.Equal("3", Field<Label>("lblUniqueReadCount").Text);
             Assert.Equal(2, list.Items.Cast<ListViewItem>().Count(i => i.SubItems[1].Text == "Base cabinet 12in, unfinished"));
             Assert.Equal(1, list.Items.Cast<ListViewItem>().Count(i => i.SubItems[1].Text == "Wall cabinet 30in, unfinished"));
         }
@@ -260,27 +261,27 @@ namespace RGStation.Tests
         [Fact]
         public void InitializationWritesTheCountOfNewTagsWithGenesisObservations()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, BLANK128) });
-            Start();
-            F<Button>("btnInitMode").PerformClick();
-            TextBox item = F<TextBox>("tbItemNo");
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, BLANK128) });
+            StartStation();
+            Field<Button>("btnInitMode").PerformClick();
+            TextBox item = Field<TextBox>("tbItemNo");
             item.Text = "-";
             item.Text = "-1001000";     // the prefix is dropped, not the first digit
             Assert.Equal("1001000", item.Text);
-            F<TextBox>("tbMaxTags").Text = "2";
-            F<ComboBox>("ctbOwner").SelectedIndex = 0;
+            Field<TextBox>("tbMaxTags").Text = "2";
+            Field<ComboBox>("ctbOwner").SelectedIndex = 0;
             Application.DoEvents();
-            Assert.True(F<Button>("pbSaveTest").Enabled);
+            Assert.True(Field<Button>("pbSaveTest").Enabled);
 
-            string startText = F<Button>("pbSaveTest").Text;
-            F<Button>("pbSaveTest").PerformClick();
-            Control written = F<Control>("lblInitEPC");
+            string startText = Field<Button>("pbSaveTest").Text;
+            Field<Button>("pbSaveTest").PerformClick();
+            Control written = Field<Control>("lblInitEPC");
             WaitFor(() => !string.IsNullOrEmpty(written.Text), "the first tag written");
             string first = written.Text;
             // The operator puts the next blank tag in front of the antenna.
-            File.WriteAllLines(_field, new[] { Line(TID2, BLANK128) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID2, BLANK128) });
             WaitFor(() => written.Text != first, "the second tag written");
-            WaitFor(() => F<Button>("pbSaveTest").Text == startText, "the run to end");
+            WaitFor(() => Field<Button>("pbSaveTest").Text == startText, "the run to end");
 
             IAWCTag second = TagIn(TID2);
             Assert.Equal("1001000", second.ItemNumber);
@@ -289,62 +290,62 @@ namespace RGStation.Tests
             Assert.Equal(2, App.Configuration.LastSerialNumber);
             WaitFor(() => _store.CountObservations(second.UniqueId, TagObservation.ObservationTypeToString(TagObservation.ObservationType.Genesis)) == 1, "the Genesis observation at the host");
             Assert.Equal(1, _store.CountObservations(second.UniqueId - 1, TagObservation.ObservationTypeToString(TagObservation.ObservationType.Genesis)));
-            Assert.Empty(_closedDialogs);
+            Assert.Empty(_dialogsSeen);
         }
 
         [Fact]
         public void DuplicateTagDisablesInitializationUntilThePasswordIsGiven()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, BLANK128) });
-            Start();
-            F<Button>("btnInitMode").PerformClick();
-            F<TextBox>("tbItemNo").Text = "1001000";
-            F<TextBox>("tbMaxTags").Text = "1";
-            F<ComboBox>("ctbOwner").SelectedIndex = 0;
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, BLANK128) });
+            StartStation();
+            Field<Button>("btnInitMode").PerformClick();
+            Field<TextBox>("tbItemNo").Text = "1001000";
+            Field<TextBox>("tbMaxTags").Text = "1";
+            Field<ComboBox>("ctbOwner").SelectedIndex = 0;
             Application.DoEvents();
-            F<Button>("pbSaveTest").PerformClick();
+            Field<Button>("pbSaveTest").PerformClick();
 
             // Another station has already produced the tag this one is about to write.
-            IAWCTag next = F<TagManager>("_tagManager").PeekNextTag();
+            IAWCTag next = Field<TagManager>("_tagManager").PeekNextTag();
             LogAtHost(new TagObservation(DateTime.Now, (EPCEncoding)next, null, 1, 1, TagObservation.ObservationType.Genesis));
 
-            Label disabled = F<Label>("lblDuplicateError");
+            Label disabled = Field<Label>("lblDuplicateError");
             WaitFor(() => disabled.Visible, "the duplicate warning");
-            Assert.Equal(8, F<TabControl>("tabControl1").SelectedIndex);
+            Assert.Equal(8, Field<TabControl>("tabControl1").SelectedIndex);
             var reread = new AppConfig();
             reread.Initialize(new JsonFileConfigurationProvider<AppConfig> { JsonConfigurationFile = _settings });
             Assert.True(reread.InDuplicateTagDisableState);
 
             _password = "wrong-pw";
-            F<Button>("btnInitMode").PerformClick();
+            Field<Button>("btnInitMode").PerformClick();
             Assert.True(disabled.Visible);
-            Assert.Equal(8, F<TabControl>("tabControl1").SelectedIndex);
+            Assert.Equal(8, Field<TabControl>("tabControl1").SelectedIndex);
 
             _password = "unlock-pw";
-            F<Button>("btnInitMode").PerformClick();
+            Field<Button>("btnInitMode").PerformClick();
             Assert.False(disabled.Visible);
             Assert.False(App.Configuration.InDuplicateTagDisableState);
-            F<Button>("btnInitMode").PerformClick();
-            Assert.Equal(1, F<TabControl>("tabControl1").SelectedIndex);
+            Field<Button>("btnInitMode").PerformClick();
+            Assert.Equal(1, Field<TabControl>("tabControl1").SelectedIndex);
         }
 
         [Fact]
         public void RecodeRewritesOnlyTheFromItemTagsAndLogsRecodeObservations()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("2001000", 2)), Line(TID3, Item("1001000", 3)) });
-            Start();
-            F<Button>("btnRecodeMode").PerformClick();
-            F<TextBox>("r_fromCoatColor").Text = "1001000";
-            F<TextBox>("r_toCoatColor").Text = "1002000";
-            F<TextBox>("r_tagCount").Text = "2";
-            F<ComboBox>("r_reason").SelectedIndex = 0;
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 1)), FieldLine(TID2, ItemEpcBank("2001000", 2)), FieldLine(TID3, ItemEpcBank("1001000", 3)) });
+            StartStation();
+            Field<Button>("btnRecodeMode").PerformClick();
+            Field<TextBox>("r_fromCoatColor").Text = "1001000";
+            Field<TextBox>("r_toCoatColor").Text = "1002000";
+            Field<TextBox>("r_tagCount").Text = "2";
+            Field<ComboBox>("r_reason").SelectedIndex = 0;
             Application.DoEvents();
-            Assert.Equal("Base cabinet 12in, stained", F<Label>("r_toDescription").Text);
-            Button start = F<Button>("btnRecodeStart");
+            Assert.Equal("Base cabinet 12in, stained", Field<Label>("r_toDescription").Text);
+            Button start = Field<Button>("btnRecodeStart");
             Assert.True(start.Enabled);
 
             start.PerformClick();
-            WaitFor(() => F<Label>("lblRecodeCount").Text != null && F<TextBox>("r_toCoatColor").Text == "", "the recode of two tags");
+            WaitFor(() => Field<Label>("lblRecodeCount").Text != null && Field<TextBox>("r_toCoatColor").Text == "", "the recode of two tags");
 
             foreach (string tid in new[] { TID1, TID3 })
             {
@@ -354,29 +355,29 @@ namespace RGStation.Tests
                 WaitFor(() => _store.CountObservations(tag.UniqueId, TagObservation.ObservationTypeToString(TagObservation.ObservationType.Recode)) == 1, "the Recode observation at the host");
             }
             Assert.Equal("2001000", TagIn(TID2).ItemNumber);
-            Assert.Equal(2, F<ListView>("lvRecode").Items.Cast<ListViewItem>().Count(i => i.SubItems[2].Text == "Recoded"));
-            Assert.Empty(_closedDialogs);
+            Assert.Equal(2, Field<ListView>("lvRecode").Items.Cast<ListViewItem>().Count(i => i.SubItems[2].Text == "Recoded"));
+            Assert.Empty(_dialogsSeen);
         }
 
         [Fact]
         public void ClampingCountsPlantTagsAgainstTheItemBasesAndOtherTagsApart()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("9999999", 2)), Line(TID3, "3000" + "300000000000000000001234") });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 1)), FieldLine(TID2, ItemEpcBank("9999999", 2)), FieldLine(TID3, "3000" + "300000000000000000001234") });
             App.Configuration.operationModes.Add(OperationMode.Clamping);
-            Start();
+            StartStation();
             SetMode(OperationMode.Clamping);
-            Assert.Equal(4, F<TabControl>("tabControl1").SelectedIndex);
-            F<TextBox>("txtClamp").Text = "A1";
+            Assert.Equal(4, Field<TabControl>("tabControl1").SelectedIndex);
+            Field<TextBox>("txtClamp").Text = "A1";
             Application.DoEvents();
-            Button startStop = F<Button>("ttnClampInventory");
+            Button startStop = Field<Button>("ttnClampInventory");
 
             startStop.PerformClick();
-            WaitFor(() => F<Label>("lblInventoryTotalCnt").Text == "3", "three tags counted");
+            WaitFor(() => Field<Label>("lblInventoryTotalCnt").Text == "3", "three tags counted");
             startStop.PerformClick();
 
-            Assert.Equal("2", F<Label>("lblTotalTagCnt").Text);
-            Assert.Equal("1", F<Label>("lblTagCount").Text);
-            string[] types = F<ListView>("cmbFinishTags").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(t => t).ToArray();
+            Assert.Equal("2", Field<Label>("lblTotalTagCnt").Text);
+            Assert.Equal("1", Field<Label>("lblTagCount").Text);
+            string[] types = Field<ListView>("cmbFinishTags").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(t => t).ToArray();
             Assert.Equal(new[] { "Base cabinet 12in, unfinished", "NAP RFID Tag", "Third Party" }, types);
             ulong counted = TagIn(TID1).UniqueId;
             WaitFor(() => _store.CountObservations(counted, TagObservation.ObservationTypeToString(TagObservation.ObservationType.ScannableSystemRfidTagAttached)) == 1, "the clamping observation at the host");
@@ -385,19 +386,19 @@ namespace RGStation.Tests
         [Fact]
         public void SingleKillMarksTheReadTagKilledAndLogsAKilledObservation()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 1)) });
             App.Configuration.operationModes.Add(OperationMode.KillTag);
             App.Configuration.InstalledResourceCode2 = Security.EncryptStringSHA256("kill-pw");
-            Start();
+            StartStation();
             _password = "kill-pw";
-            F<Button>("btnKillTag").PerformClick();
-            Assert.Equal(7, F<TabControl>("tabControl1").SelectedIndex);
+            Field<Button>("btnKillTag").PerformClick();
+            Assert.Equal(7, Field<TabControl>("tabControl1").SelectedIndex);
             ulong id = TagIn(TID1).UniqueId;
 
-            F<Button>("btnStartReadTags").PerformClick();
-            WaitFor(() => F<Label>("txKillTag").Text == TagIn(TID1).ToString(), "the tag read");
+            Field<Button>("btnStartReadTags").PerformClick();
+            WaitFor(() => Field<Label>("txKillTag").Text == TagIn(TID1).ToString(), "the tag read");
             _confirm = true;
-            F<Button>("btnRecodeTags").PerformClick();
+            Field<Button>("btnRecodeTags").PerformClick();
 
             WaitFor(() => File.ReadAllLines(_field).Single().EndsWith(" killed"), "the tag killed");
             WaitFor(() => _store.CountObservations(id, TagObservation.ObservationTypeToString(TagObservation.ObservationType.Killed)) == 1, "the Killed observation at the host");
@@ -406,7 +407,7 @@ namespace RGStation.Tests
         [Fact]
         public void RepairFinishFindsThePaintedItemOfThePreFinishTagAndAdoptsTheTag()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 7)) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 7)) });
             IAWCTag preFinish = TagIn(TID1);
             LogAtHost(new TagObservation(DateTime.Now, (EPCEncoding)preFinish, null, 1, 1, TagObservation.ObservationType.PrimeComponentRfidTagAttached) { Comment = "1002000" });
             TdsServer tds = new TdsServer(IPAddress.Loopback, 0, _store.DatabasePath, "rgstation", "rgstation");
@@ -417,17 +418,17 @@ namespace RGStation.Tests
                 App.Configuration.SQLIntegratedSecurity = false;
                 App.Configuration.SQLUser = "rgstation";
                 App.Configuration.SQLPassword = "rgstation";
-                Start();
-                F<Button>("btnPOTSRepair").PerformClick();
-                F<ComboBox>("ctbRfOwner").SelectedIndex = 0;
+                StartStation();
+                Field<Button>("btnPOTSRepair").PerformClick();
+                Field<ComboBox>("ctbRfOwner").SelectedIndex = 0;
                 Application.DoEvents();
 
-                F<Button>("txtFinishAdoptionScan").PerformClick();
-                Button adopt = F<Button>("ttnAdoptFinishTag");
+                Field<Button>("txtFinishAdoptionScan").PerformClick();
+                Button adopt = Field<Button>("ttnAdoptFinishTag");
                 WaitFor(() => adopt.Enabled, "the painted item found");
-                Assert.Equal("1002000", F<ListView>("lvwPreFinishAuditTrail").Items.Cast<ListViewItem>().Single().SubItems[4].Text);
+                Assert.Equal("1002000", Field<ListView>("lvwPreFinishAuditTrail").Items.Cast<ListViewItem>().Single().SubItems[4].Text);
                 adopt.PerformClick();
-                WaitFor(() => F<TextBox>("txtFinishRepairMsg").Text == "Successful Adoption", "the adoption");
+                WaitFor(() => Field<TextBox>("txtFinishRepairMsg").Text == "Successful Adoption", "the adoption");
             }
             finally
             {
@@ -443,28 +444,28 @@ namespace RGStation.Tests
         [Fact]
         public void ScrapAndRepairStepsLogTheScrapAtTheHostAndClosingThePalletPrintsItsReport()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 4, ProcessCodes.E_DIAMOND)) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 4, ProcessCodes.E_DIAMOND)) });
             string print = Path.Combine(_dir, "print");
             Environment.SetEnvironmentVariable("RGSTATION_PRINT_DIR", print);
             App.Configuration.operationModes.Add(OperationMode.ScrapRepair);
             App.Configuration.ExpectedProcCodeSR = 1;
             App.Configuration.ScrapEnabledSR = true;
             App.Configuration.UseSalvagePalletSR = true;
-            Start();
+            StartStation();
             SetMode(OperationMode.ScrapRepair);
-            Assert.Equal(15, F<TabControl>("tabControl1").SelectedIndex);
-            TabControl steps = F<TabControl>("tabControlStepsSR");
+            Assert.Equal(15, Field<TabControl>("tabControl1").SelectedIndex);
+            TabControl steps = Field<TabControl>("tabControlStepsSR");
 
-            F<Button>("btnScanTagSR").PerformClick();
-            WaitFor(() => steps.SelectedTab == F<TabPage>("tabLocationSR"), "the location step");
-            RadioButton location = Under(F<Control>("panelTouchLocations")).OfType<RadioButton>().First(r => r.Tag != null);
+            Field<Button>("btnScanTagSR").PerformClick();
+            WaitFor(() => steps.SelectedTab == Field<TabPage>("tabLocationSR"), "the location step");
+            RadioButton location = Descendants(Field<Control>("panelTouchLocations")).OfType<RadioButton>().First(r => r.Tag != null);
             location.Checked = true;
-            WaitFor(() => steps.SelectedTab == F<TabPage>("tabDefectSR"), "the defect step");
-            Under(F<Control>("buttonListDefects")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
-            Assert.Equal(F<TabPage>("tabQuantitySR"), steps.SelectedTab);
-            Under(F<Control>("buttonListQuantity")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
-            Assert.Equal(F<TabPage>("tabOutcomeSR"), steps.SelectedTab);
-            F<RadioButton>("tglScrap").Checked = true;
+            WaitFor(() => steps.SelectedTab == Field<TabPage>("tabDefectSR"), "the defect step");
+            Descendants(Field<Control>("buttonListDefects")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
+            Assert.Equal(Field<TabPage>("tabQuantitySR"), steps.SelectedTab);
+            Descendants(Field<Control>("buttonListQuantity")).OfType<Button>().First(b => 0.Equals(b.Tag)).PerformClick();
+            Assert.Equal(Field<TabPage>("tabOutcomeSR"), steps.SelectedTab);
+            Field<RadioButton>("tglScrap").Checked = true;
 
             ulong id = TagIn(TID1).UniqueId;
             WaitFor(() => _store.CountObservations(id, TagObservation.ObservationTypeToString(TagObservation.ObservationType.InitializeTagRGInProcessScrap)) == 1, "the scrap observation at the host");
@@ -475,58 +476,58 @@ namespace RGStation.Tests
                 cmd.Parameters.AddWithValue("@TAGID", unchecked((long)id));
                 Assert.Equal(location.Tag + "/SCR", cmd.ExecuteScalar());
             }
-            Assert.Equal(F<TabPage>("tabReadTagSR"), steps.SelectedTab);
-            Assert.Equal("1", F<Label>("lblScrapAndRepairSalvageTagCnt").Text);
+            Assert.Equal(Field<TabPage>("tabReadTagSR"), steps.SelectedTab);
+            Assert.Equal("1", Field<Label>("lblScrapAndRepairSalvageTagCnt").Text);
 
             _confirm = true;
-            F<Button>("btnClosePalletSR").PerformClick();
+            Field<Button>("btnClosePalletSR").PerformClick();
             string report = File.ReadAllText(Assert.Single(Directory.GetFiles(print)));
             Assert.Contains("Description=Base cabinet 12in, unfinished; Qty=1", report);
-            Assert.False(F<Button>("btnClosePalletSR").Enabled);
+            Assert.False(Field<Button>("btnClosePalletSR").Enabled);
         }
 
         [Fact]
         public void ScrapAndRepairWithoutDefectCodesAtTheHostOffersNoneAfterTheLocation()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 4, ProcessCodes.E_DIAMOND)) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 4, ProcessCodes.E_DIAMOND)) });
             App.Configuration.operationModes.Add(OperationMode.ScrapRepair);
             App.Configuration.ExpectedProcCodeSR = 1;
             App.Configuration.ScrapEnabledSR = true;
             App.Configuration.DefectLocationCodeSR = "NOSUCHTYPE";
-            Start();
+            StartStation();
             SetMode(OperationMode.ScrapRepair);
-            TabControl steps = F<TabControl>("tabControlStepsSR");
+            TabControl steps = Field<TabControl>("tabControlStepsSR");
 
-            F<Button>("btnScanTagSR").PerformClick();
-            WaitFor(() => steps.SelectedTab == F<TabPage>("tabLocationSR"), "the location step");
-            Under(F<Control>("panelTouchLocations")).OfType<RadioButton>().First(r => r.Tag != null).Checked = true;
-            WaitFor(() => steps.SelectedTab == F<TabPage>("tabDefectSR"), "the defect step");
-            Assert.DoesNotContain(Under(F<Control>("buttonListDefects")).OfType<Button>(), b => b.Enabled && b.Tag is int i && i >= 0);
+            Field<Button>("btnScanTagSR").PerformClick();
+            WaitFor(() => steps.SelectedTab == Field<TabPage>("tabLocationSR"), "the location step");
+            Descendants(Field<Control>("panelTouchLocations")).OfType<RadioButton>().First(r => r.Tag != null).Checked = true;
+            WaitFor(() => steps.SelectedTab == Field<TabPage>("tabDefectSR"), "the defect step");
+            Assert.DoesNotContain(Descendants(Field<Control>("buttonListDefects")).OfType<Button>(), b => b.Enabled && b.Tag is int i && i >= 0);
         }
 
         [Fact]
         public void AutoPotsCountsEachTagOnceAndReportsItsFirstSighting()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("2001000", 2)) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 1)), FieldLine(TID2, ItemEpcBank("2001000", 2)) });
             App.Configuration.operationModes.Add(OperationMode.AutoPOTS);
-            Start();
+            StartStation();
             SetMode(OperationMode.AutoPOTS);
-            Button startStop = F<Button>("buttonStartAutoPOTS");
+            Button startStop = Field<Button>("buttonStartAutoPOTS");
 
             startStop.PerformClick();
-            ListView list = F<ListView>("listViewTags");
+            ListView list = Field<ListView>("listViewTags");
             WaitFor(() => list.Items.Count == 2, "both tags listed");
             // The second tag leaves the antenna for longer than the inventory's tag time-out and
             // comes back: it is reported again as a subsequent read.
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 1)) });
             DateTime back = DateTime.Now.AddSeconds(6);
             WaitFor(() => DateTime.Now > back, "the tag time-out");
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)), Line(TID2, Item("2001000", 2)) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 1)), FieldLine(TID2, ItemEpcBank("2001000", 2)) });
             WaitFor(() => list.Items.Cast<ListViewItem>().Any(i => i.SubItems[2].Text == "Subsequent"), "the second sighting");
             startStop.PerformClick();
 
             Assert.Equal(2, list.Items.Count);
-            Assert.Equal("2", F<Label>("labelCount").Text);
+            Assert.Equal("2", Field<Label>("labelCount").Text);
             foreach (string tid in new[] { TID1, TID2 })
             {
                 ulong id = TagIn(tid).UniqueId;
@@ -538,11 +539,11 @@ namespace RGStation.Tests
         [Fact]
         public void BadgeScanLogsTheUserOnAndShowsTheName()
         {
-            Start();
-            BadgeControl badge = F<BadgeControl>("_badgeControl");
+            StartStation();
+            BadgeControl badge = Field<BadgeControl>("_badgeControl");
             ScanBadge("1001");
 
-            WaitFor(() => F<ToolStripStatusLabel>("lblUserName").Text == "Alice Operator", "the user shown");
+            WaitFor(() => Field<ToolStripStatusLabel>("lblUserName").Text == "Alice Operator", "the user shown");
             Assert.Equal("1001", badge.CurrentUser.BadgeNumber);
             Assert.True(badge.TimeoutTime > DateTime.Now, "the log-off time lies ahead");
             badge.ActivityTimeout = TimeSpan.MinValue;  // no inactivity log-off
@@ -552,27 +553,27 @@ namespace RGStation.Tests
         [Fact]
         public void ModeSettingsFromTheOptionsMenuSetTheReaderPower()
         {
-            Start();
-            MxeControl reader = F<MxeControl>("_mxeControl");
+            StartStation();
+            MxeControl reader = Field<MxeControl>("_mxeControl");
             Assert.NotEqual(18.0, reader.TxPower);
             _txPower = "18";
-            F<ToolStripMenuItem>("menuItemModeSettings").PerformClick();
+            Field<ToolStripMenuItem>("menuItemModeSettings").PerformClick();
 
             Assert.Equal(18.0, reader.TxPower);
-            Assert.Equal("18 dBm", F<Label>("lblTxPower").Text);
+            Assert.Equal("18 dBm", Field<Label>("lblTxPower").Text);
         }
 
         [Fact]
         public void PlacardWritesTheEnteredNumberAndEnterWaitsForOne()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, BLANK96) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, BLANK96) });
             App.Configuration.operationModes.Add(OperationMode.InitPlacard);
-            Start();
+            StartStation();
             SetMode(OperationMode.InitPlacard);
-            Button enter = F<Button>("btnPlacard");
+            Button enter = Field<Button>("btnPlacard");
             Assert.False(enter.Enabled);
 
-            F<TextBox>("textBoxPlacardNumber").Text = "WHT1234";
+            Field<TextBox>("textBoxPlacardNumber").Text = "WHT1234";
             Assert.True(enter.Enabled);
             enter.PerformClick();
             WaitForSuccess("txtBoxStatus_Placard");
@@ -585,13 +586,13 @@ namespace RGStation.Tests
         [Fact]
         public void EmployeeTagIsWrittenWithTheBadgedUsersNumber()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, BLANK96) });
-            Start();
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, BLANK96) });
+            StartStation();
             ScanBadge("1002");
-            WaitFor(() => F<BadgeControl>("_badgeControl").CurrentUser != null, "the user logged on");
-            F<TabControl>("tabControl1").SelectedTab = F<TabPage>("tabEmployeeTag");
+            WaitFor(() => Field<BadgeControl>("_badgeControl").CurrentUser != null, "the user logged on");
+            Field<TabControl>("tabControl1").SelectedTab = Field<TabPage>("tabEmployeeTag");
 
-            F<Button>("btnProgEmpID").PerformClick();
+            Field<Button>("btnProgEmpID").PerformClick();
             WaitForSuccess("txtBoxStatus_ProgEmpID");
             Assert.Equal("1002", Assert.IsType<CALVENEXEmployee>(EncodingIn(TID1)).BadgeId);
         }
@@ -599,39 +600,39 @@ namespace RGStation.Tests
         [Fact]
         public void BayTagIsWrittenFromTheBayCodesParts()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, BLANK96) });
-            Start();
-            F<TabControl>("tabControl1").SelectedTab = F<TabPage>("tabBayTag");
-            F<TextBox>("textBoxBayNonVin").Text = "BL10123452";
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, BLANK96) });
+            StartStation();
+            Field<TabControl>("tabControl1").SelectedTab = Field<TabPage>("tabBayTag");
+            Field<TextBox>("textBoxBayNonVin").Text = "BL10123452";
 
-            F<Button>("btnInitBayTag").PerformClick();
+            Field<Button>("btnInitBayTag").PerformClick();
             WaitForSuccess("txtBoxStatus_ProgramBayTag");
             Assert.Equal("urn:epc:id:cvxbay:BL10123452.0", Assert.IsType<AWCBayTag>(EncodingIn(TID1)).GetTagUriString());
-            Assert.Equal("", F<TextBox>("textBoxBayNonVin").Text);
+            Assert.Equal("", Field<TextBox>("textBoxBayNonVin").Text);
         }
 
         [Fact]
         public void SingleTagRssiRecordsARowForEachPowerStep()
         {
-            File.WriteAllLines(_field, new[] { Line(TID1, Item("1001000", 1)) });
+            File.WriteAllLines(_field, new[] { FieldLine(TID1, ItemEpcBank("1001000", 1)) });
             App.Configuration.operationModes.Add(OperationMode.SingleTagRSSI);
-            Start();
+            StartStation();
             SetMode(OperationMode.SingleTagRSSI);
-            System.Windows.Forms.Timer steps = F<System.Windows.Forms.Timer>("delayTimer_SingleTagRSSI");
-            ListView rows = F<ListView>("listView_SingleTagRSSI");
+            System.Windows.Forms.Timer steps = Field<System.Windows.Forms.Timer>("delayTimer_SingleTagRSSI");
+            ListView rows = Field<ListView>("listView_SingleTagRSSI");
 
-            F<Button>("btnMeasureTxPower").PerformClick();
+            Field<Button>("btnMeasureTxPower").PerformClick();
             // Each 5 s step runs for 1 s here: time enough for the simulated reader's inventories.
             WaitFor(() =>
             {
                 if (steps.Enabled && steps.Interval > 1000)
                     steps.Interval = 1000;
-                return F<Label>("label_SingleTagRSSI").Text == "POTS Station Not Active";
+                return Field<Label>("label_SingleTagRSSI").Text == "POTS Station Not Active";
             }, "the sweep to end");
 
             Assert.Equal(new[] { "12.0", "15.0", "18.0", "21.0", "24.0", "27.0", "30.0" }, rows.Items.Cast<ListViewItem>().Select(i => i.Text));
             Assert.All(rows.Items.Cast<ListViewItem>(), i => Assert.False(string.IsNullOrEmpty(i.SubItems[3].Text)));
-            Assert.Equal(TagIn(TID1) + ", AWC Tag - RSSI Reading at 30 dBm", F<TextBox>("txtBoxStatus_SingleTagRSSI").Text);
+            Assert.Equal(TagIn(TID1) + ", AWC Tag - RSSI Reading at 30 dBm", Field<TextBox>("txtBoxStatus_SingleTagRSSI").Text);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace RGStation.Tests
             return new CALVENEX96(FilterValues.Component, ProcessCodes.None, item, 1, 2, 3, new DateTime(2024, 5, 6), 1, serial);
         }
 
-        private void Field(params string[] lines)
+        private void WriteField(params string[] lines)
         {
             File.WriteAllLines(_field, lines);
         }
@@ -69,9 +69,9 @@ namespace RGStation.Tests
             _reader.StatusChange += (s, state) => states.Add(state);
             _reader.SerialNumber = "RGSIMTEST";
             _reader.Start();
-            bool ok2;
-            while (connected.TryTake(out ok2, Wait) && !ok2) { }
-            Assert.True(ok2, "reader did not connect");
+            bool lastConnected;
+            while (connected.TryTake(out lastConnected, Wait) && !lastConnected) { }
+            Assert.True(lastConnected, "reader did not connect");
             // once connected, the controller tells its listeners it is idle and ready
             MxeControl.CtrlState state;
             while (states.TryTake(out state, Wait))
@@ -95,7 +95,7 @@ namespace RGStation.Tests
         [Fact]
         public void BlankTagIsWrittenAndVerified()
         {
-            Field("# test field", TID1 + " " + BLANK96 + " 00000000");
+            WriteField("# test field", TID1 + " " + BLANK96 + " 00000000");
             Connect();
             CALVENEX96 newTag = Item("AB12", 7);
             var results = new BlockingCollection<WriteTagRecord>();
@@ -114,7 +114,7 @@ namespace RGStation.Tests
         [Fact]
         public void RecodeChangesOnlyTheFromItemTags()
         {
-            Field(TID1 + " " + Item("AB12", 1).GetHexStringFull() + " 00000000",
+            WriteField(TID1 + " " + Item("AB12", 1).GetHexStringFull() + " 00000000",
                   TID2 + " " + Item("CD34", 2).GetHexStringFull() + " 00000000",
                   TID3 + " " + Item("AB12", 3).GetHexStringFull() + " 00000000");
             Connect();
@@ -129,9 +129,9 @@ namespace RGStation.Tests
             _reader.StartRecodeTag("AB12", "EF56", ProcessCodes.Decorated, 2);
 
             var recoded = new List<string>();
-            WriteTagRecord rec1;
-            while (recoded.Count < 2 && done.TryTake(out rec1, Wait))
-                recoded.Add(rec1.TIDAsString);
+            WriteTagRecord recodedRecord;
+            while (recoded.Count < 2 && done.TryTake(out recodedRecord, Wait))
+                recoded.Add(recodedRecord.TIDAsString);
             Assert.Equal(new[] { TID1, TID3 }, recoded.OrderBy(t => t).ToArray());
             Assert.Contains(TID2, refused);
 
@@ -147,7 +147,7 @@ namespace RGStation.Tests
         [Fact]
         public void KilledTagIsGoneFromReads()
         {
-            Field(TID1 + " " + Item("AB12", 1).GetHexStringFull() + " 00000000");
+            WriteField(TID1 + " " + Item("AB12", 1).GetHexStringFull() + " 00000000");
             Connect();
             List<RFIDTag> before = ReadOnce();
             Assert.Single(before);
@@ -167,7 +167,7 @@ namespace RGStation.Tests
         [Fact]
         public void ReadWithNoTagsReportsAnEmptyList()
         {
-            Field("# nothing in front of the antenna");
+            WriteField("# nothing in front of the antenna");
             Connect();
 
             List<RFIDTag> tags = ReadOnce();

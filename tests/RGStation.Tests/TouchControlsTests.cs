@@ -13,7 +13,7 @@ namespace RGStation.Tests
         public void ComplexLocationLayoutPutsEachButtonInItsOwnCellsInsideTheGrid()
         {
             var panel = new PanelTouchInterface { DisplayPanel = PanelTouchInterface.PanelStyle.Complex };
-            foreach (TableLayoutPanel grid in MainFormTests.Under(panel).OfType<TableLayoutPanel>().Where(g => g.Visible))
+            foreach (TableLayoutPanel grid in MainFormTests.Descendants(panel).OfType<TableLayoutPanel>().Where(g => g.Visible))
             {
                 var used = new HashSet<string>();
                 foreach (RadioButton b in grid.Controls.OfType<RadioButton>())
@@ -33,7 +33,7 @@ namespace RGStation.Tests
         public void PressingAButtonAgainAfterOneInAnotherPanelSelectsItAgain()
         {
             var panel = new PanelTouchInterface { DisplayPanel = PanelTouchInterface.PanelStyle.Complex };
-            RadioButton[] first = MainFormTests.Under(panel).OfType<TableLayoutPanel>().Where(g => g.Visible)
+            RadioButton[] first = MainFormTests.Descendants(panel).OfType<TableLayoutPanel>().Where(g => g.Visible)
                 .Select(g => g.Controls.OfType<RadioButton>().First(b => b.Tag != null)).ToArray();
             Assert.Equal(2, first.Length);
             Assert.NotEqual(first[0].Tag, first[1].Tag);

@@ -109,9 +109,7 @@ namespace RenleTro.Communications
                     // a CR delimiter followed by LF leaves the LF at the start of the next line
                     if (_LineDelimiter == "\r")
                         line = line.TrimStart('\n');
-                    LineRxDelegate handler = LineRx;
-                    if (handler != null)
-                        handler(this, line);
+                    LineRx?.Invoke(this, line);
                 }
                 _RxText.Length = 0;
                 _RxText.Append(text);

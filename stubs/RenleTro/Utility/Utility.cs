@@ -57,10 +57,10 @@ namespace RenleTro.Utility
         /// <c>AsString(" ", "")</c> and <c>AsString("", " ")</c> both separate with a space and
         /// <c>AsString("", "")</c> writes the elements end to end.
         /// </summary>
-        public static string AsString<T>(this T[] a, string separator, string format)
+        public static string AsString<T>(this T[] a, string separator, string secondSeparator)
         {
             if (a == null) return "";
-            string between = (separator ?? "") + (format ?? "");
+            string between = (separator ?? "") + (secondSeparator ?? "");
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < a.Length; i++)
             {

@@ -74,7 +74,7 @@ namespace RenleTro.RFID.ThingMagic
             Disconnect();
             if (string.Equals(ComPort, SimulatedReader.PortName, StringComparison.OrdinalIgnoreCase) &&
                 BaudRate == SimulatedReader.BaudRate)
-                Connected(null, SimulatedReader.SerialNumber);
+                SetConnected(null, SimulatedReader.SerialNumber);
             else
                 _LastStatus = ReaderStatusCodes.NOT_CONNECTED;
         }
@@ -94,7 +94,7 @@ namespace RenleTro.RFID.ThingMagic
             if (usb.IsConnected && usb.Device != null && usb.Device.ID == FTDIUSBPort.READER_DEVICE_ID &&
                 usb.BaudRate == SimulatedReader.BaudRate)
             {
-                Connected(usb, usb.Device.SerialNumber);
+                SetConnected(usb, usb.Device.SerialNumber);
             }
             else
             {
@@ -103,7 +103,7 @@ namespace RenleTro.RFID.ThingMagic
             }
         }
 
-        private void Connected(ByteStreamIO link, string serial)
+        private void SetConnected(ByteStreamIO link, string serial)
         {
             _Link = link;
             _Connected = true;
@@ -320,7 +320,7 @@ namespace RenleTro.RFID.ThingMagic
         /// </summary>
         private sbyte Rssi(SimulatedTag st)
         {
-            int spread = (int)(st.TID[st.TID.Length - 1] % 8);
+            int spread = st.TID[st.TID.Length - 1] % 8;
             return (sbyte)(-80 + _ReadPower_cdBm / 100 - spread);
         }
 

@@ -26,7 +26,7 @@ namespace RenleTro.RFID.ThingMagic
 {
     internal class SimulatedTag
     {
-        public int Line;                 // index in the file's lines, -1 for a new line
+        public int LineIndex;               // index in the file's lines, -1 for a new line
         public ushort[] TID;
         public ushort[] EPCBank;         // PC word then the EPC memory words
         public uint KillPassword;
@@ -131,7 +131,7 @@ namespace RenleTro.RFID.ThingMagic
                     string[] f = text.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                     try
                     {
-                        SimulatedTag tag = new SimulatedTag { Line = i };
+                        SimulatedTag tag = new SimulatedTag { LineIndex = i };
                         tag.TID = SimulatedTag.Words(f[0]);
                         tag.EPCBank = SimulatedTag.Words(f[1]);
                         tag.KillPassword = f.Length > 2 ? uint.Parse(f[2], NumberStyles.HexNumber) : 0;
@@ -152,7 +152,7 @@ namespace RenleTro.RFID.ThingMagic
         {
             lock (sFileLock)
             {
-                lines[tag.Line] = tag.ToLine();
+                lines[tag.LineIndex] = tag.ToLine();
                 string path = FieldFilePath;
                 string tmp = path + ".tmp";
                 File.WriteAllLines(tmp, lines.ToArray());

@@ -327,7 +327,7 @@ namespace RenleTro.CabineTRACK.CALVENEX
 
         private HostObservation ToWire(TagObservation obs)
         {
-            IAWCTag tag = obs.TagId == null ? null : obs.CALVENEXTag;
+            IAWCTag tag = obs.CALVENEXTag;
             return new HostObservation
             {
                 TagId = tag == null ? 0UL : tag.UniqueId,
