@@ -2,8 +2,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 {
     /// <summary>
     /// Patterns and fixed values the main form's start-up and recode screens share. The first three
-    /// are the literals the form already spells out elsewhere (frmMain.6 reader port test,
-    /// frmMain.3 ValidateItemNum).
+    /// are the literals the form already spells out elsewhere (the reader port test of the run
+    /// configuration, ValidateItemNum).
     /// </summary>
     internal static class clsConstants
     {

@@ -47,9 +47,10 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal Label lblInstructionsPrint;
 
         /// <summary>
-        /// Builds the form: the generic controls of frmMain.cs, the screens of frmMain.2-5
-        /// (InitializeComponentPart1/2 below) and the mode bar, status strip and the screens of frmMain.6-8.
-        /// The generic controls no part uses are created hidden.
+        /// Builds the form: the generic controls of frmMain.cs, the job screens
+        /// (InitializeRecodeInitKillControls and InitializeReadClampScrapControls below) and the mode bar,
+        /// status strip, options menu and the screens of the other modes. The generic controls no screen
+        /// uses are created hidden.
         /// </summary>
         private void InitializeComponent()
         {
@@ -1622,12 +1623,12 @@ namespace CabineTRACK.CALVENEX.RGStation
             optionMenu.Size = new System.Drawing.Size(200, 80);
             statusStrip1.Dock = DockStyle.Bottom;
             //
-            // screens of frmMain.2-5
+            // the job screens
             //
-            InitializeComponentPart1();
-            InitializeComponentPart2();
+            InitializeRecodeInitKillControls();
+            InitializeReadClampScrapControls();
             //
-            // mode bar, status strip, options menu and the screens of frmMain.6-8
+            // mode bar, status strip, options menu and the screens of the other modes
             //
             panelHeader.Name = "panelHeader";
             panelHeader.Location = new System.Drawing.Point(0, 0);
@@ -1842,7 +1843,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             menuItemModeSettings.Name = "menuItemModeSettings";
             optionMenu.Items.Insert(1, menuItemModeSettings);
             tmrReadyTimer.Tick += new System.EventHandler(tmrReadyTimer_Tick);
-            vldCtlGrp_Placard.ControlValidated += vldCtlGrp_Placard_ControlValidated;
+            _placardValidator.ControlValidated += PlacardValidator_ControlValidated;
             tabRecode.Text = "Recode";
             tabInitialize.Text = "Initialize";
             tabEmployeeTag.Text = "Employee Tag";
@@ -1857,9 +1858,9 @@ namespace CabineTRACK.CALVENEX.RGStation
             tabAutoPOTS.Text = "Auto POTS";
             tabScrapAndRepair.Text = "Scrap && Repair";
             r_reason.SelectedIndexChanged += new System.EventHandler(ReasonCombo_SelectedIndexChanged);
-            ctbOwner.SelectedIndexChanged += new System.EventHandler(ReasonCombo_SelectedIndexChanged);
-            ctbRfOwner.SelectedIndexChanged += new System.EventHandler(ReasonCombo_SelectedIndexChanged);
-            ctbRecodeOwner.SelectedIndexChanged += new System.EventHandler(ReasonCombo_SelectedIndexChanged);
+            cmbInitReason.SelectedIndexChanged += new System.EventHandler(ReasonCombo_SelectedIndexChanged);
+            cmbRepairFinishReason.SelectedIndexChanged += new System.EventHandler(ReasonCombo_SelectedIndexChanged);
+            cmbKillReason.SelectedIndexChanged += new System.EventHandler(ReasonCombo_SelectedIndexChanged);
             tabControl1.BringToFront();
             // The main panel holds the header and the screens; OnLoad sizes it above the mode bar
             // and the status strip.
@@ -1897,30 +1898,31 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         // Tag Initialization screen (tabInitialize)
         internal TextBox tbItemNo;
-        internal Label errLabel;
+        internal Label lblInitItemDescription;
         internal TextBox txSerialNumber;
         internal TextBox tbMaxTags;
         internal TextBox f_proc;
-        internal ComboBox ctbOwner;
-        internal Button pbSaveTest;
+        internal ComboBox cmbInitReason;
+        internal Button btnInitStart;
         internal Button btnInitClearToNext;
-        internal Label ntyText;
+        internal Label lblInitProcessCodeError;
         internal Label lblInitErrorMsg;
         internal Label lblInitEPC;
         internal Label lblInitCount;
         internal Label lbl_Setup_Serial;
         internal Label lbl_Setup_Status;
         internal Label lbl_Setup_Error_Count;
-        internal System.Windows.Forms.Timer tmrPurge;
+        internal System.Windows.Forms.Timer tmrInitWrite;
 
-        // Repair-finish screen (tabRepairFinish; the adoption controls are in Part2)
-        internal ComboBox ctbRfOwner;
+        // Repair-finish screen (tabRepairFinish; the adoption controls are made with the Read Tags, Clamping and
+        // Scrap & Repair screens)
+        internal ComboBox cmbRepairFinishReason;
         internal Label lblMessage;
 
         // Kill screen (tabKillTag)
-        internal ComboBox ctbRecodeOwner;
+        internal ComboBox cmbKillReason;
         internal Button btnStartReadTags;
-        internal Button btnRecodeTags;
+        internal Button btnKillStart;
         internal Button btnMultiTagScanning;
         internal CheckBox chkSelectAll;
         internal CheckBox chkAutoFill;
@@ -1951,25 +1953,25 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// Creates the Recode, Tag Initialization, Kill and Repair-finish controls on the tab pages
         /// InitializeComponent made, to the right of the generic controls, and wires their handlers.
         /// </summary>
-        private void InitializeComponentPart1()
+        private void InitializeRecodeInitKillControls()
         {
             const int x1 = 480, x2 = 740;
 
             // Recode (tabRecode)
-            r_fromCoatColor = AddPart1Control(new TextBox(), tabRecode, "r_fromCoatColor", x1, 10, 240);
-            r_fromDescription = AddPart1Control(new Label(), tabRecode, "r_fromDescription", x2, 10, 260);
-            r_toCoatColor = AddPart1Control(new TextBox(), tabRecode, "r_toCoatColor", x1, 44, 240);
-            r_toDescription = AddPart1Control(new Label(), tabRecode, "r_toDescription", x2, 44, 260);
-            r_tagCount = AddPart1Control(new TextBox(), tabRecode, "r_tagCount", x1, 78, 100);
-            r_reason = AddPart1Control(new ComboBox(), tabRecode, "r_reason", x1, 112, 240);
+            r_fromCoatColor = AddScreenControl(new TextBox(), tabRecode, "r_fromCoatColor", x1, 10, 240);
+            r_fromDescription = AddScreenControl(new Label(), tabRecode, "r_fromDescription", x2, 10, 260);
+            r_toCoatColor = AddScreenControl(new TextBox(), tabRecode, "r_toCoatColor", x1, 44, 240);
+            r_toDescription = AddScreenControl(new Label(), tabRecode, "r_toDescription", x2, 44, 260);
+            r_tagCount = AddScreenControl(new TextBox(), tabRecode, "r_tagCount", x1, 78, 100);
+            r_reason = AddScreenControl(new ComboBox(), tabRecode, "r_reason", x1, 112, 240);
             r_reason.DropDownStyle = ComboBoxStyle.DropDownList;
-            btnReadFromTag = AddPart1Control(new Button(), tabRecode, "btnReadFromTag", x2, 78, 160);
+            btnReadFromTag = AddScreenControl(new Button(), tabRecode, "btnReadFromTag", x2, 78, 160);
             btnReadFromTag.Text = "Read From Tag";
-            btnRecodeStart = AddPart1Control(new Button(), tabRecode, "btnRecodeStart", x2, 112, 160);
-            lblRecodeCount = AddPart1Control(new Label(), tabRecode, "lblRecodeCount", x1, 146, 240);
-            lblRecodeErrorMsg = AddPart1Control(new Label(), tabRecode, "lblRecodeErrorMsg", x2, 146, 260);
-            rw_message = AddPart1Control(new Label(), tabRecode, "rw_message", x1, 180, 520);
-            lvRecode = AddPart1Control(new ListView(), tabRecode, "lvRecode", x1, 214, 520);
+            btnRecodeStart = AddScreenControl(new Button(), tabRecode, "btnRecodeStart", x2, 112, 160);
+            lblRecodeCount = AddScreenControl(new Label(), tabRecode, "lblRecodeCount", x1, 146, 240);
+            lblRecodeErrorMsg = AddScreenControl(new Label(), tabRecode, "lblRecodeErrorMsg", x2, 146, 260);
+            rw_message = AddScreenControl(new Label(), tabRecode, "rw_message", x1, 180, 520);
+            lvRecode = AddScreenControl(new ListView(), tabRecode, "lvRecode", x1, 214, 520);
             lvRecode.Height = 300;
             lvRecode.View = View.Details;
             lvRecode.FullRowSelect = true;
@@ -1984,61 +1986,61 @@ namespace CabineTRACK.CALVENEX.RGStation
             btnReadFromTag.Click += btnReadFromTag_Click;
 
             // Tag Initialization (tabInitialize)
-            tbItemNo = AddPart1Control(new TextBox(), tabInitialize, "tbItemNo", x1, 10, 240);
-            errLabel = AddPart1Control(new Label(), tabInitialize, "errLabel", x2, 10, 260);
-            txSerialNumber = AddPart1Control(new TextBox(), tabInitialize, "txSerialNumber", x1, 44, 240);
-            tbMaxTags = AddPart1Control(new TextBox(), tabInitialize, "tbMaxTags", x1, 78, 100);
-            f_proc = AddPart1Control(new TextBox(), tabInitialize, "f_proc", x2, 78, 100);
-            ctbOwner = AddPart1Control(new ComboBox(), tabInitialize, "ctbOwner", x1, 112, 240);
-            ctbOwner.DropDownStyle = ComboBoxStyle.DropDownList;
-            pbSaveTest = AddPart1Control(new Button(), tabInitialize, "pbSaveTest", x1, 146, 160);
-            btnInitClearToNext = AddPart1Control(new Button(), tabInitialize, "btnInitClearToNext", x2, 146, 160);
+            tbItemNo = AddScreenControl(new TextBox(), tabInitialize, "tbItemNo", x1, 10, 240);
+            lblInitItemDescription = AddScreenControl(new Label(), tabInitialize, "lblInitItemDescription", x2, 10, 260);
+            txSerialNumber = AddScreenControl(new TextBox(), tabInitialize, "txSerialNumber", x1, 44, 240);
+            tbMaxTags = AddScreenControl(new TextBox(), tabInitialize, "tbMaxTags", x1, 78, 100);
+            f_proc = AddScreenControl(new TextBox(), tabInitialize, "f_proc", x2, 78, 100);
+            cmbInitReason = AddScreenControl(new ComboBox(), tabInitialize, "cmbInitReason", x1, 112, 240);
+            cmbInitReason.DropDownStyle = ComboBoxStyle.DropDownList;
+            btnInitStart = AddScreenControl(new Button(), tabInitialize, "btnInitStart", x1, 146, 160);
+            btnInitClearToNext = AddScreenControl(new Button(), tabInitialize, "btnInitClearToNext", x2, 146, 160);
             btnInitClearToNext.Text = "Clear To Next";
-            ntyText = AddPart1Control(new Label(), tabInitialize, "ntyText", x1, 180, 520);
-            lblInitErrorMsg = AddPart1Control(new Label(), tabInitialize, "lblInitErrorMsg", x1, 214, 520);
-            lblInitEPC = AddPart1Control(new Label(), tabInitialize, "lblInitEPC", x1, 248, 520);
-            lblInitCount = AddPart1Control(new Label(), tabInitialize, "lblInitCount", x1, 282, 520);
-            lbl_Setup_Serial = AddPart1Control(new Label(), tabInitialize, "lbl_Setup_Serial", x1, 316, 240);
-            lbl_Setup_Status = AddPart1Control(new Label(), tabInitialize, "lbl_Setup_Status", x2, 316, 260);
-            lbl_Setup_Error_Count = AddPart1Control(new Label(), tabInitialize, "lbl_Setup_Error_Count", x1, 350, 240);
+            lblInitProcessCodeError = AddScreenControl(new Label(), tabInitialize, "lblInitProcessCodeError", x1, 180, 520);
+            lblInitErrorMsg = AddScreenControl(new Label(), tabInitialize, "lblInitErrorMsg", x1, 214, 520);
+            lblInitEPC = AddScreenControl(new Label(), tabInitialize, "lblInitEPC", x1, 248, 520);
+            lblInitCount = AddScreenControl(new Label(), tabInitialize, "lblInitCount", x1, 282, 520);
+            lbl_Setup_Serial = AddScreenControl(new Label(), tabInitialize, "lbl_Setup_Serial", x1, 316, 240);
+            lbl_Setup_Status = AddScreenControl(new Label(), tabInitialize, "lbl_Setup_Status", x2, 316, 260);
+            lbl_Setup_Error_Count = AddScreenControl(new Label(), tabInitialize, "lbl_Setup_Error_Count", x1, 350, 240);
             Caption(label16, "Item number:", tbItemNo);
             Caption(label17, "Serial number:", txSerialNumber);
             Caption(label18, "Tag count:", tbMaxTags);
             Caption(label19, "Process code:", f_proc);
-            Caption(label20, "Reason:", ctbOwner);
-            pbSaveTest.Click += lblStatus_TextChanged;
+            Caption(label20, "Reason:", cmbInitReason);
+            btnInitStart.Click += btnInitStart_Click;
             // The write loop: each tick writes the next tag while tags are initialized.
-            tmrPurge = new System.Windows.Forms.Timer(components);
-            tmrPurge.Interval = 250;
-            tmrPurge.Tick += PurgeTimer_Tick;
+            tmrInitWrite = new System.Windows.Forms.Timer(components);
+            tmrInitWrite.Interval = 250;
+            tmrInitWrite.Tick += tmrInitWrite_Tick;
 
             // Repair-finish (tabRepairFinish)
-            ctbRfOwner = AddPart1Control(new ComboBox(), tabRepairFinish, "ctbRfOwner", 520, 400, 240);
-            ctbRfOwner.DropDownStyle = ComboBoxStyle.DropDownList;
-            lblMessage = AddPart1Control(new Label(), tabRepairFinish, "lblMessage", 520, 434, 460);
-            Caption(label48, "Reason:", ctbRfOwner);
+            cmbRepairFinishReason = AddScreenControl(new ComboBox(), tabRepairFinish, "cmbRepairFinishReason", 520, 400, 240);
+            cmbRepairFinishReason.DropDownStyle = ComboBoxStyle.DropDownList;
+            lblMessage = AddScreenControl(new Label(), tabRepairFinish, "lblMessage", 520, 434, 460);
+            Caption(label48, "Reason:", cmbRepairFinishReason);
 
             // Kill (tabKillTag)
-            ctbRecodeOwner = AddPart1Control(new ComboBox(), tabKillTag, "ctbRecodeOwner", x1, 10, 240);
-            ctbRecodeOwner.DropDownStyle = ComboBoxStyle.DropDownList;
-            Caption(label51, "Reason:", ctbRecodeOwner);
-            btnMultiTagScanning = AddPart1Control(new Button(), tabKillTag, "btnMultiTagScanning", x2, 10, 160);
+            cmbKillReason = AddScreenControl(new ComboBox(), tabKillTag, "cmbKillReason", x1, 10, 240);
+            cmbKillReason.DropDownStyle = ComboBoxStyle.DropDownList;
+            Caption(label51, "Reason:", cmbKillReason);
+            btnMultiTagScanning = AddScreenControl(new Button(), tabKillTag, "btnMultiTagScanning", x2, 10, 160);
             btnMultiTagScanning.BackColor = Color.LightSalmon;
-            btnStartReadTags = AddPart1Control(new Button(), tabKillTag, "btnStartReadTags", x1, 44, 160);
+            btnStartReadTags = AddScreenControl(new Button(), tabKillTag, "btnStartReadTags", x1, 44, 160);
             btnStartReadTags.Text = "Read";
-            btnRecodeTags = AddPart1Control(new Button(), tabKillTag, "btnRecodeTags", x2, 44, 160);
-            btnRecodeTags.Text = "Kill";
-            txKillTag = AddPart1Control(new Label(), tabKillTag, "txKillTag", x1, 78, 520);
-            lblKillResult = AddPart1Control(new Label(), tabKillTag, "lblKillResult", x1, 112, 520);
-            txKilledEpc = AddPart1Control(new Label(), tabKillTag, "txKilledEpc", x1, 146, 520);
-            chkSelectAll = AddPart1Control(new CheckBox(), tabKillTag, "chkSelectAll", x1, 180, 160);
+            btnKillStart = AddScreenControl(new Button(), tabKillTag, "btnKillStart", x2, 44, 160);
+            btnKillStart.Text = "Kill";
+            txKillTag = AddScreenControl(new Label(), tabKillTag, "txKillTag", x1, 78, 520);
+            lblKillResult = AddScreenControl(new Label(), tabKillTag, "lblKillResult", x1, 112, 520);
+            txKilledEpc = AddScreenControl(new Label(), tabKillTag, "txKilledEpc", x1, 146, 520);
+            chkSelectAll = AddScreenControl(new CheckBox(), tabKillTag, "chkSelectAll", x1, 180, 160);
             chkSelectAll.Text = "Select all";
             chkSelectAll.Enabled = false;
-            chkAutoFill = AddPart1Control(new CheckBox(), tabKillTag, "chkAutoFill", x2, 180, 160);
+            chkAutoFill = AddScreenControl(new CheckBox(), tabKillTag, "chkAutoFill", x2, 180, 160);
             chkAutoFill.Text = "Auto fill";
             chkAutoFill.Enabled = false;
-            tagEventPanel = AddPart1Control(new Panel(), tabKillTag, "tagEventPanel", x2 + 170, 180, 90);
-            eventGrid = AddPart1Control(new DataGridView(), tabKillTag, "eventGrid", x1, 214, 520);
+            tagEventPanel = AddScreenControl(new Panel(), tabKillTag, "tagEventPanel", x2 + 170, 180, 90);
+            eventGrid = AddScreenControl(new DataGridView(), tabKillTag, "eventGrid", x1, 214, 520);
             eventGrid.Height = 300;
             eventGrid.AllowUserToAddRows = false;
             eventGrid.AllowUserToDeleteRows = false;
@@ -2049,36 +2051,36 @@ namespace CabineTRACK.CALVENEX.RGStation
             colStatus = new DataGridViewTextBoxColumn() { Name = "colStatus", HeaderText = "Status", Width = 100, ReadOnly = true };
             eventGrid.Columns.AddRange(new DataGridViewColumn[] { colSelect, colTag, colReason, colStatus });
             btnStartReadTags.Click += btnStartReadTags_Click;
-            btnRecodeTags.Click += btnRecodeTags_Click;
+            btnKillStart.Click += btnKillStart_Click;
             btnMultiTagScanning.Click += btnMultiTagScanning_Click;
             chkSelectAll.CheckedChanged += chkSelectAll_CheckedChanged;
-            chkAutoFill.CheckedChanged += _chkAutoFill_CheckedChanged;
+            chkAutoFill.CheckedChanged += chkAutoFill_CheckedChanged;
             eventGrid.DataError += eventGrid_DataError;
             eventGrid.CurrentCellDirtyStateChanged += eventGrid_CurrentCellDirtyStateChanged;
             eventGrid.CellValueChanged += eventGrid_CellValueChanged;
 
             // Start-up controls on other screens: clamp code (tabClamping), home (tabLogOn),
             // salvage pallet and repair totals (tabScrapAndRepair)
-            txtClamp = AddPart1Control(new TextBox(), tabClamping, "txtClamp", 520, 400, 100);
+            txtClamp = AddScreenControl(new TextBox(), tabClamping, "txtClamp", 520, 400, 100);
             Caption(label39, "Clamp code:", txtClamp);
-            lblHomeDescription = AddPart1Control(new Label(), tabLogOn, "lblHomeDescription", x1, 10, 520);
-            lblSumMessage = AddPart1Control(new Label(), tabLogOn, "lblSumMessage", x1, 44, 520);
-            rr_panel = AddPart1Control(new Panel(), tabScrapAndRepair, "rr_panel", x2, 10, 260);
+            lblHomeDescription = AddScreenControl(new Label(), tabLogOn, "lblHomeDescription", x1, 10, 520);
+            lblSumMessage = AddScreenControl(new Label(), tabLogOn, "lblSumMessage", x1, 44, 520);
+            rr_panel = AddScreenControl(new Panel(), tabScrapAndRepair, "rr_panel", x2, 10, 260);
             rr_panel.Height = 70;
-            rr_label = AddPart1Control(new Label(), rr_panel, "rr_label", 0, 0, 120);
+            rr_label = AddScreenControl(new Label(), rr_panel, "rr_label", 0, 0, 120);
             rr_label.Text = "Salvage pallet";
-            rr_total = AddPart1Control(new Label(), rr_panel, "rr_total", 130, 0, 120);
-            rodSalvageSub = AddPart1Control(new Panel(), rr_panel, "rodSalvageSub", 0, 34, 250);
-            lblRepTotal = AddPart1Control(new Label(), tabScrapAndRepair, "lblRepTotal", x2, 90, 80);
-            lblRepProdTotal = AddPart1Control(new Label(), tabScrapAndRepair, "lblRepProdTotal", x2 + 90, 90, 80);
-            lblRepSalvTotal = AddPart1Control(new Label(), tabScrapAndRepair, "lblRepSalvTotal", x2 + 180, 90, 80);
+            rr_total = AddScreenControl(new Label(), rr_panel, "rr_total", 130, 0, 120);
+            rodSalvageSub = AddScreenControl(new Panel(), rr_panel, "rodSalvageSub", 0, 34, 250);
+            lblRepTotal = AddScreenControl(new Label(), tabScrapAndRepair, "lblRepTotal", x2, 90, 80);
+            lblRepProdTotal = AddScreenControl(new Label(), tabScrapAndRepair, "lblRepProdTotal", x2 + 90, 90, 80);
+            lblRepSalvTotal = AddScreenControl(new Label(), tabScrapAndRepair, "lblRepSalvTotal", x2 + 180, 90, 80);
             tmrCountDown = new System.Windows.Forms.Timer(components);
 
             // The main screen's tab change clears the item fields of Tag Initialization.
             tabControl1.Selected += tabControl_Selected;
         }
 
-        private static T AddPart1Control<T>(T control, Control parent, string name, int x, int y, int width) where T : Control
+        private static T AddScreenControl<T>(T control, Control parent, string name, int x, int y, int width) where T : Control
         {
             control.Name = name;
             control.Location = new Point(x, y);
@@ -2096,26 +2098,26 @@ namespace CabineTRACK.CALVENEX.RGStation
         }
 
         // Finish-tag adoption (tabRepairFinish)
-        internal Button txtFinishAdoptionScan;
-        internal Button ttnAdoptFinishTag;
+        internal Button btnReadRepairFinish;
+        internal Button btnAdoptFinishTag;
         internal TextBox txtFinishAdoptionExistingEPC;
         internal TextBox txtFinishRepairMsg;
         internal ListView lvwPreFinishAuditTrail;
 
         // Read tags (tabReadTags)
         internal Button btnStartStopReadTag;
-        internal Button ttnFinishClearBuffer;
+        internal Button btnReadTagsClear;
         internal ListView lstTagReadList;
         internal Label lblUniqueReadCount;
-        internal System.Windows.Forms.Timer tmrUpdateItemCnt;
+        internal System.Windows.Forms.Timer tmrFadeReadList;
 
         // Clamping (tabClamping)
-        internal Button ttnClampInventory;
-        internal Label lblTotalTagCnt;
-        internal Label lblTagCount;
+        internal Button btnClampInventory;
+        internal Label lblPlantTagCount;
+        internal Label lblOtherTagCount;
         internal Label lblInventoryTotalCnt;
         internal Label lblClampingTagDataEntry;
-        internal ListView cmbFinishTags;
+        internal ListView lvwClampTags;
         internal System.Windows.Forms.Timer tmrClampingReadTagFilter;
 
         // Scrap & Repair (tabScrapAndRepair; step pages tabReadTagSR..21 of tabControlStepsSR)
@@ -2153,15 +2155,15 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// The Read Tags, Clamping, Finish adoption and Scrap &amp; Repair screens, put on the tab
         /// pages InitializeComponent has created.
         /// </summary>
-        private void InitializeComponentPart2()
+        private void InitializeReadClampScrapControls()
         {
             Font big = new Font(Font.FontFamily, 14f, FontStyle.Bold);
 
             // ---- Finish-tag adoption ----
-            txtFinishAdoptionScan = new Button { Name = "txtFinishAdoptionScan", Text = "Scan Tag", Location = new Point(520, 10), Size = new Size(140, 40) };
-            txtFinishAdoptionScan.Click += btnReadRepairFinish_Click;
-            ttnAdoptFinishTag = new Button { Name = "ttnAdoptFinishTag", Text = "START Adoption", Location = new Point(670, 10), Size = new Size(140, 40), Enabled = false };
-            ttnAdoptFinishTag.Click += ttnAdoptFinishTag_Click;
+            btnReadRepairFinish = new Button { Name = "btnReadRepairFinish", Text = "Scan Tag", Location = new Point(520, 10), Size = new Size(140, 40) };
+            btnReadRepairFinish.Click += btnReadRepairFinish_Click;
+            btnAdoptFinishTag = new Button { Name = "btnAdoptFinishTag", Text = "START Adoption", Location = new Point(670, 10), Size = new Size(140, 40), Enabled = false };
+            btnAdoptFinishTag.Click += btnAdoptFinishTag_Click;
             txtFinishAdoptionExistingEPC = new TextBox { Name = "txtFinishAdoptionExistingEPC", ReadOnly = true, Location = new Point(520, 60), Size = new Size(460, 26) };
             txtFinishRepairMsg = new TextBox { Name = "txtFinishRepairMsg", ReadOnly = true, Location = new Point(520, 94), Size = new Size(460, 26) };
             lvwPreFinishAuditTrail = new ListView { Name = "lvwPreFinishAuditTrail", View = View.Details, FullRowSelect = true, Location = new Point(520, 130), Size = new Size(460, 260) };
@@ -2170,39 +2172,39 @@ namespace CabineTRACK.CALVENEX.RGStation
             lvwPreFinishAuditTrail.Columns.Add("Comment", 80);
             lvwPreFinishAuditTrail.Columns.Add("Item", 80);
             lvwPreFinishAuditTrail.Columns.Add("Parent Item", 80);
-            tabRepairFinish.Controls.AddRange(new Control[] { txtFinishAdoptionScan, ttnAdoptFinishTag, txtFinishAdoptionExistingEPC, txtFinishRepairMsg, lvwPreFinishAuditTrail });
+            tabRepairFinish.Controls.AddRange(new Control[] { btnReadRepairFinish, btnAdoptFinishTag, txtFinishAdoptionExistingEPC, txtFinishRepairMsg, lvwPreFinishAuditTrail });
 
             // ---- Read tags ----
             btnStartStopReadTag = new Button { Name = "btnStartStopReadTag", Text = "&Start", Location = new Point(520, 10), Size = new Size(140, 40) };
             btnStartStopReadTag.Click += btnStartStopReadTag_Click;
-            ttnFinishClearBuffer = new Button { Name = "ttnFinishClearBuffer", Text = "Clear", Location = new Point(670, 10), Size = new Size(140, 40) };
-            ttnFinishClearBuffer.Click += ttnFinishClearBuffer_Click;
+            btnReadTagsClear = new Button { Name = "btnReadTagsClear", Text = "Clear", Location = new Point(670, 10), Size = new Size(140, 40) };
+            btnReadTagsClear.Click += btnReadTagsClear_Click;
             lblUniqueReadCount = new Label { Name = "lblUniqueReadCount", Text = "0", Font = big, AutoSize = true, Location = new Point(820, 18) };
             lstTagReadList = new ListView { Name = "lstTagReadList", View = View.Details, FullRowSelect = true, Location = new Point(520, 60), Size = new Size(460, 330) };
             lstTagReadList.Columns.Add("RFID TAG", 250);
             lstTagReadList.Columns.Add("PART NUMBER", 130);
             lstTagReadList.Columns.Add("COUNT", 60);
-            tmrUpdateItemCnt = new System.Windows.Forms.Timer(components) { Interval = 1000 };
-            tmrUpdateItemCnt.Tick += tmrReadRate_Tick;
-            tabReadTags.Controls.AddRange(new Control[] { btnStartStopReadTag, ttnFinishClearBuffer, lblUniqueReadCount, lstTagReadList });
+            tmrFadeReadList = new System.Windows.Forms.Timer(components) { Interval = 1000 };
+            tmrFadeReadList.Tick += tmrFadeReadList_Tick;
+            tabReadTags.Controls.AddRange(new Control[] { btnStartStopReadTag, btnReadTagsClear, lblUniqueReadCount, lstTagReadList });
 
             // ---- Clamping ----
-            ttnClampInventory = new Button { Name = "ttnClampInventory", Text = "&Clamping Start/Stop", Location = new Point(520, 10), Size = new Size(180, 40) };
-            ttnClampInventory.Click += ttnClampInventory_Click;
+            btnClampInventory = new Button { Name = "btnClampInventory", Text = "&Clamping Start/Stop", Location = new Point(520, 10), Size = new Size(180, 40) };
+            btnClampInventory.Click += btnClampInventory_Click;
             Label plantCaption = new Label { Text = "Plant tags:", AutoSize = true, Location = new Point(520, 62) };
-            lblTotalTagCnt = new Label { Name = "lblTotalTagCnt", Text = "0", Font = big, AutoSize = true, Location = new Point(610, 58) };
+            lblPlantTagCount = new Label { Name = "lblPlantTagCount", Text = "0", Font = big, AutoSize = true, Location = new Point(610, 58) };
             Label otherCaption = new Label { Text = "Other tags:", AutoSize = true, Location = new Point(680, 62) };
-            lblTagCount = new Label { Name = "lblTagCount", Text = "0", Font = big, AutoSize = true, Location = new Point(770, 58) };
+            lblOtherTagCount = new Label { Name = "lblOtherTagCount", Text = "0", Font = big, AutoSize = true, Location = new Point(770, 58) };
             Label totalCaption = new Label { Text = "Total:", AutoSize = true, Location = new Point(840, 62) };
             lblInventoryTotalCnt = new Label { Name = "lblInventoryTotalCnt", Text = "0", Font = big, AutoSize = true, Location = new Point(900, 58) };
             lblClampingTagDataEntry = new Label { Name = "lblClampingTagDataEntry", AutoSize = false, Location = new Point(520, 92), Size = new Size(460, 26) };
-            cmbFinishTags = new ListView { Name = "cmbFinishTags", View = View.Details, FullRowSelect = true, Location = new Point(520, 124), Size = new Size(460, 266) };
-            cmbFinishTags.Columns.Add("EPC", 200);
-            cmbFinishTags.Columns.Add("Type", 120);
-            cmbFinishTags.Columns.Add("Message", 120);
+            lvwClampTags = new ListView { Name = "lvwClampTags", View = View.Details, FullRowSelect = true, Location = new Point(520, 124), Size = new Size(460, 266) };
+            lvwClampTags.Columns.Add("EPC", 200);
+            lvwClampTags.Columns.Add("Type", 120);
+            lvwClampTags.Columns.Add("Message", 120);
             tmrClampingReadTagFilter = new System.Windows.Forms.Timer(components) { Interval = 5000 };
             tmrClampingReadTagFilter.Tick += StatusTimer_Tick;
-            tabClamping.Controls.AddRange(new Control[] { ttnClampInventory, plantCaption, lblTotalTagCnt, otherCaption, lblTagCount, totalCaption, lblInventoryTotalCnt, lblClampingTagDataEntry, cmbFinishTags });
+            tabClamping.Controls.AddRange(new Control[] { btnClampInventory, plantCaption, lblPlantTagCount, otherCaption, lblOtherTagCount, totalCaption, lblInventoryTotalCnt, lblClampingTagDataEntry, lvwClampTags });
 
             // ---- Scrap & Repair: results, counters, navigation, pallet, notify/scrap-area ----
             pnlScanResultSR = new Panel { Name = "pnlScanResultSR", Location = new Point(10, 10), Size = new Size(460, 130), BorderStyle = BorderStyle.FixedSingle };

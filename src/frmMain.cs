@@ -108,9 +108,9 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// key cannot add a second entry.
         /// </summary>
         SortedDictionary<string, RFIDItemBaseRecord> _itemBases;
-        int _receivedCount;
-        int _rejectedCount;
-        List<string> _shippedEpcs;
+        int _plantTagCount;
+        int _otherTagCount;
+        List<string> _clampedEpcs;
         int _shippedCount;
         /// <summary>
         /// Upper bound on the shipped-EPC list kept for the current session.
@@ -125,7 +125,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         const int MaxSalvageListSize = 5000;
         CALVENEXPlacard _placard;
         FormValidator _clampValidator = new FormValidator();
-        FormValidator vldCtlGrp_Placard = new FormValidator();
+        FormValidator _placardValidator = new FormValidator();
         FinishTagRepair _finishTagRepair;
         SortedList<string, string> _locationNames;
         /// <summary>

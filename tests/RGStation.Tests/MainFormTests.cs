@@ -269,19 +269,19 @@ namespace RGStation.Tests
             item.Text = "-1001000";     // the prefix is dropped, not the first digit
             Assert.Equal("1001000", item.Text);
             Field<TextBox>("tbMaxTags").Text = "2";
-            Field<ComboBox>("ctbOwner").SelectedIndex = 0;
+            Field<ComboBox>("cmbInitReason").SelectedIndex = 0;
             Application.DoEvents();
-            Assert.True(Field<Button>("pbSaveTest").Enabled);
+            Assert.True(Field<Button>("btnInitStart").Enabled);
 
-            string startText = Field<Button>("pbSaveTest").Text;
-            Field<Button>("pbSaveTest").PerformClick();
+            string startText = Field<Button>("btnInitStart").Text;
+            Field<Button>("btnInitStart").PerformClick();
             Control written = Field<Control>("lblInitEPC");
             WaitFor(() => !string.IsNullOrEmpty(written.Text), "the first tag written");
             string first = written.Text;
             // The operator puts the next blank tag in front of the antenna.
             File.WriteAllLines(_field, new[] { FieldLine(TID2, BLANK128) });
             WaitFor(() => written.Text != first, "the second tag written");
-            WaitFor(() => Field<Button>("pbSaveTest").Text == startText, "the run to end");
+            WaitFor(() => Field<Button>("btnInitStart").Text == startText, "the run to end");
 
             IAWCTag second = TagIn(TID2);
             Assert.Equal("1001000", second.ItemNumber);
@@ -301,9 +301,9 @@ namespace RGStation.Tests
             Field<Button>("btnInitMode").PerformClick();
             Field<TextBox>("tbItemNo").Text = "1001000";
             Field<TextBox>("tbMaxTags").Text = "1";
-            Field<ComboBox>("ctbOwner").SelectedIndex = 0;
+            Field<ComboBox>("cmbInitReason").SelectedIndex = 0;
             Application.DoEvents();
-            Field<Button>("pbSaveTest").PerformClick();
+            Field<Button>("btnInitStart").PerformClick();
 
             // Another station has already produced the tag this one is about to write.
             IAWCTag next = Field<TagManager>("_tagManager").PeekNextTag();
@@ -369,15 +369,15 @@ namespace RGStation.Tests
             Assert.Equal(4, Field<TabControl>("tabControl1").SelectedIndex);
             Field<TextBox>("txtClamp").Text = "A1";
             Application.DoEvents();
-            Button startStop = Field<Button>("ttnClampInventory");
+            Button startStop = Field<Button>("btnClampInventory");
 
             startStop.PerformClick();
             WaitFor(() => Field<Label>("lblInventoryTotalCnt").Text == "3", "three tags counted");
             startStop.PerformClick();
 
-            Assert.Equal("2", Field<Label>("lblTotalTagCnt").Text);
-            Assert.Equal("1", Field<Label>("lblTagCount").Text);
-            string[] types = Field<ListView>("cmbFinishTags").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(t => t).ToArray();
+            Assert.Equal("2", Field<Label>("lblPlantTagCount").Text);
+            Assert.Equal("1", Field<Label>("lblOtherTagCount").Text);
+            string[] types = Field<ListView>("lvwClampTags").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(t => t).ToArray();
             Assert.Equal(new[] { "Base cabinet 12in, unfinished", "NAP RFID Tag", "Third Party" }, types);
             ulong counted = TagIn(TID1).UniqueId;
             WaitFor(() => _store.CountObservations(counted, TagObservation.ObservationTypeToString(TagObservation.ObservationType.ScannableSystemRfidTagAttached)) == 1, "the clamping observation at the host");
@@ -398,7 +398,7 @@ namespace RGStation.Tests
             Field<Button>("btnStartReadTags").PerformClick();
             WaitFor(() => Field<Label>("txKillTag").Text == TagIn(TID1).ToString(), "the tag read");
             _confirm = true;
-            Field<Button>("btnRecodeTags").PerformClick();
+            Field<Button>("btnKillStart").PerformClick();
 
             WaitFor(() => File.ReadAllLines(_field).Single().EndsWith(" killed"), "the tag killed");
             WaitFor(() => _store.CountObservations(id, TagObservation.ObservationTypeToString(TagObservation.ObservationType.Killed)) == 1, "the Killed observation at the host");
@@ -420,11 +420,11 @@ namespace RGStation.Tests
                 App.Configuration.SQLPassword = "rgstation";
                 StartStation();
                 Field<Button>("btnPOTSRepair").PerformClick();
-                Field<ComboBox>("ctbRfOwner").SelectedIndex = 0;
+                Field<ComboBox>("cmbRepairFinishReason").SelectedIndex = 0;
                 Application.DoEvents();
 
-                Field<Button>("txtFinishAdoptionScan").PerformClick();
-                Button adopt = Field<Button>("ttnAdoptFinishTag");
+                Field<Button>("btnReadRepairFinish").PerformClick();
+                Button adopt = Field<Button>("btnAdoptFinishTag");
                 WaitFor(() => adopt.Enabled, "the painted item found");
                 Assert.Equal("1002000", Field<ListView>("lvwPreFinishAuditTrail").Items.Cast<ListViewItem>().Single().SubItems[4].Text);
                 adopt.PerformClick();

@@ -385,11 +385,11 @@ namespace CabineTRACK.CALVENEX.RGStation
         {
         }
 
-        private void vldCtlGrp_Placard_ControlValidated(Control c, bool isValid)
+        private void PlacardValidator_ControlValidated(Control c, bool isValid)
         {
             // The Enter button stays enabled only while every control in the placard validation
             // group is valid.
-            this.btnPlacard.Enabled = this.vldCtlGrp_Placard.AllControlsAreValid();
+            this.btnPlacard.Enabled = this._placardValidator.AllControlsAreValid();
         }
 
         #endregion // Placard Button

@@ -703,7 +703,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                 {
                     case RunModes.RepairFinishTags:
                         {
-                        reader_WriteTagAdoptVerify(data);
+                        HandleAdoptionWriteResponse(data);
                         break;
                         }
                     case RunModes.InitPlacard:
@@ -923,7 +923,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             switch (_runMode)
             {
                 case RunModes.Clamping:
-                    reader_OnTagRead(tag);
+                    HandleClampingTagRead(tag);
                     break;
                 case RunModes.AutoPOTS:
                     HandleAutoPOTSTagRead(tag);

@@ -22,7 +22,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             base.OnLoad(e);
 
             // Position the main form
-            Positioner(this);
+            PositionForm(this);
             // Show the version number
             lblVersion.Text = string.Format("Version {0}", AppConfig.AssemblyInfo.Version.ToString());
             this.panelMain.Location = new Point(0, 0);
@@ -38,28 +38,28 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // Initialize the validators
             _initValidator = new FormValidator();
-            _initValidator.ControlValidated += ControlValidator_Changed;
+            _initValidator.ControlValidated += InitValidator_ControlValidated;
             _initValidator.AddCustom(tbItemNo, null, ValidateItemNum, true);
             _initValidator.AddCustomRegEx(f_proc, null, clsConstants.WstrProcessCodeRegex, false);
             _initValidator.AddInteger(tbMaxTags, 0, 1, 9999, false, false);
 
             _recodeValidator = new FormValidator();
-            _recodeValidator.ControlValidated += mRecodeValidator_ControlValidated;
+            _recodeValidator.ControlValidated += RecodeValidator_ControlValidated;
             _recodeValidator.AddCustom(r_fromCoatColor, null, ValidateRecodeFromItemNum, true);
             _recodeValidator.AddCustom(r_toCoatColor, null, ValidateRecodeItemNum, true);
             _recodeValidator.AddInteger(r_tagCount, 0, 1, 9999, false, false);
 
             _repairFinishValidator = new FormValidator();
-            _repairFinishValidator.ControlValidated += ctrlValidator_Changed;
+            _repairFinishValidator.ControlValidated += RepairFinishValidator_ControlValidated;
 
             _killValidator = new FormValidator();
-            _killValidator.ControlValidated += ctbOwner_SelectedIndexChanged;
+            _killValidator.ControlValidated += KillValidator_ControlValidated;
 
-            vldCtlGrp_Placard.AddNotBlank(textBoxPlacardNumber, null);
+            _placardValidator.AddNotBlank(textBoxPlacardNumber, null);
 
-            InitializeRecodeTagsForm();
+            InitializeScrapRepairForm();
             InitializeRepairForm();
-            RecodeReasonRequired();
+            ApplyReasonRequiredRule();
 
             lbl_Setup_Serial.Text = null;
             lbl_Setup_Status.Text = null;
@@ -68,9 +68,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             lblHomeDescription.Text = null;
 
-            lblTagCount.Text = null;
+            lblOtherTagCount.Text = null;
             lblMessage.Text = null;
-            errLabel.Text = null;
+            lblInitItemDescription.Text = null;
             lblRecodeCount.Text = null;
             lblRecodeErrorMsg.Text = null;
             rw_message.Text = null;
@@ -97,7 +97,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             _tagManager = new TagManager(_shiftManager);
 
             // Initialize and clear various totals
-            PaintValuesInit();
+            ResetCounters();
 
             // Initialize the countdown timer
             tmrCountDown.Interval = 1000;
@@ -134,7 +134,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             _mxeControl.InventoryTagRead += OnInventoryTagRead;
             // A value that matches the COM-port pattern is used as a port name; anything else is
             // taken as the reader's serial number.
-            if (System.Text.RegularExpressions.Regex.IsMatch(App.Configuration.RG900_SerialNumber, clsConstants.WstrComPortRegex))
+            if (Regex.IsMatch(App.Configuration.RG900_SerialNumber, clsConstants.WstrComPortRegex))
             {
                 _mxeControl.ComPort = App.Configuration.RG900_SerialNumber;
             }
@@ -156,7 +156,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             SetOperationMode(App.Configuration.DefaultMode);
         }
 
-        private void InitializeRecodeTagsForm()
+        private void InitializeScrapRepairForm()
         {
             rr_panel.Visible = App.Configuration.UseSalvagePalletSR;
 
@@ -204,17 +204,17 @@ namespace CabineTRACK.CALVENEX.RGStation
             // OnLoad adds the clamp-code rule to this validator once the reader is started.
             _clampValidator = new FormValidator();
 
-            lblTotalTagCnt.Text = "0";
-            lblTagCount.Text = "0";
+            lblPlantTagCount.Text = "0";
+            lblOtherTagCount.Text = "0";
             lblInventoryTotalCnt.Text = "0";
-            cmbFinishTags.Items.Clear();
-            ttnClampInventory.Text = "&Clamping Start/Stop";
+            lvwClampTags.Items.Clear();
+            btnClampInventory.Text = "&Clamping Start/Stop";
         }
 
         private void ClampValidator_ControlValidated(Control ctrl, bool IsValid)
         {
             // Clamping can start only while the reader is connected and the clamp code is valid.
-            ttnClampInventory.Enabled = ReaderIsConnected && _clampValidator.AllControlsAreValid();
+            btnClampInventory.Enabled = ReaderIsConnected && _clampValidator.AllControlsAreValid();
         }
 
         private void SetTagErrorCountForm()
@@ -232,7 +232,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             btnKillTag.Enabled = App.IsOpModeEnabled(OperationMode.KillTag);
         }
 
-        private void PaintValuesInit()
+        private void ResetCounters()
         {
             _jobCount = 0;
             _repairCount = 0;
@@ -368,7 +368,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
-        private void Positioner(Form form)
+        private void PositionForm(Form form)
         {
             form.AutoScaleMode = AutoScaleMode.None;
             form.StartPosition = FormStartPosition.CenterScreen;
@@ -379,19 +379,19 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// Each reason box is removed from its validator first, so calling this more than once
         /// never adds the not-blank rule twice.
         /// </summary>
-        private void RecodeReasonRequired()
+        private void ApplyReasonRequiredRule()
         {
-            _initValidator.RemoveControl(ctbOwner);
+            _initValidator.RemoveControl(cmbInitReason);
             _recodeValidator.RemoveControl(r_reason);
-            _repairFinishValidator.RemoveControl(ctbRfOwner);
-            _killValidator.RemoveControl(ctbRecodeOwner);
+            _repairFinishValidator.RemoveControl(cmbRepairFinishReason);
+            _killValidator.RemoveControl(cmbKillReason);
 
             if (App.Configuration.RecodeReasonRequired)
             {
-                _initValidator.AddNotBlank(ctbOwner, null);
+                _initValidator.AddNotBlank(cmbInitReason, null);
                 _recodeValidator.AddNotBlank(r_reason, null);
-                _repairFinishValidator.AddNotBlank(ctbRfOwner, null);
-                _killValidator.AddNotBlank(ctbRecodeOwner, null);
+                _repairFinishValidator.AddNotBlank(cmbRepairFinishReason, null);
+                _killValidator.AddNotBlank(cmbKillReason, null);
             }
         }
 
@@ -405,7 +405,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             if (e.TabPage == tabInitialize)
             {
                 tbItemNo.Text = null;
-                errLabel.Text = null;
+                lblInitItemDescription.Text = null;
                 tbMaxTags.Text = null;
             }
         }
@@ -518,14 +518,13 @@ namespace CabineTRACK.CALVENEX.RGStation
             r_toDescription.Text = itemRecord.Description;
 
             // The recode is only allowed if the painted item combination exists
-            PaintedItemRecord paintedRecord = null;
             // This reads r_fromCoatColor.Text as typed rather than trimmed or prefix-stripped; the
             // "from" validator writes the stripped number back to the box, which keeps the two in
             // step.
-            return _coreClient.LookupPaintedItemRecord(r_fromCoatColor.Text, strItemNum, out paintedRecord, out _lastErrorCode, out _lastErrorMessage);
+            return _coreClient.LookupPaintedItemRecord(r_fromCoatColor.Text, strItemNum, out PaintedItemRecord _, out _lastErrorCode, out _lastErrorMessage);
         }
 
-        protected void mRecodeValidator_ControlValidated(Control ctrl, bool IsValid)
+        protected void RecodeValidator_ControlValidated(Control ctrl, bool IsValid)
         {
             // Start is enabled only while the reader is connected and every recode field is valid.
             btnRecodeStart.Enabled = ReaderIsConnected && _recodeValidator.AllControlsAreValid();
@@ -648,7 +647,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // Rows are keyed by the full hex of the original tag, so repeated responses for one
             // tag update a single row.
-            string strKey = ((EPCMemory)record.OriginalTag).GetHexStringFull();
+            string strKey = record.OriginalTag.GetHexStringFull();
             ListViewItem lvi;
             if (lvRecode.Items.ContainsKey(strKey))
             {

@@ -29,7 +29,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// </summary>
         private void ResetFinishTagRepair()
         {
-            ttnAdoptFinishTag.Enabled = false;
+            btnAdoptFinishTag.Enabled = false;
             _finishTagRepair = null;
             txtFinishAdoptionExistingEPC.Text = null;
             txtFinishAdoptionExistingEPC.BackColor = Control.DefaultBackColor;
@@ -111,7 +111,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                             txtFinishRepairMsg.Text = "Good tag scanned. Press START to adopt from clipboard.";
                             // This is the only place that enables adoption. StopTagAdoption
                             // disables it again after every write attempt.
-                            ttnAdoptFinishTag.Enabled = true;
+                            btnAdoptFinishTag.Enabled = true;
                         }
 
                         lvwPreFinishAuditTrail.Items.Add(new ListViewItem(new string[] { _finishTagRepair.PreFinishTagObs.Timestamp.ToString(), _finishTagRepair.PreFinishTagObs.ObsType.ToString(), _finishTagRepair.PreFinishTagObs.Comment, _finishTagRepair.PreFinishTagId.ItemNumber, _finishTagRepair.FinishItemRecord.ParentItemBase }));
@@ -140,7 +140,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         #region Tag Re-Write functions
 
-        private void ttnAdoptFinishTag_Click(object sender, EventArgs e)
+        private void btnAdoptFinishTag_Click(object sender, EventArgs e)
         {
             if (!ReaderIsConnected)
                 return;
@@ -166,7 +166,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         private void StopTagAdoption()
         {
-            ttnAdoptFinishTag.Enabled = false;
+            btnAdoptFinishTag.Enabled = false;
 
             if (_runMode != RunModes.RepairFinishTags)
                 return;
@@ -174,7 +174,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             _mxeControl.StopWriteTagWithWait(1000);
 
             SetRunMode(RunModes.Idle);
-            txtFinishAdoptionScan.Focus();
+            btnReadRepairFinish.Focus();
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// Idle and the button must be enabled again by a new scan. An audit entry is added only
         /// when the rewritten tag reads back as IAWCTag.
         /// </summary>
-        private void reader_WriteTagAdoptVerify(WriteTagRecord wtr)
+        private void HandleAdoptionWriteResponse(WriteTagRecord wtr)
         {
             txtFinishRepairMsg.BackColor = Color.LightPink;
             string msg;
@@ -217,9 +217,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         #region ReadTag functions
 
         /// <summary>
-        /// Each tick toggles continuous reading: Idle starts it and ReadTags stops it. In
-        /// TagInitialization the timer switches itself off, so toggling ends until it is enabled
-        /// again.
+        /// Each press toggles continuous reading: Idle starts it and ReadTags stops it. In
+        /// TagInitialization the button disables itself until UpdateControls enables it again.
         /// </summary>
         private void btnStartStopReadTag_Click(object sender, EventArgs e)
         {
@@ -242,7 +241,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             }
         }
 
-        private void ttnFinishClearBuffer_Click(object sender, EventArgs e)
+        private void btnReadTagsClear_Click(object sender, EventArgs e)
         {
             lstTagReadList.Items.Clear();
             _uniqueReadCount = 0;
@@ -258,8 +257,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             // The item-count timer runs at 1000 ms only while in ReadTags. StopReadTag turns it
             // off before the reader stops.
-            tmrUpdateItemCnt.Interval = 1000;
-            tmrUpdateItemCnt.Enabled = true;
+            tmrFadeReadList.Interval = 1000;
+            tmrFadeReadList.Enabled = true;
 
             // Reads continue until StopReadTag is called.
             _mxeControl.StartReadTag(-1);
@@ -270,7 +269,7 @@ namespace CabineTRACK.CALVENEX.RGStation
             if (_runMode != RunModes.ReadTags)
                 return;
 
-            tmrUpdateItemCnt.Enabled = false;
+            tmrFadeReadList.Enabled = false;
             _mxeControl.StopReadTagWithWait(1500);
 
             SetRunMode(RunModes.Idle);
@@ -278,7 +277,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         #region Read Rate - Read All RFIDTags
 
-        private void tmrReadRate_Tick(object sender, EventArgs e)
+        private void tmrFadeReadList_Tick(object sender, EventArgs e)
         {
             FadeAntennaInventory();
         }
@@ -289,7 +288,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
         #region Clamping functions
 
-        private void ttnClampInventory_Click(object sender, EventArgs e)
+        private void btnClampInventory_Click(object sender, EventArgs e)
         {
             if (!ReaderIsConnected)
                 return;
@@ -305,7 +304,7 @@ namespace CabineTRACK.CALVENEX.RGStation
                     break;
 
                 case RunModes.TagInitialization:
-                    ttnClampInventory.Enabled = false;
+                    btnClampInventory.Enabled = false;
                     break;
             }
         }
@@ -343,16 +342,16 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             SetRunMode(RunModes.Clamping);
 
-            lblTotalTagCnt.Text = "0";
-            lblTagCount.Text = "0";
+            lblPlantTagCount.Text = "0";
+            lblOtherTagCount.Text = "0";
             lblInventoryTotalCnt.Text = "0";
-            cmbFinishTags.Items.Clear();
-            ttnClampInventory.Text = "Stop";
+            lvwClampTags.Items.Clear();
+            btnClampInventory.Text = "Stop";
             // Counts and the unique list are reset here, so each clamping run counts its tags from
             // zero.
-            _receivedCount = 0;
-            _rejectedCount = 0;
-            _shippedEpcs = new List<string>();
+            _plantTagCount = 0;
+            _otherTagCount = 0;
+            _clampedEpcs = new List<string>();
             _mxeControl.StartInventory(5000);
         }
 
@@ -361,7 +360,7 @@ namespace CabineTRACK.CALVENEX.RGStation
         /// the finish count and all other tags go to the second counter. Repeat reads only update
         /// the message column of the existing row.
         /// </summary>
-        private void reader_OnTagRead(RFIDTag tag)
+        private void HandleClampingTagRead(RFIDTag tag)
         {
             try
             {
@@ -370,45 +369,45 @@ namespace CabineTRACK.CALVENEX.RGStation
                 tmrClampingReadTagFilter.Enabled = false;
 
                 IAWCTag awcTag = tag.EPCData as IAWCTag;
-                string numEPC;
-                string typCode;
+                string epcKey;
+                string tagType;
                 string tagDesc;
 
                 if (awcTag != null)
                 {
                     // Plant tags are keyed by their text form and other tags by the full EPC hex.
                     // The same physical tag therefore keeps the same key across reads.
-                    numEPC = awcTag.ToString();
+                    epcKey = awcTag.ToString();
                     RFIDItemBaseRecord rpi = null;
                     if (RFIDItemBaseRecordLookup(awcTag.ItemNumber, ref rpi))
                     {
-                        typCode = rpi.Description;
-                        tagDesc = typCode;
+                        tagType = rpi.Description;
+                        tagDesc = tagType;
                     }
                     else
                     {
-                        typCode = "NAP RFID Tag";
+                        tagType = "NAP RFID Tag";
                         tagDesc = "NO RECORD " + awcTag.ItemNumber;
                     }
                 }
                 else
                 {
-                    numEPC = ((EPCMemory)tag.EPCData).GetHexStringFull();
-                    typCode = "Third Party";
-                    tagDesc = numEPC;
+                    epcKey = tag.EPCData.GetHexStringFull();
+                    tagType = "Third Party";
+                    tagDesc = epcKey;
                 }
 
                 // This is a linear search of the list, done once per read.
-                bool isUniqueTag = !_shippedEpcs.Contains(numEPC);
+                bool isUniqueTag = !_clampedEpcs.Contains(epcKey);
                 if (isUniqueTag)
                 {
                     if (awcTag != null)
                     {
-                        _receivedCount++;
+                        _plantTagCount++;
                     }
                     else
                     {
-                        _rejectedCount++;
+                        _otherTagCount++;
                     }
                 }
 
@@ -427,28 +426,28 @@ namespace CabineTRACK.CALVENEX.RGStation
                 lblClampingTagDataEntry.Text = tagDesc;
                 lblClampingTagDataEntry.BackColor = clr;
 
-                lblTotalTagCnt.Text = _receivedCount.ToString();
-                lblTagCount.Text = _rejectedCount.ToString();
-                lblInventoryTotalCnt.Text = (_receivedCount + _rejectedCount).ToString();
+                lblPlantTagCount.Text = _plantTagCount.ToString();
+                lblOtherTagCount.Text = _otherTagCount.ToString();
+                lblInventoryTotalCnt.Text = (_plantTagCount + _otherTagCount).ToString();
 
                 if (isUniqueTag)
                 {
                     if (awcTag != null)
                         UpdateTagObs(awcTag, TagObservation.ObservationType.ScannableSystemRfidTagAttached);
 
-                    _shippedEpcs.Add(numEPC);
-                    ListViewItem item = new ListViewItem(new string[] { numEPC, typCode, strMsg })
+                    _clampedEpcs.Add(epcKey);
+                    ListViewItem item = new ListViewItem(new string[] { epcKey, tagType, strMsg })
                     {
                         BackColor = clr
                     };
-                    cmbFinishTags.Items.Add(item);
-                    cmbFinishTags.TopItem = item;  // Work-around to show last added item in ListView control
+                    lvwClampTags.Items.Add(item);
+                    lvwClampTags.TopItem = item;  // Work-around to show last added item in ListView control
                 }
                 else
                 {
                     // The row is found by its first-column text, which is the EPC key added with
                     // the row.
-                    ListViewItem listViewItem = cmbFinishTags.FindItemWithText(numEPC);
+                    ListViewItem listViewItem = lvwClampTags.FindItemWithText(epcKey);
                     if (listViewItem != null)
                     {
                         // Sub-item 2 is the third column, the message column set when the row was
@@ -473,7 +472,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
             _mxeControl.StopReadTag();
             SetRunMode(RunModes.Idle);
-            ttnClampInventory.Text = "&Clamping Start/Stop";
+            btnClampInventory.Text = "&Clamping Start/Stop";
         }
 
         #region RFIDItemBase Lookup

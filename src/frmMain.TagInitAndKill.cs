@@ -16,10 +16,10 @@ namespace CabineTRACK.CALVENEX.RGStation
 	public partial class frmMain: Form
 	{
 		/// <summary>
-		/// The init Start/Stop button (pbSaveTest) starts or ends an initialization run; in the read,
+		/// The init Start/Stop button (btnInitStart) starts or ends an initialization run; in the read,
 		/// recode, kill and repair modes it only disables the button.
 		/// </summary>
-		private void lblStatus_TextChanged( object sender, EventArgs e )
+		private void btnInitStart_Click( object sender, EventArgs e )
 		{
 			if ( !ReaderIsConnected )
 			{
@@ -45,17 +45,17 @@ namespace CabineTRACK.CALVENEX.RGStation
 				case RunModes.KillTags:
 				case RunModes.RepairFinishTags:
 				{
-					pbSaveTest.Enabled = false;
+					btnInitStart.Enabled = false;
 					break;
 				}
 			}
 		}
 
 		/// <summary>
-		/// The purge timer drives the write loop: each tick hands the generator's next tag to the
+		/// The write timer drives the write loop: each tick hands the generator's next tag to the
 		/// writer, but only while initializing and while no write is locked in progress.
 		/// </summary>
-		private void PurgeTimer_Tick( object sender, EventArgs e )
+		private void tmrInitWrite_Tick( object sender, EventArgs e )
 		{
 			if ( _mxeControl == null )
 			{
@@ -80,14 +80,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// <summary>
 		/// Returns true only when the trimmed text, after any leading-prefix strip, starts with
 		/// seven digits and the item-base lookup succeeds; on success the lookup's description is
-		/// shown in errLabel, which is cleared on every call.
+		/// shown in lblInitItemDescription, which is cleared on every call.
 		/// </summary>
 		protected bool ValidateItemNum( Control Ctrl )
 		{
 			String itemNo;
 			RFIDItemBaseRecord rfRec;
 
-			errLabel.Text = null;
+			lblInitItemDescription.Text = null;
 			if ( !String.IsNullOrWhiteSpace( Ctrl.Text ) )
 			{
 				itemNo = Ctrl.Text.Trim();
@@ -109,7 +109,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				{
 					if ( _coreClient.LookupItemBase( itemNo, out rfRec, out _lastErrorCode, out _lastErrorMessage ))
 					{
-						errLabel.Text = rfRec.Description;
+						lblInitItemDescription.Text = rfRec.Description;
 						return true;
 					}
 					else
@@ -128,9 +128,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 		}
 
-		private void ControlValidator_Changed( Control Ctrl, bool isGood )
+		private void InitValidator_ControlValidated( Control Ctrl, bool isGood )
 		{
-			pbSaveTest.Enabled = ReaderIsConnected && _initValidator.AllControlsAreValid();
+			btnInitStart.Enabled = ReaderIsConnected && _initValidator.AllControlsAreValid();
 		}
 
 		/// <summary>
@@ -148,7 +148,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 			if ( !_coreClient.LookupProcessCodeFromItemBase( tbItemNo.Text, out processCode, out _lastErrorCode, out _lastErrorMessage ))
 			{
-				ntyText.Text = "Process Code not Found!";
+				lblInitProcessCodeError.Text = "Process Code not Found!";
 				return;
 			}
 
@@ -169,9 +169,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 			_jobCount = 0;
 
-			if ( ctbOwner.SelectedIndex > -1 )
+			if ( cmbInitReason.SelectedIndex > -1 )
 			{
-				_chosenReason = ( (CodeInfo)ctbOwner.SelectedItem ).Code;
+				_chosenReason = ( (CodeInfo)cmbInitReason.SelectedItem ).Code;
 			}
 			else
 			{
@@ -179,7 +179,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 
 			// The timer drives the write loop for the whole run; FinishTagInitialization stops it.
-			tmrPurge.Enabled = true;
+			tmrInitWrite.Enabled = true;
 
 			App.Configuration.LastItemNumber = tbItemNo.Text;
 
@@ -191,26 +191,26 @@ namespace CabineTRACK.CALVENEX.RGStation
 		}
 
 		/// <summary>
-		/// myReset also clears the item, lot and quantity fields; it is true only when the quantity
+		/// clearFields also clears the item, lot and quantity fields; it is true only when the quantity
 		/// target has been reached.
 		/// </summary>
-		private void FinishTagInitialization( Boolean myReset )
+		private void FinishTagInitialization( Boolean clearFields )
 		{
 			if ( _runMode != RunModes.TagInitialization )
 			{
 				return;
 			}
 
-			tmrPurge.Enabled = false;
+			tmrInitWrite.Enabled = false;
 
 			lblInitCount.Text = null;
 
 			SetRunMode( RunModes.Idle );
 
-			if ( myReset )
+			if ( clearFields )
 			{
 				tbItemNo.Text = null;
-				errLabel.Text = null;
+				lblInitItemDescription.Text = null;
 				txSerialNumber.Text = null;
 				tbMaxTags.Text = Properties.Resources.DefaultMaxTags;
 			}
@@ -291,13 +291,13 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 		}
 
-		private void ctbOwner_SelectedIndexChanged( Control Ctrl, bool isGood )
+		private void KillValidator_ControlValidated( Control Ctrl, bool isGood )
 		{
-			btnRecodeTags.Enabled = _killValidator.AllControlsAreValid();
+			btnKillStart.Enabled = _killValidator.AllControlsAreValid();
 			
-			if ( !btnRecodeTags.Enabled && btnMultiTagScanning.BackColor == Color.LightGreen )
+			if ( !btnKillStart.Enabled && btnMultiTagScanning.BackColor == Color.LightGreen )
 			{
-				ScannerToggleSingleTag( false, true );
+				SetMultiTagScanning( false, true );
 			}
 		}
 
@@ -323,7 +323,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				case RunModes.Idle:
 				{
-					StartReadTags();
+					StartReadTagForKill();
 					break;
 				}
 
@@ -340,7 +340,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 		}
 
-		private void btnRecodeTags_Click( object sender, EventArgs e )
+		private void btnKillStart_Click( object sender, EventArgs e )
 		{
 			if ( !ReaderIsConnected )
 			{
@@ -423,7 +423,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// In multi-tag mode the read enables batch collection into _readTags; in single mode it
 		/// only captures the owner from the recode owner box. Either way a 1000 ms read is started.
 		/// </summary>
-		private void StartReadTags()
+		private void StartReadTagForKill()
 		{
 			if ( eventGrid.Rows.Count > 0 )
 			{
@@ -453,9 +453,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				txKillTag.Text = null;
 
-				if ( ctbRecodeOwner.SelectedIndex > -1 )
+				if ( cmbKillReason.SelectedIndex > -1 )
 				{
-					_chosenReason = ( (CodeInfo)ctbRecodeOwner.SelectedItem ).Code;
+					_chosenReason = ( (CodeInfo)cmbKillReason.SelectedItem ).Code;
 				}
 				else
 				{
@@ -573,7 +573,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// Tallies rows whose status cell contains the killed marker against the total row count;
 		/// multi-tag mode is switched off only when no row is still pending.
 		/// </summary>
-		private void FinishKillTags( Boolean myReset )
+		private void FinishKillTags( Boolean clearFields )
 		{
 			if ( btnMultiTagScanning.BackColor == Color.LightGreen )
 			{
@@ -603,7 +603,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				if ( !pending )
 				{
-					ScannerToggleSingleTag( false, false );
+					SetMultiTagScanning( false, false );
 				}
 			}
 
@@ -614,7 +614,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 			SetRunMode( RunModes.Idle );
 
-			btnRecodeTags.Focus();
+			btnKillStart.Focus();
 		}
 
 		/// <summary>
@@ -633,7 +633,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				{
 					if ( colReason.DataSource == null )
 					{
-						LoadReasonCodes( ctbRecodeOwner, "STR_5406" );
+						LoadReasonCodes( cmbKillReason, "STR_5406" );
 					}
 
 					foreach ( RFIDTag tag in tags )
@@ -803,16 +803,16 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			if ( !App.Configuration.MultiTagScanning )
 			{
-				using ( var frmLocker = new frmEnterPassword() )
+				using ( var passwordForm = new frmEnterPassword() )
 				{
-					if ( frmLocker.ShowDialog() == DialogResult.OK )
+					if ( passwordForm.ShowDialog() == DialogResult.OK )
 					{
 						// Multi-tag mode is unlocked only when the SHA-256 of the entered password
 						// matches the stored code; cancelling the dialog leaves the mode
 						// unchanged.
-						if ( Security.EncryptStringSHA256( frmLocker.Password ) == App.Configuration.InstalledResourceCode4 )
+						if ( Security.EncryptStringSHA256( passwordForm.Password ) == App.Configuration.InstalledResourceCode4 )
 						{
-							ScannerToggleSingleTag( true, true );
+							SetMultiTagScanning( true, true );
 						}
 						else
 						{
@@ -833,7 +833,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			else
 			{
-				ScannerToggleSingleTag( false, true );
+				SetMultiTagScanning( false, true );
 			}
 		}
 
@@ -841,15 +841,15 @@ namespace CabineTRACK.CALVENEX.RGStation
 		/// Reloads the recode owner codes and resets all batch state; ClearList also empties the
 		/// grid.
 		/// </summary>
-		private void ScannerToggleSingleTag( Boolean multiTagSelected, Boolean ClearList )
+		private void SetMultiTagScanning( Boolean multiTagSelected, Boolean ClearList )
 		{
-			LoadReasonCodes( ctbRecodeOwner, "STR_5406" );
+			LoadReasonCodes( cmbKillReason, "STR_5406" );
 
 			if ( multiTagSelected )
 			{
 				// The reason is cleared before the button turns green: the kill validator's handler
 				// would otherwise see a blank reason in multi mode and switch it off again.
-				ctbRecodeOwner.SelectedItem = null;
+				cmbKillReason.SelectedItem = null;
 				App.Configuration.MultiTagScanning = true;
 				btnMultiTagScanning.BackColor = Color.LightGreen;
 				btnMultiTagScanning.Text = Properties.Resources.CurrentModeMulti;
@@ -858,8 +858,8 @@ namespace CabineTRACK.CALVENEX.RGStation
 				chkSelectAll.Enabled = true;
 				chkSelectAll.Checked = false;
 				eventGrid.Enabled = true;
-				ctbRecodeOwner.Enabled = false;
-				btnRecodeTags.Enabled = true;
+				cmbKillReason.Enabled = false;
+				btnKillStart.Enabled = true;
 			}
 			else
 			{
@@ -871,11 +871,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 				chkSelectAll.Enabled = false;
 				chkSelectAll.Checked = false;
 				eventGrid.Enabled = false;
-				ctbRecodeOwner.Enabled = true;
+				cmbKillReason.Enabled = true;
 
 				if ( App.Configuration.RecodeReasonRequired )
 				{
-					btnRecodeTags.Enabled = false;
+					btnKillStart.Enabled = false;
 				}
 			}
 
@@ -895,7 +895,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 		{
 			foreach ( DataGridViewRow row in eventGrid.Rows )
 			{
-				row.Cells[0].Value = ( chkSelectAll.Checked ? (Object)true : (Object)false );
+				row.Cells[0].Value = chkSelectAll.Checked;
 			}
 		}
 
@@ -929,7 +929,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 		}
 
-		private void _chkAutoFill_CheckedChanged( object sender, EventArgs e )
+		private void chkAutoFill_CheckedChanged( object sender, EventArgs e )
 		{
 			if ( chkAutoFill.Checked && eventGrid.Rows.Count > 0 )
 			{
@@ -943,9 +943,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 		}
 
-		private void ctrlValidator_Changed( Control Ctrl, bool isGood )
+		private void RepairFinishValidator_ControlValidated( Control Ctrl, bool isGood )
 		{
-			txtFinishAdoptionScan.Enabled = _repairFinishValidator.AllControlsAreValid();
+			btnReadRepairFinish.Enabled = _repairFinishValidator.AllControlsAreValid();
 		}
 
 		private void btnReadRepairFinish_Click( object sender, EventArgs e )
@@ -988,7 +988,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 				return;
 			}
 
-			ttnAdoptFinishTag.Enabled = false;
+			btnAdoptFinishTag.Enabled = false;
 			_finishTagRepair = null;
 			txtFinishAdoptionExistingEPC.Text = null;
 			txtFinishAdoptionExistingEPC.BackColor = Control.DefaultBackColor;
@@ -996,9 +996,9 @@ namespace CabineTRACK.CALVENEX.RGStation
 			txtFinishRepairMsg.BackColor = Control.DefaultBackColor;
 			lvwPreFinishAuditTrail.Items.Clear();
 
-			if ( ctbRfOwner.SelectedIndex > -1 )
+			if ( cmbRepairFinishReason.SelectedIndex > -1 )
 			{
-				_chosenReason = ((CodeInfo)ctbRfOwner.SelectedItem).Code;
+				_chosenReason = ((CodeInfo)cmbRepairFinishReason.SelectedItem).Code;
 			}
 			else
 			{

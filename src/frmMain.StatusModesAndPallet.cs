@@ -57,7 +57,7 @@ public partial class frmMain : Form
             // Focus is remembered in Tag before controls are disabled, because disabled controls
             // lose focus; it is restored when busy ends.
             btnInitClearToNext.Tag = ((btnInitClearToNext.Focused) ? HiddenStrings.StringTable.GetString(12848) : "");
-            btnRecodeTags.Tag = ((btnRecodeTags.Focused) ? HiddenStrings.StringTable.GetString(12848) : "");
+            btnKillStart.Tag = ((btnKillStart.Focused) ? HiddenStrings.StringTable.GetString(12848) : "");
         }
         else
         {
@@ -66,9 +66,9 @@ public partial class frmMain : Form
                 _ = btnInitClearToNext.Focus();
             }
 
-            if (btnRecodeTags.Tag?.ToString() == HiddenStrings.StringTable.GetString(12848))
+            if (btnKillStart.Tag?.ToString() == HiddenStrings.StringTable.GetString(12848))
             {
-                _ = btnRecodeTags.Focus();
+                _ = btnKillStart.Focus();
             }
         }
 
@@ -93,12 +93,12 @@ public partial class frmMain : Form
 
     private void UpdateControls()
     {
-        pbSaveTest.Text = ((_runMode == RunModes.TagInitialization)
+        btnInitStart.Text = ((_runMode == RunModes.TagInitialization)
             ? HiddenStrings.StringTable.GetString(12902)
             : HiddenStrings.StringTable.GetString(12886));
         // Start stays disabled during ReadTags and until the connection check and all input
         // controls pass.
-        pbSaveTest.Enabled = _runMode != RunModes.ReadTags && ReaderIsConnected && _initValidator.AllControlsAreValid();
+        btnInitStart.Enabled = _runMode != RunModes.ReadTags && ReaderIsConnected && _initValidator.AllControlsAreValid();
         // Setup fields are read-only while any run mode other than the default is active.
         tbItemNo.ReadOnly = _runMode != RunModes.Idle;
         txSerialNumber.ReadOnly = _runMode != RunModes.Idle;
@@ -115,11 +115,11 @@ public partial class frmMain : Form
         // row.
         if (btnMultiTagScanning.BackColor == Color.LightGreen)
         {
-            btnRecodeTags.Enabled = _readTags != null && eventGrid.Rows.Count > 0;
+            btnKillStart.Enabled = _readTags != null && eventGrid.Rows.Count > 0;
         }
         else
         {
-            btnRecodeTags.Enabled = _currentTag != null;
+            btnKillStart.Enabled = _currentTag != null;
         }
 
         btnStartStopReadTag.Text = ((_runMode == RunModes.ReadTags)
@@ -244,7 +244,7 @@ public partial class frmMain : Form
                         return;
                     }
 
-                    LoadReasonCodes(ctbOwner, HiddenStrings.StringTable.GetString(11146));
+                    LoadReasonCodes(cmbInitReason, HiddenStrings.StringTable.GetString(11146));
                     if (_logOnReply == null)
                     {
                         _ = BigMessageBox.Show(HiddenStrings.StringTable.GetString(12916), HiddenStrings.StringTable.GetString(9444), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
@@ -280,14 +280,14 @@ public partial class frmMain : Form
                 break;
             case OperationMode.InitPlacard:
                 _mxeControl.TxPower = App.Configuration.InitPlacardTxPower_dBm;
-                btnPlacard.Enabled = vldCtlGrp_Placard.AllControlsAreValid();
+                btnPlacard.Enabled = _placardValidator.AllControlsAreValid();
                 tabControl1.SelectedIndex = 5;
                 break;
             case OperationMode.RepairFinishTag:
-                LoadReasonCodes(ctbRfOwner, HiddenStrings.StringTable.GetString(11170));
+                LoadReasonCodes(cmbRepairFinishReason, HiddenStrings.StringTable.GetString(11170));
                 _mxeControl.TxPower = App.Configuration.FinishRepairTxPower_dBm;
                 _chosenReason = HiddenStrings.StringTable.GetString(13026);
-                ttnAdoptFinishTag.Enabled = false;
+                btnAdoptFinishTag.Enabled = false;
                 _finishTagRepair = null;
                 txtFinishAdoptionExistingEPC.Text = null;
                 txtFinishAdoptionExistingEPC.BackColor = SystemColors.Control;
@@ -297,7 +297,7 @@ public partial class frmMain : Form
                 tabControl1.SelectedIndex = 6;
                 break;
             case OperationMode.KillTag:
-                LoadReasonCodes(ctbRecodeOwner, HiddenStrings.StringTable.GetString(5406));
+                LoadReasonCodes(cmbKillReason, HiddenStrings.StringTable.GetString(5406));
                 // Reason codes are loaded before the password prompt, so they are fetched even if
                 // the password is refused.
                 if (VerifyPassword(App.Configuration.InstalledResourceCode2))
