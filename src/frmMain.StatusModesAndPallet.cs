@@ -208,7 +208,7 @@ public partial class frmMain : Form
             case OperationMode.Recode:
                 LoadReasonCodes(r_reason, HiddenStrings.StringTable.GetString(11130));
                 _mxeControl.TxPower = App.Configuration.RecodeTxPower_dBm;
-                tabControl1.SelectedIndex = 0;
+                tabControlScreens.SelectedIndex = 0;
                 break;
             case OperationMode.Initialize:
                 // In the duplicate-tag disable state, Initialize first asks for the password,
@@ -263,25 +263,25 @@ public partial class frmMain : Form
                     _mxeControl.TxPower = App.Configuration.InitializeTxPower_dBm;
                 }
 
-                tabControl1.SelectedIndex = 1;
+                tabControlScreens.SelectedIndex = 1;
                 break;
             case OperationMode.Clamping:
                 _mxeControl.TxPower = App.Configuration.ClampingTxPower_dBm;
-                tabControl1.SelectedIndex = 4;
+                tabControlScreens.SelectedIndex = 4;
                 break;
             case OperationMode.ScrapRepair:
                 _runStateSR = RunStateSR.ReadTag;
                 _mxeControl.TxPower = App.Configuration.ScrapRepairTxPower_dBm;
-                tabControl1.SelectedIndex = 15;
+                tabControlScreens.SelectedIndex = 15;
                 break;
             case OperationMode.AutoPOTS:
                 _mxeControl.TxPower = App.Configuration.AutoPOTSTxPower_dBm;
-                tabControl1.SelectedIndex = 14;
+                tabControlScreens.SelectedIndex = 14;
                 break;
             case OperationMode.InitPlacard:
                 _mxeControl.TxPower = App.Configuration.InitPlacardTxPower_dBm;
                 btnPlacard.Enabled = _placardValidator.AllControlsAreValid();
-                tabControl1.SelectedIndex = 5;
+                tabControlScreens.SelectedIndex = 5;
                 break;
             case OperationMode.RepairFinishTag:
                 LoadReasonCodes(cmbRepairFinishReason, HiddenStrings.StringTable.GetString(11170));
@@ -294,7 +294,7 @@ public partial class frmMain : Form
                 txtFinishRepairMsg.Text = null;
                 txtFinishRepairMsg.BackColor = SystemColors.Control;
                 lvwPreFinishAuditTrail.Items.Clear();
-                tabControl1.SelectedIndex = 6;
+                tabControlScreens.SelectedIndex = 6;
                 break;
             case OperationMode.KillTag:
                 LoadReasonCodes(cmbKillReason, HiddenStrings.StringTable.GetString(5406));
@@ -303,7 +303,7 @@ public partial class frmMain : Form
                 if (VerifyPassword(App.Configuration.InstalledResourceCode2))
                 {
                     _mxeControl.TxPower = App.Configuration.KillTxPower_dBm;
-                    tabControl1.SelectedIndex = 7;
+                    tabControlScreens.SelectedIndex = 7;
                     _ = BigMessageBox.Show(HiddenStrings.StringTable.GetString(13064), HiddenStrings.StringTable.GetString(5018), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 }
                 else
@@ -322,14 +322,14 @@ public partial class frmMain : Form
                 break;
             case OperationMode.ReadTags:
                 _mxeControl.TxPower = App.Configuration.ReadTxPower_dBm;
-                tabControl1.SelectedIndex = 8;
+                tabControlScreens.SelectedIndex = 8;
                 break;
             case OperationMode.SingleTagRSSI:
                 _mxeControl.TxPower = App.Configuration.SingleTagRSSITxPower_dBm;
-                tabControl1.SelectedIndex = 10;
+                tabControlScreens.SelectedIndex = 10;
                 break;
             case OperationMode.Startup:
-                tabControl1.SelectedIndex = 11;
+                tabControlScreens.SelectedIndex = 11;
                 break;
         }
 

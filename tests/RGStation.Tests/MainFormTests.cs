@@ -220,7 +220,7 @@ namespace RGStation.Tests
         public void StartShowsVersionAndDefaultModeAndModeButtonsSelectOnlyEnabledModes()
         {
             StartStation();
-            TabControl screens = Field<TabControl>("tabControl1");
+            TabControl screens = Field<TabControl>("tabControlScreens");
             Assert.Equal("Version " + AppConfig.AssemblyInfo.Version, Field<ToolStripStatusLabel>("lblVersion").Text);
             Assert.Equal(8, screens.SelectedIndex);
             Assert.Equal("Read Tags", Field<ToolStripStatusLabel>("lblOperationMode").Text);
@@ -311,7 +311,7 @@ namespace RGStation.Tests
 
             Label disabled = Field<Label>("lblDuplicateError");
             WaitFor(() => disabled.Visible, "the duplicate warning");
-            Assert.Equal(8, Field<TabControl>("tabControl1").SelectedIndex);
+            Assert.Equal(8, Field<TabControl>("tabControlScreens").SelectedIndex);
             var reread = new AppConfig();
             reread.Initialize(new JsonFileConfigurationProvider<AppConfig> { JsonConfigurationFile = _settings });
             Assert.True(reread.InDuplicateTagDisableState);
@@ -319,14 +319,14 @@ namespace RGStation.Tests
             _password = "wrong-pw";
             Field<Button>("btnInitMode").PerformClick();
             Assert.True(disabled.Visible);
-            Assert.Equal(8, Field<TabControl>("tabControl1").SelectedIndex);
+            Assert.Equal(8, Field<TabControl>("tabControlScreens").SelectedIndex);
 
             _password = "unlock-pw";
             Field<Button>("btnInitMode").PerformClick();
             Assert.False(disabled.Visible);
             Assert.False(App.Configuration.InDuplicateTagDisableState);
             Field<Button>("btnInitMode").PerformClick();
-            Assert.Equal(1, Field<TabControl>("tabControl1").SelectedIndex);
+            Assert.Equal(1, Field<TabControl>("tabControlScreens").SelectedIndex);
         }
 
         [Fact]
@@ -366,7 +366,7 @@ namespace RGStation.Tests
             App.Configuration.operationModes.Add(OperationMode.Clamping);
             StartStation();
             SetMode(OperationMode.Clamping);
-            Assert.Equal(4, Field<TabControl>("tabControl1").SelectedIndex);
+            Assert.Equal(4, Field<TabControl>("tabControlScreens").SelectedIndex);
             Field<TextBox>("txtClamp").Text = "A1";
             Application.DoEvents();
             Button startStop = Field<Button>("btnClampInventory");
@@ -392,7 +392,7 @@ namespace RGStation.Tests
             StartStation();
             _password = "kill-pw";
             Field<Button>("btnKillTag").PerformClick();
-            Assert.Equal(7, Field<TabControl>("tabControl1").SelectedIndex);
+            Assert.Equal(7, Field<TabControl>("tabControlScreens").SelectedIndex);
             ulong id = TagIn(TID1).UniqueId;
 
             Field<Button>("btnStartReadTags").PerformClick();
@@ -453,7 +453,7 @@ namespace RGStation.Tests
             App.Configuration.UseSalvagePalletSR = true;
             StartStation();
             SetMode(OperationMode.ScrapRepair);
-            Assert.Equal(15, Field<TabControl>("tabControl1").SelectedIndex);
+            Assert.Equal(15, Field<TabControl>("tabControlScreens").SelectedIndex);
             TabControl steps = Field<TabControl>("tabControlStepsSR");
 
             Field<Button>("btnScanTagSR").PerformClick();
@@ -590,7 +590,7 @@ namespace RGStation.Tests
             StartStation();
             ScanBadge("1002");
             WaitFor(() => Field<BadgeControl>("_badgeControl").CurrentUser != null, "the user logged on");
-            Field<TabControl>("tabControl1").SelectedTab = Field<TabPage>("tabEmployeeTag");
+            Field<TabControl>("tabControlScreens").SelectedTab = Field<TabPage>("tabEmployeeTag");
 
             Field<Button>("btnProgEmpID").PerformClick();
             WaitForSuccess("txtBoxStatus_ProgEmpID");
@@ -602,7 +602,7 @@ namespace RGStation.Tests
         {
             File.WriteAllLines(_field, new[] { FieldLine(TID1, BLANK96) });
             StartStation();
-            Field<TabControl>("tabControl1").SelectedTab = Field<TabPage>("tabBayTag");
+            Field<TabControl>("tabControlScreens").SelectedTab = Field<TabPage>("tabBayTag");
             Field<TextBox>("textBoxBayNonVin").Text = "BL10123452";
 
             Field<Button>("btnInitBayTag").PerformClick();
