@@ -229,7 +229,7 @@ namespace RenleTro.RFID.EPCglobal.TDS
         {
             ulong v = 0;
             for (int i = 0; i < bits; i++, mPos++)
-                v = (v << 1) | (ulong)((mWords[mPos / 16] >> (15 - mPos % 16)) & 1);
+                v = (v << 1) | (ulong)(uint)((mWords[mPos / 16] >> (15 - mPos % 16)) & 1);
             return v;
         }
     }
