@@ -1927,8 +1927,8 @@ namespace CabineTRACK.CALVENEX.RGStation
         internal CheckBox chkSelectAll;
         internal CheckBox chkAutoFill;
         internal Panel tagEventPanel;
-        internal Label txKillTag;
-        internal Label txKilledEpc;
+        internal Label lblKillTag;
+        internal Label lblKilledEpc;
         internal Label lblKillResult;
         internal DataGridView eventGrid;
         internal DataGridViewCheckBoxColumn colSelect;
@@ -2030,9 +2030,9 @@ namespace CabineTRACK.CALVENEX.RGStation
             btnStartReadTags.Text = "Read";
             btnKillStart = AddScreenControl(new Button(), tabKillTag, "btnKillStart", x2, 44, 160);
             btnKillStart.Text = "Kill";
-            txKillTag = AddScreenControl(new Label(), tabKillTag, "txKillTag", x1, 78, 520);
+            lblKillTag = AddScreenControl(new Label(), tabKillTag, "lblKillTag", x1, 78, 520);
             lblKillResult = AddScreenControl(new Label(), tabKillTag, "lblKillResult", x1, 112, 520);
-            txKilledEpc = AddScreenControl(new Label(), tabKillTag, "txKilledEpc", x1, 146, 520);
+            lblKilledEpc = AddScreenControl(new Label(), tabKillTag, "lblKilledEpc", x1, 146, 520);
             chkSelectAll = AddScreenControl(new CheckBox(), tabKillTag, "chkSelectAll", x1, 180, 160);
             chkSelectAll.Text = "Select all";
             chkSelectAll.Enabled = false;

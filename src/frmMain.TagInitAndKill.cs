@@ -441,7 +441,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				btnStartReadTags.Enabled = false;
 				lblKillResult.Text = null;
-				txKillTag.Text = null;
+				lblKillTag.Text = null;
 				_readTags.Clear();
 			}
 			else
@@ -451,7 +451,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 					return;
 				}
 
-				txKillTag.Text = null;
+				lblKillTag.Text = null;
 
 				if ( cmbKillReason.SelectedIndex > -1 )
 				{
@@ -627,7 +627,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 			{
 				if ( tags.Count == 0 )
 				{
-					txKillTag.Text = "STR_5360";
+					lblKillTag.Text = "STR_5360";
 				}
 				else
 				{
@@ -655,18 +655,18 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 							if ( calvenexTag != null )
 							{
-								txKillTag.Text = "STR_5418" + calvenexTag.ToString();
+								lblKillTag.Text = "STR_5418" + calvenexTag.ToString();
 								eventGrid.Rows.Add( false, calvenexTag.ToString(), "", "STR_5444" );
 							}
 							else
 							{
-								txKillTag.Text = "STR_5418" + tag.FullEPCHexString;
+								lblKillTag.Text = "STR_5418" + tag.FullEPCHexString;
 								eventGrid.Rows.Add( false, tag.FullEPCHexString, "", "STR_5444" );
 							}
 						}
 						else
 						{
-							txKillTag.Text = "STR_5462" + tag.FullEPCHexString;
+							lblKillTag.Text = "STR_5462" + tag.FullEPCHexString;
 						}
 					}
 				}
@@ -686,11 +686,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 			}
 			else if ( tags.Count > 1 )
 			{
-				txKillTag.Text = "STR_5500";
+				lblKillTag.Text = "STR_5500";
 			}
 			else if ( tags.Count == 0 )
 			{
-				txKillTag.Text = "STR_5360";
+				lblKillTag.Text = "STR_5360";
 			}
 			else
 			{
@@ -701,11 +701,11 @@ namespace CabineTRACK.CALVENEX.RGStation
 				if ( calvenexTag != null )
 				{
 					_currentCalvenexTag = calvenexTag;
-					txKillTag.Text = calvenexTag.ToString();
+					lblKillTag.Text = calvenexTag.ToString();
 				}
 				else
 				{
-					txKillTag.Text = "STR_5462" + tags[0].FullEPCHexString;
+					lblKillTag.Text = "STR_5462" + tags[0].FullEPCHexString;
 				}
 			}
 
@@ -732,14 +732,14 @@ namespace CabineTRACK.CALVENEX.RGStation
 					lblKillResult.Text = "STR_5552";
 					_selectedRow.Cells[3].Value = "STR_5552";
 					lblKillResult.ForeColor = Color.Black;
-					txKilledEpc.Text = tag.GetTagUriString();
+					lblKilledEpc.Text = tag.GetTagUriString();
 				}
 				else if ( tag is IAWCTag )
 				{
 					lblKillResult.Text = "STR_5552";
 					_selectedRow.Cells[3].Value = "STR_5552";
 					lblKillResult.ForeColor = Color.Black;
-					txKilledEpc.Text = tag.GetTagUriString();
+					lblKilledEpc.Text = tag.GetTagUriString();
 				}
 				else if ( lastError == "STR_5588" )
 				{
@@ -749,7 +749,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 					if ( tag != null )
 					{
-						txKilledEpc.Text = tag.GetTagUriString();
+						lblKilledEpc.Text = tag.GetTagUriString();
 					}
 				}
 				else
@@ -785,7 +785,7 @@ namespace CabineTRACK.CALVENEX.RGStation
 
 				lblKillResult.Text = "STR_5552";
 				lblKillResult.ForeColor = Color.Black;
-				txKilledEpc.Text = tag.GetTagUriString();
+				lblKilledEpc.Text = tag.GetTagUriString();
 
 				_currentCalvenexTag = null;
 				_currentTag = null;

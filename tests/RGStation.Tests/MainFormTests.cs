@@ -396,7 +396,7 @@ namespace RGStation.Tests
             ulong id = TagIn(TID1).UniqueId;
 
             Field<Button>("btnStartReadTags").PerformClick();
-            WaitFor(() => Field<Label>("txKillTag").Text == TagIn(TID1).ToString(), "the tag read");
+            WaitFor(() => Field<Label>("lblKillTag").Text == TagIn(TID1).ToString(), "the tag read");
             _confirm = true;
             Field<Button>("btnKillStart").PerformClick();
 
